@@ -1,0 +1,45 @@
+using UnityEngine;
+using Torrenia.Fc;
+using Torrenia.Fc.CircleEvent;
+using UnityEngine.UI;
+/// <summary>
+/// 報酬表示用ヘッダーNode
+/// </summary>
+public class CreatCircleEventRewardHeaderNode : NodeObject
+{
+	[SerializeField]
+	private Text _valueText = null;
+
+	/// <summary>
+	/// コンストラクタ
+	/// </summary>
+	public CreatCircleEventRewardHeaderNode ()
+	{
+		
+	}
+
+	/// <summary>
+	/// NodeObjectの初期化
+	/// </summary>
+	public override void create(object obj, System.Collections.Generic.List<UnityEngine.Events.UnityAction<object>> actionList)
+	{
+		// obj must be a CircleEventRankingRewardModel, otherwise model is null and the rank check
+		// throws.
+		CircleEventRankingRewardModel model = obj as CircleEventRankingRewardModel;
+
+		// A range starting at rank 1 shows only "1位" and never shows MaxRank; every other range
+		// shows both ends, e.g. 4 and 10 give "4〜10位".
+		if (model.MinRank == 1)
+		{
+			_valueText.text = model.MinRank.ToString() + "位";
+		}else{
+			_valueText.text = model.MinRank.ToString() + "〜" + model.MaxRank.ToString() + "位";
+		}
+
+	}
+
+	public override void createNone ()
+	{
+		
+	}
+}

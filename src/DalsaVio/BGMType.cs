@@ -1,0 +1,11 @@
+namespace DalsaVio {
+	//==============================================================================
+	/** BGM
+	 */
+	public enum BGMType {
+		/// <summary>
+		/// The only member.
+		/// </summary>
+		Battle = 0,
+	}
+}

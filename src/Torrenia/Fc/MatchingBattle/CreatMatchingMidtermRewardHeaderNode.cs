@@ -1,0 +1,32 @@
+using UnityEngine;
+using UnityEngine.UI;
+using System.Collections.Generic;
+using UnityEngine.Events;
+
+namespace Torrenia.Fc.MatchingBattle
+{
+	public class CreatMatchingMidtermRewardHeaderNode : NodeObject
+	{
+		[SerializeField]
+		Text _valueText;
+
+		public override void create(object obj, List<UnityAction<object>> actionList)
+		{
+			MatchingEventMidtermRewardModel model = obj as MatchingEventMidtermRewardModel;
+			// Rank 1 is shown on its own. Otherwise a range is shown, for example 2 and 10 give
+			// "2〜10位".
+			if(model._minRank == 1)
+			{
+				_valueText.text = model._minRank.ToString() + "位";
+			}
+			else
+			{
+				_valueText.text = model._minRank.ToString() + "〜" + model._maxRank.ToString() + "位";
+			}
+		}
+
+		public override void createNone()
+		{
+		}
+	}
+}

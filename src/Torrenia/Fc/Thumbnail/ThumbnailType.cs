@@ -1,0 +1,13 @@
+namespace Torrenia.Fc.Thumbnail {
+	/// <summary>
+	/// ThumbnailのModel種別
+	/// </summary>
+	public enum ThumbnailType {
+		/// <summary>
+		/// Implicit values 0-2; Card and Item match Torrenia.Fc.ThumbnailType.
+		/// </summary>
+		Card,
+		Item,
+		Equipment,
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// A class with no members.
+/// </summary>
+public class TutorialModel {
+}
