@@ -8,7 +8,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using UnityEngine.Timeline;
 using UnityEngine.UI;
 using JsonFx.Json;
 

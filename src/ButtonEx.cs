@@ -44,8 +44,8 @@ public class ButtonEx : Button{
 		if(_isNavigation == false)
 		{
 			// ナビゲーションを無効にする
-			Navigation navigation = base.navigation;
-			navigation.mode = Navigation.Mode.None;
+			UnityEngine.UI.Navigation navigation = base.navigation;
+			navigation.mode = UnityEngine.UI.Navigation.Mode.None;
 			base.navigation = navigation;
 		}
 	}

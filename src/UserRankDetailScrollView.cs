@@ -7,7 +7,6 @@ using System;
 using Modules.UI.VirtualScroll;
 using UnityEngine;
 using UnityEngine.Events;
-using UnityEngine.Assertions;
 using UnityEngine.UI;
 using UniRx;
 using JsonFx.Json;

@@ -6,7 +6,6 @@ using System.Linq;
 using Extensions;
 using UniRx;
 using UnityEngine;
-using UnityEngine.Assertions;
 
 namespace Torrenia.Fc.Communication
 {

@@ -1,0 +1,90 @@
+// Stand-in for Unity's UnityEngine animation types: nothing is animated; a state that is played
+// counts as finished at once (normalizedTime 1), so the code waiting on it goes on, and the
+// parameters set are kept.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class RuntimeAnimatorController : Object
+	{
+		public AnimationClip[] animationClips { get; set; } = new AnimationClip[0];
+	}
+
+	public struct AnimatorStateInfo
+	{
+		internal string name;
+
+		public float normalizedTime => 1f;
+		public float length => 0f;
+
+		public bool IsName(string name) => this.name == name || "Base Layer." + this.name == name;
+	}
+
+	public class Animator : Behaviour
+	{
+		readonly Dictionary<string, int> integers = new Dictionary<string, int>();
+		readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+		string state = "";
+
+		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { name = state };
+
+		public void Play(string stateName) { state = stateName; }
+		public void Play(string stateName, int layer) { state = stateName; }
+		public void Play(string stateName, int layer, float normalizedTime) { state = stateName; }
+		public void CrossFade(string stateName, float normalizedTransitionDuration) { state = stateName; }
+		public void CrossFade(string stateName, float normalizedTransitionDuration, int layer) { state = stateName; }
+
+		public void SetTrigger(string name) { }
+		public void SetBool(string name, bool value) { bools[name] = value; }
+		public void SetInteger(string name, int value) { integers[name] = value; }
+		public int GetInteger(string name) => integers.TryGetValue(name, out var value) ? value : 0;
+	}
+
+	public class AnimationEvent
+	{
+		public float time { get; set; }
+		public string functionName { get; set; }
+		public string stringParameter { get; set; }
+	}
+
+	public class AnimationClip : Object
+	{
+		readonly List<AnimationEvent> eventList = new List<AnimationEvent>();
+
+		public float length { get; set; }
+		public AnimationEvent[] events => eventList.ToArray();
+
+		public void AddEvent(AnimationEvent evt) { eventList.Add(evt); }
+	}
+
+	public class Animation : Behaviour
+	{
+	}
+
+	// A curve through its keys, evaluated by straight lines between them.
+	[System.Serializable]
+	public class AnimationCurve
+	{
+		float[] times;
+		float[] values;
+
+		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
+		{
+			return new AnimationCurve { times = new[] { timeStart, timeEnd }, values = new[] { valueStart, valueEnd } };
+		}
+
+		public float Evaluate(float time)
+		{
+			if (times == null)
+				return 0f;
+			if (time <= times[0])
+				return values[0];
+			for (int i = 1; i < times.Length; i++)
+				if (time < times[i])
+					return Mathf.Lerp(values[i - 1], values[i], (time - times[i - 1]) / (times[i] - times[i - 1]));
+			return values[values.Length - 1];
+		}
+	}
+}
