@@ -1,0 +1,459 @@
+// Stand-in for the Unity player loop (Unity engine, headless): frames, lifecycle calls by reflection, coroutines,
+// Destroy at frame end, scenes from a table, and blank objects for unset serialized references.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+
+namespace UnityEngine
+{
+	public static class EngineLoop
+	{
+		// scene name -> the scene's root component type (filled by the player)
+		public static Dictionary<string, Type> SceneTable = new Dictionary<string, Type>();
+		// how deep unset serialized references get blank objects
+		const int WireDepth = 2;
+
+		internal static readonly List<GameObject> objects = new List<GameObject>();
+		internal static readonly List<Transform> roots = new List<Transform>();
+		static readonly List<Component> pendingStart = new List<Component>();
+		static readonly List<Coroutine> coroutines = new List<Coroutine>();
+		static readonly List<(Object obj, float time)> pendingDestroy = new List<(Object, float)>();
+		static readonly List<(string name, SceneManagement.LoadSceneMode mode, AsyncOperation op)> pendingLoads = new List<(string, SceneManagement.LoadSceneMode, AsyncOperation)>();
+		static readonly List<Invocation> invokes = new List<Invocation>();
+		static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
+		static readonly object NextFrame = new object(), EndOfFrame = new object(), Timed = new object();
+		static bool inEndOfFrame;
+
+		class Invocation { public MonoBehaviour owner; public string method; public float time, repeat; }
+
+		public static void Step()
+		{
+			Time.Advance();
+			foreach (var load in pendingLoads.ToArray())
+			{
+				if (!load.op.allowSceneActivation) { load.op.progressValue = 0.9f; continue; }
+				pendingLoads.Remove(load);
+				LoadScene(load.name, load.mode);
+				load.op.Complete();
+			}
+			RunStarts();
+			foreach (var co in coroutines.ToArray()) Advance(co);
+			foreach (var inv in invokes.ToArray())
+			{
+				if (!inv.owner || !inv.owner.gameObject.activeInHierarchy) { if (!inv.owner) invokes.Remove(inv); continue; }
+				if (Time.time + 1e-4f < inv.time) continue;
+				if (inv.repeat > 0f) inv.time += inv.repeat; else invokes.Remove(inv);
+				Call(inv.owner, inv.method);
+			}
+			Broadcast("Update");
+			Broadcast("LateUpdate");
+			inEndOfFrame = true;
+			try { foreach (var co in coroutines.ToArray()) if (co.wait == EndOfFrame) Advance(co); }
+			finally { inEndOfFrame = false; }
+			coroutines.RemoveAll(c => c.done);
+			foreach (var d in pendingDestroy.ToArray())
+			{
+				if (Time.time + 1e-4f < d.time) continue;
+				pendingDestroy.Remove(d);
+				DestroyNow(d.obj);
+			}
+		}
+
+		public static void Run(int frames)
+		{
+			for (int i = 0; i < frames; i++) Step();
+		}
+
+		public static bool RunUntil(Func<bool> done, int maxFrames)
+		{
+			for (int i = 0; i < maxFrames; i++)
+			{
+				if (done()) return true;
+				Step();
+			}
+			return done();
+		}
+
+		// destroys every object and coroutine; the scene table stays; time back to zero
+		public static void Reset()
+		{
+			foreach (var root in roots.ToArray()) DestroyNow(root.gameObject);
+			objects.Clear();
+			roots.Clear();
+			pendingStart.Clear();
+			coroutines.Clear();
+			pendingDestroy.Clear();
+			pendingLoads.Clear();
+			invokes.Clear();
+			SceneManagement.SceneManager.activeSceneName = "";
+			Time.Reset();
+		}
+
+		internal static void Register(GameObject go)
+		{
+			objects.Add(go);
+			roots.Add(go.transform);
+		}
+		internal static GameObject[] AllObjects() => objects.Where(g => !g.destroyed).ToArray();
+
+		// ---- lifecycle ----
+
+		internal static MethodInfo FindMethod(Type type, string name, int parameters)
+		{
+			var key = (type, name, parameters);
+			if (methods.TryGetValue(key, out var m)) return m;
+			for (var t = type; t != null && t != typeof(object) && m == null; t = t.BaseType)
+				m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+					.FirstOrDefault(x => x.Name == name && x.GetParameters().Length == parameters && !x.IsGenericMethodDefinition);
+			return methods[key] = m;
+		}
+
+		internal static object Call(Object target, string name)
+		{
+			var m = FindMethod(target.GetType(), name, 0);
+			if (m == null) return null;
+			try { return m.Invoke(target, null); }
+			catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); return null; }
+		}
+
+		internal static bool Message(Component c, string name, object value)
+		{
+			var m = FindMethod(c.GetType(), name, 1) ?? FindMethod(c.GetType(), name, 0);
+			if (m == null || (c is Behaviour b && !b.enabled)) return m != null;
+			try { m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { value }); }
+			catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
+			return true;
+		}
+
+		internal static void ScheduleStart(Component c)
+		{
+			if (!c.started && !pendingStart.Contains(c)) pendingStart.Add(c);
+		}
+
+		static void RunStarts()
+		{
+			var list = pendingStart.ToArray();
+			pendingStart.Clear();
+			foreach (var c in list)
+			{
+				if (c.started || !c || !c.gameObject.activeInHierarchy || (c is Behaviour b && !b.enabled)) continue;
+				c.started = true;
+				var r = Call(c, "Start");
+				if (r is IEnumerator routine && c is MonoBehaviour mb && mb) StartCoroutine(mb, routine, "Start");
+			}
+		}
+
+		static void Broadcast(string name)
+		{
+			foreach (var go in objects.ToArray())
+			{
+				if (go.destroyed || !go.activeInHierarchy) continue;
+				foreach (var c in go.components.ToArray())
+					if (c is Behaviour b && b.started && b.isEnabled && !b.destroyed && go.activeInHierarchy && FindMethod(c.GetType(), name, 0) != null)
+						Call(c, name);
+			}
+		}
+
+		// which objects of a subtree are active in the hierarchy, before a change
+		internal static List<(GameObject go, bool active)> ActivityOf(GameObject go) =>
+			go.Descend(true).Select(g => (g, g.activeInHierarchy)).ToList();
+
+		internal static void ApplyActivity(List<(GameObject go, bool active)> before)
+		{
+			foreach (var (go, was) in before)
+			{
+				bool now = go.activeInHierarchy;
+				if (now == was || go.destroyed) continue;
+				foreach (var c in go.components.ToArray())
+				{
+					if (now) Activate(c);
+					else if (c.awoken && c is Behaviour b && b.isEnabled)
+					{
+						Call(c, "OnDisable");
+						if (c is MonoBehaviour mb) StopCoroutines(mb, co => true);
+					}
+				}
+			}
+		}
+
+		static void Activate(Component c)
+		{
+			if (c.destroyed || !c.gameObject.activeInHierarchy) return;
+			if (!c.awoken) { c.awoken = true; Call(c, "Awake"); }
+			if (c.destroyed || !c.gameObject.activeInHierarchy) return;
+			if (c is Behaviour b && b.isEnabled) { Call(c, "OnEnable"); ScheduleStart(c); }
+		}
+
+		internal static Component AddComponent(GameObject go, Type type, int depth)
+		{
+			if (!go) throw new MissingReferenceException("The object of type 'GameObject' has been destroyed but you are still trying to access it.");
+			if (type == typeof(Transform)) return go.transform;
+			if (type == typeof(RectTransform)) return ToRect(go);
+			foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
+				foreach (var t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+					if (t != null && go.components.All(c => !t.IsInstanceOfType(c)))
+						AddComponent(go, t, depth);
+			var comp = (Component)Activator.CreateInstance(type, true);
+			comp.go = go;
+			go.components.Add(comp);
+			Wire(comp, go.transform, depth);
+			Activate(comp);
+			return comp;
+		}
+
+		static RectTransform ToRect(GameObject go)
+		{
+			if (go.transform is RectTransform r) return r;
+			var old = go.transform;
+			var rt = new RectTransform { go = go, parentT = old.parentT, localPos = old.localPos, localRot = old.localRot, localScl = old.localScl };
+			var list = old.parentT != null ? old.parentT.children : roots;
+			int i = list.IndexOf(old);
+			if (i >= 0) list[i] = rt;
+			foreach (var c in old.children) { c.parentT = rt; rt.children.Add(c); }
+			go.components[0] = rt;
+			old.destroyed = true;
+			return rt;
+		}
+
+		// ---- serialized references: blanks for what the scene file would have wired ----
+
+		static bool Serialized(FieldInfo f) =>
+			!f.IsStatic && !f.IsInitOnly && !f.IsLiteral && !f.IsDefined(typeof(NonSerializedAttribute)) &&
+			(f.IsPublic || f.IsDefined(typeof(SerializeField)));
+
+		internal static void Wire(object target, Transform place, int depth)
+		{
+			if (depth >= WireDepth) return;
+			for (var t = target.GetType(); t != null && t.Assembly != typeof(Object).Assembly && t != typeof(object); t = t.BaseType)
+				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (!Serialized(f) || f.IsDefined(typeof(HideInInspector)) || f.GetValue(target) != null) continue;
+					var blank = Blank(f.FieldType, f.Name, place, depth);
+					if (blank != null) f.SetValue(target, blank);
+				}
+		}
+
+		static object Blank(Type ft, string name, Transform place, int depth)
+		{
+			if (ft == typeof(string)) return "";
+			if (ft.IsArray)
+				return Storable(ft.GetElementType()) ? Array.CreateInstance(ft.GetElementType(), 0) : null;
+			if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
+				return Storable(ft.GetGenericArguments()[0]) ? Activator.CreateInstance(ft) : null;
+			if (ft.IsAbstract || ft.IsInterface || ft == typeof(Object) || ft == typeof(Component) || ft == typeof(Behaviour) || ft == typeof(MonoBehaviour))
+				return null;
+			if (ft == typeof(GameObject))
+			{
+				var g = NewChild(place, name);
+				g.placeholder = true;
+				return g;
+			}
+			if (typeof(Component).IsAssignableFrom(ft))
+			{
+				var g = NewChild(place, name);
+				return ft == typeof(Transform) ? g.transform : AddComponent(g, ft, depth + 1);
+			}
+			if (typeof(ScriptableObject).IsAssignableFrom(ft))
+			{
+				var so = ScriptableObject.CreateInstance(ft);
+				so.name = name;
+				Wire(so, place, depth + 1);
+				return so;
+			}
+			if (typeof(Object).IsAssignableFrom(ft)) return NewAsset(ft, name);
+			if (ft.IsClass && ft.IsDefined(typeof(SerializableAttribute)) && !typeof(Delegate).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
+			{
+				var v = Activator.CreateInstance(ft);
+				Wire(v, place, depth + 1);
+				return v;
+			}
+			return null;
+		}
+
+		static bool Storable(Type t) => !typeof(Delegate).IsAssignableFrom(t) && !t.IsInterface && !(t.IsGenericType && t.GetGenericTypeDefinition() != typeof(List<>));
+
+		static GameObject NewChild(Transform place, string name)
+		{
+			var g = new GameObject(name, place.gameObject.isAsset, place is RectTransform);
+			g.transform.SetParent(place, false);
+			return g;
+		}
+
+		// a blank asset (Sprite, Texture, AudioClip...) named after its path or field
+		internal static Object NewAsset(Type type, string name)
+		{
+			Object o;
+			if (type == typeof(GameObject)) { var g = new GameObject(name, true); g.placeholder = true; return g; }
+			if (typeof(ScriptableObject).IsAssignableFrom(type)) o = ScriptableObject.CreateInstance(type);
+			else if (type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+				o = (Object)Activator.CreateInstance(type, true);
+			else o = (Object)RuntimeHelpers.GetUninitializedObject(type);
+			o.name = name;
+			return o;
+		}
+
+		// ---- coroutines ----
+
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		{
+			if (routine == null) throw new NullReferenceException("routine is null");
+			if (!owner || !owner.gameObject.activeInHierarchy)
+			{
+				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner?.name + "' is inactive!");
+				return null;
+			}
+			var co = new Coroutine { owner = owner, Routine = routine, MethodName = methodName };
+			co.stack.Push(routine);
+			coroutines.Add(co);
+			Advance(co);
+			return co;
+		}
+
+		internal static void StopCoroutines(MonoBehaviour owner, Func<Coroutine, bool> which)
+		{
+			foreach (var co in coroutines)
+				if (co.owner == (object)owner && !co.done && which(co)) co.done = true;
+		}
+
+		static bool Ready(Coroutine co)
+		{
+			var w = co.wait;
+			if (w == null) return true;
+			if (w == NextFrame) return Time.frameCount >= co.resumeFrame;
+			if (w == EndOfFrame) return inEndOfFrame && Time.frameCount >= co.resumeFrame;
+			if (w == Timed) return Time.frameCount >= co.resumeFrame && (co.resumeRealtime ? Time.unscaledTime : Time.time) + 1e-4f >= co.resumeTime;
+			if (w is Coroutine c) return c.done;
+			if (w is AsyncOperation op) return op.isDone;
+			return true;
+		}
+
+		static void Advance(Coroutine co)
+		{
+			while (!co.done)
+			{
+				if (co.owner.destroyed || !co.owner.gameObject.activeInHierarchy) { co.done = true; return; }
+				if (!Ready(co)) return;
+				co.wait = null;
+				var top = co.stack.Peek();
+				bool more;
+				try { more = top.MoveNext(); }
+				catch (Exception e) { Debug.LogException(e); co.done = true; return; }
+				if (co.done) return;
+				if (!more)
+				{
+					co.stack.Pop();
+					if (co.stack.Count == 0) co.done = true;
+					continue;
+				}
+				switch (top.Current)
+				{
+					case IEnumerator nested: co.stack.Push(nested); break;
+					case Coroutine other: co.wait = other; break;
+					case WaitForSeconds s: co.wait = Timed; co.resumeTime = Time.time + s.seconds; co.resumeRealtime = false; co.resumeFrame = Time.frameCount + 1; break;
+					case WaitForEndOfFrame _: co.wait = EndOfFrame; co.resumeFrame = Time.frameCount + (inEndOfFrame ? 1 : 0); break;
+					case AsyncOperation op: co.wait = op; break;
+					default: co.wait = NextFrame; co.resumeFrame = Time.frameCount + 1; break;
+				}
+			}
+		}
+
+		// ---- Invoke ----
+
+		internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat) =>
+			invokes.Add(new Invocation { owner = owner, method = method, time = Time.time + time, repeat = repeat });
+		internal static void CancelInvoke(MonoBehaviour owner, string method) =>
+			invokes.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
+		internal static bool IsInvoking(MonoBehaviour owner, string method) =>
+			invokes.Any(i => i.owner == (object)owner && (method == null || i.method == method));
+
+		// ---- Destroy ----
+
+		internal static void ScheduleDestroy(Object obj, float time)
+		{
+			if (!pendingDestroy.Any(d => d.obj == (object)obj)) pendingDestroy.Add((obj, time));
+		}
+
+		internal static void DestroyNow(Object obj)
+		{
+			if (!obj) return;
+			switch (obj)
+			{
+				case GameObject go: DestroyTree(go); break;
+				case Transform t: Debug.LogError("Destroying the transform component is not permitted. Destroy the GameObject instead."); break;
+				case Component c: DestroyComponent(c); break;
+				default: Call(obj, "OnDestroy"); obj.destroyed = true; break;
+			}
+		}
+
+		static void DestroyTree(GameObject go)
+		{
+			var all = go.Descend(true).ToList();
+			foreach (var g in all)
+				if (g.activeInHierarchy)
+					foreach (var c in g.components.ToArray())
+						if (c.awoken && c is Behaviour b && b.isEnabled && !c.destroyed) Call(c, "OnDisable");
+			foreach (var g in all)
+				foreach (var c in g.components.ToArray())
+					if (c.awoken && !c.destroyed) Call(c, "OnDestroy");
+			var t = go.transform;
+			if (t.parentT != null) t.parentT.children.Remove(t);
+			else roots.Remove(t);
+			foreach (var g in all)
+			{
+				g.destroyed = true;
+				foreach (var c in g.components) c.destroyed = true;
+				objects.Remove(g);
+			}
+		}
+
+		static void DestroyComponent(Component c)
+		{
+			if (c.awoken && c is Behaviour b && b.isEnabled && c.gameObject.activeInHierarchy) Call(c, "OnDisable");
+			if (c.awoken) Call(c, "OnDestroy");
+			c.destroyed = true;
+			c.gameObject.components.Remove(c);
+		}
+
+		// ---- scenes ----
+
+		internal static void LoadScene(string name, SceneManagement.LoadSceneMode mode)
+		{
+			if (!SceneTable.TryGetValue(name, out var rootType))
+			{
+				Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings or the AssetBundle has not been loaded.");
+				return;
+			}
+			if (mode == SceneManagement.LoadSceneMode.Single)
+			{
+				foreach (var root in roots.ToArray())
+					if (!root.gameObject.dontDestroyOnLoad) DestroyNow(root.gameObject);
+				SceneManagement.SceneManager.activeSceneName = name;
+				Time.levelLoadTime = Time.time;
+			}
+			var go = new GameObject(name);
+			AddComponent(go, rootType, 0);
+			SceneManagement.SceneManager.Loaded(name, mode);
+		}
+
+		internal static AsyncOperation LoadSceneAsync(string name, SceneManagement.LoadSceneMode mode)
+		{
+			var op = new AsyncOperation();
+			pendingLoads.Add((name, mode, op));
+			return op;
+		}
+	}
+
+	public class MissingReferenceException : Exception
+	{
+		public MissingReferenceException() { }
+		public MissingReferenceException(string message) : base(message) { }
+	}
+	public class UnityException : Exception
+	{
+		public UnityException() { }
+		public UnityException(string message) : base(message) { }
+	}
+}

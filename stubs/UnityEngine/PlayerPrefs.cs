@@ -1,0 +1,41 @@
+// Stand-in for UnityEngine.PlayerPrefs (Unity engine): key/values kept in a file under Application.persistentDataPath.
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Text.Json;
+
+namespace UnityEngine
+{
+	public static class PlayerPrefs
+	{
+		static Dictionary<string, string> values;
+		static string FilePath => Path.Combine(Application.persistentDataPath, "PlayerPrefs.json");
+
+		static Dictionary<string, string> Values
+		{
+			get
+			{
+				if (values != null) return values;
+				values = File.Exists(FilePath) ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(FilePath)) : new Dictionary<string, string>();
+				return values;
+			}
+		}
+		internal static void Reload() => values = null;
+		// written at once: a headless run has no quit hook to save on
+		static void Put(string key, string value) { Values[key] = value; Save(); }
+
+		public static void SetString(string key, string value) => Put(key, "s" + value);
+		public static void SetInt(string key, int value) => Put(key, "i" + value.ToString(CultureInfo.InvariantCulture));
+		public static void SetFloat(string key, float value) => Put(key, "f" + value.ToString("R", CultureInfo.InvariantCulture));
+		public static string GetString(string key) => GetString(key, "");
+		public static string GetString(string key, string defaultValue) => Values.TryGetValue(key, out var v) && v[0] == 's' ? v.Substring(1) : defaultValue;
+		public static int GetInt(string key) => GetInt(key, 0);
+		public static int GetInt(string key, int defaultValue) => Values.TryGetValue(key, out var v) && v[0] == 'i' ? int.Parse(v.Substring(1), CultureInfo.InvariantCulture) : defaultValue;
+		public static float GetFloat(string key) => GetFloat(key, 0f);
+		public static float GetFloat(string key, float defaultValue) => Values.TryGetValue(key, out var v) && v[0] == 'f' ? float.Parse(v.Substring(1), CultureInfo.InvariantCulture) : defaultValue;
+		public static bool HasKey(string key) => Values.ContainsKey(key);
+		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
+		public static void DeleteAll() { Values.Clear(); Save(); }
+		public static void Save() => File.WriteAllText(FilePath, JsonSerializer.Serialize(Values));
+	}
+}

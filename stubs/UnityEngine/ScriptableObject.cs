@@ -1,0 +1,20 @@
+// Stand-in for UnityEngine.ScriptableObject (Unity engine): data assets made by CreateInstance.
+using System;
+
+namespace UnityEngine
+{
+	public class ScriptableObject : Object
+	{
+		public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
+		public static ScriptableObject CreateInstance(string className) => CreateInstance(Type.GetType(className));
+		public static ScriptableObject CreateInstance(Type type)
+		{
+			var so = (ScriptableObject)Activator.CreateInstance(type, true);
+			so.name = "";
+			EngineLoop.Call(so, "Awake");
+			EngineLoop.Call(so, "OnEnable");
+			return so;
+		}
+		public void SetDirty() { }
+	}
+}
