@@ -1,4 +1,3 @@
-using Alvenia.Json;
 using System.Collections.Generic;
 using UnityEngine;
 

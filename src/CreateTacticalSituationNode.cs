@@ -1,6 +1,4 @@
-using Alvenia.Json;
 using System;
-using Velmevio.DateTimeUtils;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Alvenia.Json;
 using System.Collections.Generic;
 using UnityEngine.Events;
 using UnityEngine.UI;

@@ -1,5 +1,3 @@
-using Alvenia.Json;
-using Velmevio;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;

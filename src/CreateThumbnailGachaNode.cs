@@ -1,6 +1,4 @@
-using Alvenia.Json;
 using Torrenia.Fc;
-using Velmevio;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;

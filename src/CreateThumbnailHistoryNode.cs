@@ -1,5 +1,3 @@
-using Alvenia.Json;
-using Velmevio;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

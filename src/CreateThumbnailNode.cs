@@ -5,8 +5,6 @@ using UnityEngine.UI;
 using UnityEngine.Events;
 
 using Lib;
-using LannevoUtils;
-using WizLib;
 
 /// <summary>
 /// Base thumbnail view; subclasses change which marks show by overriding drawType,

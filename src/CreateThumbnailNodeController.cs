@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine.Events;
 
 using Lib;
-using WizLib;
 using User.CardModel;
 
 /// <summary>

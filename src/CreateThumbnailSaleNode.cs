@@ -3,8 +3,6 @@ using UnityEngine.UI;
 using UnityEngine.Events;
 
 using Lib;
-using LannevoUtils;
-using WizLib;
 
 /// <summary>
 /// Thumbnail in the sale list, where cards in use or locked are protected so taps go to the

@@ -4,8 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 
 using Lib;
-using LannevoUtils;
-using WizLib;
 
 /// <summary>
 /// Scenario character thumbnail that uses its own diary frames and shows the unknown art until the

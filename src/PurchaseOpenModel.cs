@@ -8,8 +8,6 @@
  */
 using System.Collections.Generic;
 using UnityEngine;
-using CodeStage.AntiCheat.ObscuredTypes;
-using Star;
 
 /// <summary>
 /// 課金商品リストモデル

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Prebase;
 
 /// <summary>
 /// Lists the quests that have stories, and hides or shows the empty-list notice once the list is

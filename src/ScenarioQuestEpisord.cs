@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Prebase;
 
 /// <summary>
 /// Lists one quest's stages and starts the chosen story after its voice data has downloaded.

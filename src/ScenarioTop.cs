@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Prebase;
 
 /// <summary>
 /// Entry menu that opens the character, event and quest story lists.

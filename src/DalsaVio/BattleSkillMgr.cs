@@ -6,7 +6,7 @@ namespace DalsaVio {
     /// <summary>
     /// 起動後、常にシングルトン参照できて、かつ、いつでも破棄できる形にしておく
     /// </summary>
-    public class BattleSkillMgr : SingletonMonoBehaviour<BattleSkillMgr> {
+    public partial class BattleSkillMgr : SingletonMonoBehaviour<BattleSkillMgr> {
         private Dictionary<int, SkillMasterModel> _skillMaster;
 
         public BattleSkillMgr() {}

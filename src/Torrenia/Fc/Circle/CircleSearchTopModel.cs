@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using dimo.shared.Enum;
-using itibot;
 using UnityEngine;
 using UniRx;
 

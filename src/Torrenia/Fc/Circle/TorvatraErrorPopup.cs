@@ -1,10 +1,8 @@
 using System.Collections;
 using UnityEngine;
 
-using Cute;
 using UnityEngine.UI;
 
-using SQLite4Unity3d;
 using System.Collections.Generic;
 
 namespace Torrenia.Fc.Circle

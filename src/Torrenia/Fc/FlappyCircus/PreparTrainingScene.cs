@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Extensions;
 using UnityEngine;
 using UniRx;
-using Kayac;
 
 
 namespace Torrenia.Fc.FlappyCircus

@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using UniRx;
 using UnityEngine.EventSystems;
 using UniRx.Triggers;
-using Kayac;
 using Extensions;
 using Torrenia.Fc.FlappyCircus;
 

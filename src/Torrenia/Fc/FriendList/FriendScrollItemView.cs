@@ -12,7 +12,6 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 using UniRx;
 using Extensions;
-using TMPro;
 using Modules.UI.VirtualScroll;
 using Torrenia.Fc.Test.Thumbnail;
 using System;

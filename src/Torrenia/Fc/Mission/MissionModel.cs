@@ -1,7 +1,6 @@
 using Torrenia.Fc.Api;
 using Torrenia.Fc.Gacha;
 using Extensions;
-using SimpleJSON;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Star;
 using Torrenia.Fc.QuestSelection;
 
 using Torrenia.Fc.ApiRequest;

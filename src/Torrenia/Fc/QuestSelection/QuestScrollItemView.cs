@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UniRx;
-using UniRx.Async;
 using UnityEngine.EventSystems;
 using UnityEngine.Events;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 using UniRx;
-using UniRx.Async;
 using UnityEngine.EventSystems;
 using UnityEngine.Events;
 using Extensions;

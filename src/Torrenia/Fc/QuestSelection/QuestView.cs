@@ -4,7 +4,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UniRx;
-using UniRx.Async;
 using UnityEngine.EventSystems;
 using UnityEngine.Events;
 using Extensions;

@@ -8,7 +8,6 @@
  */
 using System.Collections.Generic;
 using System.Linq;
-using Star;
 
 namespace Torrenia.Fc.QuestSelection
 {

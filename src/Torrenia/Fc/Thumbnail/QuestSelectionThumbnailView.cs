@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.Events;
 using UniRx;
-using UniRx.Async;
 
 namespace Torrenia.Fc.Thumbnail{
 	/// <summary>
