@@ -286,7 +286,7 @@ namespace UnityEngine
 		internal static Object NewAsset(Type type, string name)
 		{
 			Object o;
-			if (type == typeof(GameObject)) { var g = new GameObject(name, true); g.placeholder = true; return g; }
+			if (type == typeof(GameObject)) { var g = new GameObject(name, true, true); g.placeholder = true; return g; }
 			if (typeof(ScriptableObject).IsAssignableFrom(type)) o = ScriptableObject.CreateInstance(type);
 			else if (type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
 				o = (Object)Activator.CreateInstance(type, true);
