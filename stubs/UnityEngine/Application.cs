@@ -38,6 +38,7 @@ namespace UnityEngine
 		public static bool isPlaying => true;
 		public static bool isMobilePlatform => false;
 		public static bool isFocused => true;
+		public static bool isShowingSplashScreen => false;
 		public static string version { get; set; } = "1.0.0";
 		public static string unityVersion => "2018.4.0f1";
 		public static string identifier => "com.example.game";
@@ -53,6 +54,8 @@ namespace UnityEngine
 		public static void Quit() { isQuitting = true; quitting?.Invoke(); }
 		public static void Quit(int exitCode) => Quit();
 		public static void OpenURL(string url) => Debug.Log("OpenURL " + url);
+		// no browser page hosts the player
+		public static void ExternalCall(string functionName, params object[] args) { }
 
 		internal static void Report(string condition, string stackTrace, LogType type)
 		{

@@ -345,8 +345,12 @@ namespace UnityEngine
 				if (!more)
 				{
 					co.stack.Pop();
-					if (co.stack.Count == 0) co.done = true;
-					continue;
+					if (co.stack.Count > 0) continue;
+					co.done = true;
+					// as Unity: a coroutine waiting on this one goes on in the same frame
+					foreach (var waiting in coroutines.ToArray())
+						if (waiting.wait == co) Advance(waiting);
+					return;
 				}
 				switch (top.Current)
 				{
