@@ -489,7 +489,7 @@ public class GachaDetailListDetailModel : Model
         }
     }
     
-    public UniRx.IObservable<GachaInfoModel> OnClickOpenRestrictedImageAsObservable()
+    public IObservable<GachaInfoModel> OnClickOpenRestrictedImageAsObservable()
     {
         // The subject is created on the first call. Later calls return the same stream, so every
         // subscriber sees every click.

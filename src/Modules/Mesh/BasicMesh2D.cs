@@ -7,6 +7,7 @@
  * setters rebuild only when asked. Every length passes through CalcScale, so world-space mode
  * turns pixel sizes into units.
  */
+using System;
 using UniRx;
 using UnityEngine;
 

@@ -27,7 +27,7 @@ namespace TORVATRA.Unity {
     /// </summary>
     private static readonly UniRx.Diagnostics.Logger _logger = new UniRx.Diagnostics.Logger(NAME);
 
-    public static UniRx.IObservable<LogEntry> logStream {
+    public static IObservable<LogEntry> logStream {
       get {
         // Listener carries entries from every UniRx logger, and each get builds a new filtered
         // observable over it.

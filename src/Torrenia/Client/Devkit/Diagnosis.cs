@@ -36,7 +36,7 @@ namespace Torrenia.Client.Devkit
     public static class ApplicationLogCallback
     {
         private static readonly Subject<UnityGlobalLog> publisher = new Subject<UnityGlobalLog>();
-        public static UniRx.IObservable<UnityGlobalLog> Listener => publisher.AsObservable();
+        public static IObservable<UnityGlobalLog> Listener => publisher.AsObservable();
 
         static ApplicationLogCallback()
         {

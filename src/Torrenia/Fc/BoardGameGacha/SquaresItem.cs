@@ -139,7 +139,7 @@ namespace Torrenia.Fc.BoardGameGacha
         /// Loads the sheet and the goal sprite from one bundle in order, then releases the bundle
         /// after both are read.
         /// </summary>
-        UniRx.IObservable<UniRx.Unit> LoadSheetInfo()
+        System.IObservable<UniRx.Unit> LoadSheetInfo()
         {
             var assetUrl = gachaModel.BoardGameInfo.SheetInfo.SheetAssetUrl;
             return AssetBundleLoader.Load<BoardGameSheet>(assetUrl, "BoardSheet")

@@ -6,6 +6,7 @@
  * Thumbnail clicks reach openDetailWindow and are forwarded to whoever subscribed to
  * OnOpenDetailWindowAsObservable.
  */
+using System;
 using System.Linq;
 using System.Collections;
 using System.Collections.Generic;

@@ -3,6 +3,7 @@
  * each click is forwarded to the model. UpdateContents stores the row data, but nothing is drawn
  * until changeEndFlg has been called. After that, every new row is drawn right away.
  */
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

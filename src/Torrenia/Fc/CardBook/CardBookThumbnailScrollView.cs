@@ -3,6 +3,7 @@
  * updates the empty-state text and reloads the rows, and each created row is given the model.
  * changeFlg then lets every existing row draw.
  */
+using System;
 using UnityEngine;
 using UnityEngine.UI;
 using UniRx;

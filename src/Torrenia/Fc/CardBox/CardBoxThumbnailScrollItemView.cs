@@ -4,6 +4,7 @@
  * UpdateContents and the Reload calls redraw the row, but nothing is drawn until changeEndFlg has
  * been called.
  */
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using Torrenia.Fc.Test.Thumbnail;

@@ -3,6 +3,7 @@
  * and rebuilds when the model reports a sort update. Initialize must be called before Contents is
  * read, because Contents goes through _model.
  */
+using System;
 using Torrenia.Fc.Test.Thumbnail;
 using Extensions;
 using JsonFx.Json;

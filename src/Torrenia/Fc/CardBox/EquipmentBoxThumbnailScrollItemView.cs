@@ -6,6 +6,7 @@
  * in order and hides unused slots. setModel must run before any thumbnail is tapped, because both
  * handlers call into _model.
  */
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using Torrenia.Fc.Test.Thumbnail;

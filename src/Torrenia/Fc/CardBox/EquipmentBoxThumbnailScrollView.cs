@@ -5,6 +5,7 @@
  * then builds the rows with SetupContents. The empty-list text follows whether Contents is empty.
  * Reload and changeFlg pass a refresh or the draw flag on to every item view.
  */
+using System;
 using Torrenia.Fc.Test.Card.CardSort;
 using Torrenia.Fc.Test.Thumbnail;
 using Extensions;

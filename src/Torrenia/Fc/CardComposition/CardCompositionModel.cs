@@ -1,3 +1,4 @@
+using System;
 using UniRx;
 using Torrenia.Fc.Test.Thumbnail;
 using Torrenia.Fc.Test.Card;

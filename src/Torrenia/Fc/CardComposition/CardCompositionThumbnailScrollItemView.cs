@@ -5,6 +5,7 @@
  * sets the end flag. After that, every data change redraws the row at once, and slots beyond the
  * row's entry count are hidden.
  */
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using Torrenia.Fc.CardComposition;

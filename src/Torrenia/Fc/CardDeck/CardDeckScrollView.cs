@@ -34,7 +34,7 @@ namespace Torrenia.Fc.CardDeck
         /// <summary>
         /// 初期化
         /// </summary>
-        public UniRx.IObservable<Unit> Initialize(CardDeckSelectModel model)
+        public IObservable<Unit> Initialize(CardDeckSelectModel model)
         {
 
             _model = model;

@@ -6,6 +6,7 @@
  * openThumbnailDetail and selectThumbnail, which push to subjects that listeners get from the
  * matching On...AsObservable methods.
  */
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using UniRx;

@@ -3,6 +3,7 @@
  * parent in parentList. Each UpdateContents call fills the first slots with the row's items and
  * hides the rest.
  */
+using System;
 using UnityEngine;
 using System.Collections;
 using UniRx;

@@ -3,6 +3,7 @@
  * groups of five. Initialize hands the model to every item as it is created and sets up the rows.
  * Later opens swap the model with SetModel and refresh.
  */
+using System;
 using Modules.UI.VirtualScroll;
 using UniRx;
 

@@ -51,7 +51,7 @@ namespace Torrenia.Fc.CardSale
 
         #region Public Methods
 
-        public override UniRx.IObservable<Unit> Initialize()
+        public override System.IObservable<Unit> Initialize()
         {
             return Observable.FromCoroutine(() => createThumbnailViewList());
         }

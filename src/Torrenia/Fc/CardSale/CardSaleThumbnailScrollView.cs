@@ -55,7 +55,7 @@ namespace Torrenia.Fc.CardSale
                 itemView.ChangeFlg();
             }
         }
-        public UniRx.IObservable<Unit> Initialize(CardSaleModel model)
+        public IObservable<Unit> Initialize(CardSaleModel model)
         {
             _model = model;
             // Each sort update toggles the empty-list text and refreshes the rows; the

@@ -3,6 +3,7 @@
  * the shape of each entry in the JSON array, and its infoList collects those entries as
  * CommandInfo records. CommandPopup reads and updates those records.
  */
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UniRx;

@@ -240,7 +240,7 @@ namespace Torrenia.Fc.Equipment
                 _onOpenThumbnailDetail.OnNext(info);
             }
         }
-        public UniRx.IObservable<ThumbnailBaseInfo> OnOpenThumbnailDetailAsObservable()
+        public IObservable<ThumbnailBaseInfo> OnOpenThumbnailDetailAsObservable()
         {
             return (this._onOpenThumbnailDetail ?? (this._onOpenThumbnailDetail = new Subject<ThumbnailBaseInfo>()));
         }
@@ -255,7 +255,7 @@ namespace Torrenia.Fc.Equipment
                 _onClickThumbnail.OnNext(info);
             }
         }
-        public UniRx.IObservable<ThumbnailBaseInfo> OnClickThumbnailAsObservable()
+        public IObservable<ThumbnailBaseInfo> OnClickThumbnailAsObservable()
         {
             return (this._onClickThumbnail ?? (this._onClickThumbnail = new Subject<ThumbnailBaseInfo>()));
         }

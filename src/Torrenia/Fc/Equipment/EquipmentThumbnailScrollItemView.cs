@@ -6,6 +6,7 @@
  * sets isEndAnim: a row that gets contents earlier keeps them and shows them on the next ChangeFlg
  * or Reload. setModel must run before any thumbnail is clicked.
  */
+using System;
 using Modules.UI;
 using System.Collections;
 using System.Collections.Generic;

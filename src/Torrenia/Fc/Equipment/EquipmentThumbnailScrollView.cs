@@ -5,6 +5,7 @@
  * handed the model as it is created. Initialize then returns SetupContents for the caller to
  * subscribe to. Reload and ChangeFlg forward to every current row item.
  */
+using System;
 using UniRx;
 using UnityEngine;
 using UnityEngine.UI;

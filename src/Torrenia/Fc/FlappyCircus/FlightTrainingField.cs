@@ -1,5 +1,6 @@
 namespace Torrenia.Fc.FlappyCircus
 {
+    using System;
     using System.Linq;
     using Extensions;
     using UniRx;

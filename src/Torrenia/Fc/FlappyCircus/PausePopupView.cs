@@ -64,7 +64,7 @@ namespace Torrenia.Fc.FlappyCircus
 			this.gameObject.SetActive (false);
 		}
 
-		public UniRx.IObservable<Unit> Open()
+		public IObservable<Unit> Open()
 		{
 			// Only pause and block touches on a real open; a reopen after a cancelled retire keeps
 			// the existing pause.
@@ -78,7 +78,7 @@ namespace Torrenia.Fc.FlappyCircus
 			return this.effectController.Play ("Open");
 		}
 
-		public UniRx.IObservable<Unit> Close()
+		public IObservable<Unit> Close()
 		{
 			return this.effectController.Play("Close")
 				.Do(_ => {

@@ -59,7 +59,7 @@ namespace Torrenia.Fc.FlappyCircus
 		/// Fills the card, equipment and bonus lists and the ticket values from one request;
 		/// BuildSelectionTargets needs all of them first.
 		/// </summary>
-		public UniRx.IObservable<Unit> FetchCardData()
+		public IObservable<Unit> FetchCardData()
 		{
 			ApiResult result = null;
 			var param = new Dictionary<string, object>()
@@ -256,7 +256,7 @@ namespace Torrenia.Fc.FlappyCircus
 			this.SelectionTargets = tempList.OrderByDescending(x => x.TotalStatusValue).ToArray();
 		}
 
-		public UniRx.IObservable<CardUnitStatus> OnSelectionCharacterObservable()
+		public IObservable<CardUnitStatus> OnSelectionCharacterObservable()
 		{
 			// Subject is created on first subscription; picks made before that are not announced.
 			return this.onSelectionUnit ?? (this.onSelectionUnit = new Subject<CardUnitStatus>());

@@ -26,7 +26,7 @@ namespace Torrenia.Fc.FlappyCircus
         /// thumbnails the rewards need. It emits once, after both steps are done, so callers must
         /// wait for it before reading any property.
         /// </summary>
-        public UniRx.IObservable<UniRx.Unit> RequestResultInfo()
+        public IObservable<UniRx.Unit> RequestResultInfo()
         {
             ApiResult result = null;
 

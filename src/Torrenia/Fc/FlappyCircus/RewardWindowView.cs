@@ -82,14 +82,14 @@ namespace Torrenia.Fc.FlappyCircus
             this.itemNameText.text = info.ItemName;
         }
 
-        public UniRx.IObservable<UniRx.Unit> Open()
+        public IObservable<UniRx.Unit> Open()
         {
             this.IsOpend = true;
             UnityUtility.SetActive(this.gameObject, true);
             return effectController.Play("AnimationOpen").AsUnitObservable();
         }
 
-        public UniRx.IObservable<UniRx.Unit> Close(bool force = false)
+        public IObservable<UniRx.Unit> Close(bool force = false)
         {
             // The completion signal fires only after the close animation, which is what moves the
             // popup queue on to the next item.
@@ -103,7 +103,7 @@ namespace Torrenia.Fc.FlappyCircus
             }).AsUnitObservable();
         }
 
-        public UniRx.IObservable<UniRx.Unit> OnCloseCompleteAsObservable()
+        public IObservable<UniRx.Unit> OnCloseCompleteAsObservable()
         {
             // The subject is created on first request, and until then closing raises nothing.
             return this.onCloseComplete ?? (this.onCloseComplete = new Subject<UniRx.Unit>());

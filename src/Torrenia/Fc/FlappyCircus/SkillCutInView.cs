@@ -40,7 +40,7 @@ namespace Torrenia.Fc.FlappyCircus
 			}
 		}
 
-		public UniRx.IObservable<Unit> LoadFullBodyAssetBundle()
+		public IObservable<Unit> LoadFullBodyAssetBundle()
 		{
 			// No card, no full-body download; completes at once.
 			if(this.cardId == 0)return Observable.ReturnUnit();
@@ -57,7 +57,7 @@ namespace Torrenia.Fc.FlappyCircus
 				.AsUnitObservable ();		
 		}
 
-		public UniRx.IObservable<Unit> PlayCutInAnimation(GameStatus status)
+		public IObservable<Unit> PlayCutInAnimation(GameStatus status)
 		{
 			// The cut-in plays only in the ReadyForGame status and only when the card has a named
 			// skill.

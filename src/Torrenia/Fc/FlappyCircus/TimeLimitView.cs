@@ -44,7 +44,7 @@ namespace Torrenia.Fc.FlappyCircus
 			this.timeText.text = string.Format ("{0:D2}:{1:D2}", s.Minutes, s.Seconds);
 		}
 
-		public UniRx.IObservable<Unit> Open()
+		public IObservable<Unit> Open()
 		{
 			this.gameObject.SetActive (true);
 			return this.effectController.Play ("SlideIn");

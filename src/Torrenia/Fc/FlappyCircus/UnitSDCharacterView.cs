@@ -1,3 +1,4 @@
+using System;
 using Extensions;
 using UniRx;
 using UnityEngine;

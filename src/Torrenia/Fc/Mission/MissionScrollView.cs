@@ -1,3 +1,4 @@
+using System;
 using UnityEngine.UI;
 using Modules.UI.VirtualScroll;
 using UnityEngine;

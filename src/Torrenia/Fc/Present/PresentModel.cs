@@ -1,3 +1,4 @@
+using System;
 using UniRx;
 using System.Collections.Generic;
 
@@ -40,7 +41,7 @@ namespace Torrenia.Fc.Present
         /// Requests the gift list for the current tab and state; the result lands in _presentList
         /// only when the stream runs.
         /// </summary>
-        public UniRx.IObservable<UniRx.Unit> FetchPresentInfos()
+        public IObservable<UniRx.Unit> FetchPresentInfos()
         {
         	ApiResult apiResult = null;
             System.Collections.IEnumerator coroutine = null;

@@ -68,7 +68,7 @@ namespace Torrenia.Fc.Present
         /// <summary>
         /// スクロールアイテムのビュー初期化処理
         /// </summary>
-        public override UniRx.IObservable<UniRx.Unit> Initialize()
+        public override System.IObservable<UniRx.Unit> Initialize()
         {
             return UniRx.Observable.ReturnUnit();
         }

@@ -4,6 +4,7 @@
  * model reports a quest type change. It also hands the model to each item view as that item is
  * created. Slide calls are passed on to the list's animation.
  */
+using System;
 using Extensions;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,3 +1,4 @@
+using System;
 using Modules.UI.VirtualScroll;
 using UniRx;
 using UnityEngine;

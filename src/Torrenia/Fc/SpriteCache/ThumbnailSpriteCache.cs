@@ -180,7 +180,7 @@ namespace Torrenia.Fc.SpriteCache
         /// <param name="observer"></param>
         /// <param name="type"></param>
         /// <param name="id"></param>
-        public IEnumerator GetThumbnail(UniRx.IObserver<Sprite> observer, ItemType type, int id)
+        public IEnumerator GetThumbnail(System.IObserver<Sprite> observer, ItemType type, int id)
         {
             Sprite tmpSprite = null;
 

@@ -1,5 +1,6 @@
 namespace Torrenia.Fc.UserBattle
 {
+	using System;
 	using Modules.UI;
 	using Modules.UI.VirtualScroll;
 	using UnityEngine;

@@ -4,6 +4,7 @@
  * reward slot. It then shows and fills only as many slots as the entry has items, so slots left
  * over from an earlier entry stay hidden.
  */
+using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Events;

@@ -1,3 +1,4 @@
+using System;
 using Torrenia.Fc.Equipment;
 using Torrenia.Fc.Master;
 using Torrenia.Fc.SpriteCache;
