@@ -3,7 +3,6 @@
  * strings, all set together by one constructor.
  */
 using System.Security.Cryptography;
-using HSRDataConverter;
 using UniRx;
 using UnityEngine;
 using TORVATRA.Unity.Utils;

@@ -4,7 +4,6 @@ using System.Text;
 using System.Net;
 using System.Collections.Generic;
 using UniRx;
-using TORVATRA.HTTPClient;
 
 namespace TORVATRA.Unity.Api
 {

@@ -142,7 +142,7 @@ namespace TORVATRA.Unity.Api
                     isPost ? null : Parameters.Select(x => new KeyValuePair<string, string>(x.Key, ToString(x.Value))),
                     payload == null ? null : new Dictionary<string, string> { { "Content-Type", ContentType } },
                     payload,
-                    AuthLegged == 3 ? OAuthKind.HTTP_REQUEST_AUTHORIZATION_HEADER : OAuthKind.HTTP_REQUEST_QUERY_PARAMETER,
+                    AuthLegged == 3 ? OAuthKind.ThreeLegged : OAuthKind.TwoLegged,
                     oAuthParams,
                     additionalParameters
                 )
@@ -206,7 +206,7 @@ namespace TORVATRA.Unity.Api
                     isPost ? null : Parameters.Select(x => new KeyValuePair<string, string>(x.Key, ToString(x.Value))),
                     payload == null ? null : new Dictionary<string, string> { { "Content-Type", ContentType } },
                     payload,
-                    AuthLegged == 3 ? OAuthKind.HTTP_REQUEST_AUTHORIZATION_HEADER : OAuthKind.HTTP_REQUEST_QUERY_PARAMETER,
+                    AuthLegged == 3 ? OAuthKind.ThreeLegged : OAuthKind.TwoLegged,
                     oAuthParams,
                     additionalParameters
                 )

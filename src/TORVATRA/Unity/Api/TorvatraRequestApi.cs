@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using TORVATRA.Unity.Crypto;
 
 namespace TORVATRA.Unity.Api
 {

@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.Specialized;
+using LitJson;
 
 namespace TORVATRA.Unity.Json {
     // Represents the base class for object and array wrappers
