@@ -164,7 +164,7 @@ public class Purchase : MonoBehaviourBase
         {
             var reason = purchaseManager.Restore();
 
-            if (reason == PurchaseManager.BuyFailureReason.UseRestoreTransactions)
+            if (reason == FcPurchaseManager.BuyFailureReason.UseRestoreTransactions)
             {
                 SingletonMonoBehaviour<Loading>.Instance._getApiLoading.startLoading();
             }
