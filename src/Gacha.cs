@@ -18,7 +18,7 @@ public class Gacha : MonoBehaviourBase
 	/// </summary>
 	public		override	IEnumerator	openScene() 
 	{
-		SingletonMonoBehaviour<SceneManager>.Instance.slideInMainMenu( doInit:true, doFinish:true );
+		SingletonMonoBehaviour<SceneManager>.Instance.slideInMainMenu( true, true );
 
 		yield return StartCoroutine( getGachaOpenListApi() );
 

@@ -36,7 +36,7 @@ public class GachaAnim :  MonoBehaviourBase
 	public		override	IEnumerator		openScene()
 	{				
 		_skipButton.onClick.AddListener( changeScene );
-		SceneManager.Instance.slideOutMainMenu( doInit:true, doFinish:true );
+		SceneManager.Instance.slideOutMainMenu( true, true );
 		_root.AnimationStop();
 
 		// Reads the draw result cached by the previous scene. A missing entry makes the cast or

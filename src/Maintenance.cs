@@ -16,7 +16,7 @@ public class Maintenance : MonoBehaviourBase {
     /// </summary>
     /// <returns></returns>
     public override IEnumerator openScene() {
-        SingletonMonoBehaviour<SceneManager>.Instance.slideOutMainMenu(isRightSlide: true, isCloseAnim: true);
+        SingletonMonoBehaviour<SceneManager>.Instance.slideOutMainMenu(true, true);
         // The message has to be in the cache before this scene opens, or the ToString call fails.
         string message = Cache.getInstance().get(DefsCache.ApiResultData.GET_MANTENANCE_MESSAGE).ToString();
         // The message is removed after reading, so reopening the scene without a new message

@@ -268,7 +268,7 @@ public abstract class ScenarioBase : MonoBehaviourBase
     /// </summary>
     protected virtual void changeSceneScenarioExecution()
     {
-        SingletonMonoBehaviour<SceneManager>.Instance.slideOutMainMenu(isUnder: true, isScroll: true);         //メインメニュー
+        SingletonMonoBehaviour<SceneManager>.Instance.slideOutMainMenu(true, true);         //メインメニュー
 
         _objPopup.closeAnimetion();
         CommonObject.Instance._ThumbnailSpriteManager.clear();

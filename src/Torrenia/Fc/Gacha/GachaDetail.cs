@@ -71,7 +71,7 @@ namespace Torrenia.Fc.Gacha
 			yield return StartCoroutine (TutorialManager.Instance.setActiveFilterViewByInTutorial ());
 			Cache.getInstance ().set (DefsCache.NextScene.NEXT_SCENE, null);
 
-			SceneManager.Instance.slideInMainMenu (animation: false);
+			SceneManager.Instance.slideInMainMenu ();
 			SceneManager.Instance.slideOutMainMenu (true, false);
 
 			Loading.Instance._getApiLoading.startLoading ();
@@ -285,7 +285,7 @@ namespace Torrenia.Fc.Gacha
 				_gachaRecommendSelectViewManager.destroyPrefab ();
 				SoundManager.Instance.playSE (DefsSound.SE.se_026);
 			}
-			SceneManager.Instance.slideInMainMenu (animation: false);
+			SceneManager.Instance.slideInMainMenu ();
 		}
 
 		public void onClickGachaDetailOpenPopup (object self)
