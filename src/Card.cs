@@ -2,8 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using DefsStr	= DefsNew.DefsStr;
-using DefsCache	= DefsNew.DefsCache;
 
 /// <summary>
 /// Card scene holding two tabbed menus, one for cards and one for equipment.

@@ -381,7 +381,7 @@ public class CardCompositionMaterial : MonoBehaviourBase
 			
 			
 			// 合成に成功したら
-			if(callback._apiStatus == ApiResult.ApiStatus.SUCCESS)
+			if(callback._apiStatus == ApiResult.STATUS.OK)
 			{
 				//合成に成功したら、素材にしたカードをはずす
 				_selectList.RemoveAll(node => {

@@ -326,7 +326,7 @@ public class CardEvolution : MonoBehaviourBase
     private void nextScene(ApiResult callback)
     {
         _objPopup.closeAnimetion();
-        if (callback._isSuccess && (int) callback._processStatus == (int) Defs.ApiStatus.OK)
+        if (callback._isSuccess && (int) callback._processStatus == (int) ApiResult.PROCESS_STATUS.OK)
         {
             setExeCache(callback._data);
             SceneManager.Instance.pushScene(SceneManager.Scenes.CardEvolutionAnim);

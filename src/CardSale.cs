@@ -200,7 +200,7 @@ public class CardSale : MonoBehaviourBase
 		yield return StartCoroutine (_objSalePopup.openAnimetion ("result", resultList));
 		
 		//もし成功ならば、売却候補リストの中身と、売却済みノードを表示から外す
-		if (callback._apiStatus == DefsJsonKey.Api.RESULT_OK) {
+		if (callback._apiStatus == ApiResult.STATUS.OK) {
 			//売却したカードの表示を画面から無くし、GameObjectを消す
 			_selectList.RemoveAll ((node) => {
 				_sort.removeObject (node.gameObject);

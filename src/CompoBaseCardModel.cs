@@ -4,7 +4,6 @@
  * numeric value has a read-only string twin that can be assigned straight to UI text. Serialize
  * returns null, so the model is only ever read in, never written out.
  */
-using Defs;
 using System.Collections.Generic;
 
 /// <summary>

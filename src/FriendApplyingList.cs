@@ -133,7 +133,7 @@ public class FriendApplyingList : MonoBehaviourBase
 
         yield return StartCoroutine( SingletonMonoBehaviour<ApiManager>.Instance.requestApi(Api.Url.DEL_FRIEND_REQUEST, resutl  => { apiresult = resutl;}, param) );
         
-		while( apiresult._apiStatus != ApiManager.Status.DONE ){
+		while( apiresult._apiStatus != ApiResult.STATUS.OK ){
 			yield return null;
 		}
 

@@ -144,7 +144,7 @@ public class FriendApprovalWaitList : MonoBehaviourBase {
             Api.Url.EXE_FRIEND_APPROVAL,
             (ApiResult resutl) => { apiresult = resutl; },
             param));
-        while (apiresult._apiStatus != Defs.APIConnectionStatus.SUCCEEDED) {
+        while (apiresult._apiStatus != ApiResult.STATUS.OK) {
             yield return null;
         }
 

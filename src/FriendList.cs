@@ -99,7 +99,7 @@ public class FriendList : MonoBehaviourBase {
             Api.Url.DEL_FRIEND,
             (ApiResult resutl) => {apiresult = resutl;},
             param));
-        while (apiresult._apiStatus != Defs.APIConnectionStatus.SUCCEEDED) {
+        while (apiresult._apiStatus != ApiResult.STATUS.OK) {
             yield return null;
         }
         _objPopup.setTouchProtection(true);

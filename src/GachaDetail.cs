@@ -200,7 +200,7 @@ public class GachaDetail : MonoBehaviourBase
 	}
 
 	private void finishGachaExecution(ApiResult callback) {
-		if (callback._isSuccess && callback._processStatus == ApiManager.Api_ProcessStatus.SUCCESS) {
+		if (callback._isSuccess && callback._processStatus == ApiResult.PROCESS_STATUS.OK) {
 			CacheMasterDataManager.setCardRelatedMasterDataList (callback._data);
 			CacheMasterDataManager.setCardSkillDataList (callback._data);
 			Cache.getInstance().set (DefsCache.ApiResultData.GACHA_RESULT, callback._data);

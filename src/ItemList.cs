@@ -324,7 +324,7 @@ public class ItemList : MonoBehaviourBase
 	void popupOpenExecutionItemResult(ApiResult request)
 	{
 		// Only a fully successful use reloads; on failure the current list stays as is.
-		if(request._isSuccess && request._processStatus == ApiResult.ApiResultErrorCode.Success)
+		if(request._isSuccess && request._processStatus == ApiResult.PROCESS_STATUS.OK)
 		{
 			// Nulling the backing field makes the view property rebuild from the fresh server
 			// data.

@@ -330,7 +330,7 @@ public class ItemUseManager : MonoBehaviour
     void popupOpenExecutionItemResult(ApiResult request)
     {
         // On failure nothing is shown and the parent callback is not invoked.
-        if (request._isSuccess && request._processStatus == ApiResult.ProcessStatus.Normal)
+        if (request._isSuccess && request._processStatus == ApiResult.PROCESS_STATUS.OK)
         {
             // The user info refresh runs alongside the result popup rather than before it, so the
             // popup does not wait for fresh totals.

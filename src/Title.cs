@@ -56,7 +56,7 @@ public class Title : MonoBehaviourBase
 		yield return StartCoroutine(SingletonMonoBehaviour <ApiManager>.Instance.requestApi(Api.Url.GET_TITLE_IMAGE, (ApiResult result) => {
 			if (result._isSuccess)
 			{
-				if (result._processStatus == ProcessStatus.SUCCESS)
+				if (result._processStatus == ApiResult.PROCESS_STATUS.OK)
 				{
 					titleImageUrl = result._data.GetStringForKey(DefsJsonKey.TitleInfo.TOP_IMAGE);
 					isDxpBanner = result._data.GetBooleanForKey(DefsJsonKey.TitleInfo.IS_DXP);

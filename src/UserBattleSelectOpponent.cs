@@ -148,7 +148,7 @@ public class UserBattleSelectOpponent : MonoBehaviourBase
                 param
             ));
 
-        while (callback._apiStatus != DefsApi.Status.OK)
+        while (callback._apiStatus != ApiResult.STATUS.OK)
         {
             yield return null;
         }

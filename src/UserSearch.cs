@@ -127,7 +127,7 @@ public class UserSearch : MonoBehaviourBase
 			                                                               {
 				apiresult = resutl;
 			} , param ) );
-			while ( apiresult._apiStatus != ApiStatus.Complete )
+			while ( apiresult._apiStatus != ApiResult.STATUS.OK )
 			{
 				yield return null;
 			}
@@ -175,7 +175,7 @@ public class UserSearch : MonoBehaviourBase
 		{
 			apiresult = resutl;
 		} , param ) );
-		while ( apiresult._apiStatus != ApiStatus.Complete )
+		while ( apiresult._apiStatus != ApiResult.STATUS.OK )
 		{
 			yield return null;
 		}

@@ -46,7 +46,7 @@ namespace DalsaVio
 
                 // On failure nothing is stored and play data is not loaded, so the battle is not
                 // initialized.
-                if (callback._isSuccess && callback._processStatus == ProcessStatus.Success)
+                if (callback._isSuccess && callback._processStatus == ApiResult.PROCESS_STATUS.OK)
                 {
                     var model = new ExeReadyUserBattleModel();
                     model.DeSerialize(callback._data);
@@ -79,7 +79,7 @@ namespace DalsaVio
                     callback = result;
                 }, param));
 
-                if (callback._isSuccess && callback._processStatus == ProcessStatus.Success)
+                if (callback._isSuccess && callback._processStatus == ApiResult.PROCESS_STATUS.OK)
                 {
                     
                     // The request URL is saved so the same play data can be reached again later.

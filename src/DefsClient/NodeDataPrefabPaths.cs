@@ -211,5 +211,16 @@ namespace DefsClient
 
         /// <summary>アイテム交換アイテムノードパス</summary>
         public static readonly string EXCHANGE_ITEM_NODE = MAIN_PATH + "ExchangeItemNode";
+
+        public static readonly string CHEER_NODE = MAIN_PATH + "CheerNode";
+        public static readonly string FRIEND_LIST_NODE = MAIN_PATH + "FriendListNode";
+        public static readonly string PRESENT_INFORMATION_BUTTON = MAIN_PATH + "PresentInformationButton";
+        public static readonly string QUEST_NODE = MAIN_PATH + "QuestNode";
+        public static readonly string RIVAL_NODE = MAIN_PATH + "RivalNode";
+        public static readonly string THUMBNAIL_BOOK_NODE = MAIN_PATH + "ThumbnailBookNode";
+        public static readonly string THUMBNAIL_COMPOSITION_MATERIAL_NODE = MAIN_PATH + "ThumbnailCompositionMaterialNode";
+        public static readonly string THUMBNAIL_COMPOSITION_NODE = MAIN_PATH + "ThumbnailCompositionNode";
+        public static readonly string THUMBNAIL_SALE_NODE = MAIN_PATH + "ThumbnailSaleNode";
+        public static readonly string THUMBNAIL_SELECT_DECK_CARD_NODE = MAIN_PATH + "ThumbnailSelectDeckCardNode";
     }
 }

@@ -211,5 +211,9 @@ namespace DefsClient
 
         /// <summary>アイテム交換アイテムビューパス</summary>
         public static readonly string EXCHANGE_ITEM_VIEW = MAIN_PATH + "ExchangeItemView";
+
+        public static readonly string PRESENT_INFORMATION_VIEW = MAIN_PATH + "PresentInformationView";
+        public static readonly string QUEST_NODE_VIEW = MAIN_PATH + "QuestNodeView";
+        public static readonly string SALE_THUMBNAIL_VIEW = MAIN_PATH + "SaleThumbnailView";
     }
 }

@@ -6,7 +6,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UniRx;
 using GameStateFactory;
-using DefsNew;
 using Modules.Effect;
 
 namespace Torrenia.Fc.BossAnim

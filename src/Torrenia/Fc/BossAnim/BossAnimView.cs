@@ -1,4 +1,3 @@
-using DefsCache = DefsNew.DefsCache;
 using System;
 using System.Collections;
 using System.Collections.Generic;

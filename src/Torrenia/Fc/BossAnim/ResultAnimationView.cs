@@ -1,11 +1,9 @@
-using DefsCache = DefsNew.DefsCache;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UniRx;
-using DefsNew;
 using Modules.Effect;
 
 namespace Torrenia.Fc.BossAnim

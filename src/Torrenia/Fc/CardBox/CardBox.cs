@@ -725,7 +725,7 @@ namespace Torrenia.Fc.CardBox
 
             // Cards are flagged as deleted and the selection is emptied only when the call reports
             // OK; otherwise the selection is kept, but the list is still reloaded below.
-            if (callback._apiStatus == Api.Status.OK)
+            if (callback._apiStatus == ApiResult.STATUS.OK)
             {
                 foreach (ThumbnailBaseInfo tmp in _selectList)
                 {

@@ -329,7 +329,7 @@ public class CardComposition : MonoBehaviourBase {
 
         // Master data and the result are cached only when the status is OK. The transition below
         // happens whatever the status.
-        if (callback._apiStatus == ApiManager.ApiStatus.OK) {
+        if (callback._apiStatus == ApiResult.STATUS.OK) {
             CacheMasterDataManager.setCardRelatedMasterDataList(callback._data);
             Cache.getInstance().set(DefsCache.ApiResultData.CARD_COMPOSITION_RESULT, callback._data);
         }

@@ -262,8 +262,8 @@ namespace Torrenia.Fc.CardDeck
                 StartCoroutine(_objPopup.openAnimetion(PopupManager.PopupKey.Result, createMainTeamDecideText(callback)));
                 // The model and the main-team image change only when both the API status and the
                 // process status report success; otherwise only the popup is shown.
-                if ((int)callback._apiStatus == (int)DefsClient.ApiStatus.SUCCESS &&
-                    (int)callback._processStatus == (int)Api.ProcessStatus.COMPLETE)
+                if ((int)callback._apiStatus == (int)ApiResult.STATUS.OK &&
+                    (int)callback._processStatus == (int)ApiResult.PROCESS_STATUS.OK)
                 {
                     //キャッシュの作り直し
                     _cardDeckModel.changeMainTeam();

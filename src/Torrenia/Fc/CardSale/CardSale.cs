@@ -344,7 +344,7 @@ namespace Torrenia.Fc.CardSale {
 
             // Only a successful response updates gold, the popup and the selection. Otherwise the
             // confirmation and the selection stay as they were.
-            if(result._apiStatus == ApiResult.ApiStatus.Success) {
+            if(result._apiStatus == ApiResult.STATUS.OK) {
 				// 現在の獲得ゴールドを獲得
 				SingletonMonoBehaviour<SceneManager>.Instance._MoneyPoint = JsonObject.GetIntegerForKey(result._data, "money");
 

@@ -115,7 +115,7 @@ namespace Torrenia.Fc.FriendList
 
             // The loop waits until the status reads SUCCESS; any other final status keeps it
             // waiting every frame.
-            while (apiresult._apiStatus != Api.Result.Status.SUCCESS)
+            while (apiresult._apiStatus != ApiResult.STATUS.OK)
             {
                 yield return null;
             }

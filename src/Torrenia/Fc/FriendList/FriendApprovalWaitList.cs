@@ -159,7 +159,7 @@ namespace Torrenia.Fc.FriendList
 
             // As with cancellation, any status other than SUCCESS keeps this coroutine spinning
             // every frame.
-            while (apiresult._apiStatus != Api.Result.Status.SUCCESS)
+            while (apiresult._apiStatus != ApiResult.STATUS.OK)
             {
                 yield return null;
             }

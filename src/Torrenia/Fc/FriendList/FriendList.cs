@@ -84,7 +84,7 @@ namespace Torrenia.Fc.FriendList
 			} ) );
 			// This waits until the request is complete before the cached friend data is cleared
 			// and the scene slides out.
-			while ( apiresult._apiStatus != ApiStatus.Complete )
+			while ( apiresult._apiStatus != ApiResult.STATUS.OK )
 			{
 				yield return null;
 			}
@@ -168,7 +168,7 @@ namespace Torrenia.Fc.FriendList
 			{
 				apiresult = resutl;
 			} , param ) );
-			while ( apiresult._apiStatus != ApiStatus.Complete )
+			while ( apiresult._apiStatus != ApiResult.STATUS.OK )
 			{
 				yield return null;
 			}

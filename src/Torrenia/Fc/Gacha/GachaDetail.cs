@@ -364,7 +364,7 @@ namespace Torrenia.Fc.Gacha
 
 		private void finishGachaExecution (ApiResult callback)
 		{
-			if (callback._isSuccess && callback._processStatus == ApiConstants.ProcessStatus.SUCCESS) {
+			if (callback._isSuccess && callback._processStatus == ApiResult.PROCESS_STATUS.OK) {
 				// Master data from the response is cached before the scene push, since the next
 				// scene reads it from the cache.
 				this._isGachaExe = true;
@@ -404,7 +404,7 @@ namespace Torrenia.Fc.Gacha
 
 		private void boxResetNextApi (ApiResult callback)
 		{
-			if (callback._isSuccess && callback._processStatus == ApiConstants.ProcessStatus.SUCCESS) {
+			if (callback._isSuccess && callback._processStatus == ApiResult.PROCESS_STATUS.OK) {
 				StartCoroutine (finishBoxResetExecution ());
 			}
 		}

@@ -237,7 +237,7 @@ namespace Torrenia.Fc.MatchingBattle
             ApiResult result = null;
             yield return StartCoroutine(SingletonMonoBehaviour<ApiManager>.Instance.requestApi(Api.Url.EXE_SET_MATCHING_BATTLE_CARD_DECK, request => result = request, _matchingModel.SerializeApiParam()));
 
-            if (result._isSuccess == true && result._processStatus == ApiStatus.Success)
+            if (result._isSuccess == true && result._processStatus == ApiResult.PROCESS_STATUS.OK)
             {
                 yield return StartCoroutine(reGetDeckData());
             }

@@ -1,4 +1,3 @@
-using Defs;
 using Torrenia.Fc.Sort;
 using Extensions;
 using RMDefs;

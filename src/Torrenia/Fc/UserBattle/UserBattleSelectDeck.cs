@@ -334,7 +334,7 @@ namespace Torrenia.Fc.UserBattle
                     param));
 
                 //成功なら
-                if (request._apiStatus == ApiResult.API_STATUS.SUCCESS)
+                if (request._apiStatus == ApiResult.STATUS.OK)
                 {
                     Cache.getInstance().set(DefsCache.UserBattle.SELECT_DECK_ID, _model._nowSelectTeamNumber + 1);
                 }

@@ -144,7 +144,7 @@ namespace Torrenia.Fc.UserBattle
 
             // The request coroutine has already finished, so a status other than success makes
             // this loop spin forever and the popup never opens.
-            while (callback._apiStatus != ApiResult.API_STATUS.SUCCESS)
+            while (callback._apiStatus != ApiResult.STATUS.OK)
             {
                 yield return null;
             }
