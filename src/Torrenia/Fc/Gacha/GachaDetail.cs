@@ -71,7 +71,7 @@ namespace Torrenia.Fc.Gacha
 			yield return StartCoroutine (TutorialManager.Instance.setActiveFilterViewByInTutorial ());
 			Cache.getInstance ().set (DefsCache.NextScene.NEXT_SCENE, null);
 
-			SceneManager.Instance.slideInMainMenu (animation: false);
+			SceneManager.Instance.slideInMainMenu ();
 			SceneManager.Instance.slideOutMainMenu (true, false);
 
 			Loading.Instance._getApiLoading.startLoading ();
@@ -285,7 +285,7 @@ namespace Torrenia.Fc.Gacha
 				_gachaRecommendSelectViewManager.destroyPrefab ();
 				SoundManager.Instance.playSE (DefsSound.SE.se_026);
 			}
-			SceneManager.Instance.slideInMainMenu (animation: false);
+			SceneManager.Instance.slideInMainMenu ();
 		}
 
 		public void onClickGachaDetailOpenPopup (object self)
@@ -364,7 +364,7 @@ namespace Torrenia.Fc.Gacha
 
 		private void finishGachaExecution (ApiResult callback)
 		{
-			if (callback._isSuccess && callback._processStatus == ApiConstants.ProcessStatus.SUCCESS) {
+			if (callback._isSuccess && callback._processStatus == ApiResult.PROCESS_STATUS.OK) {
 				// Master data from the response is cached before the scene push, since the next
 				// scene reads it from the cache.
 				this._isGachaExe = true;
@@ -404,7 +404,7 @@ namespace Torrenia.Fc.Gacha
 
 		private void boxResetNextApi (ApiResult callback)
 		{
-			if (callback._isSuccess && callback._processStatus == ApiConstants.ProcessStatus.SUCCESS) {
+			if (callback._isSuccess && callback._processStatus == ApiResult.PROCESS_STATUS.OK) {
 				StartCoroutine (finishBoxResetExecution ());
 			}
 		}
