@@ -230,7 +230,9 @@ namespace UnityEngine
 			for (var t = target.GetType(); t != null && t.Assembly != typeof(Object).Assembly && t != typeof(object); t = t.BaseType)
 				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (!Serialized(f) || f.IsDefined(typeof(HideInInspector)) || f.GetValue(target) != null) continue;
+					if (!Serialized(f) || f.GetValue(target) != null) continue;
+					// hidden in the inspector: the scene file could not have wired it
+					if (f.IsDefined(typeof(HideInInspector)) && typeof(Object).IsAssignableFrom(f.FieldType)) continue;
 					var blank = Blank(f.FieldType, f.Name, place, depth);
 					if (blank != null) f.SetValue(target, blank);
 				}

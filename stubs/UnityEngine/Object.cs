@@ -71,7 +71,7 @@ namespace UnityEngine
 				if (!go.activeInHierarchy) continue;
 				if (type.IsInstanceOfType(go)) found.Add(go);
 				foreach (var c in go.components)
-					if (type.IsInstanceOfType(c) && (!(c is Behaviour b) || b.enabled)) found.Add(c);
+					if (type.IsInstanceOfType(c)) found.Add(c);
 			}
 			return found.ToArray();
 		}

@@ -124,6 +124,12 @@ namespace UnityEngine
 				Transform next = null;
 				if (part == "..") next = t.parentT;
 				else foreach (var c in t.children) if (c.go.name == part) { next = c; break; }
+				if (next == null && t.go.placeholder && part != "..")
+				{
+					// a placeholder prefab holds what is asked of it
+					next = new GameObject(part, t.go.isAsset, t is RectTransform) { placeholder = true }.transform;
+					next.SetParent(t, false);
+				}
 				if (next == null) return null;
 				t = next;
 			}
