@@ -1,0 +1,209 @@
+// Stands in for the game's API server and its asset-bundle host (shared/DESIGN.md): a plain HTTP server on loopback.
+// An API request is answered with the payload kept for its Api.Url name in data/<NAME>.json, inside the envelope
+// ApiResult reads, encrypted with the game's CryptAES; a name without a payload answers api_status FATAL.
+// "{server}" in a payload becomes this server's address; a "$user" value becomes the calling user's user_info.
+// Each folder data/bundles/<name>/ is served as the zip bundles/<name>.zip (the engine stand-in's AssetBundle).
+// Users: those in data/users.json, plus those it creates (kept in the state file, so a later run knows them).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using System.Text.Json.Nodes;
+using System.Threading;
+
+public class GameServer : IDisposable
+{
+	/// <summary>Api.Url name of the user creation request.</summary>
+	public const string CreateUserApi = "CREATE_USER";
+	/// <summary>Api.Url name of the account recovery (data takeover) request.</summary>
+	public const string AssumeUserApi = "EXE_ASSUME_USER";
+
+	readonly string _dataDir;
+	readonly string _stateFile;
+	readonly HttpListener _listener = new HttpListener();
+	readonly Dictionary<string, string> _apiNames = new Dictionary<string, string>();
+	readonly Dictionary<string, byte[]> _bundles = new Dictionary<string, byte[]>();
+	readonly JsonArray _users;
+	readonly JsonArray _createdUsers;
+	Thread _thread;
+
+	/// <summary>The base address, ending in "/".</summary>
+	public string Address { get; private set; }
+
+	public GameServer(string dataDir, string stateFile)
+	{
+		_dataDir = dataDir;
+		_stateFile = stateFile;
+		foreach (FieldInfo f in typeof(Api.Url).GetFields(BindingFlags.Public | BindingFlags.Static))
+			if (f.FieldType == typeof(string))
+				_apiNames[(string)f.GetValue(null)] = f.Name;
+		string bundleDir = Path.Combine(dataDir, "bundles");
+		if (Directory.Exists(bundleDir))
+			foreach (string dir in Directory.GetDirectories(bundleDir))
+			{
+				var zip = new MemoryStream();
+				using (var archive = new ZipArchive(zip, ZipArchiveMode.Create, true))
+					foreach (string file in Directory.GetFiles(dir))
+						archive.CreateEntryFromFile(file, Path.GetFileName(file));
+				_bundles[Path.GetFileName(dir) + ".zip"] = zip.ToArray();
+			}
+		_users = (JsonArray)JsonNode.Parse(File.ReadAllText(Path.Combine(dataDir, "users.json")));
+		_createdUsers = stateFile != null && File.Exists(stateFile) ? (JsonArray)JsonNode.Parse(File.ReadAllText(stateFile)) : new JsonArray();
+	}
+
+	/// <summary>Listens on a free loopback port; returns the base address.</summary>
+	public string Start()
+	{
+		var probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		Address = "http://127.0.0.1:" + port + "/";
+		_listener.Prefixes.Add(Address);
+		_listener.Start();
+		_thread = new Thread(Serve) { IsBackground = true };
+		_thread.Start();
+		return Address;
+	}
+
+	public void Dispose()
+	{
+		_listener.Close();
+	}
+
+	void Serve()
+	{
+		while (_listener.IsListening)
+		{
+			HttpListenerContext context;
+			try { context = _listener.GetContext(); }
+			catch (Exception) { return; }
+			try { Answer(context); }
+			catch (Exception e) { Console.Error.WriteLine("[GameServer] " + e); context.Response.StatusCode = 500; }
+			context.Response.Close();
+		}
+	}
+
+	void Answer(HttpListenerContext context)
+	{
+		string raw = context.Request.RawUrl.TrimStart('/');
+		byte[] body;
+		if (raw.StartsWith("bundles/"))
+		{
+			string name = raw.Substring("bundles/".Length).Split('?')[0];
+			if (!_bundles.TryGetValue(name, out body)) { context.Response.StatusCode = 404; return; }
+		}
+		else
+		{
+			string post = new StreamReader(context.Request.InputStream).ReadToEnd();
+			int cut = raw.IndexOf("&param=");
+			if (cut < 0) cut = raw.IndexOf("&" + Api.AddParamKey.TRANSACTION_ID + "=");
+			string api = cut < 0 ? raw : raw.Substring(0, cut);
+			string query = cut < 0 ? post : raw.Substring(cut);
+			string name;
+			_apiNames.TryGetValue(api, out name);
+			Console.Error.WriteLine("[GameServer] " + (name ?? api));
+			JsonObject result;
+			lock (_users) result = Result(name, Params(query), User(context.Request.Headers[Defs.API_HEADER_KEY_X_AUTH_CODE]));
+			body = Encoding.UTF8.GetBytes(CryptAES.getEncryptString(Envelope(result).ToJsonString()));
+		}
+		context.Response.StatusCode = 200;
+		context.Response.OutputStream.Write(body, 0, body.Length);
+	}
+
+	/// <summary>The envelope ApiResult reads; a null result answers FATAL.</summary>
+	static JsonObject Envelope(JsonObject result)
+	{
+		var envelope = new JsonObject
+		{
+			[DefsJsonKey.Api.API_STATUS] = result == null ? (int)ApiResult.STATUS.FATAL : (int)ApiResult.STATUS.OK,
+			[DefsJsonKey.Api.API_MESSAGE] = "",
+			[DefsJsonKey.Api.ACCSESS_TIME] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
+			[DefsJsonKey.Api.RESULT] = result ?? new JsonObject(),
+		};
+		JsonObject r = (JsonObject)envelope[DefsJsonKey.Api.RESULT];
+		if (!r.ContainsKey(DefsJsonKey.Api.PROCESS_STATUS)) r[DefsJsonKey.Api.PROCESS_STATUS] = (int)ApiResult.PROCESS_STATUS.OK;
+		if (!r.ContainsKey(DefsJsonKey.Api.PROCESS_MESSAGE)) r[DefsJsonKey.Api.PROCESS_MESSAGE] = "";
+		return envelope;
+	}
+
+	/// <summary>The "param" part: "key:value,key:value" encrypted.</summary>
+	static Dictionary<string, string> Params(string query)
+	{
+		var dic = new Dictionary<string, string>();
+		foreach (string part in query.Split('&'))
+			if (part.StartsWith("param="))
+				foreach (string pair in CryptAES.getDecryptString(part.Substring(6)).Split(','))
+				{
+					int colon = pair.IndexOf(':');
+					if (colon > 0) dic[pair.Substring(0, colon)] = pair.Substring(colon + 1);
+				}
+		return dic;
+	}
+
+	/// <summary>The user whose id the auth code carries (UTC "HHmm" then the id, encrypted).</summary>
+	JsonObject User(string authCode)
+	{
+		if (string.IsNullOrEmpty(authCode)) return null;
+		string plain = CryptAES.getDecryptString(authCode);
+		if (plain.Length <= 4) return null;
+		return FindUser(u => (string)u["id"] == plain.Substring(4));
+	}
+
+	JsonObject FindUser(Func<JsonNode, bool> match)
+	{
+		return (JsonObject)(_users.FirstOrDefault(match) ?? _createdUsers.FirstOrDefault(match));
+	}
+
+	JsonObject Result(string name, Dictionary<string, string> param, JsonObject user)
+	{
+		if (name == CreateUserApi)
+		{
+			// A new user starts from data/new_user.json with the next free id and a random key.
+			int id = 1000000 + _users.Count + _createdUsers.Count + 1;
+			user = new JsonObject
+			{
+				["id"] = id.ToString(),
+				["key"] = Guid.NewGuid().ToString("N"),
+				["user_info"] = JsonNode.Parse(File.ReadAllText(Path.Combine(_dataDir, "new_user.json"))),
+			};
+			user["user_info"]["user_id"] = id;
+			_createdUsers.Add(user);
+			if (_stateFile != null) File.WriteAllText(_stateFile, _createdUsers.ToJsonString());
+			return Credentials(user);
+		}
+		if (name == AssumeUserApi)
+		{
+			// Title sends the ID and password typed in, each after the month (two digits) and the day.
+			DateTime now = DateTime.Now;
+			string prefix = now.Month.ToString().PadLeft(2, '0') + now.Day.ToString();
+			string id = param.GetValueOrDefault("id", "");
+			string pw = param.GetValueOrDefault("pw", "");
+			id = id.StartsWith(prefix) ? id.Substring(prefix.Length) : id;
+			pw = pw.StartsWith(prefix) ? pw.Substring(prefix.Length) : pw;
+			JsonObject found = FindUser(u => (string)u["takeover_id"] == id && (string)u["takeover_pw"] == pw);
+			return found == null ? null : Credentials(found);
+		}
+		string file = name == null ? null : Path.Combine(_dataDir, name + ".json");
+		if (file == null || !File.Exists(file)) return null;
+		string text = File.ReadAllText(file).Replace("{server}", Address);
+		text = text.Replace("\"$user\"", user == null ? "null" : user["user_info"].ToJsonString());
+		return (JsonObject)JsonNode.Parse(text);
+	}
+
+	/// <summary>data1/data2: the user's id and key, each after four characters, encrypted (Title cuts the four off).</summary>
+	static JsonObject Credentials(JsonObject user)
+	{
+		string stamp = DateTime.UtcNow.ToString("HHmm");
+		return new JsonObject
+		{
+			[DefsJsonKey.CreateUser.CREATE_DATA1] = CryptAES.getEncryptString(stamp + (string)user["id"]),
+			[DefsJsonKey.CreateUser.CREATE_DATA2] = CryptAES.getEncryptString(stamp + (string)user["key"]),
+		};
+	}
+}
