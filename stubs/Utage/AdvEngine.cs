@@ -116,8 +116,9 @@ namespace Utage
 				{
 					return new AdvCommandSendMessageByName(row);
 				}
-				Type type = FindGameCommand("Utage.AdvCommand" + id);
-				if (type == null)
+				// The game's commands are compiled into the game's assembly.
+				Type type = Type.GetType("Utage.AdvCommand" + id + ", Game");
+				if (type == null || !type.IsSubclassOf(typeof(AdvCommand)))
 				{
 					Debug.LogError("Scenario row " + row.RowIndex + ": unknown command " + id);
 					return null;
@@ -135,19 +136,6 @@ namespace Utage
 				Debug.LogError(e.GetBaseException().Message);
 				return null;
 			}
-		}
-
-		static Type FindGameCommand(string name)
-		{
-			foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
-			{
-				Type type = assembly.GetType(name);
-				if (type != null && type.IsSubclassOf(typeof(AdvCommand)))
-				{
-					return type;
-				}
-			}
-			return null;
 		}
 
 		// The game's AdvCustomCommandManager components under the engine get their boot and clear callbacks.
@@ -169,7 +157,8 @@ namespace Utage
 		static async Task<List<StringGridRow>> LoadRows(string url)
 		{
 			Uri uri = new Uri(url);
-			string text = uri.IsFile ? await File.ReadAllTextAsync(uri.LocalPath) : await http.GetStringAsync(uri);
+			// A local file is read at once, so a scenario from disk starts on the frame it is asked for.
+			string text = uri.IsFile ? File.ReadAllText(uri.LocalPath) : await http.GetStringAsync(uri);
 			string[] lines = text.Replace("\r", string.Empty).Split('\n');
 			string[] columns = lines[0].Split('\t');
 			List<StringGridRow> rows = new List<StringGridRow>();
