@@ -4,6 +4,7 @@
  * object, and initialized.
  */
 using Extensions;
+using Modules.Devkit.Diagnosis.SRDebugger;
 using SRDebugger.UI.Other;
 using SRF;
 using UnityEngine;
