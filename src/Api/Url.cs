@@ -112,6 +112,7 @@ namespace Api
 		public static readonly string GET_PRESENT_HISTORY_LIST = "/api/get_present_history_list?";
 		public static readonly string GET_PRESENT_LIST = "/api/get_present_list?";
 		public static readonly string GET_PROFILE_INFO = "/api/get_profile_info?";
+		public static readonly string GET_PURCHASE_OPEN_LIST = "/api/get_purchase_open_list?";
 		public static readonly string GET_QUEST_LIST = "/api/get_quest_list?";
 		public static readonly string GET_QUEST_PLAY_DATA = "/api/get_quest_play_data?";
 		public static readonly string GET_RAID_BATTLE_HISTORY = "/api/get_raid_battle_history?";
