@@ -15,6 +15,7 @@ using System.Reflection;
 using System.Text;
 using System.Text.Json.Nodes;
 using System.Threading;
+using JsonNodeObject = System.Text.Json.Nodes.JsonObject;
 
 public class GameServer : IDisposable
 {
@@ -108,7 +109,7 @@ public class GameServer : IDisposable
 			string name;
 			_apiNames.TryGetValue(api, out name);
 			Console.Error.WriteLine("[GameServer] " + (name ?? api));
-			JsonObject result;
+			JsonNodeObject result;
 			lock (_users) result = Result(name, Params(query), User(context.Request.Headers[Defs.API_HEADER_KEY_X_AUTH_CODE]));
 			body = Encoding.UTF8.GetBytes(CryptAES.getEncryptString(Envelope(result).ToJsonString()));
 		}
@@ -117,16 +118,16 @@ public class GameServer : IDisposable
 	}
 
 	/// <summary>The envelope ApiResult reads; a null result answers FATAL.</summary>
-	static JsonObject Envelope(JsonObject result)
+	static JsonNodeObject Envelope(JsonNodeObject result)
 	{
-		var envelope = new JsonObject
+		var envelope = new JsonNodeObject
 		{
 			[DefsJsonKey.Api.API_STATUS] = result == null ? (int)ApiResult.STATUS.FATAL : (int)ApiResult.STATUS.OK,
 			[DefsJsonKey.Api.API_MESSAGE] = "",
 			[DefsJsonKey.Api.ACCSESS_TIME] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
-			[DefsJsonKey.Api.RESULT] = result ?? new JsonObject(),
+			[DefsJsonKey.Api.RESULT] = result ?? new JsonNodeObject(),
 		};
-		JsonObject r = (JsonObject)envelope[DefsJsonKey.Api.RESULT];
+		JsonNodeObject r = (JsonNodeObject)envelope[DefsJsonKey.Api.RESULT];
 		if (!r.ContainsKey(DefsJsonKey.Api.PROCESS_STATUS)) r[DefsJsonKey.Api.PROCESS_STATUS] = (int)ApiResult.PROCESS_STATUS.OK;
 		if (!r.ContainsKey(DefsJsonKey.Api.PROCESS_MESSAGE)) r[DefsJsonKey.Api.PROCESS_MESSAGE] = "";
 		return envelope;
@@ -147,7 +148,7 @@ public class GameServer : IDisposable
 	}
 
 	/// <summary>The user whose id the auth code carries (UTC "HHmm" then the id, encrypted).</summary>
-	JsonObject User(string authCode)
+	JsonNodeObject User(string authCode)
 	{
 		if (string.IsNullOrEmpty(authCode)) return null;
 		string plain = CryptAES.getDecryptString(authCode);
@@ -155,18 +156,18 @@ public class GameServer : IDisposable
 		return FindUser(u => (string)u["id"] == plain.Substring(4));
 	}
 
-	JsonObject FindUser(Func<JsonNode, bool> match)
+	JsonNodeObject FindUser(Func<JsonNode, bool> match)
 	{
-		return (JsonObject)(_users.FirstOrDefault(match) ?? _createdUsers.FirstOrDefault(match));
+		return (JsonNodeObject)(_users.FirstOrDefault(match) ?? _createdUsers.FirstOrDefault(match));
 	}
 
-	JsonObject Result(string name, Dictionary<string, string> param, JsonObject user)
+	JsonNodeObject Result(string name, Dictionary<string, string> param, JsonNodeObject user)
 	{
 		if (name == CreateUserApi)
 		{
 			// A new user starts from data/new_user.json with the next free id and a random key.
 			int id = 1000000 + _users.Count + _createdUsers.Count + 1;
-			user = new JsonObject
+			user = new JsonNodeObject
 			{
 				["id"] = id.ToString(),
 				["key"] = Guid.NewGuid().ToString("N"),
@@ -186,21 +187,21 @@ public class GameServer : IDisposable
 			string pw = param.GetValueOrDefault("pw", "");
 			id = id.StartsWith(prefix) ? id.Substring(prefix.Length) : id;
 			pw = pw.StartsWith(prefix) ? pw.Substring(prefix.Length) : pw;
-			JsonObject found = FindUser(u => (string)u["takeover_id"] == id && (string)u["takeover_pw"] == pw);
+			JsonNodeObject found = FindUser(u => (string)u["takeover_id"] == id && (string)u["takeover_pw"] == pw);
 			return found == null ? null : Credentials(found);
 		}
 		string file = name == null ? null : Path.Combine(_dataDir, name + ".json");
 		if (file == null || !File.Exists(file)) return null;
 		string text = File.ReadAllText(file).Replace("{server}", Address);
 		text = text.Replace("\"$user\"", user == null ? "null" : user["user_info"].ToJsonString());
-		return (JsonObject)JsonNode.Parse(text);
+		return (JsonNodeObject)JsonNode.Parse(text);
 	}
 
 	/// <summary>data1/data2: the user's id and key, each after four characters, encrypted (Title cuts the four off).</summary>
-	static JsonObject Credentials(JsonObject user)
+	static JsonNodeObject Credentials(JsonNodeObject user)
 	{
 		string stamp = DateTime.UtcNow.ToString("HHmm");
-		return new JsonObject
+		return new JsonNodeObject
 		{
 			[DefsJsonKey.CreateUser.CREATE_DATA1] = CryptAES.getEncryptString(stamp + (string)user["id"]),
 			[DefsJsonKey.CreateUser.CREATE_DATA2] = CryptAES.getEncryptString(stamp + (string)user["key"]),
