@@ -32,6 +32,8 @@ namespace UnityEngine
 		public static void Step()
 		{
 			Time.Advance();
+			RunStarts();
+			// an asynchronous load lands here: its root's Start comes on the next frame, as LoadScene's
 			foreach (var load in pendingLoads.ToArray())
 			{
 				if (!load.op.allowSceneActivation) { load.op.progressValue = 0.9f; continue; }
@@ -39,7 +41,6 @@ namespace UnityEngine
 				LoadScene(load.name, load.mode);
 				load.op.Complete();
 			}
-			RunStarts();
 			foreach (var co in coroutines.ToArray()) Advance(co);
 			foreach (var inv in invokes.ToArray())
 			{
