@@ -99,7 +99,9 @@ namespace UnityEngine
 
 		static object Copy(object v, Type declared, Dictionary<object, object> map, int depth)
 		{
-			if (v == null || v is string || v is Type || v is Delegate && Engine(declared)) return v is Delegate ? null : v;
+			// listeners added by code are not part of the copy
+			if (v is Delegate) return null;
+			if (v == null || v is string || v is Type) return v;
 			if (v is Object o) return map.TryGetValue(o, out var m) ? m : o;
 			var type = v.GetType();
 			if (type.IsPrimitive || type.IsEnum || depth > 8) return v;
@@ -117,7 +119,7 @@ namespace UnityEngine
 					foreach (var e in (IList)v) list.Add(Copy(e, elem, map, depth + 1));
 				return list;
 			}
-			if (type.IsValueType && Engine(type) || !(type.IsDefined(typeof(SerializableAttribute)) || Engine(type))) return v;
+			if (type.IsValueType && Engine(type) || type.Assembly == typeof(object).Assembly || !(type.IsDefined(typeof(SerializableAttribute)) || Engine(type))) return v;
 			if (map.TryGetValue(v, out var done)) return done;
 			var clone = type.IsValueType || type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null
 				? RuntimeHelpers.GetUninitializedObject(type)
