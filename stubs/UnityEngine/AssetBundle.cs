@@ -75,10 +75,18 @@ namespace UnityEngine
 			if (key == null) return null;
 			if (type == typeof(Object)) type = typeof(TextAsset);
 			if (assets.TryGetValue((key, type), out var o)) return o;
-			var asset = type == typeof(TextAsset)
-				? new TextAsset(Path.GetFileNameWithoutExtension(key), entries[key])
-				: EngineLoop.NewAsset(type, Path.GetFileNameWithoutExtension(key));
-			if (asset is Texture2D tex) tex.LoadImage(entries[key]);
+			var assetName = Path.GetFileNameWithoutExtension(key);
+			Object asset;
+			if (type == typeof(TextAsset)) asset = new TextAsset(assetName, entries[key]);
+			else if (type == typeof(Sprite) || type == typeof(Texture2D))
+			{
+				// an image entry: the texture takes its size from the image
+				var tex = new Texture2D(1, 1) { name = assetName };
+				tex.LoadImage(entries[key]);
+				asset = type == typeof(Texture2D) ? tex : Sprite.Create(tex, new Rect(0f, 0f, tex.width, tex.height), new Vector2(0.5f, 0.5f));
+				asset.name = assetName;
+			}
+			else asset = EngineLoop.NewAsset(type, assetName);
 			return assets[(key, type)] = asset;
 		}
 		public T[] LoadAssetWithSubAssets<T>(string name) where T : Object

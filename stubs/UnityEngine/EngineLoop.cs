@@ -290,7 +290,13 @@ namespace UnityEngine
 		{
 			Object o;
 			if (type == typeof(GameObject)) { var g = new GameObject(name, true, true); g.placeholder = true; return g; }
-			if (typeof(ScriptableObject).IsAssignableFrom(type)) o = ScriptableObject.CreateInstance(type);
+			if (type == typeof(Sprite))
+			{
+				// a sprite always stands on a texture
+				var tex = new Texture2D(1, 1) { name = name };
+				o = Sprite.Create(tex, new Rect(0f, 0f, tex.width, tex.height), new Vector2(0.5f, 0.5f));
+			}
+			else if (typeof(ScriptableObject).IsAssignableFrom(type)) o = ScriptableObject.CreateInstance(type);
 			else if (type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
 				o = (Object)Activator.CreateInstance(type, true);
 			else o = (Object)RuntimeHelpers.GetUninitializedObject(type);
