@@ -41,7 +41,7 @@ namespace UnityEngine
 		static GameObject CopyTree(GameObject src, Dictionary<object, object> map, List<(Component, Component)> pairs)
 		{
 			var st = src.transform;
-			var g = new GameObject(src.name, false, st is RectTransform) { active = false, layer = src.layer, tag = src.tag, placeholder = src.placeholder, isStatic = src.isStatic };
+			var g = new GameObject(src.name, false, st is RectTransform) { active = false, layer = src.layer, tag = src.tag, placeholder = src.placeholder };
 			var t = g.transform;
 			t.localPos = st.localPos; t.localRot = st.localRot; t.localScl = st.localScl;
 			if (st is RectTransform sr && t is RectTransform r)

@@ -20,25 +20,25 @@ namespace UnityEngine
 		internal static readonly List<Transform> roots = new List<Transform>();
 		static readonly List<Component> pendingStart = new List<Component>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
-		static readonly List<(Object obj, float time)> pendingDestroy = new List<(Object, float)>();
-		static readonly List<(string name, SceneManagement.LoadSceneMode mode, AsyncOperation op)> pendingLoads = new List<(string, SceneManagement.LoadSceneMode, AsyncOperation)>();
+		static readonly List<Object> pendingDestroy = new List<Object>();
+		static readonly List<(string name, AsyncOperation op)> pendingLoads = new List<(string, AsyncOperation)>();
 		static readonly List<Invocation> invokes = new List<Invocation>();
 		static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 		static readonly object NextFrame = new object(), EndOfFrame = new object(), Timed = new object();
 		static bool inEndOfFrame;
 
-		class Invocation { public MonoBehaviour owner; public string method; public float time, repeat; }
+		class Invocation { public MonoBehaviour owner; public string method; public float time; }
 
 		public static void Step()
 		{
 			Time.Advance();
 			RunStarts();
 			// an asynchronous load lands here: its root's Start comes on the next frame, as LoadScene's
-			foreach (var load in pendingLoads.ToArray())
+			var loads = pendingLoads.ToArray();
+			pendingLoads.Clear();
+			foreach (var load in loads)
 			{
-				if (!load.op.allowSceneActivation) { load.op.progressValue = 0.9f; continue; }
-				pendingLoads.Remove(load);
-				LoadScene(load.name, load.mode);
+				LoadScene(load.name);
 				load.op.Complete();
 			}
 			foreach (var co in coroutines.ToArray()) Advance(co);
@@ -46,7 +46,7 @@ namespace UnityEngine
 			{
 				if (!inv.owner || !inv.owner.gameObject.activeInHierarchy) { if (!inv.owner) invokes.Remove(inv); continue; }
 				if (Time.time + 1e-4f < inv.time) continue;
-				if (inv.repeat > 0f) inv.time += inv.repeat; else invokes.Remove(inv);
+				invokes.Remove(inv);
 				Call(inv.owner, inv.method);
 			}
 			Broadcast("Update");
@@ -55,12 +55,9 @@ namespace UnityEngine
 			try { foreach (var co in coroutines.ToArray()) if (co.wait == EndOfFrame) Advance(co); }
 			finally { inEndOfFrame = false; }
 			coroutines.RemoveAll(c => c.done);
-			foreach (var d in pendingDestroy.ToArray())
-			{
-				if (Time.time + 1e-4f < d.time) continue;
-				pendingDestroy.Remove(d);
-				DestroyNow(d.obj);
-			}
+			var doomed = pendingDestroy.ToArray();
+			pendingDestroy.Clear();
+			foreach (var d in doomed) DestroyNow(d);
 		}
 
 		public static void Run(int frames)
@@ -89,7 +86,6 @@ namespace UnityEngine
 			pendingDestroy.Clear();
 			pendingLoads.Clear();
 			invokes.Clear();
-			SceneManagement.SceneManager.activeSceneName = "";
 			Time.Reset();
 		}
 
@@ -120,15 +116,6 @@ namespace UnityEngine
 			catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); return null; }
 		}
 
-		internal static bool Message(Component c, string name, object value)
-		{
-			var m = FindMethod(c.GetType(), name, 1) ?? FindMethod(c.GetType(), name, 0);
-			if (m == null || (c is Behaviour b && !b.enabled)) return m != null;
-			try { m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { value }); }
-			catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
-			return true;
-		}
-
 		internal static void ScheduleStart(Component c)
 		{
 			if (!c.started && !pendingStart.Contains(c)) pendingStart.Add(c);
@@ -143,7 +130,7 @@ namespace UnityEngine
 				if (c.started || !c || !c.gameObject.activeInHierarchy || (c is Behaviour b && !b.enabled)) continue;
 				c.started = true;
 				var r = Call(c, "Start");
-				if (r is IEnumerator routine && c is MonoBehaviour mb && mb) StartCoroutine(mb, routine, "Start");
+				if (r is IEnumerator routine && c is MonoBehaviour mb && mb) StartCoroutine(mb, routine);
 			}
 		}
 
@@ -174,7 +161,7 @@ namespace UnityEngine
 					else if (c.awoken && c is Behaviour b && b.isEnabled)
 					{
 						Call(c, "OnDisable");
-						if (c is MonoBehaviour mb) StopCoroutines(mb, co => true);
+						if (c is MonoBehaviour mb) StopCoroutines(mb);
 					}
 				}
 			}
@@ -194,9 +181,8 @@ namespace UnityEngine
 			if (type == typeof(Transform)) return go.transform;
 			if (type == typeof(RectTransform)) return ToRect(go);
 			foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (var t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-					if (t != null && go.components.All(c => !t.IsInstanceOfType(c)))
-						AddComponent(go, t, depth);
+				if (go.components.All(c => !req.m_Type0.IsInstanceOfType(c)))
+					AddComponent(go, req.m_Type0, depth);
 			var comp = (Component)Activator.CreateInstance(type, true);
 			comp.go = go;
 			go.components.Add(comp);
@@ -232,8 +218,6 @@ namespace UnityEngine
 				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					if (!Serialized(f) || f.GetValue(target) != null) continue;
-					// hidden in the inspector: the scene file could not have wired it
-					if (f.IsDefined(typeof(HideInInspector)) && typeof(Object).IsAssignableFrom(f.FieldType)) continue;
 					var blank = Blank(f.FieldType, f.Name, place, depth);
 					if (blank != null) f.SetValue(target, blank);
 				}
@@ -306,7 +290,7 @@ namespace UnityEngine
 
 		// ---- coroutines ----
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			if (routine == null) throw new NullReferenceException("routine is null");
 			if (!owner || !owner.gameObject.activeInHierarchy)
@@ -314,17 +298,22 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner?.name + "' is inactive!");
 				return null;
 			}
-			var co = new Coroutine { owner = owner, Routine = routine, MethodName = methodName };
+			var co = new Coroutine { owner = owner };
 			co.stack.Push(routine);
 			coroutines.Add(co);
 			Advance(co);
 			return co;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner, Func<Coroutine, bool> which)
+		internal static void StopCoroutine(MonoBehaviour owner, Coroutine routine)
+		{
+			if (routine != null && routine.owner == (object)owner) routine.done = true;
+		}
+
+		static void StopCoroutines(MonoBehaviour owner)
 		{
 			foreach (var co in coroutines)
-				if (co.owner == (object)owner && !co.done && which(co)) co.done = true;
+				if (co.owner == (object)owner) co.done = true;
 		}
 
 		static bool Ready(Coroutine co)
@@ -333,7 +322,7 @@ namespace UnityEngine
 			if (w == null) return true;
 			if (w == NextFrame) return Time.frameCount >= co.resumeFrame;
 			if (w == EndOfFrame) return inEndOfFrame && Time.frameCount >= co.resumeFrame;
-			if (w == Timed) return Time.frameCount >= co.resumeFrame && (co.resumeRealtime ? Time.unscaledTime : Time.time) + 1e-4f >= co.resumeTime;
+			if (w == Timed) return Time.frameCount >= co.resumeFrame && Time.time + 1e-4f >= co.resumeTime;
 			if (w is Coroutine c) return c.done;
 			if (w is AsyncOperation op) return op.isDone;
 			return true;
@@ -365,7 +354,7 @@ namespace UnityEngine
 				{
 					case IEnumerator nested: co.stack.Push(nested); break;
 					case Coroutine other: co.wait = other; break;
-					case WaitForSeconds s: co.wait = Timed; co.resumeTime = Time.time + s.seconds; co.resumeRealtime = false; co.resumeFrame = Time.frameCount + 1; break;
+					case WaitForSeconds s: co.wait = Timed; co.resumeTime = Time.time + s.seconds; co.resumeFrame = Time.frameCount + 1; break;
 					case WaitForEndOfFrame _: co.wait = EndOfFrame; co.resumeFrame = Time.frameCount + (inEndOfFrame ? 1 : 0); break;
 					case AsyncOperation op: co.wait = op; break;
 					default: co.wait = NextFrame; co.resumeFrame = Time.frameCount + 1; break;
@@ -375,18 +364,14 @@ namespace UnityEngine
 
 		// ---- Invoke ----
 
-		internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat) =>
-			invokes.Add(new Invocation { owner = owner, method = method, time = Time.time + time, repeat = repeat });
-		internal static void CancelInvoke(MonoBehaviour owner, string method) =>
-			invokes.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
-		internal static bool IsInvoking(MonoBehaviour owner, string method) =>
-			invokes.Any(i => i.owner == (object)owner && (method == null || i.method == method));
+		internal static void AddInvoke(MonoBehaviour owner, string method, float time) =>
+			invokes.Add(new Invocation { owner = owner, method = method, time = Time.time + time });
 
 		// ---- Destroy ----
 
-		internal static void ScheduleDestroy(Object obj, float time)
+		internal static void ScheduleDestroy(Object obj)
 		{
-			if (!pendingDestroy.Any(d => d.obj == (object)obj)) pendingDestroy.Add((obj, time));
+			if (!pendingDestroy.Contains(obj)) pendingDestroy.Add(obj);
 		}
 
 		internal static void DestroyNow(Object obj)
@@ -432,41 +417,29 @@ namespace UnityEngine
 
 		// ---- scenes ----
 
-		internal static void LoadScene(string name, SceneManagement.LoadSceneMode mode)
+		// the non-DontDestroyOnLoad objects go, then the scene's root object comes (its Awake/OnEnable at once)
+		internal static void LoadScene(string name)
 		{
 			if (!SceneTable.TryGetValue(name, out var rootType))
 			{
 				Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings or the AssetBundle has not been loaded.");
 				return;
 			}
-			if (mode == SceneManagement.LoadSceneMode.Single)
-			{
-				foreach (var root in roots.ToArray())
-					if (!root.gameObject.dontDestroyOnLoad) DestroyNow(root.gameObject);
-				SceneManagement.SceneManager.activeSceneName = name;
-				Time.levelLoadTime = Time.time;
-			}
-			var go = new GameObject(name);
-			AddComponent(go, rootType, 0);
-			SceneManagement.SceneManager.Loaded(name, mode);
+			foreach (var root in roots.ToArray())
+				if (!root.gameObject.dontDestroyOnLoad) DestroyNow(root.gameObject);
+			AddComponent(new GameObject(name), rootType, 0);
 		}
 
-		internal static AsyncOperation LoadSceneAsync(string name, SceneManagement.LoadSceneMode mode)
+		internal static AsyncOperation LoadSceneAsync(string name)
 		{
 			var op = new AsyncOperation();
-			pendingLoads.Add((name, mode, op));
+			pendingLoads.Add((name, op));
 			return op;
 		}
 	}
 
 	public class MissingReferenceException : Exception
 	{
-		public MissingReferenceException() { }
 		public MissingReferenceException(string message) : base(message) { }
-	}
-	public class UnityException : Exception
-	{
-		public UnityException() { }
-		public UnityException(string message) : base(message) { }
 	}
 }

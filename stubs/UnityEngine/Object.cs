@@ -5,8 +5,6 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
-
 	public class Object
 	{
 		static int nextId;
@@ -15,7 +13,6 @@ namespace UnityEngine
 		string objectName = "";
 
 		public virtual string name { get => objectName; set => objectName = value; }
-		public HideFlags hideFlags { get; set; }
 		public int GetInstanceID() => instanceId != 0 ? instanceId : (instanceId = ++nextId);
 		public override string ToString() => name + " (" + GetType().FullName + ")";
 		public override bool Equals(object other) => other is Object o ? this == o : (other == null && !this);
@@ -43,16 +40,11 @@ namespace UnityEngine
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Cloner.Clone(original, null, true, position, rotation);
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, true, position, rotation);
 
-		public static void Destroy(Object obj) => Destroy(obj, 0f);
-		public static void Destroy(Object obj, float t)
+		// at the end of the frame
+		public static void Destroy(Object obj)
 		{
-			if (!obj) return;
-			EngineLoop.ScheduleDestroy(obj, Time.time + t);
+			if (obj) EngineLoop.ScheduleDestroy(obj);
 		}
-		public static void DestroyImmediate(Object obj) => EngineLoop.DestroyNow(obj);
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => EngineLoop.DestroyNow(obj);
-		public static void DestroyObject(Object obj) => Destroy(obj);
-		public static void DestroyObject(Object obj, float t) => Destroy(obj, t);
 
 		public static void DontDestroyOnLoad(Object target)
 		{
@@ -63,6 +55,7 @@ namespace UnityEngine
 		public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
 		public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
 		public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
+		// components of the active objects (as Unity: no assets, nothing inactive)
 		public static Object[] FindObjectsOfType(Type type)
 		{
 			var found = new List<Object>();
@@ -75,6 +68,5 @@ namespace UnityEngine
 			}
 			return found.ToArray();
 		}
-		public static T[] FindObjectsOfTypeAll<T>() where T : Object => FindObjectsOfType<T>();
 	}
 }

@@ -9,8 +9,7 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		readonly byte[] data;
-		public TextAsset() : this("") { }
-		public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text ?? ""); }
+		internal TextAsset() { data = new byte[0]; }
 		internal TextAsset(string name, byte[] bytes) { this.name = name; data = bytes; }
 		public string text => Encoding.UTF8.GetString(data);
 		public byte[] bytes => data;
@@ -24,36 +23,18 @@ namespace UnityEngine
 		public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
 		// untyped loads are the game's prefabs
 		public static Object Load(string path) => Load(path, typeof(GameObject));
-		public static Object Load(string path, Type systemTypeInstance)
+		static Object Load(string path, Type type)
 		{
-			if (loaded.TryGetValue((path, systemTypeInstance), out var o) && o) return o;
-			o = EngineLoop.NewAsset(systemTypeInstance, System.IO.Path.GetFileName(path));
-			loaded[(path, systemTypeInstance)] = o;
-			return o;
+			if (loaded.TryGetValue((path, type), out var o) && o) return o;
+			o = EngineLoop.NewAsset(type, System.IO.Path.GetFileName(path));
+			return loaded[(path, type)] = o;
 		}
 		public static T[] LoadAll<T>(string path) where T : Object => new T[0];
-		public static Object[] LoadAll(string path) => new Object[0];
-		public static Object[] LoadAll(string path, Type systemTypeInstance) => new Object[0];
-		public static ResourceRequest LoadAsync<T>(string path) where T : Object => LoadAsync(path, typeof(T));
-		public static ResourceRequest LoadAsync(string path) => LoadAsync(path, typeof(GameObject));
-		public static ResourceRequest LoadAsync(string path, Type type)
-		{
-			var r = new ResourceRequest(Load(path, type));
-			r.Complete();
-			return r;
-		}
 		public static AsyncOperation UnloadUnusedAssets()
 		{
 			var op = new AsyncOperation();
 			op.Complete();
 			return op;
 		}
-		public static void UnloadAsset(Object assetToUnload) { }
-	}
-
-	public class ResourceRequest : AsyncOperation
-	{
-		internal ResourceRequest(Object asset) { this.asset = asset; }
-		public Object asset { get; }
 	}
 }

@@ -6,15 +6,12 @@ namespace UnityEngine
 	public class ScriptableObject : Object
 	{
 		public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
-		public static ScriptableObject CreateInstance(string className) => CreateInstance(Type.GetType(className));
-		public static ScriptableObject CreateInstance(Type type)
+		internal static ScriptableObject CreateInstance(Type type)
 		{
 			var so = (ScriptableObject)Activator.CreateInstance(type, true);
-			so.name = "";
 			EngineLoop.Call(so, "Awake");
 			EngineLoop.Call(so, "OnEnable");
 			return so;
 		}
-		public void SetDirty() { }
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.WWW and WWWForm (Unity engine): real HTTP through HttpClient (file:// reads the file).
+// Stand-in for UnityEngine.WWW (Unity engine): real HTTP through HttpClient (file:// reads the file).
 // A request completes within the frame that first asks about it, so runs stay frame-deterministic.
 using System;
 using System.Collections.Generic;
@@ -19,9 +19,7 @@ namespace UnityEngine
 		Dictionary<string, string> headers = new Dictionary<string, string>();
 		AssetBundle bundle;
 
-		public WWW(string url) : this(url, (byte[])null, null) { }
-		public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
-		public WWW(string url, byte[] postData) : this(url, postData, null) { }
+		public WWW(string url) : this(url, null, null) { }
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
 			this.url = url;
@@ -80,12 +78,10 @@ namespace UnityEngine
 			}
 		}
 
-		public string url { get; }
+		string url { get; }
 		public bool isDone => Finished;
 		public override bool keepWaiting => !Finished;
 		public float progress => Finished ? 1f : 0f;
-		public float uploadProgress => progress;
-		public int bytesDownloaded => Finished ? body.Length : 0;
 		public string error => Finished ? failure : null;
 		public byte[] bytes => Finished ? body : new byte[0];
 		public string text => Finished ? Encoding.UTF8.GetString(body) : "";
@@ -107,51 +103,8 @@ namespace UnityEngine
 		public void Dispose() { }
 
 		public static WWW LoadFromCacheOrDownload(string url, int version) => new WWW(url);
-		public static WWW LoadFromCacheOrDownload(string url, int version, uint crc) => new WWW(url);
 		public static string EscapeURL(string s) => EscapeURL(s, Encoding.UTF8);
 		// as Unity: form encoding, spaces as '+'
 		public static string EscapeURL(string s, Encoding e) => s == null ? null : System.Web.HttpUtility.UrlEncode(s, e);
-		public static string UnEscapeURL(string s) => UnEscapeURL(s, Encoding.UTF8);
-		public static string UnEscapeURL(string s, Encoding e) => s == null ? null : System.Web.HttpUtility.UrlDecode(s, e);
-	}
-
-	public class WWWForm
-	{
-		readonly List<(string name, byte[] value, string file, string mime)> fields = new List<(string, byte[], string, string)>();
-		const string Boundary = "unity-stand-in-boundary";
-
-		public void AddField(string fieldName, string value) => AddField(fieldName, value, Encoding.UTF8);
-		public void AddField(string fieldName, string value, Encoding e) => fields.Add((fieldName, e.GetBytes(value ?? ""), null, null));
-		public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString());
-		public void AddBinaryData(string fieldName, byte[] contents) => AddBinaryData(fieldName, contents, "file.dat", "application/octet-stream");
-		public void AddBinaryData(string fieldName, byte[] contents, string fileName) => AddBinaryData(fieldName, contents, fileName, "application/octet-stream");
-		public void AddBinaryData(string fieldName, byte[] contents, string fileName, string mimeType) => fields.Add((fieldName, contents, fileName ?? "file.dat", mimeType));
-
-		bool Multipart => fields.Any(f => f.file != null);
-		public Dictionary<string, string> headers => new Dictionary<string, string>
-		{
-			{ "Content-Type", Multipart ? "multipart/form-data; boundary=\"" + Boundary + "\"" : "application/x-www-form-urlencoded" }
-		};
-		public byte[] data
-		{
-			get
-			{
-				var m = new MemoryStream();
-				void W(string s) { var b = Encoding.UTF8.GetBytes(s); m.Write(b, 0, b.Length); }
-				if (!Multipart)
-				{
-					W(string.Join("&", fields.Select(f => WWW.EscapeURL(f.name) + "=" + System.Web.HttpUtility.UrlEncode(f.value))));
-					return m.ToArray();
-				}
-				foreach (var f in fields)
-				{
-					W("--" + Boundary + "\r\nContent-Disposition: form-data; name=\"" + f.name + "\"" + (f.file != null ? "; filename=\"" + f.file + "\"\r\nContent-Type: " + f.mime : "") + "\r\n\r\n");
-					m.Write(f.value, 0, f.value.Length);
-					W("\r\n");
-				}
-				W("--" + Boundary + "--\r\n");
-				return m.ToArray();
-			}
-		}
 	}
 }

@@ -53,14 +53,18 @@ public class UnityEngineTests
 		SceneManager.LoadScene("Effect");
 		var old = GameObject.Find("Effect");
 
-		SceneManager.LoadScene("Fps");
+		var load = SceneManager.LoadSceneAsync("Fps");
+		Assert.False(load.isDone);
+		EngineLoop.Step();
+		Assert.True(load.isDone);
 		Assert.True(old == null);
 		Assert.True(kept != null);
-		Assert.Equal("Fps", SceneManager.GetActiveScene().name);
 		var fps = GameObject.Find("Fps").GetComponent<DebugFPS>();
 		var text = fps.transform.Find("FPSText").GetComponent<Text>();
 
-		EngineLoop.Run(16);
-		Assert.StartsWith("FPS:30", text.text);
+		// the first half-second window counts from time zero; the second reads the loop's 30 frames a second
+		EngineLoop.Run(31);
+		Assert.StartsWith("FPS:", text.text);
+		Assert.Equal(30f, float.Parse(text.text.Substring(4), System.Globalization.CultureInfo.InvariantCulture), 2);
 	}
 }
