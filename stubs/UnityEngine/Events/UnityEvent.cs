@@ -7,12 +7,8 @@ namespace UnityEngine.Events
 	public delegate void UnityAction();
 	public delegate void UnityAction<T0>(T0 arg0);
 
-	public abstract class UnityEventBase
-	{
-	}
-
 	[System.Serializable]
-	public class UnityEvent : UnityEventBase
+	public class UnityEvent
 	{
 		readonly List<UnityAction> listeners = new List<UnityAction>();
 
@@ -28,7 +24,7 @@ namespace UnityEngine.Events
 	}
 
 	[System.Serializable]
-	public abstract class UnityEvent<T0> : UnityEventBase
+	public abstract class UnityEvent<T0>
 	{
 		readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
 

@@ -59,10 +59,6 @@ namespace UnityEngine
 		public void AddEvent(AnimationEvent evt) { eventList.Add(evt); }
 	}
 
-	public class Animation : Behaviour
-	{
-	}
-
 	// A curve through its keys, evaluated by straight lines between them.
 	[System.Serializable]
 	public class AnimationCurve

@@ -12,7 +12,7 @@ namespace UnityEngine.UI
 		// Sizes the element to its sprite's pixel size.
 		public void SetNativeSize()
 		{
-			if (sprite != null && rectTransform != null)
+			if (sprite != null)
 				rectTransform.sizeDelta = new Vector2(sprite.rect.width, sprite.rect.height);
 		}
 	}
