@@ -1,0 +1,55 @@
+using System.Reflection;
+using Torrenia.Fc;
+using UniRx;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[Collection("EngineLoop")]
+public class UniRxTests
+{
+	public UniRxTests()
+	{
+		EngineLoop.Reset();
+	}
+
+	[Fact]
+	public void ScreenButtonClickReachesTheModelThroughOnClickAsObservable()
+	{
+		var view = new GameObject("UserBattleRankResult").AddComponent<UserBattleRankResultView>();
+		// the rank badges, as the scene file wires them
+		var badges = ScriptableObject.CreateInstance<UserRankBadgeData>();
+		badges.spriteList = new[] { Resources.Load<Sprite>("rank1") };
+		typeof(UserRankView).GetField("_rankBadgeData", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(view.GetComponentInChildren<UserRankView>(), badges);
+		var model = new UserBattleRankResultModel();
+		model.Deserialize();
+		view.Initialise(model);
+		int clicks = 0;
+		model.screanButtonSubJect.Subscribe(_ => clicks++);
+
+		view.transform.Find("_screanButton").GetComponent<Button>().onClick.Invoke();
+
+		Assert.Equal(1, clicks);
+	}
+
+	[Fact]
+	public void GaugeAnimationFromCoroutineEndsAfterItsFrames()
+	{
+		var gauge = new GameObject("Gauge").AddComponent<GaugeUpdater>();
+		gauge.SetRange(0f, 100f);
+		gauge.SetValue(0f);
+		bool done = false;
+		// 30/60 per step, two steps a frame: the first at once, then one more each frame.
+		gauge.SetValue(30f).Subscribe(_ => done = true);
+
+		EngineLoop.Run(15);
+		Assert.Equal(16f, gauge.CurrentValue);
+
+		EngineLoop.Run(15);
+		Assert.False(done);
+
+		EngineLoop.Run(1);
+		Assert.True(done);
+		Assert.Equal(0.3f, gauge.Slider.value, 4);
+	}
+}
