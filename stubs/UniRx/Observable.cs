@@ -1,4 +1,4 @@
-// Stand-in for UniRx's Observable (creation methods and operators): each forwards to
+// Stand-in for UniRx's Observable (creation methods and operators) and ObservableExtensions (Subscribe): each forwards to
 // System.Reactive.Linq.Observable; the time-based ones run on the player loop's simulated time.
 using System;
 using System.Collections.Generic;
@@ -16,7 +16,6 @@ namespace UniRx
 		public static IObservable<T> Empty<T>() { return Rx.Empty<T>(); }
 		public static IObservable<T> Return<T>(T value) { return Rx.Return(value); }
 		public static IObservable<Unit> ReturnUnit() { return Rx.Return(Unit.Default); }
-		public static IObservable<T> Throw<T>(Exception error) { return Rx.Throw<T>(error); }
 
 		/// <summary>Waits for every source to complete, then gives the last value of each.</summary>
 		public static IObservable<T[]> WhenAll<T>(params IObservable<T>[] sources)
@@ -30,14 +29,6 @@ namespace UniRx
 		public static IObservable<Unit> WhenAll(IEnumerable<IObservable<Unit>> sources) { return WhenAll(sources.ToArray()); }
 
 		public static IObservable<IList<T>> Zip<T>(IEnumerable<IObservable<T>> sources) { return Rx.Zip(sources); }
-
-		// subscription (System.ObservableExtensions)
-
-		public static IDisposable Subscribe<T>(this IObservable<T> source) { return ObservableExtensions.Subscribe(source); }
-		public static IDisposable Subscribe<T>(this IObservable<T> source, Action<T> onNext) { return ObservableExtensions.Subscribe(source, onNext); }
-		public static IDisposable Subscribe<T>(this IObservable<T> source, Action<T> onNext, Action<Exception> onError) { return ObservableExtensions.Subscribe(source, onNext, onError); }
-		public static IDisposable Subscribe<T>(this IObservable<T> source, Action<T> onNext, Action onCompleted) { return ObservableExtensions.Subscribe(source, onNext, onCompleted); }
-		public static IDisposable Subscribe<T>(this IObservable<T> source, Action<T> onNext, Action<Exception> onError, Action onCompleted) { return ObservableExtensions.Subscribe(source, onNext, onError, onCompleted); }
 
 		// operators
 
@@ -92,5 +83,14 @@ namespace UniRx
 		public static IObservable<T> Delay<T>(this IObservable<T> source, TimeSpan dueTime) { return Rx.Delay(source, dueTime, MainThreadScheduler.Instance); }
 		public static IObservable<T> Timeout<T>(this IObservable<T> source, TimeSpan dueTime) { return Rx.Timeout(source, dueTime, MainThreadScheduler.Instance); }
 		public static IObservable<T> ObserveOnMainThread<T>(this IObservable<T> source) { return Rx.ObserveOn(source, MainThreadScheduler.Instance); }
+	}
+
+	public static class ObservableExtensions
+	{
+		public static IDisposable Subscribe<T>(this IObservable<T> source) { return System.ObservableExtensions.Subscribe(source); }
+		public static IDisposable Subscribe<T>(this IObservable<T> source, Action<T> onNext) { return System.ObservableExtensions.Subscribe(source, onNext); }
+		public static IDisposable Subscribe<T>(this IObservable<T> source, Action<T> onNext, Action<Exception> onError) { return System.ObservableExtensions.Subscribe(source, onNext, onError); }
+		public static IDisposable Subscribe<T>(this IObservable<T> source, Action<T> onNext, Action onCompleted) { return System.ObservableExtensions.Subscribe(source, onNext, onCompleted); }
+		public static IDisposable Subscribe<T>(this IObservable<T> source, Action<T> onNext, Action<Exception> onError, Action onCompleted) { return System.ObservableExtensions.Subscribe(source, onNext, onError, onCompleted); }
 	}
 }
