@@ -50,11 +50,11 @@ namespace Utage
 
 	public abstract class AdvCommand
 	{
-		public StringGridRow RowData { get; private set; }
+		readonly StringGridRow rowData;
 
 		protected AdvCommand(StringGridRow row)
 		{
-			RowData = row;
+			rowData = row;
 		}
 
 		public abstract void DoCommand(AdvEngine engine);
@@ -66,7 +66,7 @@ namespace Utage
 
 		public T ParseCell<T>(AdvColumnName name)
 		{
-			if (RowData.IsEmptyCell(name.ToString()))
+			if (rowData.IsEmptyCell(name.ToString()))
 			{
 				throw new FormatException(ToErrorString(name + " is empty"));
 			}
@@ -75,12 +75,12 @@ namespace Utage
 
 		public T ParseCellOptional<T>(AdvColumnName name, T defaultVal)
 		{
-			return RowData.IsEmptyCell(name.ToString()) ? defaultVal : ParseValue<T>(name);
+			return rowData.IsEmptyCell(name.ToString()) ? defaultVal : ParseValue<T>(name);
 		}
 
 		T ParseValue<T>(AdvColumnName name)
 		{
-			string text = RowData.ParseCellString(name.ToString()).Trim();
+			string text = rowData.ParseCellString(name.ToString()).Trim();
 			if (typeof(T) == typeof(Color))
 			{
 				return (T)(object)ParseColor(text);
@@ -110,7 +110,7 @@ namespace Utage
 
 		public string ToErrorString(string msg)
 		{
-			return "Scenario row " + RowData.RowIndex + ": " + msg;
+			return "Scenario row " + rowData.RowIndex + ": " + msg;
 		}
 
 		// Files load when drawn in the stand-in: there is nothing to fetch ahead.

@@ -247,40 +247,32 @@ namespace Utage
 	}
 
 	/// <summary>
-	/// Texture labels to graphics; a label not in the table gives null.
+	/// Texture labels to graphics. The texture setting sheet is not read, so the table holds no label.
 	/// </summary>
 	public class AdvTextureSetting
 	{
-		readonly Dictionary<string, GraphicInfoList> labels = new Dictionary<string, GraphicInfoList>();
-
 		public bool ContainsLabel(string label)
 		{
-			return labels.ContainsKey(label);
+			return false;
 		}
 
 		public GraphicInfoList LabelToGraphic(string label)
 		{
-			GraphicInfoList graphic;
-			return labels.TryGetValue(label, out graphic) ? graphic : null;
+			return null;
 		}
 	}
 
 	public class GraphicInfoList
 	{
-		public string FileName;
 	}
 
 	public class AdvGraphicOperaitonArg
 	{
-		public AdvCommand Command { get; private set; }
 		public GraphicInfoList Graphic { get; private set; }
-		public float FadeTime { get; private set; }
 
 		public AdvGraphicOperaitonArg(AdvCommand command, GraphicInfoList graphic, float fadeTime, bool isNoPtattern)
 		{
-			Command = command;
 			Graphic = graphic;
-			FadeTime = fadeTime;
 		}
 	}
 
