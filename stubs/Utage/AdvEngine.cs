@@ -56,10 +56,12 @@ namespace Utage
 
 		IEnumerator PlayScenario(string label, int play)
 		{
-			while (scenarioLoad == null || !scenarioLoad.IsCompleted)
+			while (scenarioLoad == null)
 			{
 				yield return null;
 			}
+			// The load completes within the frame that first waits on it, so runs stay frame-deterministic.
+			((IAsyncResult)scenarioLoad).AsyncWaitHandle.WaitOne();
 			if (play != playCount)
 			{
 				yield break;
@@ -157,8 +159,7 @@ namespace Utage
 		static async Task<List<StringGridRow>> LoadRows(string url)
 		{
 			Uri uri = new Uri(url);
-			// A local file is read at once, so a scenario from disk starts on the frame it is asked for.
-			string text = uri.IsFile ? File.ReadAllText(uri.LocalPath) : await http.GetStringAsync(uri);
+			string text = uri.IsFile ? await File.ReadAllTextAsync(uri.LocalPath).ConfigureAwait(false) : await http.GetStringAsync(uri).ConfigureAwait(false);
 			string[] lines = text.Replace("\r", string.Empty).Split('\n');
 			string[] columns = lines[0].Split('\t');
 			List<StringGridRow> rows = new List<StringGridRow>();
