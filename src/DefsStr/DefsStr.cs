@@ -74,6 +74,8 @@ namespace DefsStr
 
 		public static readonly string CARD_SALE = "引退";
 
+		public static readonly string CIRCLE_HOME = "サークルホーム";
+
 		/// <summary>
 		/// Same text as CARD_LIST; they are separate fields so either can change alone.
 		/// </summary>
