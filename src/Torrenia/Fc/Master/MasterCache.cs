@@ -14,7 +14,7 @@ using UnityEngine;
 
 using Extensions;
 using Modules;
-using Modules.MasterCache;
+using Torrenia.Fc.Modules.MasterCache;
 using UniRx;
 
 namespace Torrenia.Fc.Master
