@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.IO;
 
-using NS_ENCRYPT;
 using Torrenia.Fc.Config;
 
 public class Title : MonoBehaviourBase

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using System.Collections.Generic;
 using Torrenia.Fc;
-using Torrenia.Fc.Extensions;
+using Extensions;
 using Torrenia.Fc.Test.Thumbnail;
 
 namespace Torrenia.Fc.Circle
