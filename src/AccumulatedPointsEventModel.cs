@@ -1,15 +1,18 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// Event top page information (GET_EVENT_INFO): the kind of event decides which rankings and
-/// reward lists the event screens show.
+/// The event top page's information (GET_EVENT_INFO): which kind of event it is.
 /// </summary>
 public class AccumulatedPointsEventModel : Model
 {
-	/// <summary>マッチングバトルのイベントか</summary>
+	/// <summary>
+	/// 対人戦(マッチングバトル)イベントか
+	/// </summary>
 	public bool _isMatchingEventFlg { get; private set; }
 
-	/// <summary>サークルイベントか</summary>
+	/// <summary>
+	/// サークルイベントか
+	/// </summary>
 	public bool IsCircleEventFlg { get; private set; }
 
 	public override void DeSerialize(Dictionary<string, object> jsonObj)
@@ -20,8 +23,9 @@ public class AccumulatedPointsEventModel : Model
 
 	public override Dictionary<string, object> Serialize()
 	{
-		Dictionary<string, object> jsonObj = new Dictionary<string, object>();
-		Lg.d("現在使われておりません");
-		return jsonObj;
+		return new Dictionary<string, object> {
+			{ DefsJsonKey.AccumulatedPointsEventTop.MATCHING_EVENT_FLG, _isMatchingEventFlg },
+			{ DefsJsonKey.AccumulatedPointsEventTop.CircleEvent.CIRCLE_EVENT_FLG, IsCircleEventFlg },
+		};
 	}
 }

@@ -4,58 +4,69 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 
 /// <summary>
-/// Event reward popup: one reward list in the body and a pull-down to switch lists. The pull-down
-/// index is the one AccumulatedPointsEventTop.openRewardPopup reads: 0 ranking, 1 total points,
-/// 2 circle ranking (circle event) or matching, 3 matching midterm.
+/// Event reward popup: one reward list at a time, chosen with a pull-down whose index the event
+/// top maps back to a list (0 ranking, 1 accumulated points, 2 circle ranking or matching wins,
+/// 3 matching midterm).
 /// </summary>
 public class CreatePopupReward : CreatePopup
 {
-	/// <summary>
-	/// 表示する報酬の種類
-	/// </summary>
 	public enum RewardType
 	{
-		Ranking = 0,
-		TotalPoint = 1,
-		CircleRanking = 2,
-		MatchingBattle = 2,
-		MatchingMidterm = 3,
+		TotalPoint,
+		Ranking,
+		CircleRanking,
+		MatchingBattle,
+		MatchingMidterm,
 	}
 
 	[SerializeField]
-	private Dropdown _dropdown;		//!< 報酬一覧の切り替え
+	private Dropdown _dropdown;
 
 	/// <summary>
-	/// イベントの種類に合わせてプルダウンの項目を作る
+	/// The pull-down lists the two common lists, then those of the event's kind.
 	/// </summary>
 	public void initializeButton(AccumulatedPointsEventModel model)
 	{
-		List<Dropdown.OptionData> options = new List<Dropdown.OptionData> { new Dropdown.OptionData("ランキング報酬"), new Dropdown.OptionData("累計ポイント報酬") };
+		List<string> options = new List<string> { "ランキング報酬", "累計ポイント報酬" };
 		if (model.IsCircleEventFlg)
 		{
-			options.Add(new Dropdown.OptionData("サークルランキング報酬"));
+			options.Add("サークルランキング報酬");
 		}
 		else if (model._isMatchingEventFlg)
 		{
-			options.Add(new Dropdown.OptionData("マッチング報酬"));
-			options.Add(new Dropdown.OptionData("中間ランキング報酬"));
+			options.Add("勝利ポイント報酬");
+			options.Add("中間ランキング報酬");
 		}
 		_dropdown.ClearOptions();
-		_dropdown.AddOptions(options);
+		_dropdown.AddOptions(options.ConvertAll(option => new Dropdown.OptionData(option)));
 	}
 
 	/// <summary>
-	/// 報酬一覧を表示し、プルダウンを表示中の種類に合わせる
+	/// Shows the list from the top and points the pull-down at its type; pullDownAction gets the
+	/// index the player picks next.
 	/// </summary>
 	public void setViewNodeListDataFromReward(RewardType type, NodeInfoList info, UnityAction<int> pullDownAction)
 	{
-		// The listener goes before the value is set, so setting it opens nothing again.
 		_dropdown.onValueChanged.RemoveAllListeners();
-		_dropdown.value = (int)type;
-		if (pullDownAction != null)
-		{
-			_dropdown.onValueChanged.AddListener(pullDownAction);
-		}
+		_dropdown.value = getPullDownIndex(type);
+		_dropdown.onValueChanged.AddListener(pullDownAction);
+
+		_objCreateList.deleteCreateList();
 		setViewNodeList(info, true);
+	}
+
+	private int getPullDownIndex(RewardType type)
+	{
+		switch (type)
+		{
+			case RewardType.Ranking:
+				return 0;
+			case RewardType.TotalPoint:
+				return 1;
+			case RewardType.MatchingMidterm:
+				return 3;
+			default:
+				return 2;
+		}
 	}
 }
