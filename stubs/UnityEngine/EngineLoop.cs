@@ -32,6 +32,8 @@ namespace UnityEngine
 		public static void Step()
 		{
 			Time.Advance();
+			RunStarts();
+			// an asynchronous load lands here: its root's Start comes on the next frame, as LoadScene's
 			foreach (var load in pendingLoads.ToArray())
 			{
 				if (!load.op.allowSceneActivation) { load.op.progressValue = 0.9f; continue; }
@@ -39,7 +41,6 @@ namespace UnityEngine
 				LoadScene(load.name, load.mode);
 				load.op.Complete();
 			}
-			RunStarts();
 			foreach (var co in coroutines.ToArray()) Advance(co);
 			foreach (var inv in invokes.ToArray())
 			{
@@ -230,7 +231,9 @@ namespace UnityEngine
 			for (var t = target.GetType(); t != null && t.Assembly != typeof(Object).Assembly && t != typeof(object); t = t.BaseType)
 				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (!Serialized(f) || f.IsDefined(typeof(HideInInspector)) || f.GetValue(target) != null) continue;
+					if (!Serialized(f) || f.GetValue(target) != null) continue;
+					// hidden in the inspector: the scene file could not have wired it
+					if (f.IsDefined(typeof(HideInInspector)) && typeof(Object).IsAssignableFrom(f.FieldType)) continue;
 					var blank = Blank(f.FieldType, f.Name, place, depth);
 					if (blank != null) f.SetValue(target, blank);
 				}
