@@ -14,6 +14,7 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
 using System.Text.Json.Nodes;
+using JObject = System.Text.Json.Nodes.JsonObject;
 using System.Threading;
 
 public class GameServer : IDisposable
@@ -32,7 +33,7 @@ public class GameServer : IDisposable
 	readonly JsonArray _createdUsers;
 	Thread _thread;
 
-	/// <summary>The base address, ending in "/".</summary>
+	/// <summary>The base address (no "/" at the end), as Defs.SERVER takes it.</summary>
 	public string Address { get; private set; }
 
 	public GameServer(string dataDir, string stateFile)
@@ -63,8 +64,8 @@ public class GameServer : IDisposable
 		probe.Start();
 		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
 		probe.Stop();
-		Address = "http://127.0.0.1:" + port + "/";
-		_listener.Prefixes.Add(Address);
+		Address = "http://127.0.0.1:" + port;
+		_listener.Prefixes.Add(Address + "/");
 		_listener.Start();
 		_thread = new Thread(Serve) { IsBackground = true };
 		_thread.Start();
@@ -91,11 +92,11 @@ public class GameServer : IDisposable
 
 	void Answer(HttpListenerContext context)
 	{
-		string raw = context.Request.RawUrl.TrimStart('/');
+		string raw = context.Request.RawUrl;
 		byte[] body;
-		if (raw.StartsWith("bundles/"))
+		if (raw.StartsWith("/bundles/"))
 		{
-			string name = raw.Substring("bundles/".Length).Split('?')[0];
+			string name = raw.Substring("/bundles/".Length).Split('?')[0];
 			if (!_bundles.TryGetValue(name, out body)) { context.Response.StatusCode = 404; return; }
 		}
 		else
@@ -108,7 +109,7 @@ public class GameServer : IDisposable
 			string name;
 			_apiNames.TryGetValue(api, out name);
 			Console.Error.WriteLine("[GameServer] " + (name ?? api));
-			JsonObject result;
+			JObject result;
 			lock (_users) result = Result(name, Params(query), User(context.Request.Headers[Defs.API_HEADER_KEY_X_AUTH_CODE]));
 			body = Encoding.UTF8.GetBytes(CryptAES.getEncryptString(Envelope(result).ToJsonString()));
 		}
@@ -117,17 +118,17 @@ public class GameServer : IDisposable
 	}
 
 	/// <summary>The envelope ApiResult reads; a null result answers FATAL.</summary>
-	static JsonObject Envelope(JsonObject result)
+	static JObject Envelope(JObject result)
 	{
-		var envelope = new JsonObject
+		var envelope = new JObject
 		{
-			[DefsJsonKey.Api.API_STATUS] = result == null ? (int)ApiResult.STATUS.FATAL : (int)ApiResult.STATUS.OK,
+			[DefsJsonKey.Api.API_STATUS] = result == null ? 2 : 0, // ApiResult.STATUS FATAL : OK,
 			[DefsJsonKey.Api.API_MESSAGE] = "",
 			[DefsJsonKey.Api.ACCSESS_TIME] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
-			[DefsJsonKey.Api.RESULT] = result ?? new JsonObject(),
+			[DefsJsonKey.Api.RESULT] = result ?? new JObject(),
 		};
-		JsonObject r = (JsonObject)envelope[DefsJsonKey.Api.RESULT];
-		if (!r.ContainsKey(DefsJsonKey.Api.PROCESS_STATUS)) r[DefsJsonKey.Api.PROCESS_STATUS] = (int)ApiResult.PROCESS_STATUS.OK;
+		JObject r = (JObject)envelope[DefsJsonKey.Api.RESULT];
+		if (!r.ContainsKey(DefsJsonKey.Api.PROCESS_STATUS)) r[DefsJsonKey.Api.PROCESS_STATUS] = 0; // ApiResult.PROCESS_STATUS.OK
 		if (!r.ContainsKey(DefsJsonKey.Api.PROCESS_MESSAGE)) r[DefsJsonKey.Api.PROCESS_MESSAGE] = "";
 		return envelope;
 	}
@@ -147,7 +148,7 @@ public class GameServer : IDisposable
 	}
 
 	/// <summary>The user whose id the auth code carries (UTC "HHmm" then the id, encrypted).</summary>
-	JsonObject User(string authCode)
+	JObject User(string authCode)
 	{
 		if (string.IsNullOrEmpty(authCode)) return null;
 		string plain = CryptAES.getDecryptString(authCode);
@@ -155,18 +156,18 @@ public class GameServer : IDisposable
 		return FindUser(u => (string)u["id"] == plain.Substring(4));
 	}
 
-	JsonObject FindUser(Func<JsonNode, bool> match)
+	JObject FindUser(Func<JsonNode, bool> match)
 	{
-		return (JsonObject)(_users.FirstOrDefault(match) ?? _createdUsers.FirstOrDefault(match));
+		return (JObject)(_users.FirstOrDefault(match) ?? _createdUsers.FirstOrDefault(match));
 	}
 
-	JsonObject Result(string name, Dictionary<string, string> param, JsonObject user)
+	JObject Result(string name, Dictionary<string, string> param, JObject user)
 	{
 		if (name == CreateUserApi)
 		{
 			// A new user starts from data/new_user.json with the next free id and a random key.
 			int id = 1000000 + _users.Count + _createdUsers.Count + 1;
-			user = new JsonObject
+			user = new JObject
 			{
 				["id"] = id.ToString(),
 				["key"] = Guid.NewGuid().ToString("N"),
@@ -186,24 +187,24 @@ public class GameServer : IDisposable
 			string pw = param.GetValueOrDefault("pw", "");
 			id = id.StartsWith(prefix) ? id.Substring(prefix.Length) : id;
 			pw = pw.StartsWith(prefix) ? pw.Substring(prefix.Length) : pw;
-			JsonObject found = FindUser(u => (string)u["takeover_id"] == id && (string)u["takeover_pw"] == pw);
+			JObject found = FindUser(u => (string)u["takeover_id"] == id && (string)u["takeover_pw"] == pw);
 			return found == null ? null : Credentials(found);
 		}
 		string file = name == null ? null : Path.Combine(_dataDir, name + ".json");
 		if (file == null || !File.Exists(file)) return null;
 		string text = File.ReadAllText(file).Replace("{server}", Address);
 		text = text.Replace("\"$user\"", user == null ? "null" : user["user_info"].ToJsonString());
-		return (JsonObject)JsonNode.Parse(text);
+		return (JObject)JsonNode.Parse(text);
 	}
 
-	/// <summary>data1/data2: the user's id and key, each after four characters, encrypted (Title cuts the four off).</summary>
-	static JsonObject Credentials(JsonObject user)
+	/// <summary>data1/data2 (DefsJsonKey.CreateUser): the user's id and key, each after four characters, encrypted (Title cuts the four off).</summary>
+	static JObject Credentials(JObject user)
 	{
 		string stamp = DateTime.UtcNow.ToString("HHmm");
-		return new JsonObject
+		return new JObject
 		{
-			[DefsJsonKey.CreateUser.CREATE_DATA1] = CryptAES.getEncryptString(stamp + (string)user["id"]),
-			[DefsJsonKey.CreateUser.CREATE_DATA2] = CryptAES.getEncryptString(stamp + (string)user["key"]),
+			["data1"] = CryptAES.getEncryptString(stamp + (string)user["id"]),
+			["data2"] = CryptAES.getEncryptString(stamp + (string)user["key"]),
 		};
 	}
 }
