@@ -416,6 +416,11 @@ public class CommonBoot : MonoBehaviourBase
         }));
 		CommonBootInfoModel _model = new CommonBootInfoModel();
         _model.DeSerialize(apiCallback._data);
+        // The home screen's characters and shop link come with the boot info; its notice popup opens on the first visit after boot.
+        HomeBootInfoModel homeBootInfo = new HomeBootInfoModel();
+        homeBootInfo.DeSerialize(apiCallback._data);
+        Cache.getInstance().set(DefsCache.Common.HOME_BOOT_INFO, homeBootInfo);
+        Cache.getInstance().set(DefsCache.Home.IS_HOME_NOTICE, false);
         callback(_model);
         // The callback runs before the version is saved, so openScene already holds the model when
         // this write happens.

@@ -131,7 +131,7 @@ public class Home : MonoBehaviourBase
 
         // The selected index is the position in _charaIdList whose _cardId equals
         // _selectedCharaId. If nothing matches, the index keeps its previous value.
-        foreach (HomeBootInfoCharaModel homeBootInfoCharaModel in homeBootInfoModel._charaIdList)
+        foreach (HomeBootInfoCharaModel homeBootInfoCharaModel in homeBootInfoModel._homeCharaList)
         {
             _homeBootInfoCharaModels.Add(homeBootInfoCharaModel);
 
@@ -146,7 +146,7 @@ public class Home : MonoBehaviourBase
         }
 
         // SDキャラ
-        yield return StartCoroutine(setShopLink(homeBootInfoModel._shopLinkModel));
+        yield return StartCoroutine(setShopLink(homeBootInfoModel._homeShopLink));
 
         // The drag control takes its character count from the loaded sprites, so it must be set
         // after the image lists are filled.

@@ -1,7 +1,7 @@
 /*
  * Builds read-only models from the home boot JSON. HomeBootInfoModel turns each entry of the chara
  * list into a HomeBootInfoCharaModel, builds a HomeBootInfoShopLinkModel from the same top-level
- * object, and reads the supporter info and news key strings. Every model fills itself in
+ * object, and reads the supporter info and news key strings and the selected character id. Every model fills itself in
  * DeSerialize, and every Serialize returns null, so data only flows from JSON into the models.
  */
 using System.Collections.Generic;
@@ -11,6 +11,7 @@ public class HomeBootInfoModel : Model {
 	public HomeBootInfoShopLinkModel _homeShopLink;
 	public string _supporterInfo { get; private set; }
 	public string _newsopenkey { get; private set; }
+	public int _selectedCharaId { get; private set; }
 
 	public override void DeSerialize(Dictionary<string, object> jsonObj){
 		// On null input every property keeps its default, including a null _homeCharaList.
@@ -26,6 +27,7 @@ public class HomeBootInfoModel : Model {
 			this._homeShopLink = new HomeBootInfoShopLinkModel(jsonObj);
 			this._supporterInfo = JsonObject.GetStringForKey (jsonObj, DefsJsonKey.HomeBootInfo.SUPPORTER_INFO);
 			this._newsopenkey = JsonObject.GetStringForKey (jsonObj, DefsJsonKey.HomeBootInfo.NEWS_OPEN_KEY);
+			this._selectedCharaId = JsonObject.GetIntegerForKey (jsonObj, DefsJsonKey.HomeBootInfo.SELECTED_CHARA_ID);
 		}
 	}
 

@@ -644,6 +644,7 @@ namespace DefsJsonKey
         public static readonly string HOME_CHARA_LIST   = "home_chara_list";
         public static readonly string SUPPORTER_INFO    = "supporter_info";
         public static readonly string NEWS_OPEN_KEY     = "news_open_key";
+        public static readonly string SELECTED_CHARA_ID = "selected_chara_id";
 
         public static readonly string CARD_ID               = "card_id";
         public static readonly string RARITY                = "rarity";
