@@ -5,37 +5,42 @@ namespace UnityEngine
     /// </summary>
     public static class Vector
     {
-        public static Vector2 SetX(this Vector2 self, float x)
+        public static Vector2 SetX(this Vector2 v, float x)
         {
-            return new Vector2(x, self.y);
+            v.x = x;
+            return v;
         }
 
-        public static Vector2 SetY(this Vector2 self, float y)
+        public static Vector2 SetY(this Vector2 v, float y)
         {
-            return new Vector2(self.x, y);
+            v.y = y;
+            return v;
         }
 
-        public static Vector3 SetX(this Vector3 self, float x)
+        public static Vector3 SetX(this Vector3 v, float x)
         {
-            return new Vector3(x, self.y, self.z);
+            v.x = x;
+            return v;
         }
 
-        public static Vector3 SetY(this Vector3 self, float y)
+        public static Vector3 SetY(this Vector3 v, float y)
         {
-            return new Vector3(self.x, y, self.z);
+            v.y = y;
+            return v;
         }
 
-        public static Vector3 SetZ(this Vector3 self, float z)
+        public static Vector3 SetZ(this Vector3 v, float z)
         {
-            return new Vector3(self.x, self.y, z);
+            v.z = z;
+            return v;
         }
 
         /// <summary>
         /// z is 0.
         /// </summary>
-        public static Vector3 ToVector3(this Vector2 self)
+        public static Vector3 ToVector3(this Vector2 v)
         {
-            return new Vector3(self.x, self.y, 0f);
+            return new Vector3(v.x, v.y, 0f);
         }
     }
 }
