@@ -1,5 +1,6 @@
 using System.Reflection;
 using Torrenia.Fc;
+using Torrenia.Fc.Command;
 using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
@@ -51,5 +52,21 @@ public class UniRxTests
 		EngineLoop.Run(1);
 		Assert.True(done);
 		Assert.Equal(0.3f, gauge.Slider.value, 4);
+	}
+
+	[Fact]
+	public void SuccessEffectFallsEachFrameByUpdateAsObservableAndDestroysItsBaseBelowZero()
+	{
+		var effect = new GameObject("SuccessObj").AddComponent<SuccessObj>();
+		var baseObject = effect.transform.Find("baseObject").gameObject;
+		effect.transform.position = new Vector3(0f, 10f, 0f);
+
+		EngineLoop.Run(3);
+		var y = effect.transform.position.y;
+		EngineLoop.Run(1);
+		Assert.Equal(y - 3f, effect.transform.position.y);
+
+		Assert.True(EngineLoop.RunUntil(() => baseObject == null, 5));
+		Assert.True(effect.transform.position.y < 0f);
 	}
 }
