@@ -10,7 +10,7 @@ namespace UniRx
 	{
 		public static readonly IDisposable Empty = Rx.Disposable.Empty;
 
-		public static IDisposable Create(Action disposeAction)
+		internal static IDisposable Create(Action disposeAction)
 		{
 			return Rx.Disposable.Create(disposeAction);
 		}

@@ -24,9 +24,9 @@ namespace UniRx
 			return Rx.Zip(sources.Select(x => Rx.LastOrDefaultAsync(x))).Select(x => x.ToArray());
 		}
 
-		public static IObservable<T[]> WhenAll<T>(IEnumerable<IObservable<T>> sources) { return WhenAll(sources.ToArray()); }
+		public static IObservable<T[]> WhenAll<T>(this IEnumerable<IObservable<T>> sources) { return WhenAll(sources.ToArray()); }
 		public static IObservable<Unit> WhenAll(params IObservable<Unit>[] sources) { return WhenAll<Unit>(sources).AsUnitObservable(); }
-		public static IObservable<Unit> WhenAll(IEnumerable<IObservable<Unit>> sources) { return WhenAll(sources.ToArray()); }
+		public static IObservable<Unit> WhenAll(this IEnumerable<IObservable<Unit>> sources) { return WhenAll(sources.ToArray()); }
 
 		public static IObservable<IList<T>> Zip<T>(IEnumerable<IObservable<T>> sources) { return Rx.Zip(sources); }
 

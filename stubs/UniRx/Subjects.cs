@@ -17,11 +17,9 @@ namespace UniRx
 	}
 
 	/// <summary>Holds a value; subscribers get the current value, then every change.</summary>
-	public class ReactiveProperty<T> : IObservable<T>, IDisposable
+	public class ReactiveProperty<T> : IObservable<T>
 	{
 		readonly Rx.BehaviorSubject<T> inner;
-
-		public ReactiveProperty() : this(default(T)) { }
 
 		public ReactiveProperty(T initialValue)
 		{
@@ -38,13 +36,10 @@ namespace UniRx
 		}
 
 		public IDisposable Subscribe(IObserver<T> observer) { return inner.Subscribe(observer); }
-		public void Dispose() { inner.Dispose(); }
 	}
 
-	[Serializable]
 	public class FloatReactiveProperty : ReactiveProperty<float>
 	{
-		public FloatReactiveProperty() { }
 		public FloatReactiveProperty(float initialValue) : base(initialValue) { }
 	}
 }

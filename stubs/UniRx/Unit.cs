@@ -3,7 +3,6 @@ using System;
 
 namespace UniRx
 {
-	[Serializable]
 	public struct Unit : IEquatable<Unit>
 	{
 		public static Unit Default { get { return default(Unit); } }
