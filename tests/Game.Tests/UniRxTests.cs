@@ -69,4 +69,29 @@ public class UniRxTests
 		Assert.True(EngineLoop.RunUntil(() => baseObject == null, 5));
 		Assert.True(effect.transform.position.y < 0f);
 	}
+
+	// No game file that calls Observable.Timer (FlappyCircus/PlayerUnit) or EveryUpdate (Mission views) compiles yet:
+	// these two show the player-loop timing those callers get.
+	[Fact]
+	public void TimerFiresWhenSimulatedTimeReachesItsDueTime()
+	{
+		bool fired = false;
+		Observable.Timer(System.TimeSpan.FromSeconds(1d)).Subscribe(_ => fired = true);
+
+		EngineLoop.Run(29);
+		Assert.False(fired);
+		EngineLoop.Run(1);
+		Assert.True(fired);
+	}
+
+	[Fact]
+	public void EveryUpdateGivesOneValuePerFrame()
+	{
+		var frames = new System.Collections.Generic.List<long>();
+		Observable.EveryUpdate().Subscribe(frames.Add);
+
+		EngineLoop.Run(3);
+
+		Assert.Equal(new long[] { 0, 1, 2 }, frames);
+	}
 }
