@@ -38,6 +38,7 @@ namespace UniRx
 		public static IObservable<R> SelectMany<T, R>(this IObservable<T> source, IObservable<R> other) { return Rx.SelectMany(source, other); }
 		public static IObservable<R> SelectMany<T, C, R>(this IObservable<T> source, Func<T, IObservable<C>> collectionSelector, Func<T, C, R> resultSelector) { return Rx.SelectMany(source, collectionSelector, resultSelector); }
 		public static IObservable<T> Do<T>(this IObservable<T> source, Action<T> onNext) { return Rx.Do(source, onNext); }
+		public static IObservable<T> Do<T>(this IObservable<T> source, Action<T> onNext, Action onCompleted) { return Rx.Do(source, onNext, onCompleted); }
 		public static IObservable<T> Finally<T>(this IObservable<T> source, Action finallyAction) { return Rx.Finally(source, finallyAction); }
 		public static IObservable<T> Concat<T>(this IObservable<T> first, IObservable<T> second) { return Rx.Concat(first, second); }
 		public static IObservable<T> AsObservable<T>(this IObservable<T> source) { return Rx.AsObservable(source); }
@@ -45,6 +46,9 @@ namespace UniRx
 
 		/// <summary>UniRx's First: an operator giving the first value then completing (it does not block).</summary>
 		public static IObservable<T> First<T>(this IObservable<T> source) { return Rx.FirstAsync(source); }
+
+		/// <summary>UniRx's LastOrDefault: an operator giving the last value (or default) on completion.</summary>
+		public static IObservable<T> LastOrDefault<T>(this IObservable<T> source) { return Rx.LastOrDefaultAsync(source); }
 
 		/// <summary>Blocks until the source completes and gives its last value.</summary>
 		public static T Wait<T>(this IObservable<T> source) { return Rx.Wait(source); }
@@ -72,6 +76,23 @@ namespace UniRx
 				{
 					onError(ex);
 					return delay <= TimeSpan.Zero ? self : Rx.DelaySubscription(self, delay, MainThreadScheduler.Instance);
+				});
+				return self;
+			});
+		}
+
+		/// <summary>On error calls onError, then subscribes again, for retryCount attempts in all; the last error goes on.</summary>
+		public static IObservable<T> OnErrorRetry<T, TException>(this IObservable<T> source, Action<TException> onError, int retryCount)
+			where TException : Exception
+		{
+			return Rx.Defer(() =>
+			{
+				int count = 0;
+				IObservable<T> self = null;
+				self = Rx.Catch(source, (TException ex) =>
+				{
+					onError(ex);
+					return ++count < retryCount ? self : Rx.Throw<T>(ex);
 				});
 				return self;
 			});
