@@ -10,6 +10,7 @@ public class UserInfo : MonoBehaviour
 {
 	private static int _userId;
 	private static string _userKey = string.Empty;
+	private static string _loadedUserIdCryptAES;		//!< 読み込んだ暗号化ユーザーID
 
 	/// <summary>
 	/// ユーザーが作成済みか
@@ -26,9 +27,10 @@ public class UserInfo : MonoBehaviour
 
 	public static int getUserId()
 	{
-		// 未読込なら保存データから読む
-		if (_userId <= 0) {
-			loadUserData(getUserIdCryptAES(), getUserKeyCryptAES());
+		// 保存データが変わっていれば読み直す
+		string userIdCryptAES = getUserIdCryptAES();
+		if (userIdCryptAES != _loadedUserIdCryptAES) {
+			loadUserData(userIdCryptAES, getUserKeyCryptAES());
 		}
 		return _userId;
 	}
@@ -67,6 +69,7 @@ public class UserInfo : MonoBehaviour
 	private static void loadUserData(string userIdCryptAES, string userKeyCryptAES)
 	{
 		int userId;
+		_loadedUserIdCryptAES = userIdCryptAES;
 		_userId = int.TryParse(CryptAES.getDecryptString(userIdCryptAES), out userId) ? userId : 0;
 		_userKey = CryptAES.getDecryptString(userKeyCryptAES);
 	}
