@@ -34,5 +34,13 @@ namespace UnityEngine
             v.z = z;
             return v;
         }
+
+        /// <summary>
+        /// z is 0.
+        /// </summary>
+        public static Vector3 ToVector3(this Vector2 v)
+        {
+            return new Vector3(v.x, v.y, 0f);
+        }
     }
 }
