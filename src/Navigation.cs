@@ -55,22 +55,6 @@ public class Navigation : MonoBehaviour
 		return currentAnimatorStateInfo.length;
 	}
 
-	public void setSerifFromQuest(Quest.Choice choice)
-	{
-		switch (choice)
-		{
-			case Quest.Choice.QuestEvent:
-				setSerif(DefsStr.NavigationText.SerifKey.QuestEventChoice);
-				break;
-			case Quest.Choice.Raid:
-				setSerif(DefsStr.NavigationText.SerifKey.QuestRaidChoice);
-				break;
-			default:
-				setSerif(DefsStr.NavigationText.SerifKey.Quest);
-				break;
-		}
-	}
-
 	/// <summary>
 	/// isOpenScene is true while the scene opens, before the guide has slid in; a later change (a tab
 	/// switch) only changes the line.
