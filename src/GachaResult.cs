@@ -38,7 +38,7 @@ public class GachaResult : MonoBehaviourBase
 	private Button _objToGachaButton;
 
 	[SerializeField]
-	private CardDetailWindow _detailWindow;
+	private Torrenia.Fc.Card.CardDetailWindow.CardDetailWindow _detailWindow;
 
 	[SerializeField]
 	private GachaEquipDetailWindow _equipDetailWindow;

@@ -126,14 +126,14 @@ namespace Torrenia.Fc.CardBox
 		// Card id breaks ties in ascending order, even in descending mode. For keys 3, 1, 3 with
 		// ids 9, 4, 2, ascending gives (1,4), (3,2), (3,9).
 		_afterSortThumbnailInfoList =
-		  infoList.OrderBy(x => CardSort.getSortToInt(_NowSortType, x._Card))
+		  infoList.OrderBy(x => Test.Card.CardSort.getSortToInt(_NowSortType, x._Card))
 			  .ThenBy(x => x._Card._UserCard._CardId)
 			  .ToArray();
 	  }
 	  else
 	  {
 		_afterSortThumbnailInfoList =
-		  infoList.OrderByDescending(x => CardSort.getSortToInt(_NowSortType, x._Card))
+		  infoList.OrderByDescending(x => Test.Card.CardSort.getSortToInt(_NowSortType, x._Card))
 			  .ThenBy(x => x._Card._UserCard._CardId)
 			  .ToArray();
 	  }

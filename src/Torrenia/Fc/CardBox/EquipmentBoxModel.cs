@@ -115,14 +115,14 @@ namespace Torrenia.Fc.CardBox
 	  {
 		// Equipment id breaks ties in ascending order in both sort directions.
 		_afterSortThumbnailInfoList =
-		  infoList.OrderBy(x => CardSort.getSortToInt(_NowSortType, x._Equipment))
+		  infoList.OrderBy(x => Test.Card.CardSort.getSortToInt(_NowSortType, x._Equipment))
 			  .ThenBy(x => x._Equipment._UserEquipment._EquipmentId)
 			  .ToArray();
 	  }
 	  else
 	  {
 		_afterSortThumbnailInfoList =
-		  infoList.OrderByDescending(x => CardSort.getSortToInt(_NowSortType, x._Equipment))
+		  infoList.OrderByDescending(x => Test.Card.CardSort.getSortToInt(_NowSortType, x._Equipment))
 			  .ThenBy(x => x._Equipment._UserEquipment._EquipmentId)
 			  .ToArray();
 	  }

@@ -29,10 +29,10 @@ public class CardComposition : MonoBehaviourBase {
     private CardCompositionThumbnailScrollView _thumbnailScrollView;
 
     [SerializeField]
-    private CardSort _sort;
+    private Fc.Sort.CardSort _sort;
 
     [SerializeField]
-    private CardDetailWindow _detailWindow;
+    private Fc.Card.CardDetailWindow.CardDetailWindow _detailWindow;
 
     [SerializeField]
     private SlideItem _objSlideItem; 
@@ -170,7 +170,7 @@ public class CardComposition : MonoBehaviourBase {
         // type.
         if (_model._CompoProcessType == Defs.CompoProcessType.LimitBreakItem) {
 
-            CardCompositionMaterialModel materialModel = new CardCompositionMaterialModel(Defs.CompoProcessType.LimitBreakItem, _cardType);
+            CardCompositionMaterial.CardCompositionMaterialModel materialModel = new CardCompositionMaterial.CardCompositionMaterialModel(Defs.CompoProcessType.LimitBreakItem, _cardType);
             _popup.setModel(materialModel);
 
             // OK goes through cardLimitBreakApi so that repeated taps are ignored.

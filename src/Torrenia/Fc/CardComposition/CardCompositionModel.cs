@@ -129,13 +129,13 @@ public class CardCompositionModel : Torrenia.Fc.Sort.CardSortModel
 				// The sort key comes from CardSort for the current sort type. Ties are broken by
 				// master id in ascending order, even when sorting descending, so the order stays
 				// stable between refreshes.
-				_afterSortThumbnailInfoList = afterSortList.OrderBy(x => CardSort.getSortToInt(_NowSortType, x._Card))
+				_afterSortThumbnailInfoList = afterSortList.OrderBy(x => Test.Card.CardSort.getSortToInt(_NowSortType, x._Card))
 					.ThenBy(x => x._Card._CardMaster.CardId)
 					.ToArray();
 			}
 			else
 			{
-				_afterSortThumbnailInfoList = afterSortList.OrderByDescending(x => CardSort.getSortToInt(_NowSortType, x._Card))
+				_afterSortThumbnailInfoList = afterSortList.OrderByDescending(x => Test.Card.CardSort.getSortToInt(_NowSortType, x._Card))
 					.ThenBy(x => x._Card._CardMaster.CardId).ToArray();
 			}
 		}
@@ -143,13 +143,13 @@ public class CardCompositionModel : Torrenia.Fc.Sort.CardSortModel
 		{
 			if(!_IsDescending)
 			{
-				_afterSortThumbnailInfoList = afterSortList.OrderBy(x => CardSort.getSortToInt(_NowSortType, x._Equipment))
+				_afterSortThumbnailInfoList = afterSortList.OrderBy(x => Test.Card.CardSort.getSortToInt(_NowSortType, x._Equipment))
 					.ThenBy(x => x._Equipment._EquipmentMaster.EquipmentId)
 					.ToArray();
 			}
 			else
 			{
-				_afterSortThumbnailInfoList = afterSortList.OrderByDescending(x => CardSort.getSortToInt(_NowSortType, x._Equipment))
+				_afterSortThumbnailInfoList = afterSortList.OrderByDescending(x => Test.Card.CardSort.getSortToInt(_NowSortType, x._Equipment))
 					.ThenBy(x => x._Equipment._EquipmentMaster.EquipmentId).ToArray();
 			}
 		}

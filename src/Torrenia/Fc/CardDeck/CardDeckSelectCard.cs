@@ -26,13 +26,13 @@ namespace Torrenia.Fc.CardDeck
     private SlideItem _objSlideItem;
 
     [SerializeField]
-    private CardSort _sort;
+    private Fc.Sort.CardSort _sort;
 
     [SerializeField]
     private CreateNodeList _objCreateList;
 
     [SerializeField]
-    private CardDetailWindow _detailWindow;
+    private Fc.Card.CardDetailWindow.CardDetailWindow _detailWindow;
 
     private CardDeckModel _model = new CardDeckModel();
 

@@ -14,7 +14,7 @@ namespace Torrenia.Fc.CardDeck
     {
         // カード詳細
         [SerializeField]
-        private CardDetailWindow _window;
+        private Fc.Card.CardDetailWindow.CardDetailWindow _window;
         // ポップアップ
         [SerializeField]
         private PopupManager _objPopup;

@@ -17,7 +17,7 @@ namespace Torrenia.Fc.CardDeck
         /// カード詳細ウインドウ。1チーム分のウインドウを持っています。
         /// </summary>
         [SerializeField]
-        private CardDetailWindow _detailWindow;
+        private Fc.Card.CardDetailWindow.CardDetailWindow _detailWindow;
 
         /// <summary>
         /// チーム名のテキスト。

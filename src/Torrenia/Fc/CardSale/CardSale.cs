@@ -20,7 +20,7 @@ namespace Torrenia.Fc.CardSale {
 		[SerializeField]
 		private CardSalePopup _popUp;
 		[SerializeField]
-		private CardSort _cardSort;
+		private Fc.Sort.CardSort _cardSort;
 		[SerializeField]
 		private PopupManager _objSalePopup;
 		[SerializeField]

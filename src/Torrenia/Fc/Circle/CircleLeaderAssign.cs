@@ -43,7 +43,7 @@ namespace Torrenia.Fc.Circle
 		/// Serialized so the sort type can be set in the inspector; it is not read in this class.
 		/// </summary>
 		[SerializeField]
-		CardSort.CardSortType tmp = CardSort.CardSortType.UserCardId;
+		Test.Card.CardSort.CardSortType tmp = Test.Card.CardSort.CardSortType.UserCardId;
 		public override IEnumerator openScene()
 		{
 			// Called again after the fetch below; it runs both times on a normal open.

@@ -911,10 +911,10 @@ namespace Torrenia.Fc.Circle
 		/// ソートタイプを変更する
 		/// </summary>
 		/// <param name="type">Type.</param>
-		public void changeSortType(CardSort.CardSortType type) {
+		public void changeSortType(Test.Card.CardSort.CardSortType type) {
 			// Filtering again also drops rows hidden by earlier invite, cancel, approve or deny
 			// calls.
-			_notAffiliationMemberInfoList = _notAffiliationMemberInfoList.Where(arg => arg._isShow == true).OrderByDescending(arg => CardSort.getSortToInt(type, arg._ThumbnailBaseInfo._Card)).ToArray();
+			_notAffiliationMemberInfoList = _notAffiliationMemberInfoList.Where(arg => arg._isShow == true).OrderByDescending(arg => Test.Card.CardSort.getSortToInt(type, arg._ThumbnailBaseInfo._Card)).ToArray();
 
 			// An empty message is sent, so the view gets no "no users" text from this path.
 			if (_onUpdateNotAffiliationMemberInfoList != null) {

@@ -27,7 +27,7 @@ namespace Torrenia.Fc.Equipment
         private EquipmentThumbnailScrollView _thumbnailScrollView;
         /** ソートクラス. */
         [SerializeField]
-        private CardSort _sort;
+        private Fc.Sort.CardSort _sort;
         /** 戦士用サムネイルビュークラス. */
         [SerializeField]
         private EquippedBaseCardThumbnailView _baseThumbnailView;

@@ -69,7 +69,7 @@ namespace Torrenia.Fc.UserBattle
         /// <summary>UserBattleSelectDeckのコピー</summary>
         private UserBattleSelectDeck _cardDeck;
 
-        private CardDeckModel _model;
+        private CardDeck.CardDeckModel _model;
 
         /// <summary> デッキのナンバー </summary>
         private string _teamNumber = "ABCDEFGHIJ";
@@ -85,7 +85,7 @@ namespace Torrenia.Fc.UserBattle
             return _teamNumber.Substring(number, 1);
         }
 
-        public void SetModel(CardDeckModel model)
+        public void SetModel(CardDeck.CardDeckModel model)
         {
             _model = model;
         }

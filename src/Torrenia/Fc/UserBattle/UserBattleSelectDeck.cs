@@ -58,7 +58,7 @@ namespace Torrenia.Fc.UserBattle
         /// <summary>
         /// チームにはいっているのマスタ
         /// </summary>
-        private CardDeckModel _model = new CardDeckModel();
+        private CardDeck.CardDeckModel _model = new CardDeck.CardDeckModel();
 
         /// <summary>
         /// 現在のデッキ
