@@ -6,7 +6,7 @@
  * Reload and changeFlg pass a refresh or the draw flag on to every item view.
  */
 using System;
-using Torrenia.Fc.Test.Card.CardSort;
+using static Torrenia.Fc.Test.Card.CardSort;
 using Torrenia.Fc.Test.Thumbnail;
 using Extensions;
 using Modules.UI.VirtualScroll;

@@ -15,7 +15,7 @@ using Torrenia.Fc.CardCompositionMaterial;
 using Torrenia.Fc.Card.CardDetailWindow;
 using Torrenia.Fc.Sort; 
 using Torrenia.Fc.Test.Thumbnail;
-using Torrenia.Fc.Test.Card.CardSort;
+using static Torrenia.Fc.Test.Card.CardSort;
 using UniRx;
 using UnityEngine;
 using UnityEngine.UI;

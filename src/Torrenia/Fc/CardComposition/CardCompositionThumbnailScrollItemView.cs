@@ -10,7 +10,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Torrenia.Fc.CardComposition;
 using Torrenia.Fc.Test.Card;
-using Torrenia.Fc.Test.Card.CardSort;
+using static Torrenia.Fc.Test.Card.CardSort;
 using Torrenia.Fc.Test.Thumbnail;
 using Torrenia.Fc.UF;
 using Extensions;

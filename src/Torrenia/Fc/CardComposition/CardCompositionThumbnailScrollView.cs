@@ -6,7 +6,7 @@
  */
 using System;
 using Torrenia.Fc.CardComposition;
-using Torrenia.Fc.Test.Card.CardSort;
+using static Torrenia.Fc.Test.Card.CardSort;
 using Extensions;
 using Modules.UI.VirtualScroll;
 using UniRx;

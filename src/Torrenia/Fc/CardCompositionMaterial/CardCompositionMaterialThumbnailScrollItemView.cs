@@ -8,7 +8,7 @@
  */
 using System.Collections;
 using System.Collections.Generic;
-using Torrenia.Fc.Test.Card.CardSort;
+using static Torrenia.Fc.Test.Card.CardSort;
 using Torrenia.Fc.Test.Thumbnail;
 using Modules.UI;
 using UniRx;

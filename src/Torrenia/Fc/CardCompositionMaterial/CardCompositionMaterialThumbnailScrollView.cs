@@ -7,7 +7,7 @@
  */
 using System;
 using System.Collections.Generic;
-using Torrenia.Fc.Test.Card.CardSort;
+using static Torrenia.Fc.Test.Card.CardSort;
 using Torrenia.Fc.Test.Thumbnail;
 using Modules.UI;
 using Modules.UI.Dialog;

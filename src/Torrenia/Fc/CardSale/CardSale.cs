@@ -1,7 +1,7 @@
 using Api;
 using Torrenia.Fc.Card;
 using Torrenia.Fc.Sort;
-using Torrenia.Fc.Test.Card.CardSort;
+using static Torrenia.Fc.Test.Card.CardSort;
 using Torrenia.Fc.Test.Thumbnail;
 using System;
 using System.Collections;

@@ -14,7 +14,7 @@ using Torrenia.Fc.Test.Thumbnail;
 using Torrenia.Fc.Test.Card;
 using UniRx;
 using UnityEngine;
-using Torrenia.Fc.Test.Card.CardSort;
+using static Torrenia.Fc.Test.Card.CardSort;
 
 namespace Torrenia.Fc.Equipment
 {

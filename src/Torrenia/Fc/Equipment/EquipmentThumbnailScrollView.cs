@@ -11,7 +11,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Modules.UI.VirtualScroll;
 using Extensions;
-using Torrenia.Fc.Test.Card.CardSort;
+using static Torrenia.Fc.Test.Card.CardSort;
 using Torrenia.Fc.Card.Dialog;
 using Torrenia.Fc.Test.Thumbnail;
 using Torrenia.Fc.Test.Thumbnail.Dialog;
