@@ -1,7 +1,7 @@
 using Api;
 using Torrenia.Fc.Card;
 using Torrenia.Fc.Sort;
-using Torrenia.Fc.Test.Card.CardSort;
+using static Torrenia.Fc.Test.Card.CardSort;
 using Torrenia.Fc.Test.Thumbnail;
 using System;
 using System.Collections;
@@ -20,7 +20,7 @@ namespace Torrenia.Fc.CardSale {
 		[SerializeField]
 		private CardSalePopup _popUp;
 		[SerializeField]
-		private CardSort _cardSort;
+		private Fc.Sort.CardSort _cardSort;
 		[SerializeField]
 		private PopupManager _objSalePopup;
 		[SerializeField]
