@@ -5,6 +5,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using Extensions;
+using UniRx;
 using Torrenia.Fc.Command;
 
 /**
