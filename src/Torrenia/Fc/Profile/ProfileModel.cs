@@ -91,7 +91,7 @@ namespace Torrenia.Fc.Profile {
 
         public IObservable<Unit> FetchProfileInfo()
         {
-            return Observable.FromCoroutine((observer) => FetchProfileInfoInternal(observer)).AsUnitObservable();
+            return Observable.FromCoroutine<Unit>((observer) => FetchProfileInfoInternal(observer)).AsUnitObservable();
         }
 
         public bool IsMineProfile()
