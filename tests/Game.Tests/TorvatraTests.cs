@@ -1,10 +1,14 @@
 using System;
+using System.Text;
 using TORVATRA.Unity;
+using TORVATRA.Unity.Api;
 using UniRx;
 using Xunit;
 
 public class TorvatraTests
 {
+	class PortalApi : TorvatraApi { }
+
 	[Fact]
 	public void AModerationRequestReturnsTheEntryOfItsText()
 	{
@@ -17,5 +21,14 @@ public class TorvatraTests
 	public void AnEmptyTextIsRefusedBeforeAnyRequest()
 	{
 		Assert.Throws<ArgumentException>(() => RestApiHelper.Request.PostInspection(string.Empty));
+	}
+
+	[Fact]
+	public void AReplyWithASingleEntryObjectReadsAsAListOfOne()
+	{
+		var body = Encoding.UTF8.GetBytes("{\"entry\":{\"textId\":\"t1\",\"data\":\"hello\",\"status\":1}}");
+		var response = new TorvatraInspectionResponse(new TorvatraInspectionRequest(new PortalApi()), new RawResult { statusCode = 200, body = body });
+		Assert.Equal("t1", Assert.Single(response.UserTexts).TextId);
+		Assert.Equal(UserTextStatus.Completed, response.UserTexts[0].Status);
 	}
 }
