@@ -1,8 +1,154 @@
-// The start: does the Unity player's part (shared/DESIGN.md). Filled in by the start issue.
+// The start: does the Unity player's part (shared/DESIGN.md) and no more. It starts the game server stand-in on
+// loopback and points Defs.SERVER at it, keeps PlayerPrefs in a folder under the user's home, fills the scene
+// table, builds the GameStartup scene's persistent objects, pushes Title and runs frames. As the phone's screen
+// and finger it reads lines (standard input, or the file given as argument):
+//   show                 active objects that hold a text, a button or an input field, with their texts
+//   tap NAME             invokes the onClick of the active button on the object NAME
+//   call CLASS.METHOD    invokes a public method of the active component CLASS (as an inspector-wired event)
+//   type NAME TEXT       fills the input field on NAME and ends the edit
+//   wait N               runs N frames
+//   quit
+// NAME is an object's name or the end of its path ("Popup/OkButton"); "NAME#2" takes the second match.
+// Between commands it runs frames until the game is idle.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.UI;
+
 public static class Program
 {
-    public static int Main(string[] args)
-    {
-        return 0;
-    }
+	/// <summary>Scene objects that the scene file held beside the root (the root's code finds them with GetComponent).</summary>
+	static readonly Dictionary<string, Type[]> SceneExtras = new Dictionary<string, Type[]>
+	{
+		{ "CommonBoot", new[] { typeof(UserCreate) } },
+		{ "TutorialEnd", new[] { typeof(UserCreate) } },
+	};
+
+	/// <summary>What the GameStartup scene held; each stays loaded across scenes.</summary>
+	static readonly Type[] GameStartup =
+	{
+		typeof(SoundManager), typeof(Loading), typeof(ApiManager), typeof(BackgroundManager), typeof(Torrenia.Fc.CommonObject),
+		typeof(TutorialManager), typeof(DefsTutorial), typeof(TutorialCache), typeof(ScenarioCache), typeof(SceneManager),
+	};
+
+	public static int Main(string[] args)
+	{
+		string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".cardgame");
+		using (Start(folder))
+		{
+			TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
+			Settle();
+			string line;
+			while ((line = input.ReadLine()) != null && line.Trim() != "quit")
+			{
+				Console.WriteLine("> " + line);
+				Command(line.Trim(), Console.Out);
+				Settle();
+			}
+		}
+		return 0;
+	}
+
+	/// <summary>Starts the server, sets the paths and the scene table, builds GameStartup and pushes Title.</summary>
+	public static GameServer Start(string folder)
+	{
+		Directory.CreateDirectory(folder);
+		var server = new GameServer(Path.Combine(AppContext.BaseDirectory, "data"), Path.Combine(folder, "server-users.json"));
+		Defs.SERVER = server.Start();
+		Application.persistentDataPath = folder;
+
+		Type[] types = typeof(SceneManager).Assembly.GetTypes().Where(t => typeof(MonoBehaviourBase).IsAssignableFrom(t)).ToArray();
+		foreach (string scene in Enum.GetNames(typeof(SceneManager.Scenes)))
+		{
+			Type root = types.FirstOrDefault(t => t.Name == scene) ?? types.FirstOrDefault(t => t.Name == scene + "Scene");
+			if (root != null) EngineLoop.SceneTable[scene] = root;
+		}
+		UnityEngine.SceneManagement.SceneManager.sceneLoaded -= AddSceneExtras;
+		UnityEngine.SceneManagement.SceneManager.sceneLoaded += AddSceneExtras;
+
+		foreach (Type t in GameStartup)
+			UnityEngine.Object.DontDestroyOnLoad(new GameObject(t.Name, t));
+		SceneManager.Instance.pushScene(SceneManager.Scenes.Title);
+		return server;
+	}
+
+	static void AddSceneExtras(UnityEngine.SceneManagement.Scene scene, UnityEngine.SceneManagement.LoadSceneMode mode)
+	{
+		Type[] extras;
+		if (SceneExtras.TryGetValue(scene.name, out extras))
+			foreach (Type t in extras) GameObject.Find(scene.name).AddComponent(t);
+	}
+
+	/// <summary>Runs frames until no scene is loading and no request is open (a few quiet frames in a row).</summary>
+	public static void Settle(int maxFrames = 20000)
+	{
+		int quiet = 0;
+		for (int i = 0; i < maxFrames && quiet < 10; i++)
+		{
+			EngineLoop.Step();
+			bool busy = SceneManager.Instance._IsNowLoading || Loading.Instance._getApiLoading.IsLoading();
+			quiet = busy ? 0 : quiet + 1;
+			if (busy) Thread.Sleep(1);
+		}
+	}
+
+	public static void Command(string line, TextWriter output)
+	{
+		string[] words = line.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0) return;
+		switch (words[0])
+		{
+			case "show":
+				foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
+				{
+					string texts = string.Join(" | ", go.GetComponents<Text>().Select(t => t.text).Concat(go.GetComponents<InputField>().Select(f => "[" + f.text + "]")).Where(s => !string.IsNullOrEmpty(s)));
+					if (texts.Length > 0 || go.GetComponent<Button>() != null)
+						output.WriteLine(PathOf(go) + (go.GetComponent<Button>() != null ? " (button)" : "") + (texts.Length > 0 ? ": " + texts : ""));
+				}
+				break;
+			case "tap":
+				Find(words[1], go => go.GetComponent<Button>() != null, output)?.GetComponent<Button>().onClick.Invoke();
+				break;
+			case "type":
+				InputField field = Find(words[1], go => go.GetComponent<InputField>() != null, output)?.GetComponent<InputField>();
+				if (field != null)
+				{
+					field.text = words.Length > 2 ? words[2] : "";
+					field.onEndEdit.Invoke(field.text);
+				}
+				break;
+			case "call":
+				string[] names = words[1].Split('.');
+				MonoBehaviour target = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().FirstOrDefault(c => c.GetType().Name == names[0]);
+				MethodInfo method = target?.GetType().GetMethods().FirstOrDefault(m => m.Name == names[1] && m.GetParameters().Length == 0);
+				if (method == null) output.WriteLine("no active " + words[1]);
+				else method.Invoke(target, null);
+				break;
+			case "wait":
+				EngineLoop.Run(int.Parse(words[1]));
+				break;
+			default:
+				output.WriteLine("commands: show, tap NAME, call CLASS.METHOD, type NAME TEXT, wait N, quit");
+				break;
+		}
+	}
+
+	static GameObject Find(string name, Func<GameObject, bool> has, TextWriter output)
+	{
+		int hash = name.LastIndexOf('#');
+		int nth = hash > 0 ? int.Parse(name.Substring(hash + 1)) : 1;
+		name = hash > 0 ? name.Substring(0, hash) : name;
+		GameObject found = UnityEngine.Object.FindObjectsOfType<GameObject>().Where(go => has(go) && (go.name == name || PathOf(go).EndsWith("/" + name))).Skip(nth - 1).FirstOrDefault();
+		if (found == null) output.WriteLine("no active " + name);
+		return found;
+	}
+
+	static string PathOf(GameObject go)
+	{
+		return go.transform.parent == null ? go.name : PathOf(go.transform.parent.gameObject) + "/" + go.name;
+	}
 }
