@@ -28,6 +28,9 @@ public static class Program
 		{ "TutorialEnd", new[] { typeof(UserCreate) } },
 	};
 
+	/// <summary>Tutorial scenes without a class of their own: their root is the shared tutorial root.</summary>
+	static readonly string[] TutorialRootScenes = { "TutorialStart", "TutorialUserBattleExplain", "TutorialScenarioExplain" };
+
 	/// <summary>What the GameStartup scene held; each stays loaded across scenes.</summary>
 	static readonly Type[] GameStartup =
 	{
@@ -65,6 +68,7 @@ public static class Program
 		foreach (string scene in Enum.GetNames(typeof(SceneManager.Scenes)))
 		{
 			Type root = types.FirstOrDefault(t => t.Name == scene) ?? types.FirstOrDefault(t => t.Name == scene + "Scene");
+			root = root ?? (TutorialRootScenes.Contains(scene) ? typeof(TutorialMonoBehaviourBase) : null);
 			if (root != null) EngineLoop.SceneTable[scene] = root;
 		}
 		UnityEngine.SceneManagement.SceneManager.sceneLoaded -= AddSceneExtras;
