@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using Torrenia.Fc.Master;
+using CardLevelMaxRarityLimitBreakCountEnum = Torrenia.Fc.Card.LevelInfo.CardLevelMaxRarityLimitBreakCountEnum;
 
 //カードレベル
 public class CardLevel

@@ -11,7 +11,6 @@ using UnityEngine.Purchasing;
 using Torrenia.Fc;
 using Torrenia.Fc.Master;
 using Torrenia.Fc.Circle;
-using Torrenia.Fc.Caching;
 
 /// <summary>
 /// Boot scene: creates the user, loads master data and asset bundles, restores purchases and

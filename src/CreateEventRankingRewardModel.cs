@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using User;
 using Torrenia.Fc;
-using Torrenia.Fc.MasterData;
 
 /// <summary>
 /// Modelレイヤ ロジックが住むところ　JSONの構造の直下にあるparamに近づける。

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Torrenia.Fc.BoardGameGacha.BoardGameModel;
-using Torrenia.Fc.Constants.Gacha;
+using static Torrenia.Fc.Constants.Gacha;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

@@ -1,4 +1,3 @@
-using Torrenia.Fc.Api;
 using Torrenia.Fc.Gacha;
 using Extensions;
 using System;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Torrenia.Fc.QuestSelection;
 
-using Torrenia.Fc.ApiRequest;
 
 namespace Torrenia.Fc.Quest
 {

@@ -45,8 +45,8 @@ namespace Torrenia.Fc.SpriteCache
         private static Dictionary<string, Sprite> _itemSpriteList = new Dictionary<string, Sprite>();
         private static Dictionary<ItemAssetBundleManager.ThumbnailType, Dictionary<string, Sprite>> _itemSpriteListAAA = new Dictionary<ItemAssetBundleManager.ThumbnailType, Dictionary<string, Sprite>>();
 
-        private static Dictionary<ElementInfo.Element, Dictionary<Test.Card.RarityInfo.CardRarity, Sprite>> _frameSpriteList = new Dictionary<ElementInfo.Element, Dictionary<Test.Card.RarityInfo.CardRarity, Sprite>>();
-        private static Dictionary<EquipmentElement.Element, Dictionary<Test.Card.RarityInfo.CardRarity, Sprite>> _frameEquipSpriteList = new Dictionary<EquipmentElement.Element, Dictionary<Test.Card.RarityInfo.CardRarity, Sprite>>();
+        private static Dictionary<ElementInfo.Element, Dictionary<RarityInfo.CardRarity, Sprite>> _frameSpriteList = new Dictionary<ElementInfo.Element, Dictionary<RarityInfo.CardRarity, Sprite>>();
+        private static Dictionary<EquipmentElement.Element, Dictionary<RarityInfo.CardRarity, Sprite>> _frameEquipSpriteList = new Dictionary<EquipmentElement.Element, Dictionary<RarityInfo.CardRarity, Sprite>>();
 
         /// <summary>
         /// コモンアトラス
@@ -603,7 +603,7 @@ namespace Torrenia.Fc.SpriteCache
 
             foreach (var ele in element)
             {
-                var tmpDic = new Dictionary<Test.Card.RarityInfo.CardRarity, Sprite>();
+                var tmpDic = new Dictionary<RarityInfo.CardRarity, Sprite>();
                 foreach (var rar in rarity)
                 {
                     //属性取得
@@ -612,7 +612,7 @@ namespace Torrenia.Fc.SpriteCache
                     var rarStr = RarityInfo.getThumbnailFrameRarityToInt((int)rar).ToString();
                     // Every rarity value gets an entry, so each element/rarity pair has an entry
                     // for getThumbnailFrameSprite to read.
-                    tmpDic.Add((Test.Card.RarityInfo.CardRarity)(int)rar, _atlas.GetSprite(eleStr + "_" + rarStr));
+                    tmpDic.Add((RarityInfo.CardRarity)(int)rar, _atlas.GetSprite(eleStr + "_" + rarStr));
                 }
                 // Add throws if this runs twice without clearing _frameSpriteList, and clear does
                 // not empty this table.
@@ -629,12 +629,12 @@ namespace Torrenia.Fc.SpriteCache
 
             foreach (var ele in element)
             {
-                var tmpDic = new Dictionary<Test.Card.RarityInfo.CardRarity, Sprite>();
+                var tmpDic = new Dictionary<RarityInfo.CardRarity, Sprite>();
                 foreach (var rar in rarity)
                 {
                     // Skips enum values that share a number with one already added, since Add
                     // would throw on the duplicate key.
-                    if (tmpDic.ContainsKey((Test.Card.RarityInfo.CardRarity)(int)rar)) continue;
+                    if (tmpDic.ContainsKey((RarityInfo.CardRarity)(int)rar)) continue;
 
                     //レア度取得
                     var rarStr = RarityInfo.getThumbnailFrameRarityToInt((int)rar).ToString();
@@ -642,11 +642,11 @@ namespace Torrenia.Fc.SpriteCache
                     // element shares the same "Equipment_" frames.
                     if ((EquipmentElement.Element)(int)ele == EquipmentElement.Element.NONE)
                     {
-                        tmpDic.Add((Test.Card.RarityInfo.CardRarity)(int)rar, _atlas.GetSprite("EquipmentExp_" + rarStr));
+                        tmpDic.Add((RarityInfo.CardRarity)(int)rar, _atlas.GetSprite("EquipmentExp_" + rarStr));
                     }
                     else
                     {
-                        tmpDic.Add((Test.Card.RarityInfo.CardRarity)(int)rar, _atlas.GetSprite("Equipment_" + rarStr));
+                        tmpDic.Add((RarityInfo.CardRarity)(int)rar, _atlas.GetSprite("Equipment_" + rarStr));
                     }
                 }
 
@@ -748,7 +748,7 @@ namespace Torrenia.Fc.SpriteCache
         public static Sprite getThumbnailFrameSprite(int element, int rarity)
         {
             var targetElement = ElementInfo.getElementType(element);
-            var targettRarity = Test.Card.RarityInfo.getThumbnailFrameRarity(rarity);
+            var targettRarity = RarityInfo.getThumbnailFrameRarity(rarity);
 
             // A rarity of zero or below always gives the default frame; otherwise both lookups
             // throw KeyNotFoundException if the element or rarity is missing from the table.
@@ -760,7 +760,7 @@ namespace Torrenia.Fc.SpriteCache
         /// </summary>
         public static Sprite getThumbnailEquipFrameSprite(EquipmentElement.Element element, int rarity)
         {
-            var targettRarity = Test.Card.RarityInfo.getThumbnailFrameRarity(rarity);
+            var targettRarity = RarityInfo.getThumbnailFrameRarity(rarity);
 
             // A rarity of zero or below always gives the default frame, before the table is
             // indexed.
