@@ -12,7 +12,7 @@ using System.Collections;
 
 namespace Torrenia.Fc.CardSale
 {
-    public class CardSaleThumbnailScrollItemView : Modules.UI.VirtualScrollItem<ThumbnailBaseListInfo>
+    public class CardSaleThumbnailScrollItemView : global::Modules.UI.VirtualScrollItem<ThumbnailBaseListInfo>
     {
 
         #region SerializeFields

@@ -10,7 +10,7 @@ namespace Torrenia.Fc.Circle
 	/// <summary>
 	/// サークルメンバー用スクロールアイテム
 	/// </summary>
-	public class CircleMembersScrollItemView : Modules.UI.VirtualScrollItem<CircleMemberInfo>
+	public class CircleMembersScrollItemView : global::Modules.UI.VirtualScrollItem<CircleMemberInfo>
 	{
 		[SerializeField]
 		private Thumbnail _thumbnail;

@@ -49,9 +49,9 @@ namespace Torrenia.Fc.CollaborationEvent
 		private bool cached = false;
 
 		private List<RewardTitleView> titleViews = null;
-		private Modules.ObjectPool.InstancePool<RewardTitleView> titleCache = null;
+		private global::Modules.ObjectPool.InstancePool<RewardTitleView> titleCache = null;
         private List<CollaborationRewardItemView> itemViews = null;
-		private Modules.ObjectPool.InstancePool<CollaborationRewardItemView> itemCache = null;
+		private global::Modules.ObjectPool.InstancePool<CollaborationRewardItemView> itemCache = null;
 
 		private Dictionary<int, string> labelNames = null;
         private Dictionary<int, List<CollaboEventRewardModel>> rewardInfos = null;
@@ -84,13 +84,13 @@ namespace Torrenia.Fc.CollaborationEvent
 			var parent = rewardScrollRect.content.gameObject;
 
 			titleViews = new List<RewardTitleView>();
-			titleCache = new Modules.ObjectPool.InstancePool<RewardTitleView>(parent, titlePrefab, "title");
+			titleCache = new global::Modules.ObjectPool.InstancePool<RewardTitleView>(parent, titlePrefab, "title");
 			titleCache.OnGetInstanceAsObservable()
 				.Subscribe(x => UnityUtility.SetActive(x.gameObject, true))
 				.AddTo(this);
 
             itemViews = new List<CollaborationRewardItemView>();
-            itemCache = new Modules.ObjectPool.InstancePool<CollaborationRewardItemView>(parent, itemPrefab, "item");
+            itemCache = new global::Modules.ObjectPool.InstancePool<CollaborationRewardItemView>(parent, itemPrefab, "item");
             itemCache.OnGetInstanceAsObservable()
 				.Subscribe(x => UnityUtility.SetActive(x.gameObject, true))
 				.AddTo(this);

@@ -1,7 +1,7 @@
 namespace Torrenia.Fc.FlappyCircus
 {
     using Extensions;
-    using Modules.ObjectPool;
+    using global::Modules.ObjectPool;
     using UniRx;
     using UnityEngine;
 

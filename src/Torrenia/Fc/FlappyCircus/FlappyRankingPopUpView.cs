@@ -5,7 +5,7 @@ namespace Torrenia.Fc.FlappyCircus
     using System.Collections.Generic;
     using System.Linq;
     using Extensions;
-    using Modules.ObjectPool;
+    using global::Modules.ObjectPool;
     using UniRx;
     using UnityEngine;
     using UnityEngine.UI;

@@ -18,7 +18,7 @@ using System;
 
 namespace Torrenia.Fc.FriendList
 {
-	public class FriendScrollItemView : Modules.UI.VirtualScrollItem<FriendInfo>
+	public class FriendScrollItemView : global::Modules.UI.VirtualScrollItem<FriendInfo>
 	{
 		[SerializeField] private Text _name;
 		[SerializeField] private Text _level;

@@ -2,7 +2,6 @@ using UnityEngine;
 using Modules.UI;
 using UniRx;
 using UnityEngine.UI;
-using Torrenia.Fc.Item;
 using Torrenia.Fc.Help;
 using System;
 

@@ -9,7 +9,7 @@ namespace Torrenia.Fc.Present
     /// <summary>
     /// One recycled row of the gift list; contents are swapped by UpdateContents as it scrolls.
     /// </summary>
-    public class PresentScrollItemView : Modules.UI.VirtualScrollItem<PresentInfo> {
+    public class PresentScrollItemView : global::Modules.UI.VirtualScrollItem<PresentInfo> {
         #region Variables Serialize Field
         [SerializeField] private Text _sendTime;
         [SerializeField] private Text _message;

@@ -9,7 +9,7 @@ namespace Torrenia.Fc.Present
 	/// <summary>
 	/// Virtual scroll over the model's gift array; rows read their data through Contents.
 	/// </summary>
-	public class PresentScrollView : Modules.UI.VirtualScroll.VirtualScroll<PresentInfo>
+	public class PresentScrollView : global::Modules.UI.VirtualScroll.VirtualScroll<PresentInfo>
 	{
 		#region Variables Serialize Field
 

@@ -10,7 +10,7 @@ namespace Torrenia.Fc.QuestSelection{
     /// Row view for one chapter in the quest list; the virtual scroll reuses it and pushes each
     /// QuestInfo through UpdateContents.
     /// </summary>
-    public class QuestScrollItemView : Modules.UI.VirtualScrollItem<QuestInfo> {
+    public class QuestScrollItemView : global::Modules.UI.VirtualScrollItem<QuestInfo> {
         [SerializeField] private Text _objQuestNameSerial;
         [SerializeField] private Text _objQuestName;
         [SerializeField] private Image _objNewImage;

@@ -1,8 +1,8 @@
 namespace Torrenia.Fc.UserBattle
 {
 	using System;
-	using Modules.UI;
-	using Modules.UI.VirtualScroll;
+	using global::Modules.UI;
+	using global::Modules.UI.VirtualScroll;
 	using UnityEngine;
 	using UnityEngine.UI;
 	using UniRx;
