@@ -23,6 +23,8 @@ public class ButtonEx : Button{
 
 	public static bool _isClick;		///< クリックされたかどうか
 
+	public IObservable<Unit> _OnClick { get { return this.OnClickAsObservable(); } }	///< notifies each click
+
 	public System.Action _delegateLongPressEnd = null;	///< ロングプレスの終了
 
 	public bool _isNavigation = false;	///< ナビゲーションが有効かどうか

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using Extensions;
 
 /// <summary>
 /// Unlike the card manager, this downloads bundles one after another rather than in parallel.

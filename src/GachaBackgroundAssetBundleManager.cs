@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using Extensions;
 
 /// <summary>
 /// Loads prize-draw backgrounds keyed by element, not by card id, and shows no loading indicator.

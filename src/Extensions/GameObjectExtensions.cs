@@ -49,5 +49,21 @@ namespace Extensions
             self.SetParent(parent, worldPositionStays);
             parent.gameObject.SetLayer(self.gameObject, true);
         }
+
+        /// <summary>
+        /// Every T on this object and under it, inactive ones too.
+        /// </summary>
+        public static T[] GetChildObject<T>(this GameObject self) where T : Component
+        {
+            return self.GetComponentsInChildren<T>(true);
+        }
+
+        /// <summary>
+        /// Null as Unity counts it: never set, or destroyed.
+        /// </summary>
+        public static bool IsNull(this Object self)
+        {
+            return self == null;
+        }
     }
 }

@@ -17,6 +17,11 @@ namespace Extensions
             get { return yMax - yMin; }
         }
 
+        public Vector2 topLeft { get { return new Vector2(xMin, yMax); } }
+        public Vector2 topRight { get { return new Vector2(xMax, yMax); } }
+        public Vector2 bottomLeft { get { return new Vector2(xMin, yMin); } }
+        public Vector2 bottomRight { get { return new Vector2(xMax, yMin); } }
+
         /// <summary>
         /// position is the centre.
         /// </summary>

@@ -12,7 +12,7 @@ namespace Extensions
             gameObject.SetActive(active);
         }
 
-        public static void SetActive<T>(T component, bool active) where T : Component
+        public static void SetActive<T>(this T component, bool active) where T : Component
         {
             SetActive(component.gameObject, active);
         }
@@ -29,14 +29,14 @@ namespace Extensions
         /// A copy of prefab placed under parent; instantiateInWorldSpace keeps the prefab's world
         /// position instead of its local layout.
         /// </summary>
-        public static GameObject Instantiate(GameObject parent, GameObject prefab, bool instantiateInWorldSpace = false)
+        public static GameObject Instantiate(this GameObject parent, GameObject prefab, bool instantiateInWorldSpace = false)
         {
             GameObject instance = Object.Instantiate(prefab);
             instance.transform.SetParent(parent.transform, instantiateInWorldSpace);
             return instance;
         }
 
-        public static T Instantiate<T>(GameObject parent, GameObject prefab, bool instantiateInWorldSpace = false) where T : Component
+        public static T Instantiate<T>(this GameObject parent, GameObject prefab, bool instantiateInWorldSpace = false) where T : Component
         {
             return Instantiate(parent, prefab, instantiateInWorldSpace).GetComponent<T>();
         }

@@ -4,6 +4,8 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public int cullingMask { get; set; } = -1;
+		public float nearClipPlane { get; set; } = 0.3f;
+		public float farClipPlane { get; set; } = 1000f;
 
 		// Screen and world share one plane here: a screen point is its own world point.
 		public Vector3 ScreenToWorldPoint(Vector3 position) => position;
@@ -14,6 +16,8 @@ namespace UnityEngine
 	public class Canvas : Behaviour
 	{
 		public Camera worldCamera { get; set; }
+		public RenderMode renderMode { get; set; }
+		public float planeDistance { get; set; } = 100f;
 	}
 
 	public class CanvasGroup : Behaviour
