@@ -214,10 +214,11 @@ namespace UnityEngine
 		internal static void Wire(object target, Transform place, int depth)
 		{
 			if (depth >= WireDepth) return;
-			for (var t = target.GetType(); t != null && t.Assembly != typeof(Object).Assembly && t != typeof(object); t = t.BaseType)
+			// the engine's own classes: only their [SerializeField] references (ScrollRect's content, Dropdown's template...)
+			for (var t = target.GetType(); t != null && t != typeof(object); t = t.BaseType)
 				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (!Serialized(f) || f.GetValue(target) != null) continue;
+					if (!Serialized(f) || t.Assembly == typeof(Object).Assembly && !f.IsDefined(typeof(SerializeField)) || f.GetValue(target) != null) continue;
 					var blank = Blank(f.FieldType, f.Name, place, depth);
 					if (blank != null) f.SetValue(target, blank);
 				}

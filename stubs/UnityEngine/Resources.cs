@@ -21,8 +21,8 @@ namespace UnityEngine
 		static readonly Dictionary<(string, Type), Object> loaded = new Dictionary<(string, Type), Object>();
 
 		public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
-		// untyped loads are the game's prefabs
-		public static Object Load(string path) => Load(path, typeof(GameObject));
+		// untyped loads are the game's prefabs, but for its animator controllers (named "...Animator")
+		public static Object Load(string path) => Load(path, path.EndsWith("Animator") ? typeof(RuntimeAnimatorController) : typeof(GameObject));
 		static Object Load(string path, Type type)
 		{
 			if (loaded.TryGetValue((path, type), out var o) && o) return o;
