@@ -14,7 +14,7 @@ namespace Torrenia.Fc
 		private Image sdCharaImage;
 
 		[SerializeField]
-		private Modules.Effect.EffectController anim;
+		private global::Modules.Effect.EffectController anim;
 
 		/// <summary>
 		/// The sprite is assigned only when the observable is subscribed, because FromCoroutine is

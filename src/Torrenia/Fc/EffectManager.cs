@@ -12,7 +12,7 @@ namespace Torrenia.Fc
     public class EffectManager : LifetimeDisposable
     {
         private static EffectManager instance;
-        private Dictionary<int, Modules.Effect.EffectController> effects = new Dictionary<int, Modules.Effect.EffectController>();
+        private Dictionary<int, global::Modules.Effect.EffectController> effects = new Dictionary<int, global::Modules.Effect.EffectController>();
 
         /// <summary>
         /// Initializes a new instance of the <see cref="EffectManager" /> class.
@@ -50,7 +50,7 @@ namespace Torrenia.Fc
         /// EffectControllerを登録.
         /// </summary>
         /// <param name="effectController">登録するコントローラー</param>
-        public static void Register(Modules.Effect.EffectController effectController)
+        public static void Register(global::Modules.Effect.EffectController effectController)
         {
             // Controllers registered before CreateInstance or after ReleaseInstance are not
             // tracked and will not follow Pause, Resume or Stop.

@@ -196,7 +196,7 @@ namespace Torrenia.Fc.BoardGameGachaAnim
 					numbersBG[i].ChangeNumber(digit);
 				}
 
-				StartCoroutine(numbersBG[i].GetComponent<Modules.Effect.EffectController>().Play("NumEffect").ToYieldInstruction());
+				StartCoroutine(numbersBG[i].GetComponent<global::Modules.Effect.EffectController>().Play("NumEffect").ToYieldInstruction());
 			}
 		}
 

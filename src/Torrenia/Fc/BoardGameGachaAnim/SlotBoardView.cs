@@ -26,7 +26,7 @@ namespace Torrenia.Fc.BoardGameGachaAnim
 
 		//進行数カウントinフォロー
 		[SerializeField]
-		private Modules.Effect.EffectController cutInAnim;
+		private global::Modules.Effect.EffectController cutInAnim;
 
 		[SerializeField]
 		private Text cutInText;

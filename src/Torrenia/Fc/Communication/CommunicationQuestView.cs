@@ -19,7 +19,7 @@ namespace Torrenia.Fc.Communication
 
         /// <summary> イベントトップボタンのアニメーションコントローラ </summary>
         [SerializeField]
-        private Modules.Effect.EffectController eventTopButtonAnimation;
+        private global::Modules.Effect.EffectController eventTopButtonAnimation;
 
         /// <summary> 交流演出情報 </summary>
         [SerializeField]

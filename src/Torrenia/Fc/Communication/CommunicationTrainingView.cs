@@ -27,7 +27,7 @@ namespace Torrenia.Fc.Communication
         [SerializeField] private GameObject tutorialObject;
 
         /// <summary> エフェクトコントローラ </summary>
-        [SerializeField] private Modules.Effect.EffectController effectController;
+        [SerializeField] private global::Modules.Effect.EffectController effectController;
         
         // ストレージ
         static class Prefs

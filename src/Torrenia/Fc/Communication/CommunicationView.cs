@@ -19,12 +19,12 @@ namespace Torrenia.Fc.Communication
         [SerializeField] private UnityEngine.UI.Image background;
         [SerializeField] private UnityEngine.UI.Image titleTextImage;
         [SerializeField] private DropItemEffect dropItemEffect;
-        [SerializeField] private Modules.Effect.EffectController commuLvupEffect;
-        [SerializeField] private Modules.Effect.EffectController feverTimeEffect;
-        [SerializeField] private Modules.Effect.EffectController feverTimeStartEffect;
-        [SerializeField] private Modules.Effect.EffectController titleTextEffect;
-        [SerializeField] private Modules.Effect.EffectController successEffect;
-        [SerializeField] private Modules.Effect.EffectController useManualEffect;
+        [SerializeField] private global::Modules.Effect.EffectController commuLvupEffect;
+        [SerializeField] private global::Modules.Effect.EffectController feverTimeEffect;
+        [SerializeField] private global::Modules.Effect.EffectController feverTimeStartEffect;
+        [SerializeField] private global::Modules.Effect.EffectController titleTextEffect;
+        [SerializeField] private global::Modules.Effect.EffectController successEffect;
+        [SerializeField] private global::Modules.Effect.EffectController useManualEffect;
 
         [SerializeField] private Sprite commuLvupSprite;
         [SerializeField] private Sprite communicationSprite;

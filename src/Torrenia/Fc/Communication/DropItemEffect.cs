@@ -10,8 +10,8 @@ namespace Torrenia.Fc.Communication
     /// </summary>
     public class DropItemEffect : MonoBehaviour
     {
-        [SerializeField] private Modules.Effect.EffectController getItemEffect;
-        [SerializeField] private Modules.Effect.EffectController getItemNameEffect;
+        [SerializeField] private global::Modules.Effect.EffectController getItemEffect;
+        [SerializeField] private global::Modules.Effect.EffectController getItemNameEffect;
         [SerializeField] private UnityEngine.UI.Image getTextImage;
         [SerializeField] private UnityEngine.UI.Text messageText;
         [SerializeField] private RectTransform thumbnailRoot;

@@ -12,7 +12,7 @@ namespace Torrenia.Fc.Communication
     /// </summary>
     public class DropItemsView : View<CommunicationQuestModel>
     {
-        [SerializeField] private Modules.Effect.EffectController effectController;
+        [SerializeField] private global::Modules.Effect.EffectController effectController;
         [SerializeField] private GameObject dropItemRoot;
         [SerializeField] private GameObject dropItemPrefab;
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Torrenia.Fc.Master;
 using Modules.SealdValue;
-using Modules.SealdValue.Extensions;
 
 namespace Torrenia.Fc.FlappyCircus
 {

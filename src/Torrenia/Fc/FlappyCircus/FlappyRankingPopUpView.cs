@@ -16,7 +16,7 @@ namespace Torrenia.Fc.FlappyCircus
     /// </summary>
     public class FlappyRankingPopUpView : MonoBehaviour
     {
-        [SerializeField] private Modules.Effect.EffectController effectController;
+        [SerializeField] private global::Modules.Effect.EffectController effectController;
         [SerializeField] private Text titleText;
         [SerializeField] private ScrollRect rankingScrollRect;
         [SerializeField] private DropdownExtension selectionDropdown;

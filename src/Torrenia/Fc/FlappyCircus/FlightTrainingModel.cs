@@ -78,16 +78,16 @@ namespace Torrenia.Fc.FlappyCircus {
 
         private GameStatus currentStatus = GameStatus.None;
 
-        private Modules.SealdValue.SealdValue<float> playTime = new Modules.SealdValue.SealdValue<float>(0f);
-        private Modules.SealdValue.SealdValue<float> timeLimit = new Modules.SealdValue.SealdValue<float>(0f);
+        private global::Modules.SealdValue.SealdValue<float> playTime = new global::Modules.SealdValue.SealdValue<float>(0f);
+        private global::Modules.SealdValue.SealdValue<float> timeLimit = new global::Modules.SealdValue.SealdValue<float>(0f);
 
-        private Modules.SealdValue.SealdValue<float> currentBonusTime = new Modules.SealdValue.SealdValue<float>(0f);
-        private Modules.SealdValue.SealdValue<float> bonusTime = new Modules.SealdValue.SealdValue<float>(0f);
-        private Modules.SealdValue.SealdValue<float> bonusValue = new Modules.SealdValue.SealdValue<float>(0f);
+        private global::Modules.SealdValue.SealdValue<float> currentBonusTime = new global::Modules.SealdValue.SealdValue<float>(0f);
+        private global::Modules.SealdValue.SealdValue<float> bonusTime = new global::Modules.SealdValue.SealdValue<float>(0f);
+        private global::Modules.SealdValue.SealdValue<float> bonusValue = new global::Modules.SealdValue.SealdValue<float>(0f);
 
-        private Modules.SealdValue.SealdValue<int> scoreValue = new Modules.SealdValue.SealdValue<int>(0);
+        private global::Modules.SealdValue.SealdValue<int> scoreValue = new global::Modules.SealdValue.SealdValue<int>(0);
 
-        private Modules.SealdValue.SealdValue<float> pointUpTime = new Modules.SealdValue.SealdValue<float>(0f);
+        private global::Modules.SealdValue.SealdValue<float> pointUpTime = new global::Modules.SealdValue.SealdValue<float>(0f);
 
         private Vector2 flightAreaSize = Vector2.zero;
 

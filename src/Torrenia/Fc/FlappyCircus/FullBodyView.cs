@@ -12,7 +12,7 @@ namespace Torrenia.Fc.FlappyCircus
 	public class FullBodyView : MonoBehaviour
 	{
 		[SerializeField] Image fullBodyImage;
-		[SerializeField] Modules.Effect.EffectController effectController;
+		[SerializeField] global::Modules.Effect.EffectController effectController;
 		Sprite fullBodySprite;
 		PreparTrainingModel model;
 

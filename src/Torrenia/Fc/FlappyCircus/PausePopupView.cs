@@ -14,7 +14,7 @@ namespace Torrenia.Fc.FlappyCircus
 	/// </summary>
 	public class PausePopupView : MonoBehaviour
 	{
-		[SerializeField] Modules.Effect.EffectController effectController;
+		[SerializeField] global::Modules.Effect.EffectController effectController;
 		[SerializeField] Button playButton;
 		[SerializeField] Button retireButton;
 		[SerializeField] Text highScore;

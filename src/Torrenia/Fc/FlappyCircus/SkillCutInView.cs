@@ -12,7 +12,7 @@ namespace Torrenia.Fc.FlappyCircus
 {
 	public class SkillCutInView : MonoBehaviour
 	{
-		[SerializeField] Modules.Effect.EffectController cutinAnimation;
+		[SerializeField] global::Modules.Effect.EffectController cutinAnimation;
 		[SerializeField] Image fullBodyImage;
 		[SerializeField] Text skillName;
 

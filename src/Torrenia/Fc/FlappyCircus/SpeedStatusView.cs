@@ -18,8 +18,8 @@ namespace Torrenia.Fc.FlappyCircus
 		[SerializeField] SpeedStatusViewItem bonusGaugeView;
 		[SerializeField] GameObject normalGaugeObj;
 		[SerializeField] GameObject bonusGaugeObj;
-		[SerializeField] Modules.Effect.EffectController animationWindow;
-		[SerializeField] Modules.Effect.EffectController animationFlash;
+		[SerializeField] global::Modules.Effect.EffectController animationWindow;
+		[SerializeField] global::Modules.Effect.EffectController animationFlash;
 		
 		FlightTrainingModel model;
 

@@ -15,7 +15,7 @@ namespace Torrenia.Fc.FlappyCircus
 	public class TimeLimitView : MonoBehaviour
 	{
 		[SerializeField] Text timeText;
-		[SerializeField] Modules.Effect.EffectController effectController;
+		[SerializeField] global::Modules.Effect.EffectController effectController;
 
 
 		public void Initialize(FlightTrainingModel model)

@@ -13,7 +13,7 @@ namespace Torrenia.Fc.Present
     /// </summary>
     public class PresentSellPopupView : MonoBehaviour
     {
-        [SerializeField] private Modules.Effect.EffectController effectController;
+        [SerializeField] private global::Modules.Effect.EffectController effectController;
         [SerializeField] private ButtonExtension okButton;
         [SerializeField] private ButtonExtension closeButton;
         [SerializeField] private ScrollRect scrollRect;
