@@ -12,7 +12,6 @@ using UniRx;
 using JsonFx.Json;
 
 using Extensions;
-using Models;
 using Torrenia.Fc.UserBattle;
 
 public class UserRankDetailScrollView : VirtualScroll<UserRankDetailInfo> 

@@ -2,11 +2,8 @@ using System;
 using UnityEngine;
 using System.Linq;
 using System.Collections;
-using Torrenia.Fc.Models;
-using Torrenia.Fc.Repositories.Json;
 using Extensions;
 using UniRx;
-using UI;
 
 namespace Torrenia.Fc.Communication
 {

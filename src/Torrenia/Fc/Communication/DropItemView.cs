@@ -1,6 +1,4 @@
-using Torrenia.Fc.Repositories.Json;
 using Extensions;
-using UI;
 using UnityEngine;
 
 namespace Torrenia.Fc.Communication

@@ -15,7 +15,6 @@ using UniRx;
 using JsonFx.Json;
 
 using Extensions;
-using Models;
 
 namespace Torrenia.Fc.UserBattle { 
 	public class UserRankScrollItemView : VirtualScrollItem<UserRankDetailInfo> 
