@@ -1,6 +1,7 @@
-namespace Extensions
+namespace Modules.ObjectPool
 {
     using System;
+    using Extensions;
     using System.Collections.Generic;
     using UniRx;
     using UnityEngine;
