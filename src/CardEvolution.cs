@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using Torrenia.Fc.AssetBundle;
 using Extensions;
 using UnityEngine;
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine.Serialization;
 using Torrenia.Fc.Test.Thumbnail;
 using Torrenia.Fc;
-using Torrenia.Fc.MasterData;
 
 public class CreateEventRankingRewardHeaderNode : NodeObject
 {

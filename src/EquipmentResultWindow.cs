@@ -8,12 +8,10 @@
  * scene or moves the tutorial on.
  */
 using Torrenia.Fc;
-using Torrenia.Fc.Card.Dialog;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Modules.Net.WebApi;
 using Extensions;
 
 /// <summary>

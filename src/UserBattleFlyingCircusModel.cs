@@ -9,7 +9,6 @@
  */
 using System;
 using System.Collections.Generic;
-using Torrenia.Fc.Init;
 using JsonFx.Json;
 
 public class UserBattleFlyingCircusModel : Model {

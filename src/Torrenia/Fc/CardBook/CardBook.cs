@@ -7,8 +7,6 @@ using UnityEngine.UI;
 using UniRx;
 using UniRx.Triggers;
 
-using Torrenia.Fc.GameTutorial.Popup;
-using Torrenia.Fc.GameTutorial.Popup.popupAction;
 using Torrenia.Fc.Test.Thumbnail;
 using Torrenia.Fc.Card.CardDetailWindow;
 

@@ -3,7 +3,6 @@ using UniRx;
 using Torrenia.Fc.Test.Thumbnail;
 using Torrenia.Fc.Test.Card;
 using Torrenia.Fc.Card;
-using Torrenia.Fc.Card.Composition;
 using Torrenia.Fc.Equipment;
 using System.Collections;
 using System.Collections.Generic;

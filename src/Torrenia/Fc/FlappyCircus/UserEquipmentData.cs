@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Torrenia.Fc.Defines;
 using Torrenia.Fc.Master;
 
 
