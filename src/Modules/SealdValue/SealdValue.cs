@@ -1,21 +1,16 @@
 namespace Modules.SealdValue
 {
 	/// <summary>
-	/// A value held behind ISealdValue, so game state is read and written only through Value.
+	/// A value kept behind Value, so game state (score, speed, health...) is read and written in
+	/// one place.
 	/// </summary>
 	public class SealdValue<T> : ISealdValue<T>
 	{
-		private T value;
+		public T Value { get; set; }
 
 		public SealdValue(T value)
 		{
-			this.value = value;
-		}
-
-		public T Value
-		{
-			get { return value; }
-			set { this.value = value; }
+			Value = value;
 		}
 	}
 }
