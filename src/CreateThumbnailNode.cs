@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 
-using Lib;
 
 /// <summary>
 /// Base thumbnail view; subclasses change which marks show by overriding drawType,
@@ -200,7 +199,7 @@ public class CreateThumbnailNode : NodeObject
     protected virtual void changeFrame()
     {
         // フレームの画像を差し替える
-        Sprite[] loadThumbnailSprite = Resources.LoadAll<Sprite>(Lib.DefsClient.AtlasPaths.THUMBNAIL_PATH);
+        Sprite[] loadThumbnailSprite = Resources.LoadAll<Sprite>(DefsClient.AtlasPaths.THUMBNAIL_PATH);
         if (!CardElement.isCompositionDxMaterialElement(_model.getThumbnailStatus(ThumbnailStatus.Element)))
         {
             _frame.sprite = Array.Find(loadThumbnailSprite, sprite => sprite.name.Equals(CardElement.getElementTypeToString(_model.getThumbnailStatus(ThumbnailStatus.Element)) + "_" + _model.getRarity()));
@@ -257,7 +256,7 @@ public class CreateThumbnailNode : NodeObject
     private void setLimitBreakCount()
     {
         // 限界突破
-        Sprite[] loadThumbnailSprite = Resources.LoadAll<Sprite>(Lib.DefsClient.AtlasPaths.THUMBNAIL_PATH);
+        Sprite[] loadThumbnailSprite = Resources.LoadAll<Sprite>(DefsClient.AtlasPaths.THUMBNAIL_PATH);
         _limitBreak.sprite = Array.Find(loadThumbnailSprite, sprite => sprite.name.Equals(DefsClient.ThumbnailSpriteNames.getLimitBreak(_model.getThumbnailStatus(ThumbnailStatus.LimitBreakCount), _model.getThumbnailStatus(ThumbnailStatus.LimitBreakCountMax))));
         if (_model.getThumbnailStatus(ThumbnailStatus.Element) == 11 || 
                     _model.getThumbnailStatus(ThumbnailStatus.Element) == 12 || 

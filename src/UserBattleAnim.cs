@@ -10,7 +10,6 @@ using UnityEngine;
 using UserBattleAnimAsset;
 using System;
 using DalsaVio;
-using Network;
 using CommonBattleAnimAsset;
 
 public class UserBattleAnim : MonoBehaviourBase

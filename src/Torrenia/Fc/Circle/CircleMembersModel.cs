@@ -6,7 +6,6 @@ using Torrenia.Fc.Test.Card;
 using UniRx;
 using UnityEngine;
 using Torrenia.Fc.Thumbnail;
-using Torrenia.Fc.Addition;
 
 namespace Torrenia.Fc.Circle
 {

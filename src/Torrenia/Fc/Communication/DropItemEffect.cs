@@ -19,12 +19,12 @@ namespace Torrenia.Fc.Communication
         [SerializeField] private Sprite getCardSprite;
         [SerializeField] private Sprite getItemSprite;
 
-        private UI.ThumbnailView thumbnailView;
+        private ThumbnailView thumbnailView;
         /// <summary>
         /// Shows one dropped item with its thumbnail, title sprite and name, then hides itself once
         /// both Show effects finish.
         /// </summary>
-        public IObservable<Unit> Play(Repositories.Json.DropItemInfo itemInfo)
+        public IObservable<Unit> Play(DropItemInfo itemInfo)
         {
             Extensions.UnityUtility.SetActive(this.gameObject, true);
             
