@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Torrenia.Fc.BoardGameGacha.BoardGameModel;
+using static Torrenia.Fc.BoardGameGacha.BoardGameModel;
 using static Torrenia.Fc.Constants.Gacha;
 using UnityEngine;
 using UnityEngine.Events;
