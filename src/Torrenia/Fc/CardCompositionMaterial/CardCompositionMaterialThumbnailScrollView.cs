@@ -10,7 +10,6 @@ using System.Collections.Generic;
 using static Torrenia.Fc.Test.Card.CardSort;
 using Torrenia.Fc.Test.Thumbnail;
 using Modules.UI;
-using Modules.UI.Dialog;
 using Modules.UI.VirtualScroll;
 using UniRx;
 using UniRx.Triggers;

@@ -12,7 +12,6 @@ using UnityEngine.UI;
 using Modules.UI.VirtualScroll;
 using Extensions;
 using static Torrenia.Fc.Test.Card.CardSort;
-using Torrenia.Fc.Card.Dialog;
 using Torrenia.Fc.Test.Thumbnail;
 using Torrenia.Fc.Test.Thumbnail.Dialog;
 
