@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 
-using Lib;
 
 /// <summary>
 /// Base thumbnail view; subclasses change which marks show by overriding drawType,

@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 
-using Lib;
 
 /// <summary>
 /// Thumbnail for another player's card that hides the lock, new and status marks; secret cards show

@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 
-using Lib;
 
 /// <summary>
 /// Thumbnail for another player's card; the status stays visible, but secret cards hide it along

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 
-using Lib;
 
 /// <summary>
 /// Thumbnail in the sale list, where cards in use or locked are protected so taps go to the

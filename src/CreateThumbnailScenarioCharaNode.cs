@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-using Lib;
 
 /// <summary>
 /// Scenario character thumbnail that uses its own diary frames and shows the unknown art until the

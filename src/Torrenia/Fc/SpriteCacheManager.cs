@@ -6,7 +6,7 @@ namespace Torrenia.Fc
 	public abstract class SpriteCacheBase : MonoBehaviour
 	{
 		[SerializeField]
-		protected Modules.PackedSprite.SpriteAtlas _atlas;
+		protected global::Modules.PackedSprite.SpriteAtlas _atlas;
 
 		public abstract void initialize();
 		public abstract void clear();

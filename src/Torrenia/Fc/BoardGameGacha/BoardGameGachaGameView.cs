@@ -22,7 +22,7 @@ namespace Torrenia.Fc.BoardGameGacha
 		[SerializeField] private Image logoImage;
 
 		private BoardGameGachaModel gachaModel;
-		private Modules.PackedSprite.SpriteAtlas atlas;
+		private global::Modules.PackedSprite.SpriteAtlas atlas;
 		private string logoSpriteName = string.Empty;
 
 		public void Initialize()
@@ -73,7 +73,7 @@ namespace Torrenia.Fc.BoardGameGacha
 		private IObservable<Unit> LoadSpriteAtlas(string atlasName, string assetUrl)
 		{
 			return AssetBundleLoader
-				.Load<Modules.PackedSprite.SpriteAtlas>(assetUrl, atlasName, false)
+				.Load<global::Modules.PackedSprite.SpriteAtlas>(assetUrl, atlasName, false)
 				.Do(x =>
 				{
 					atlas = x;

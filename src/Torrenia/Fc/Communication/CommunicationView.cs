@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using System.Linq;
 using System.Collections;
-using Torrenia.Fc.Models;
 using Torrenia.Fc.Repositories.Json;
 using Extensions;
 using UniRx;

@@ -2,7 +2,6 @@ using System;
 using UniRx;
 using System.Linq;
 using System.Collections.Generic;
-using Torrenia.Fc.Models;
 using UnityEngine;
 
 namespace Torrenia.Fc.Communication

@@ -1,5 +1,4 @@
 using System;
-using Torrenia.Fc.Models;
 using UniRx;
 using UnityEngine;
 using UnityEngine.UI;

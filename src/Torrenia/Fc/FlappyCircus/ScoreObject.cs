@@ -36,7 +36,7 @@ namespace Torrenia.Fc.FlappyCircus
 			[SerializeField] public string spriteName = string.Empty;
 		}
 		[SerializeField] SpriteInfo[] spriteInfos = new SpriteInfo[0];
-		[SerializeField] PackedSprite.SpriteAtlas atlas = default;
+		[SerializeField] SpriteAtlas atlas = default;
 		[SerializeField] SpriteRenderer spriteRenderer = default;
 		[SerializeField] float suctionSpeed = 0.5f;
 		[SerializeField] float suctionSpeedAddRate = 1.3f;

@@ -1,7 +1,5 @@
 using UnityEngine;
 
-using Torrenia.Fc.Defines;
-using Torrenia.Fc.Models;
 using Torrenia.Fc.Master;
 
 
