@@ -1,80 +1,86 @@
+using System;
+using UniRx;
+using UnityEngine;
+
 namespace Modules.Effect
 {
-	using System;
-	using System.Collections;
-	using UniRx;
-	using UnityEngine;
-
 	/// <summary>
-	/// Plays a named state of the effect's animator and reports when it has run to its end.
-	/// Every controller registers with Torrenia.Fc.EffectManager, which pauses, resumes and stops them all.
+	/// Plays a named state of the Animator on its object. Play's observable emits once the state has run to its end
+	/// (again and again while Loop is set, ending at the first end after Loop is cleared); Pause holds it where it is.
 	/// </summary>
 	[RequireComponent(typeof(Animator))]
 	public class EffectController : MonoBehaviour
 	{
 		private Animator animator;
-		private string playingState;
+		private Subject<Unit> playing;
+		private IDisposable playDisposable;
 		private readonly Subject<string> onAnimEvent = new Subject<string>();
 
-		/// <summary>While true a play does not end.</summary>
+		public bool Loop { get; set; }
+
 		public bool Pause { get; set; }
 
 		public bool IsPlaying
 		{
-			get
-			{
-				if (playingState == null)
-				{
-					return false;
-				}
-				var info = animator.GetCurrentAnimatorStateInfo(0);
-				return Pause || (info.IsName(playingState) && info.normalizedTime < 1f);
-			}
+			get { return playing != null; }
 		}
 
-		private void Awake()
+		public IObservable<Unit> Play(string stateName)
 		{
-			animator = GetComponent<Animator>();
-			Torrenia.Fc.EffectManager.Register(this);
+			Stop();
+			if (animator == null)
+			{
+				animator = GetComponent<Animator>();
+			}
+			var subject = new Subject<Unit>();
+			playing = subject;
+			animator.Play(stateName, 0, 0f);
+			playDisposable = Observable.EveryUpdate()
+				.Where(_ => !Pause && animator.GetCurrentAnimatorStateInfo(0).normalizedTime >= 1f)
+				.Subscribe(_ =>
+				{
+					if (Loop)
+					{
+						animator.Play(stateName, 0, 0f);
+						return;
+					}
+					Stop();
+					subject.OnNext(Unit.Default);
+					subject.OnCompleted();
+				});
+			return subject;
 		}
 
 		/// <summary>
-		/// Shows the effect and starts the state at once; the stream ends when the state has played
-		/// through or the effect is stopped.
+		/// Ends the current play; its observable never emits.
 		/// </summary>
-		public IObservable<Unit> Play(string stateName)
-		{
-			gameObject.SetActive(true);
-			playingState = stateName;
-			animator.Play(stateName, 0, 0f);
-			return Observable.FromCoroutine(() => WaitForEnd(stateName));
-		}
-
-		private IEnumerator WaitForEnd(string stateName)
-		{
-			// The animator enters the state on the next frame.
-			yield return null;
-			while (playingState == stateName && IsPlaying)
-			{
-				yield return null;
-			}
-		}
-
 		public void Stop()
 		{
-			playingState = null;
-			Pause = false;
+			if (playDisposable != null)
+			{
+				playDisposable.Dispose();
+				playDisposable = null;
+			}
+			playing = null;
 		}
 
-		/// <summary>Called by the animation clips' events.</summary>
-		public void OnAnimEvent(string eventName)
+		/// <summary>
+		/// The names sent by the animation's events.
+		/// </summary>
+		public IObservable<string> OnAnimEventAsObservable()
+		{
+			return onAnimEvent;
+		}
+
+		// Called by the animation clip's events.
+		private void OnAnimEvent(string eventName)
 		{
 			onAnimEvent.OnNext(eventName);
 		}
 
-		public IObservable<string> OnAnimEventAsObservable()
+		private void OnDestroy()
 		{
-			return onAnimEvent;
+			Stop();
 		}
 	}
 }

@@ -1,26 +1,20 @@
+using System;
+using UnityEngine;
+
 namespace Modules.PackedSprite
 {
-	using UnityEngine;
-
 	/// <summary>
-	/// The sprites packed into one atlas asset, looked up by name.
+	/// The sprites packed into one texture, looked up by their names.
 	/// </summary>
 	public class SpriteAtlas : ScriptableObject
 	{
 		[SerializeField]
 		private Sprite[] sprites = new Sprite[0];
 
-		/// <summary>null when the atlas holds no sprite of that name.</summary>
+		/// <summary>The sprite of that name; null when the atlas holds none.</summary>
 		public Sprite GetSprite(string spriteName)
 		{
-			foreach (var sprite in sprites)
-			{
-				if (sprite != null && sprite.name == spriteName)
-				{
-					return sprite;
-				}
-			}
-			return null;
+			return Array.Find(sprites, x => x != null && x.name == spriteName);
 		}
 	}
 }

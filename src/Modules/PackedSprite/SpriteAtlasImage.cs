@@ -1,10 +1,10 @@
+using UnityEngine;
+using UnityEngine.UI;
+
 namespace Modules.PackedSprite
 {
-	using UnityEngine;
-	using UnityEngine.UI;
-
 	/// <summary>
-	/// An Image that shows a sprite of an atlas, chosen by name.
+	/// Shows one sprite of a SpriteAtlas, chosen by name, on the Image of its object.
 	/// </summary>
 	[RequireComponent(typeof(Image))]
 	public class SpriteAtlasImage : MonoBehaviour
@@ -21,24 +21,25 @@ namespace Modules.PackedSprite
 			get { return targetImage ?? (targetImage = GetComponent<Image>()); }
 		}
 
+		/// <summary>The sprite shown after the next Apply.</summary>
 		public string SpriteName
 		{
 			get { return spriteName; }
 			set { spriteName = value; }
 		}
 
-		public void SetAtlas(SpriteAtlas spriteAtlas)
+		public void SetAtlas(SpriteAtlas atlas)
 		{
-			atlas = spriteAtlas;
+			this.atlas = atlas;
 		}
 
-		public void SetSprite(string name)
+		public void SetSprite(string spriteName)
 		{
-			spriteName = name;
+			this.spriteName = spriteName;
 			Apply();
 		}
 
-		/// <summary>Shows the atlas's sprite of SpriteName (none when the atlas lacks it).</summary>
+		/// <summary>Puts the named sprite of the atlas on the Image.</summary>
 		public void Apply()
 		{
 			TargetImage.sprite = atlas != null ? atlas.GetSprite(spriteName) : null;
