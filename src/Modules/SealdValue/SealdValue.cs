@@ -1,16 +1,21 @@
 namespace Modules.SealdValue
 {
 	/// <summary>
-	/// A value kept behind Value, so game state (score, speed, health...) is read and written in
-	/// one place.
+	/// A value held behind ISealdValue, so game state is read and written only through Value.
 	/// </summary>
 	public class SealdValue<T> : ISealdValue<T>
 	{
-		public T Value { get; set; }
+		private T value;
 
 		public SealdValue(T value)
 		{
-			Value = value;
+			this.value = value;
+		}
+
+		public T Value
+		{
+			get { return value; }
+			set { this.value = value; }
 		}
 	}
 }

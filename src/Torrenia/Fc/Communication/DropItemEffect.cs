@@ -31,20 +31,20 @@ namespace Torrenia.Fc.Communication
             // The thumbnail is created only on the first call and reused for later items.
             if (null == this.thumbnailView)
             {
-                this.thumbnailView = Extensions.UnityUtility.Instantiate<UI.ThumbnailView>(this.thumbnailRoot.gameObject, thumbnailPrefab, false);
+                this.thumbnailView = Extensions.UnityUtility.Instantiate<ThumbnailView>(this.thumbnailRoot.gameObject, thumbnailPrefab, false);
             }
             
             // Types other than Card and Item keep the Item thumbnail and leave the title sprite as
             // it was.
-            var type = UI.ThumbnailType.Item;
+            var type = ThumbnailType.Item;
             switch (itemInfo.Item.Type)
             {
-                case Repositories.Json.ItemType.Card:
-                    type = UI.ThumbnailType.Card;
+                case ItemType.Card:
+                    type = ThumbnailType.Card;
                     this.getTextImage.sprite = getCardSprite;
                     break;
-                case Repositories.Json.ItemType.Item:
-                    type = UI.ThumbnailType.Item;
+                case ItemType.Item:
+                    type = ThumbnailType.Item;
                     this.getTextImage.sprite = getItemSprite;
                     break;
             }
