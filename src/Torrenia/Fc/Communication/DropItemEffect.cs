@@ -19,32 +19,32 @@ namespace Torrenia.Fc.Communication
         [SerializeField] private Sprite getCardSprite;
         [SerializeField] private Sprite getItemSprite;
 
-        private UI.ThumbnailView thumbnailView;
+        private ThumbnailView thumbnailView;
         /// <summary>
         /// Shows one dropped item with its thumbnail, title sprite and name, then hides itself once
         /// both Show effects finish.
         /// </summary>
-        public IObservable<Unit> Play(Repositories.Json.DropItemInfo itemInfo)
+        public IObservable<Unit> Play(DropItemInfo itemInfo)
         {
             Extensions.UnityUtility.SetActive(this.gameObject, true);
             
             // The thumbnail is created only on the first call and reused for later items.
             if (null == this.thumbnailView)
             {
-                this.thumbnailView = Extensions.UnityUtility.Instantiate<UI.ThumbnailView>(this.thumbnailRoot.gameObject, thumbnailPrefab, false);
+                this.thumbnailView = Extensions.UnityUtility.Instantiate<ThumbnailView>(this.thumbnailRoot.gameObject, thumbnailPrefab, false);
             }
             
             // Types other than Card and Item keep the Item thumbnail and leave the title sprite as
             // it was.
-            var type = UI.ThumbnailType.Item;
+            var type = ThumbnailType.Item;
             switch (itemInfo.Item.Type)
             {
-                case Repositories.Json.ItemType.Card:
-                    type = UI.ThumbnailType.Card;
+                case ItemType.Card:
+                    type = ThumbnailType.Card;
                     this.getTextImage.sprite = getCardSprite;
                     break;
-                case Repositories.Json.ItemType.Item:
-                    type = UI.ThumbnailType.Item;
+                case ItemType.Item:
+                    type = ThumbnailType.Item;
                     this.getTextImage.sprite = getItemSprite;
                     break;
             }
