@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
-using Torrenia.Gacha;
 
 /// <summary>
 /// カード進化演出メインクラス

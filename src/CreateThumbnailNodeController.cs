@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine.Events;
 
 using Lib;
-using User.CardModel;
 
 /// <summary>
 /// Matches the named actions from the model to the given delegates and runs them on taps and long

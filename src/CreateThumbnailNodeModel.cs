@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 
 using Lib;
-using User.CardModel;
 
 /// <summary>
 /// Reads the thumbnail data and the action-name lists from JSON; Serialize gives null.

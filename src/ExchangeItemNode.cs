@@ -104,7 +104,7 @@ public class ExchangeItemNode : NodeObject
         // At most two materials are shown. A material list shorter than _materialList is fine,
         // because the loop stops after two entries.
         int tmpcount = 0;
-        foreach (Torrenia.Fc.ExchangeShop.ExchangeItemMaterialModel model in _model._materialModelList)
+        foreach (ExchangeItemMaterialModel model in _model._materialModelList)
         {
             _materialList[tmpcount].set(model);
             tmpcount++;

@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UniRx;
 using Extensions;
-using GameUtility;
 using Torrenia.Fc.UserBattle;
 
 /// <summary>

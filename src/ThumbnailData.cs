@@ -1,9 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using Status;
-using ServerParam;
-using CardInfo;
 
 /**
  * サムネイルデータの共通クラス

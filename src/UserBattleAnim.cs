@@ -11,7 +11,6 @@ using UserBattleAnimAsset;
 using System;
 using DalsaVio;
 using Network;
-using CommonBattleAnimAsset;
 
 public class UserBattleAnim : MonoBehaviourBase
 {

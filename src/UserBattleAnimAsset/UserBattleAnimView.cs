@@ -12,7 +12,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using CommonBattleAnimAsset;
 using UnityEngine.UI;
 
 namespace UserBattleAnimAsset

@@ -6,7 +6,6 @@
  */
 using System.Collections;
 using System.Collections.Generic;
-using Commands;
 using UnityEngine;
 using UniRx;
 using Extensions;

@@ -5,7 +5,6 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using UniRx;
-using GameStateFactory;
 using Modules.Effect;
 
 namespace Torrenia.Fc.BossAnim

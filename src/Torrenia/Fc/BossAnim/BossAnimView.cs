@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using SkillSystem;
 using UniRx;
 
 namespace Torrenia.Fc.BossAnim

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using AuxLib;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

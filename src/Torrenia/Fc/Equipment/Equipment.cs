@@ -1,4 +1,3 @@
-using TorreniaJSONClasses;
 using Torrenia.Fc.Card;
 using Torrenia.Fc.Card.CardDetailWindow;
 using Torrenia.Fc.Sort;

@@ -7,7 +7,6 @@ using Torrenia.Fc.Constants.Gacha;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using GameCommon;
 using UniRx;
 
 namespace Torrenia.Fc.Gacha

@@ -1,6 +1,5 @@
 using Torrenia.Fc.Sort;
 using Extensions;
-using RMDefs;
 using System;
 using UniRx;
 using UnityEngine;

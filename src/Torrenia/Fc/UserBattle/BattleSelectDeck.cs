@@ -6,7 +6,6 @@ using Torrenia.Fc.Test.Thumbnail;
 using Torrenia.Fc.CardDeck;
 using Torrenia.Fc.ThumbnailWindow;
 using JsonFx.Json;
-using logic;
 
 namespace Torrenia.Fc.UserBattle
 {

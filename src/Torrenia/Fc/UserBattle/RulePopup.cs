@@ -2,7 +2,6 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 using Extensions;
-using FC.Api;
 
 namespace Torrenia.Fc.UserBattle{
 	public class RulePopup : MonoBehaviour {

@@ -3,7 +3,6 @@ using System.Collections;
 using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
-using FC.Api;
 using System.Collections.Generic;
 
 namespace Torrenia.Fc.UserBattle
