@@ -4,6 +4,7 @@ using Torrenia.Fc;
 using MiniJSON;
 using UnityEngine;
 using UnityEngine.UI;
+using UserBattleAnimAsset;
 
 /// <summary>
 /// バトルシーン制御

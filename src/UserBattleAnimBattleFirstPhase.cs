@@ -1,6 +1,7 @@
 using System.Collections;
 using MiniJSON;
 using UnityEngine;
+using UserBattleAnimAsset;
 
 /// <summary>
 /// 第一フェーズの処理を持つクラス.

@@ -1,5 +1,6 @@
 using System.Collections;
 using UnityEngine;
+using UserBattleAnimAsset;
 
 /// <summary>
 /// 第四フェーズの処理を持つクラス.

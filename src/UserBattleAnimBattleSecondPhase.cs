@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using UserBattleAnimAsset;
 
 /// <summary>
 /// Drives the second round of the race as a coroutine. Each step either plays an animation or, when

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
+using UserBattleAnimAsset;
 
 /// <summary>
 /// Drives the final round. It follows the second round's pattern, with a support cut-in added and
