@@ -1,0 +1,56 @@
+using System;
+using UnityEngine;
+using Modules.UI.VirtualScroll;
+using UniRx;
+using UnityEngine.UI;
+using Extensions;
+
+namespace Torrenia.Fc.Circle
+{
+	/// <summary>
+	/// 未所属メンバー用スクロールビュー
+	/// The users to invite, the invited users or the applicants, whichever list the model holds.
+	/// </summary>
+	public class NotAffiliationMembersScrollView : VirtualScroll<NotAffiliationMemberInfo>
+	{
+		[SerializeField]
+		private Text _emptyContentsText;
+		
+		private CircleMembersModel _model;
+
+		protected override NotAffiliationMemberInfo[] Contents
+		{
+			get { return _model._GetNotAffiliationMemberInfoList; }
+		}
+
+		/// <summary>
+		/// The returned observable completes when the first setup is done; the caller yields on it.
+		/// </summary>
+		public IObservable<Unit> Initialize(CircleMembersModel model)
+		{
+			_model = model;
+
+			OnCreateItemAsObservable()
+				.Subscribe(x => {
+					// Each pooled item receives the model once, when it is created.
+					var scrollItem = x.GetComponent<NotAffiliationMembersScrollItemView>();
+					scrollItem.setModel(_model);
+				})
+				.AddTo(this);
+
+			// 表示用情報配列更新通知
+			_model.OnUpdateNotAffiliationMemberInfoListAsObservable()
+				.Subscribe(x => {
+					// The message is always written, but shown only while the list is empty.
+					_emptyContentsText.text = x;
+					_emptyContentsText.gameObject.SetActive(Contents.IsEmpty());
+					UpdateContents().ToYieldInstruction();
+				})
+				.AddTo(this);
+			
+			_emptyContentsText.gameObject.SetActive(Contents.IsEmpty());
+			
+			return SetupContents();
+		}
+	}
+}
