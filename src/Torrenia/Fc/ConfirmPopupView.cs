@@ -12,7 +12,7 @@ namespace Torrenia.Fc
     /// </summary>
     public class ConfirmPopupView : MonoBehaviour
     {
-        [SerializeField] private Modules.Effect.EffectController effectController;
+        [SerializeField] private global::Modules.Effect.EffectController effectController;
         [SerializeField] private ButtonExtension okButton;
         [SerializeField] private ButtonExtension closeButton;
         [SerializeField] private Text noticeText;
