@@ -20,6 +20,11 @@ namespace Torrenia.Fc.Circle
 		}
 
 		public int _guildId;
+		public string _name;
+		public int _level;
+		public int _memberCount;
+		public int _memberSlot;
+		public string _comment;
 		public ThumbnailBaseInfo _info;
 		public CircleInfoStatus _status;
 		public bool _isShow = true;
@@ -29,6 +34,11 @@ namespace Torrenia.Fc.Circle
 		{
 			_status = status;
 			_guildId = JsonObject.GetIntegerForKey(jsonObj, DefsJsonKey.Circle.CircleInfo.CIRCLE_ID);
+			_name = JsonObject.GetStringForKey(jsonObj, DefsJsonKey.Circle.CircleInfo.CIRCLE_NAME);
+			_level = JsonObject.GetIntegerForKey(jsonObj, DefsJsonKey.Circle.CircleInfo.CIRCLE_LEVEL);
+			_memberCount = JsonObject.GetIntegerForKey(jsonObj, DefsJsonKey.Circle.CircleInfo.AFFILIATION_COUNT);
+			_memberSlot = JsonObject.GetIntegerForKey(jsonObj, DefsJsonKey.Circle.CircleInfo.MEMBER_SLOT_COUNT);
+			_comment = JsonObject.GetStringForKey(jsonObj, DefsJsonKey.Circle.CIRCLE_COMMENT);
 			_info = new ThumbnailBaseInfo();
 			_info.setUserCardInformation(JsonObject.GetJsonDicForKey(jsonObj, DefsJsonKey.Circle.CircleInfo.LEADER_CARD));
 		}
