@@ -10,7 +10,6 @@ using UnityEngine;
 using UserBattleAnimAsset;
 using System;
 using DalsaVio;
-using CommonBattleAnimAsset;
 
 public class UserBattleAnim : MonoBehaviourBase
 {
