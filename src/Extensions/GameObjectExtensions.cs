@@ -65,5 +65,10 @@ namespace Extensions
         {
             return self == null;
         }
+
+        public static bool IsActive(this GameObject self)
+        {
+            return self.activeSelf;
+        }
     }
 }

@@ -29,5 +29,19 @@ namespace Extensions
         {
             self.SetSize(new Vector2(self.rect.width, height));
         }
+
+        /// <summary>
+        /// Lays this rect out as the source is: anchors, pivot, size, position, rotation and scale.
+        /// </summary>
+        public static void Copy(this RectTransform self, RectTransform source)
+        {
+            self.anchorMin = source.anchorMin;
+            self.anchorMax = source.anchorMax;
+            self.pivot = source.pivot;
+            self.sizeDelta = source.sizeDelta;
+            self.anchoredPosition = source.anchoredPosition;
+            self.localRotation = source.localRotation;
+            self.localScale = source.localScale;
+        }
     }
 }
