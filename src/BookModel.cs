@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using UnityEngine;
 
 /// <summary>
 /// Pairs one card master entry with its character master entry. Nothing is read from the payload

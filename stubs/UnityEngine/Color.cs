@@ -29,4 +29,24 @@ namespace UnityEngine
 		static byte To(float f) => (byte)Math.Round(Mathf.Clamp(f, 0f, 1f) * 255f);
 		public override string ToString() => string.Format("RGBA({0}, {1}, {2}, {3})", r, g, b, a);
 	}
+
+	public static class ColorUtility
+	{
+		// "#RRGGBB" or "#RRGGBBAA" (the '#' may be left out); anything else fails.
+		public static bool TryParseHtmlString(string htmlString, out Color color)
+		{
+			color = default(Color);
+			string hex = (htmlString ?? "").TrimStart('#');
+			if ((hex.Length != 6 && hex.Length != 8) || !uint.TryParse(hex, System.Globalization.NumberStyles.HexNumber, null, out uint v))
+			{
+				return false;
+			}
+			if (hex.Length == 6)
+			{
+				v = (v << 8) | 0xFF;
+			}
+			color = new Color((v >> 24) / 255f, ((v >> 16) & 0xFF) / 255f, ((v >> 8) & 0xFF) / 255f, (v & 0xFF) / 255f);
+			return true;
+		}
+	}
 }
