@@ -46,7 +46,7 @@ namespace Torrenia.Fc.ScenarioCharacter
                 { DefsJsonKey.Card.CARD_ID, _cardId },
             };
 
-            ThumbnailBaseInfo.DeSerialize(ThumbnailType.Card, card_json);
+            ThumbnailBaseInfo.DeSerialize(Thumbnail.ThumbnailType.Card, card_json);
         }
     }
 }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using Torrenia.Fc.Card;
 
 namespace Torrenia.Fc.Test.Card
 {

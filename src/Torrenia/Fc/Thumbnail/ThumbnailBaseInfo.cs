@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+using Torrenia.Fc.Card;
+namespace Torrenia.Fc.Thumbnail
+{
+    /// <summary>
+    /// One thumbnail's data: its kind and the card or equipment entry read from the server json
+    /// together with its master row.
+    /// </summary>
+    public class ThumbnailBaseInfo
+    {
+        public ThumbnailType _Type { get; private set; }
+
+        public CardInfo _Card { get; private set; }
+
+        public void DeSerialize(ThumbnailType type, Dictionary<string, object> jsonObj)
+        {
+            _Type = type;
+            _Card = new CardInfo(jsonObj, type);
+        }
+    }
+}
