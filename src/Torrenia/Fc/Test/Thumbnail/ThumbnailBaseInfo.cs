@@ -16,9 +16,9 @@ namespace Torrenia.Fc.Test.Thumbnail
         public EquipmentData _Equipment { get; private set; }
 
         /// <summary>
-        /// The user card id or user equipment id: the key that tells thumbnails apart.
+        /// The card id or equipment id: the master row and the art the thumbnail shows.
         /// </summary>
-        public int _Id { get { return ItemType.Equipment == _Type ? _Equipment._UserEquipment._UserEquipmentId : _Card._UserCard._UserCardId; } }
+        public int _Id { get { return ItemType.Equipment == _Type ? _Equipment._UserEquipment._EquipmentId : _Card._UserCard._CardId; } }
 
         public void setUserCardInformation(Dictionary<string, object> jsonObj)
         {
@@ -30,6 +30,41 @@ namespace Torrenia.Fc.Test.Thumbnail
         {
             _Type = ItemType.Equipment;
             _Equipment = new EquipmentData(jsonObj);
+        }
+
+        /// <summary>
+        /// Makes the info show the given card or equipment; an info not read from the server yet
+        /// is built from the id alone, as the master row gives the rest.
+        /// </summary>
+        public void DeSerialize(ItemType type, int id)
+        {
+            _Type = type;
+            if (ItemType.Equipment == type)
+            {
+                if (null == _Equipment)
+                {
+                    _Equipment = new EquipmentData(new Dictionary<string, object>() { { DefsJsonKey.Equipment.EQUIPMENT_ID, id } });
+                }
+            }
+            else if (null == _Card)
+            {
+                _Card = new CardData(new Dictionary<string, object>() { { DefsJsonKey.Card.CARD_ID, id } });
+            }
+        }
+
+        /// <summary>
+        /// Marks the card or equipment as got when its id is in the list of ids the user has had.
+        /// </summary>
+        public void setGetFlg(List<int> getList)
+        {
+            if (ItemType.Equipment == _Type)
+            {
+                _Equipment._UserEquipment.setGetFlg(getList.Contains(_Id));
+            }
+            else
+            {
+                _Card._UserCard.setGetFlg(getList.Contains(_Id));
+            }
         }
     }
 }
