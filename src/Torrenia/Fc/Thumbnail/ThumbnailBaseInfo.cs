@@ -12,10 +12,16 @@ namespace Torrenia.Fc.Thumbnail
 
         public CardInfo _Card { get; private set; }
 
+        /// <summary>
+        /// False while no server data was given (an empty slot).
+        /// </summary>
+        public bool _isExistCard { get; private set; }
+
         public void DeSerialize(ThumbnailType type, Dictionary<string, object> jsonObj)
         {
             _Type = type;
             _Card = new CardInfo(jsonObj, type);
+            _isExistCard = null != jsonObj;
         }
     }
 }
