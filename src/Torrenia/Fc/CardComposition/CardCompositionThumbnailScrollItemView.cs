@@ -77,7 +77,7 @@ namespace Torrenia.Fc.CardComposition
 
                     // Type CARD goes to the card expansion, and every other type is treated as
                     // equipment.
-                    if ( _listInfo._getInfoList[ cnt ]._Type == TYPE.CARD ) {
+                    if ( _listInfo._getInfoList[ cnt ]._Type == ItemType.Card ) {
                         _thumbnailViewList[ cnt ].OtherExpansionController.UpdateContentsCard( _listInfo._getInfoList[ cnt ]._Card );
                     } else {
                         _thumbnailViewList[ cnt ].OtherExpansionController.UpdateContentsEquipment( _listInfo._getInfoList[cnt]._Equipment );

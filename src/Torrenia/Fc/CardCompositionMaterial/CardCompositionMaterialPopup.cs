@@ -138,7 +138,7 @@ namespace Torrenia.Fc.CardCompositionMaterial
 												}
 									}
 									for(int i = 0; infoList.Length > i; i++) {
-												if (infoList [i]._Type == Defs.CardType.Card)
+												if (infoList [i]._Type == ItemType.Card)
 															_thumbnailViewList [i].OtherExpansionController.UpdateContentsCard (infoList [i]._Card);
 												else
 															_thumbnailViewList [i].OtherExpansionController.UpdateContentsEquipment (infoList [i]._Equipment);

@@ -75,7 +75,7 @@ namespace Torrenia.Fc.CardCompositionMaterial
             {
                 ThumbnailBaseInfo info = _listInfo._getInfoList[index];
                 _thumbnailViewList[index].UpdateContents(info, false);
-                if (Defs.ThumbnailType.Card == _listInfo._getInfoList[index]._Type)
+                if (ItemType.Card == _listInfo._getInfoList[index]._Type)
                 {
                     _thumbnailViewList[index].OtherExpansionController.UpdateContentsCard(info._Card);
                     // Used or locked cards are always shaded, whatever the selection holds.

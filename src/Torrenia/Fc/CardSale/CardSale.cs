@@ -135,7 +135,7 @@ namespace Torrenia.Fc.CardSale {
 		//entityを変えて(Cardならinfo.Card～)書く必要があるので、二重に分けた。
 		private void selectThumbnail(ThumbnailBaseInfo info){
 			// Cards are handled here. Every other type goes to selectEquipmentThumbnail.
-			if ( info._Type == ThumbnailType.Card ){
+			if ( info._Type == ItemType.Card ){
 				//セットされていないなら、かつロックされていないなら
 				if ( !info._Card._CardVariableData._isUseFlg && !info._Card._UserCard._LockFlg ){
 					//selectFlagを反転させる
@@ -229,7 +229,7 @@ namespace Torrenia.Fc.CardSale {
 		public void clearThumbnail() {
 			// 全選択リストイテレート
 			foreach ( var info in _selectThumbnailInfoList){
-				if ( info._Type == ThumbnailType.Card ){
+				if ( info._Type == ItemType.Card ){
 					info._Card._CardVariableData._selectFlg = false;
 				}
 				else{

@@ -89,7 +89,7 @@ namespace Torrenia.Fc.CardSale
                     for (int i = 0; _listInfo._getInfoList.Length > i; i++)
                     {
                         _thumbnailViewList[i].UpdateContents(_listInfo._getInfoList[i], false);
-                        if (_listInfo._getInfoList[i]._Type == Test.Thumbnail.ThumbnailBaseInfo.Type.Card)
+                        if (_listInfo._getInfoList[i]._Type == ItemType.Card)
                         {
                             _thumbnailViewList[i].OtherExpansionController.UpdateContentsCard(_listInfo._getInfoList[i]._Card);
                             // Cards are shaded when in use or locked; equipment below is shaded

@@ -49,7 +49,7 @@ namespace Torrenia.Fc.Gacha
 			this._gurashuDescription = JsonObject.GetStringForKey(getItem, DefsJsonKey.Equipment.DESCRIPTION);
 			// The whole dictionary is passed with the Equipment type, so the thumbnail reads its
 			// own keys from the same record as the fields above.
-			this._baseInfo.DeSerialize(ThumbnailType.Equipment, getItem);
+			this._baseInfo.DeSerialize(Thumbnail.ThumbnailType.Equipment, getItem);
 		}
 
 		public override Dictionary<string, object> Serialize()
