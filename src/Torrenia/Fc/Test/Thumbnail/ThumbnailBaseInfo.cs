@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Torrenia.Fc.Equipment;
-using Torrenia.Fc.Test.Card;
 
 namespace Torrenia.Fc.Test.Thumbnail
 {
@@ -11,7 +10,7 @@ namespace Torrenia.Fc.Test.Thumbnail
     {
         public ItemType _Type { get; private set; }
 
-        public CardData _Card { get; private set; }
+        public Card.CardData _Card { get; private set; }
 
         public EquipmentData _Equipment { get; private set; }
 
@@ -23,7 +22,7 @@ namespace Torrenia.Fc.Test.Thumbnail
         public void setUserCardInformation(Dictionary<string, object> jsonObj)
         {
             _Type = ItemType.Card;
-            _Card = new CardData(jsonObj);
+            _Card = new Card.CardData(jsonObj);
         }
 
         public void setUserEquipmentInfomation(Dictionary<string, object> jsonObj)
@@ -48,7 +47,7 @@ namespace Torrenia.Fc.Test.Thumbnail
             }
             else if (null == _Card)
             {
-                _Card = new CardData(new Dictionary<string, object>() { { DefsJsonKey.Card.CARD_ID, id } });
+                _Card = new Card.CardData(new Dictionary<string, object>() { { DefsJsonKey.Card.CARD_ID, id } });
             }
         }
 
