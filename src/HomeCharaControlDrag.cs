@@ -20,11 +20,13 @@ public class HomeCharaControlDrag : MonoBehaviour, IBeginDragHandler, IDragHandl
 	private float _startPositionX;
 	private bool _isExecDelegate;
 	private bool _isDragAction = true;
+	private int _charaCount;
 
 	public void OnBeginDrag(PointerEventData eventData){
 		this.init();
 		this._startPositionX = eventData.position.x;
-		this._isExecDelegate = true;
+		// With one character or none there is nothing to swipe to.
+		this._isExecDelegate = this._charaCount > 1;
 	}
 
 	public void OnDrag(PointerEventData eventData){
@@ -56,6 +58,10 @@ public class HomeCharaControlDrag : MonoBehaviour, IBeginDragHandler, IDragHandl
 		this._delegateLeft = left;
 		this._delegateRight = right;
 		this._delegateClick = click;
+	}
+
+	public void setCharaCount(int count){
+		this._charaCount = count;
 	}
 
 	/// <summary>
