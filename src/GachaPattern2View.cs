@@ -1,0 +1,67 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+/// <summary>
+/// 有償・チケットガチャの詳細表示: title, period, explanation and both costs (paid and free stones, or the ticket).
+/// The buttons pass this view to the detail screen's actions, in the order of its action list:
+/// draw confirmation, gacha detail, recommended cards.
+/// </summary>
+public class GachaPattern2View : MonoBehaviour
+{
+    [SerializeField]
+    private CanvasGroup _canvasGroup;
+    [SerializeField]
+    private Text _titleText;
+    [SerializeField]
+    private Text _periodText;
+    [SerializeField]
+    private Text _explanationText;
+    [SerializeField]
+    private Text _useItemText1;
+    [SerializeField]
+    private Text _useItemText2;
+    [SerializeField]
+    private Button _executionButton;
+    [SerializeField]
+    private Button _detailButton;
+    [SerializeField]
+    private Button _recommendButton;
+
+    private Torrenia.Fc.Gacha.Common _gachaCommon = new Torrenia.Fc.Gacha.Common();
+
+    /// <summary>表示中のガチャ情報</summary>
+    public GachaInfoModel _model { get; private set; }
+
+    /// <summary>
+    /// 表示をリセット
+    /// </summary>
+    public void viewInit()
+    {
+        _model = null;
+        _executionButton.onClick.RemoveAllListeners();
+        _detailButton.onClick.RemoveAllListeners();
+        _recommendButton.onClick.RemoveAllListeners();
+        gameObject.SetActive(false);
+    }
+
+    public void create(GachaDetailListDetailModel model, GachaDetailListCategoryUserPointModel userPointModel, List<UnityAction<object>> actionList)
+    {
+        _model = model._gachaInfoModel;
+        _titleText.text = _model._gachaTitle;
+        _periodText.text = _model._priodText;
+        _explanationText.text = _model._gachaExpla;
+        _useItemText1.text = _gachaCommon.getTextUseItemNum1(_model, userPointModel);
+        _useItemText2.text = _gachaCommon.getTextUseItemNum2(_model, userPointModel);
+        _executionButton.onClick.AddListener(() => actionList[0](this));
+        _detailButton.onClick.AddListener(() => actionList[1](this));
+        _recommendButton.onClick.AddListener(() => actionList[2](this));
+        gameObject.SetActive(true);
+    }
+
+    public void updateAlpha(float alpha)
+    {
+        _canvasGroup.alpha = alpha;
+    }
+}
