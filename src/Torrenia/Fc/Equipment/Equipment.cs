@@ -3,6 +3,7 @@ using Torrenia.Fc.Card.CardDetailWindow;
 using Torrenia.Fc.Sort;
 using Torrenia.Fc.Thumbnail;
 using Torrenia.Fc.Test.Thumbnail;
+using ThumbnailBaseInfo = Torrenia.Fc.Test.Thumbnail.ThumbnailBaseInfo;
 using System;
 using System.Collections;
 using System.Collections.Generic;

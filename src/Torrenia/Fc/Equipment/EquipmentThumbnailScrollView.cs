@@ -13,7 +13,6 @@ using Modules.UI.VirtualScroll;
 using Extensions;
 using static Torrenia.Fc.Test.Card.CardSort;
 using Torrenia.Fc.Test.Thumbnail;
-using Torrenia.Fc.Test.Thumbnail.Dialog;
 
 namespace Torrenia.Fc.Equipment
 {

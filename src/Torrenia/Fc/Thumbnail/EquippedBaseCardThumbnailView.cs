@@ -3,7 +3,6 @@
  * its status hidden, and UpdateParamView passes the stat-change model straight to the panel.
  */
 using Torrenia.Fc.Test.Thumbnail;
-using Torrenia.Fc.Test.Thumbnail.Dialog;
 using UnityEngine;
 using UnityEngine.UI;
 

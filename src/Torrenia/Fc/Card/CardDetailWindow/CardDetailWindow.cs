@@ -8,6 +8,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Sprite = UnityEngine.Sprite;
 using Torrenia.Fc.Test.Thumbnail;
+using ThumbnailBaseInfo = Torrenia.Fc.Test.Thumbnail.ThumbnailBaseInfo;
 
 namespace Torrenia.Fc.Card.CardDetailWindow
 {
