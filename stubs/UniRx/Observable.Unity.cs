@@ -36,6 +36,12 @@ namespace UniRx
 			});
 		}
 
+		/// <summary>For each value, runs the coroutine the selector gives, one after another's start; Unit as each ends.</summary>
+		public static IObservable<Unit> SelectMany<T>(this IObservable<T> source, Func<T, IEnumerator> selector)
+		{
+			return source.SelectMany(x => FromCoroutine(() => selector(x)));
+		}
+
 		public static IObservable<Unit> ToObservable(this IEnumerator coroutine, bool publishEveryYield = false)
 		{
 			return FromCoroutine(() => coroutine, publishEveryYield);
