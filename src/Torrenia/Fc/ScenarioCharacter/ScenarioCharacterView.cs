@@ -69,9 +69,17 @@ namespace Torrenia.Fc.ScenarioCharacter
             _objSlideItem.animetionInSide();
         }
 
-        private void changeScene(int characterId)
+        /// <summary>
+        /// Stores the character whose episodes the episode scene shows.
+        /// </summary>
+        public static void setCache(int characterId)
         {
             Cache.getInstance().set(DefsCache.ScenarioSelect.CHARACTER_ID, characterId);
+        }
+
+        private void changeScene(int characterId)
+        {
+            setCache(characterId);
             if (SingletonMonoBehaviour<SceneManager>.Instance._isTutorialClear)
             {
                 SingletonMonoBehaviour<SceneManager>.Instance.pushScene(SceneManager.Scenes.ScenarioCharacterEpisord);
