@@ -15,6 +15,10 @@ namespace Torrenia.Fc.Test.Thumbnail
         private ThumbnailView view;
         [SerializeField]
         private ButtonEx button;
+        [SerializeField]
+        private ThumbnailExpansionController expansionController;
+        [SerializeField]
+        private ThumbnailOtherExpansionController otherExpansionController;
 
         private RectTransform rectTransform;
 
@@ -24,6 +28,10 @@ namespace Torrenia.Fc.Test.Thumbnail
         private ThumbnailBaseInfo info;
 
         public ThumbnailView View { get { return view; } }
+
+        public ThumbnailExpansionController ExpansionController { get { return expansionController; } }
+
+        public ThumbnailOtherExpansionController OtherExpansionController { get { return otherExpansionController; } }
 
         public RectTransform RectTransform { get { return rectTransform ?? (rectTransform = UnityUtility.GetComponent<RectTransform>(gameObject)); } }
 
