@@ -207,7 +207,7 @@ public class CardAssetBundleManager : AssetBundleUseBase
         return isId(cardId) ? getSprite(key, fileName, spriteName) : null;
     }
 
-    public static UnityEngine.Sprite getSdCharacterSprite(int cardId, int expression)
+    public static UnityEngine.Sprite getSdCharacterSprite(int cardId, int expression = 1)
     {
         var key = AssetBundleUseBase.AssetBundleDataKey.SdCharacter;
         var fileName = getFileName(key, cardId);

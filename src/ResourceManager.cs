@@ -185,7 +185,7 @@ public class ResourceManager
     /// <returns>The texture.</returns>
     /// <param name="url">URL.</param>
     /// <param name="callback">Callback.</param>
-    public static IEnumerator loadTexture(string url, Action<Texture2D> callback)
+    public static IEnumerator loadTexture(string url, Action<Texture2D> callback = null)
     {
         bool writeCache = false;
         int version = getVersionFromUrl(url);
