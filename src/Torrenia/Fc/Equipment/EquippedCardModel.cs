@@ -46,10 +46,10 @@ namespace Torrenia.Fc.Equipment
         /// Each read sums and converts again. For example, pre 40 with add -5 gives the grade for
         /// 35.
         /// </summary>
-        public string           _strAfterTechnique  { get { return Card.Dialog.CreateThumbnailNodeController.getParamAlphabet(_preTechnique + _addTechnique); } }
-        public string           _strPreTechnique    { get { return Card.Dialog.CreateThumbnailNodeController.getParamAlphabet(_preTechnique); } }
-        public string           _strAfterEvade      { get { return Card.Dialog.CreateThumbnailNodeController.getParamAlphabet(_preEvade + _addEvade); } }
-        public string           _strPreEvade        { get { return Card.Dialog.CreateThumbnailNodeController.getParamAlphabet(_preEvade); } }
+        public string           _strAfterTechnique  { get { return CreateThumbnailNodeController.getParamAlphabet(_preTechnique + _addTechnique); } }
+        public string           _strPreTechnique    { get { return CreateThumbnailNodeController.getParamAlphabet(_preTechnique); } }
+        public string           _strAfterEvade      { get { return CreateThumbnailNodeController.getParamAlphabet(_preEvade + _addEvade); } }
+        public string           _strPreEvade        { get { return CreateThumbnailNodeController.getParamAlphabet(_preEvade); } }
 
         public override void DeSerialize(Dictionary<string , object> jsonObj)
         {

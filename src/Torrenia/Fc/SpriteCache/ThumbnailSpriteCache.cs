@@ -640,7 +640,7 @@ namespace Torrenia.Fc.SpriteCache
                     var rarStr = RarityInfo.getThumbnailFrameRarityToInt((int)rar).ToString();
                     // The NONE element uses the separate "EquipmentExp_" frames; every other
                     // element shares the same "Equipment_" frames.
-                    if ((EquipmentElement.Element)(int)ele == EquipmentElement.Element.NONE)
+                    if ((EquipmentElement.Element)(int)ele == EquipmentElement.Element.None)
                     {
                         tmpDic.Add((RarityInfo.CardRarity)(int)rar, _atlas.GetSprite("EquipmentExp_" + rarStr));
                     }

@@ -90,7 +90,7 @@ namespace Torrenia.Fc.UserBattle
 				thumbnailView.SetSize(thumbnailSize, thumbnailSize);
 			}
 
-			var thumbnailType = Torrenia.ThumbnailType.Card;
+			var thumbnailType = Torrenia.Fc.ThumbnailType.Card;
 			thumbnailView.SetThumbnail(thumbnailType, info.DeckCardId);
 		}
 	}
