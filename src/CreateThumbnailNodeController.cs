@@ -213,7 +213,7 @@ public class CreateThumbnailNodeController
         }
         else if (type == ThumbnailSortType.Technique || type == ThumbnailSortType.Evade)
         {
-            ThumbnailTextType tType = type == ThumbnailSortType.Technique ? ThumbnailTextType.Technique : ThumbnailTextType.Evade;
+            ThumbnailTextType tType = type == ThumbnailSortType.Technique ? ThumbnailTextType.TechniqueText : ThumbnailTextType.EvadeText;
             return _sortTextList.ContainsKey(type) ? model.getSortStatusText(tType) : "項目なし";
         }
         else if (type == ThumbnailSortType.Element || type == ThumbnailSortType.UserCardId)

@@ -183,7 +183,7 @@ public class PopupManager : MonoBehaviour {
     /// <summary>
     /// ポップアップを開く
     /// </summary>
-    public IEnumerator openAnimetion(PopupKey modeName, NodeInfoList info)
+    public IEnumerator openAnimetion(PopupKey modeName, NodeInfoList info = null)
     {
         // Starts the string-keyed overload as its own coroutine and returns after one yield, so a
         // caller that waits on this method does not wait for the open animation to end.
