@@ -43,14 +43,14 @@ namespace Torrenia.Fc.Constants
 		}
 
 		/// <summary>
-		/// ガチャのボタンの表示位置
+		/// ガチャのボタンの表示位置, numbered as GachaModel numbers it.
 		/// </summary>
 		public enum ExecutionButtonPosition
 		{
-			UpperLeft,
-			UpperRight,
-			LowerLeft,
-			LowerRight,
+			UpperLeft = 1,
+			UpperRight = 2,
+			LowerLeft = 3,
+			LowerRight = 4,
 		}
 
 		/// <summary>
