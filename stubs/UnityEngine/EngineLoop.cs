@@ -429,6 +429,7 @@ namespace UnityEngine
 			foreach (var root in roots.ToArray())
 				if (!root.gameObject.dontDestroyOnLoad) DestroyNow(root.gameObject);
 			AddComponent(new GameObject(name), rootType, 0);
+			SceneManagement.SceneManager.OnLoaded(name);
 		}
 
 		internal static AsyncOperation LoadSceneAsync(string name)
