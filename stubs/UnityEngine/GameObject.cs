@@ -55,6 +55,7 @@ namespace UnityEngine
 		}
 
 		public T AddComponent<T>() where T : Component => (T)EngineLoop.AddComponent(this, typeof(T), 0);
+		public Component AddComponent(Type componentType) => EngineLoop.AddComponent(this, componentType, 0);
 
 		public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
 		internal Component GetComponent(Type type)
