@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System;
 using UniRx;
+using Extensions;
 
 /// <summary>
 /// Each manager loads bundles by (key, id) and exposes static getters that resolve the id into a

@@ -44,12 +44,12 @@ public class CreateResultGetItemModel {
         _num = JsonObject.GetIntegerForKey(jsonObj, "send_num");
 
 		var mainCategory = JsonObject.GetStringForKey (jsonObj, "main_category");
-		// Category names must match the enum names exactly. Unknown names fall back to NONE.
+		// Category names must match the enum names exactly. Unknown names fall back to None.
 		_mainCategory = System.Enum.IsDefined (typeof(ItemModel.Category), mainCategory) ? 
-			(ItemModel.Category)Enum.Parse (typeof(ItemModel.Category), mainCategory) : ItemModel.Category.NONE;
+			(ItemModel.Category)Enum.Parse (typeof(ItemModel.Category), mainCategory) : ItemModel.Category.None;
 
 		var subCategory = JsonObject.GetStringForKey (jsonObj, "sub_category");
 		_subCategory = System.Enum.IsDefined (typeof(ItemModel.SubCategory), subCategory) ? 
-			(ItemModel.SubCategory)Enum.Parse (typeof(ItemModel.SubCategory), subCategory) : ItemModel.SubCategory.NONE;
+			(ItemModel.SubCategory)Enum.Parse (typeof(ItemModel.SubCategory), subCategory) : ItemModel.SubCategory.None;
     }
 }

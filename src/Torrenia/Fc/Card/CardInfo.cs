@@ -105,6 +105,8 @@ namespace Torrenia.Fc.Card
             UserEquipmentId     = 2006,
             UseUserCardId       = 2007,
             UseUserEquipmentId  = 2008,
+            EvolveCardMaster    = CardId,       // evo_card_master is keyed by card id
+            EvolveEquipmentMaster = EquipmentId, // evo_equipment_master by equipment id
         }
 
         /// <summary>

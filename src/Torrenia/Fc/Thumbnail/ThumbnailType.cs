@@ -4,10 +4,11 @@ namespace Torrenia.Fc.Thumbnail {
 	/// </summary>
 	public enum ThumbnailType {
 		/// <summary>
-		/// Implicit values 0-2; Card and Item match Torrenia.Fc.ThumbnailType.
+		/// Implicit values 0-3; Card and Item match Torrenia.Fc.ThumbnailType.
 		/// </summary>
 		Card,
 		Item,
 		Equipment,
+		CardEvo,
 	}
 }
