@@ -106,6 +106,14 @@ public class DefsTutorial : SingletonMonoBehaviour<DefsTutorial>
 		tuto_img_016 = 15,
 	}
 
+	/// <summary>
+	/// チュートリアルチェックに送るtutorial_id（そのステップのシーン番号）.
+	/// </summary>
+	public enum ID
+	{
+		EQUIPMENT_EVOLUTION_BEFORE = (int)SceneManager.Scenes.CardEvolution,
+	}
+
 	// アセットバンドルの数字フォーマット
 	public static readonly string NUMBER_FORMAT_ASSETBUNDLE = "000";
 

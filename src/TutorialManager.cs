@@ -14,6 +14,13 @@ public class TutorialManager : SingletonMonoBehaviour<TutorialManager> {
 
     List<int> _chkLeaderCharaIds = new List<int>();
 
+    /// <summary>
+    /// チュートリアルチェックに送るtutorial_id（そのステップのシーン番号）.
+    /// </summary>
+    public class TutorialID {
+        public static readonly int SCENARIO_CHARACTER_SELECT = (int)SceneManager.Scenes.ScenarioCharacter;
+    }
+
     public int _leaderSelectCharaId {
         get;
         private set;

@@ -937,4 +937,38 @@ namespace DefsJsonKey
             public static readonly string SUPPORT_PARTICIPATION     = "support_participation";  // 助っ人の参加状態
         }
     }
+
+    public class ScenarioTransferred
+    {
+        public static readonly string TYPE                  = "send_type";                  // 送付種別
+        /// <summary>
+        /// ITEM and CARD are values of send_type, not keys.
+        /// </summary>
+        public static readonly string ITEM                  = "I";                          // アイテム
+        public static readonly string CARD                  = "C";                          // カード
+        public static readonly string ID                    = "id";                         // ID
+        public static readonly string SEND_ID               = "send_id";                    // 送付物ID
+        public static readonly string SEND_NUM              = "send_num";                   // 送付数
+        public static readonly string SEND_TIME             = "send_time";                  // 送付時間
+        public static readonly string MESSAGE               = "message";                    // メッセージ
+        public static readonly string TITLE                 = "title";                      // タイトル
+        public static readonly string LIMIT_TIME            = "limit_time";                 // 受け取り期限
+        public static readonly string RECEIVE_TIME          = "receive_time";               // 受け取った時間
+        public static readonly string STATUS                = "status";                     // 受け取り状態
+        public static readonly string ACTION                = "action";                     // クリック後に実行する関数名
+    }
+
+    public class RivalHistory
+    {
+        public static readonly string RAID_BATTLE_ID            = "raid_battle_id";             // レイドバトルID
+        public static readonly string END_RAID_TIME             = "end_raid_time";              // レイド終了時間
+        public static readonly string RAID_BOSS_NAME            = "raid_boss_name";             // レイドボス名
+        public static readonly string RAID_BOSS_LEVEL           = "raid_boss_level";            // レイドボスレベル
+        public static readonly string DISCOVERY_NAME            = "discovery_name";             // 発見者名
+        public static readonly string DISCOVERY_CARD_ID         = "discovery_card_id";          // 発見者のカードID
+        public static readonly string RESULT_MESSAGE            = "result_message";             // 結果メッセージ
+        public static readonly string MVP_USER_NAME             = "mvp_user_name";              // MVPのユーザー名
+        public static readonly string DISCOVERY_FLG             = "discovery_flg";              // 発見者フラグ
+        public static readonly string DISCOVERY_LIMIT_BREAK_CNT = "discovery_limit_break_cnt";  // 発見者カードの凸数
+    }
 }
