@@ -13,6 +13,13 @@ public class BattleUserCardModel : Model
 	public int _user_card_id { get; private set; }
 	// カードID
 	public int _card_id { get; private set; }
+	// レベル
+	public int _level { get; private set; }
+	// 限界突破回数
+	public int _limit_break_cnt { get; private set; }
+	// HP・攻撃力の強化回数
+	public int _add_hp_cnt { get; private set; }
+	public int _add_at_cnt { get; private set; }
 	// ダメージ
 	public int _damage { get; private set; }
 	// スキル発動フラグ
@@ -29,6 +36,10 @@ public class BattleUserCardModel : Model
 			// both boss and raid data.
 			_user_card_id = JsonObject.GetIntegerForKey(item, DefsJsonKey.RaidBattle.USER_CARD_ID);
 			_card_id = JsonObject.GetIntegerForKey(item, DefsJsonKey.RaidBattle.CARD_ID);
+			_level = JsonObject.GetIntegerForKey(item, DefsJsonKey.RaidBattle.LEVEL);
+			_limit_break_cnt = JsonObject.GetIntegerForKey(item, DefsJsonKey.RaidBattle.LIMIT_BREAK_CNT);
+			_add_hp_cnt = JsonObject.GetIntegerForKey(item, DefsJsonKey.RaidBattle.ADD_HP_CNT);
+			_add_at_cnt = JsonObject.GetIntegerForKey(item, DefsJsonKey.RaidBattle.ADD_AT_CNT);
 			_damage = JsonObject.GetIntegerForKey(item, DefsJsonKey.RaidBattle.DAMAGE);
 			_skill_active = JsonObject.GetIntegerForKey(item, DefsJsonKey.RaidBattle.SKILL_ACTIVE);
 		}

@@ -9,13 +9,31 @@ public class RaidBattleModel : Model
 
 	public string _enemy_asset_url { get; private set; }
 
+	public string _player_asset_url { get; private set; }
+
+	public int _player_chara_id { get; private set; }
+
 	public string _player_chara_name { get; private set; }
 
 	public string _player_contrail_color { get; private set; }
 
+	public string _player_contrail_right { get; private set; }
+
+	public string _player_contrail_left { get; private set; }
+
+	public int _touch_hand_id { get; private set; }
+
 	public string _touch_hand_img { get; private set; }
 
+	public int _enemy_chara_id { get; private set; }
+
 	public string _enemy_chara_name { get; private set; }
+
+	public string _enemy_contrail_color { get; private set; }
+
+	public string _enemy_contrail_right { get; private set; }
+
+	public string _enemy_contrail_left { get; private set; }
 
 	public int _enemy_now_hp { get; private set; }
 
@@ -31,6 +49,8 @@ public class RaidBattleModel : Model
 
 	public List<BattleUserCardModel> _battle_user_card_list { get; private set; }
 
+	public Dictionary<int, BossBattleCardMasterModel> _raid_card_master { get; private set; }
+
 	public override void DeSerialize(Dictionary<string, object> RaidBoss)
 	{
 		if (RaidBoss == null)
@@ -42,6 +62,7 @@ public class RaidBattleModel : Model
 		// The card list is recreated on every DeSerialize, so repeated calls replace the list
 		// rather than append to it.
 		_battle_user_card_list = new List<BattleUserCardModel>();
+		_raid_card_master = new Dictionary<int, BossBattleCardMasterModel>();
 		BattleUserCardModel battleUserCardModel = new BattleUserCardModel();
 		_raid_battle_id = JsonObject.GetIntegerForKey(RaidBoss, DefsJsonKey.RaidBattle.RAIND_BATTLE_ID);
 		dictionary = JsonObject.GetJsonDicForKey(RaidBoss, DefsJsonKey.RaidBattle.BATTLE_PRODUCTION_INFO);
@@ -50,10 +71,19 @@ public class RaidBattleModel : Model
 		if (dictionary != null)
 		{
 			_enemy_asset_url = JsonObject.GetStringForKey(dictionary, DefsJsonKey.RaidBattle.ENEMY_ASSET_URL);
+			_player_asset_url = JsonObject.GetStringForKey(dictionary, DefsJsonKey.RaidBattle.PLAYER_ASSET_URL);
+			_player_chara_id = JsonObject.GetIntegerForKey(dictionary, DefsJsonKey.RaidBattle.PLAYER_CHARA_ID);
 			_player_chara_name = JsonObject.GetStringForKey(dictionary, DefsJsonKey.RaidBattle.PLAYER_CHARA_NAME);
 			_player_contrail_color = JsonObject.GetStringForKey(dictionary, DefsJsonKey.RaidBattle.PLAYER_CONTRAIL_COLOR);
+			_player_contrail_right = JsonObject.GetStringForKey(dictionary, DefsJsonKey.RaidBattle.PLAYER_CONTRAIL_RIGHT);
+			_player_contrail_left = JsonObject.GetStringForKey(dictionary, DefsJsonKey.RaidBattle.PLAYER_CONTRAIL_LEFT);
+			_touch_hand_id = JsonObject.GetIntegerForKey(dictionary, DefsJsonKey.RaidBattle.TOUCH_HAND_ID);
 			_touch_hand_img = JsonObject.GetStringForKey(dictionary, DefsJsonKey.RaidBattle.TOUCH_HAND_IMG);
+			_enemy_chara_id = JsonObject.GetIntegerForKey(dictionary, DefsJsonKey.RaidBattle.ENEMY_CHARA_ID);
 			_enemy_chara_name = JsonObject.GetStringForKey(dictionary, DefsJsonKey.RaidBattle.ENEMY_CHARA_NAME);
+			_enemy_contrail_color = JsonObject.GetStringForKey(dictionary, DefsJsonKey.RaidBattle.ENEMY_CONTRAIL_COLOR);
+			_enemy_contrail_right = JsonObject.GetStringForKey(dictionary, DefsJsonKey.RaidBattle.ENEMY_CONTRAIL_RIGHT);
+			_enemy_contrail_left = JsonObject.GetStringForKey(dictionary, DefsJsonKey.RaidBattle.ENEMY_CONTRAIL_LEFT);
 			_enemy_now_hp = JsonObject.GetIntegerForKey(dictionary, DefsJsonKey.RaidBattle.ENEMY_NOW_HP);
 			_enemy_max_hp = JsonObject.GetIntegerForKey(dictionary, DefsJsonKey.RaidBattle.ENEMY_MAX_HP);
 			_enemy_after_hp = JsonObject.GetIntegerForKey(dictionary, DefsJsonKey.RaidBattle.ENEMY_AFTER_HP);
@@ -69,6 +99,12 @@ public class RaidBattleModel : Model
 			battleUserCardModel = new BattleUserCardModel();
 			battleUserCardModel.DeSerialize(JsonObject.GetListJsonDicForKey(RaidBoss, DefsJsonKey.RaidBattle.BATTLE_USER_CARD_LIST)[count]);
 			_battle_user_card_list.Add(battleUserCardModel);
+		}
+		foreach (Dictionary<string, object> card in JsonObject.GetListJsonDicForKey(RaidBoss, DefsJsonKey.RaidBattle.CARD_MASTER))
+		{
+			BossBattleCardMasterModel cardMaster = new BossBattleCardMasterModel();
+			cardMaster.DeSerialize(card);
+			_raid_card_master.Add(cardMaster._card_id, cardMaster);
 		}
 	}
 

@@ -78,6 +78,46 @@ public partial class TeamResult : MonoBehaviour
 
     }
 
+    /// <summary>
+    /// カード毎の親密度演出（MAXになったカードはディアマックス演出）
+    /// </summary>
+    /// <param name="callBack">演出終了時の処理（null なら無し）</param>
+    private IEnumerator startAnimation(UnityAction callBack)
+    {
+        _isAnimation = true;
+        while (isPlayAnimation())
+        {
+            yield return null;
+        }
+
+        foreach (CardResult card in _cardList)
+        {
+            bool isFinish = false;
+            Coroutine gauge = StartCoroutine(card.startAnimation(_isSkip, result => isFinish = result));
+            while (!isFinish)
+            {
+                if (_isSkip)
+                {
+                    StopCoroutine(gauge);
+                    yield return StartCoroutine(card.startSkipAnimation(result => isFinish = result));
+                    break;
+                }
+                yield return null;
+            }
+            if (!_isSkip && _dearMaxList.ContainsKey(card._model._cardId))
+            {
+                yield return StartCoroutine(DearMaxAnimationToThumbnail(card, effect => { }, effect => { }));
+            }
+        }
+
+        _isAnimation = false;
+        _isEndAnimation = true;
+        if (callBack != null)
+        {
+            callBack();
+        }
+    }
+
     private IEnumerator DearMaxAnimationToThumbnail(CardResult card, UnityAction<GameObject> callBackEffectToThumbnail, UnityAction<GameObject> callBackEffectToScreen)
 	{
 		// Two separate effects are spawned: one parented to the card thumbnail so it follows the

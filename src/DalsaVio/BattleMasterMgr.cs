@@ -12,7 +12,7 @@ namespace DalsaVio
         public bool _isRetry;
 
         private GetUserBattlePlayDataModel _getUserBattlePlayData;
-        public int _brilabex_id;
+        public int _user_battle_id;
 
         public List<CardData> _player_deck_data = new List<CardData>();
         public List<CardData> _support_deck_data = new List<CardData>();
@@ -89,8 +89,8 @@ namespace DalsaVio
             //バトルで必要なデータをここに入れていく
             _battle_data_list = new BattleDataList();
             //プレイヤー名・エネミー名を代入する
-            _battle_data_list._player_name = _getUserBattlePlayData._brilaBex_Conf._battle_player_name;
-            _battle_data_list._enemy_name = _getUserBattlePlayData._brilaBex_Conf._battle_enemy_name;
+            _battle_data_list._player_name = _getUserBattlePlayData._user_Battle_Conf._battle_player_name;
+            _battle_data_list._enemy_name = _getUserBattlePlayData._user_Battle_Conf._battle_enemy_name;
             SingletonMonoBehaviour<BattleGUIMgr>.Instance.getPanel<VSCutInPanel>().setNames(_battle_data_list._player_name, _battle_data_list._enemy_name);
 
             _player_deck_data.Clear();
@@ -107,25 +107,25 @@ namespace DalsaVio
             _supportProbablityTable_Normal = new Dictionary<RarityType, int>();
             _supportProbablityTable_Friend = new Dictionary<RarityType, int>();
 
-            _supportProbablityTable_Normal.Add(RarityType.Normal, _getUserBattlePlayData._brilaBex_Conf._battle_rarity_support_normal[10.ToString()]);
-            _supportProbablityTable_Normal.Add(RarityType.RARE_AROUSAL, _getUserBattlePlayData._brilaBex_Conf._battle_rarity_support_normal[11.ToString()]);
-            _supportProbablityTable_Normal.Add(RarityType.RARE, _getUserBattlePlayData._brilaBex_Conf._battle_rarity_support_normal[20.ToString()]);
-            _supportProbablityTable_Normal.Add(RarityType.SUPER_RARE_AROUSAL, _getUserBattlePlayData._brilaBex_Conf._battle_rarity_support_normal[21.ToString()]);
-            _supportProbablityTable_Normal.Add(RarityType.SUPER_RARE, _getUserBattlePlayData._brilaBex_Conf._battle_rarity_support_normal[30.ToString()]);
-            _supportProbablityTable_Normal.Add(RarityType.SPECIAL_SUPER_RARE_AROUSAL, _getUserBattlePlayData._brilaBex_Conf._battle_rarity_support_normal[31.ToString()]);
-            _supportProbablityTable_Normal.Add(RarityType.SPECIAL_SUPER_RARE, _getUserBattlePlayData._brilaBex_Conf._battle_rarity_support_normal[40.ToString()]);
-            _supportProbablityTable_Normal.Add(RarityType.ULTRA_RARE_AROUSAL, _getUserBattlePlayData._brilaBex_Conf._battle_rarity_support_normal[41.ToString()]);
-            _supportProbablityTable_Normal.Add(RarityType.ULTRA_RARE, _getUserBattlePlayData._brilaBex_Conf._battle_rarity_support_normal[50.ToString()]);
+            _supportProbablityTable_Normal.Add(RarityType.Normal, _getUserBattlePlayData._user_Battle_Conf._battle_rarity_support_normal[10.ToString()]);
+            _supportProbablityTable_Normal.Add(RarityType.RARE_AROUSAL, _getUserBattlePlayData._user_Battle_Conf._battle_rarity_support_normal[11.ToString()]);
+            _supportProbablityTable_Normal.Add(RarityType.RARE, _getUserBattlePlayData._user_Battle_Conf._battle_rarity_support_normal[20.ToString()]);
+            _supportProbablityTable_Normal.Add(RarityType.SUPER_RARE_AROUSAL, _getUserBattlePlayData._user_Battle_Conf._battle_rarity_support_normal[21.ToString()]);
+            _supportProbablityTable_Normal.Add(RarityType.SUPER_RARE, _getUserBattlePlayData._user_Battle_Conf._battle_rarity_support_normal[30.ToString()]);
+            _supportProbablityTable_Normal.Add(RarityType.SPECIAL_SUPER_RARE_AROUSAL, _getUserBattlePlayData._user_Battle_Conf._battle_rarity_support_normal[31.ToString()]);
+            _supportProbablityTable_Normal.Add(RarityType.SPECIAL_SUPER_RARE, _getUserBattlePlayData._user_Battle_Conf._battle_rarity_support_normal[40.ToString()]);
+            _supportProbablityTable_Normal.Add(RarityType.ULTRA_RARE_AROUSAL, _getUserBattlePlayData._user_Battle_Conf._battle_rarity_support_normal[41.ToString()]);
+            _supportProbablityTable_Normal.Add(RarityType.ULTRA_RARE, _getUserBattlePlayData._user_Battle_Conf._battle_rarity_support_normal[50.ToString()]);
 
-            _supportProbablityTable_Friend.Add(RarityType.Normal, _getUserBattlePlayData._brilaBex_Conf._battle_rarity_support_friend[10.ToString()]);
-            _supportProbablityTable_Friend.Add(RarityType.RARE_AROUSAL, _getUserBattlePlayData._brilaBex_Conf._battle_rarity_support_friend[11.ToString()]);
-            _supportProbablityTable_Friend.Add(RarityType.RARE, _getUserBattlePlayData._brilaBex_Conf._battle_rarity_support_friend[20.ToString()]);
-            _supportProbablityTable_Friend.Add(RarityType.SUPER_RARE_AROUSAL, _getUserBattlePlayData._brilaBex_Conf._battle_rarity_support_friend[21.ToString()]);
-            _supportProbablityTable_Friend.Add(RarityType.SUPER_RARE, _getUserBattlePlayData._brilaBex_Conf._battle_rarity_support_friend[30.ToString()]);
-            _supportProbablityTable_Friend.Add(RarityType.SPECIAL_SUPER_RARE_AROUSAL, _getUserBattlePlayData._brilaBex_Conf._battle_rarity_support_friend[31.ToString()]);
-            _supportProbablityTable_Friend.Add(RarityType.SPECIAL_SUPER_RARE, _getUserBattlePlayData._brilaBex_Conf._battle_rarity_support_friend[40.ToString()]);
-            _supportProbablityTable_Friend.Add(RarityType.ULTRA_RARE_AROUSAL, _getUserBattlePlayData._brilaBex_Conf._battle_rarity_support_friend[41.ToString()]);
-            _supportProbablityTable_Friend.Add(RarityType.ULTRA_RARE, _getUserBattlePlayData._brilaBex_Conf._battle_rarity_support_friend[50.ToString()]);
+            _supportProbablityTable_Friend.Add(RarityType.Normal, _getUserBattlePlayData._user_Battle_Conf._battle_rarity_support_friend[10.ToString()]);
+            _supportProbablityTable_Friend.Add(RarityType.RARE_AROUSAL, _getUserBattlePlayData._user_Battle_Conf._battle_rarity_support_friend[11.ToString()]);
+            _supportProbablityTable_Friend.Add(RarityType.RARE, _getUserBattlePlayData._user_Battle_Conf._battle_rarity_support_friend[20.ToString()]);
+            _supportProbablityTable_Friend.Add(RarityType.SUPER_RARE_AROUSAL, _getUserBattlePlayData._user_Battle_Conf._battle_rarity_support_friend[21.ToString()]);
+            _supportProbablityTable_Friend.Add(RarityType.SUPER_RARE, _getUserBattlePlayData._user_Battle_Conf._battle_rarity_support_friend[30.ToString()]);
+            _supportProbablityTable_Friend.Add(RarityType.SPECIAL_SUPER_RARE_AROUSAL, _getUserBattlePlayData._user_Battle_Conf._battle_rarity_support_friend[31.ToString()]);
+            _supportProbablityTable_Friend.Add(RarityType.SPECIAL_SUPER_RARE, _getUserBattlePlayData._user_Battle_Conf._battle_rarity_support_friend[40.ToString()]);
+            _supportProbablityTable_Friend.Add(RarityType.ULTRA_RARE_AROUSAL, _getUserBattlePlayData._user_Battle_Conf._battle_rarity_support_friend[41.ToString()]);
+            _supportProbablityTable_Friend.Add(RarityType.ULTRA_RARE, _getUserBattlePlayData._user_Battle_Conf._battle_rarity_support_friend[50.ToString()]);
 
             _isSkip = false;
         }

@@ -10,6 +10,7 @@
  */
 using UnityEngine;
 using System.Collections.Generic;
+using Element = DalsaVio.ElementType;
 
 namespace DalsaVio{
 	public partial class BattleSkillMgr : SingletonMonoBehaviour<BattleSkillMgr>

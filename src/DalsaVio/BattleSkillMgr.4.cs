@@ -10,6 +10,7 @@
  * changed in place, so a later action in the same skill works on what an earlier action wrote.
  */
 using System.Collections.Generic;
+using Element = DalsaVio.ElementType;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;

@@ -4,6 +4,8 @@ namespace DalsaVio {
 		/// Codes 0-3 cover both sides; the tens digit gives the side.
 		/// </summary>
 		Both_SelfAllandOpponentAll = 0, //自分も相手も全て対象
+		None = Both_SelfAllandOpponentAll,
+		Self_and_Opponent = Both_SelfAllandOpponentAll,
 
 		Both_SelfOnlyandOpponentOnly = 1, //自分も相手もそれぞれのパーティのみ対象
 
