@@ -24,7 +24,7 @@ namespace Torrenia.Fc.CircleEvent {
             circlePointText.text = model.CirclePoint.ToString() + "pt";
             circleLevelText.text = "Lv" + model.CircleLevel;
             circleNameText.text = model.CircleName;
-            leaderThumbnail.GetComponent<Thumbnail>().UpdateContents(model.ThumbnailInfo, false);
+            leaderThumbnail.GetComponent<Test.Thumbnail.Thumbnail>().UpdateContents(model.ThumbnailInfo, false);
             
         }
 
