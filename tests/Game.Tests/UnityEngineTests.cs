@@ -50,10 +50,10 @@ public class UnityEngineTests
 		EngineLoop.SceneTable["Fps"] = typeof(DebugFPS);
 		var kept = new GameObject("Kept");
 		Object.DontDestroyOnLoad(kept);
-		SceneManager.LoadScene("Effect");
+		UnityEngine.SceneManagement.SceneManager.LoadScene("Effect");
 		var old = GameObject.Find("Effect");
 
-		var load = SceneManager.LoadSceneAsync("Fps");
+		var load = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync("Fps");
 		Assert.False(load.isDone);
 		EngineLoop.Step();
 		Assert.True(load.isDone);
