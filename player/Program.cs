@@ -2,7 +2,7 @@
 // loopback and points Defs.SERVER at it, keeps PlayerPrefs in a folder under the user's home, fills the scene
 // table, builds the GameStartup scene's persistent objects, pushes Title and runs frames. As the phone's screen
 // and finger it reads lines (standard input, or the file given as argument):
-//   show                 active objects that hold a text, a button or an input field, with their texts
+//   show                 the scene, and the active objects that hold a text, a button or an input field, with their texts
 //   tap NAME             invokes the onClick of the active button on the object NAME
 //   call CLASS.METHOD    invokes a public method of the active component CLASS (as an inspector-wired event)
 //   type NAME TEXT       fills the input field on NAME and ends the edit
@@ -15,6 +15,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
@@ -28,8 +29,14 @@ public static class Program
 		{ "TutorialEnd", new[] { typeof(UserCreate) } },
 	};
 
-	/// <summary>Tutorial scenes without a class of their own: their root is the shared tutorial root.</summary>
-	static readonly string[] TutorialRootScenes = { "TutorialStart", "TutorialUserBattleExplain", "TutorialScenarioExplain" };
+	/// <summary>Tutorial scenes without a class of their own: the explaining ones have the shared tutorial root (it shows the
+	/// scene's help images), TutorialStart, which has none, the plain root.</summary>
+	static readonly Dictionary<string, Type> TutorialRoots = new Dictionary<string, Type>
+	{
+		{ "TutorialStart", typeof(MonoBehaviourBase) },
+		{ "TutorialUserBattleExplain", typeof(TutorialMonoBehaviourBase) },
+		{ "TutorialScenarioExplain", typeof(TutorialMonoBehaviourBase) },
+	};
 
 	/// <summary>What the GameStartup scene held; each stays loaded across scenes.</summary>
 	static readonly Type[] GameStartup =
@@ -68,9 +75,13 @@ public static class Program
 		foreach (string scene in Enum.GetNames(typeof(SceneManager.Scenes)))
 		{
 			Type root = types.FirstOrDefault(t => t.Name == scene) ?? types.FirstOrDefault(t => t.Name == scene + "Scene");
-			root = root ?? (TutorialRootScenes.Contains(scene) ? typeof(TutorialMonoBehaviourBase) : null);
+			if (root == null) TutorialRoots.TryGetValue(scene, out root);
 			if (root != null) EngineLoop.SceneTable[scene] = root;
 		}
+		// a node prefab holds the class named after it, most with "Create" (or "Creat") before the name
+		foreach (Type t in typeof(NodeObject).Assembly.GetTypes().Where(t => typeof(NodeObject).IsAssignableFrom(t) && !t.IsAbstract))
+			EngineLoop.PrefabTable[Regex.Replace(t.Name, "^Creat(e)?", "")] = t;
+		EngineLoop.PrefabTable["BannerPrefab"] = typeof(CreateBanner);
 		UnityEngine.SceneManagement.SceneManager.sceneLoaded -= AddSceneExtras;
 		UnityEngine.SceneManagement.SceneManager.sceneLoaded += AddSceneExtras;
 
@@ -107,18 +118,20 @@ public static class Program
 		switch (words[0])
 		{
 			case "show":
+				output.WriteLine("scene " + SceneManager.Instance._currentScene);
 				foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
 				{
-					string texts = string.Join(" | ", go.GetComponents<Text>().Select(t => t.text).Concat(go.GetComponents<InputField>().Select(f => "[" + f.text + "]")).Where(s => !string.IsNullOrEmpty(s)));
-					if (texts.Length > 0 || go.GetComponent<Button>() != null)
-						output.WriteLine(PathOf(go) + (go.GetComponent<Button>() != null ? " (button)" : "") + (texts.Length > 0 ? ": " + texts : ""));
+					string texts = string.Join(" | ", go.GetComponents<Text>().Where(t => t.enabled).Select(t => t.text).Concat(go.GetComponents<InputField>().Select(f => "[" + f.text + "]")).Where(s => !string.IsNullOrEmpty(s)));
+					bool button = go.GetComponents<Button>().Length > 0;
+					if (texts.Length > 0 || button)
+						output.WriteLine(PathOf(go) + (button ? " (button)" : "") + (texts.Length > 0 ? ": " + texts : ""));
 				}
 				break;
 			case "tap":
-				Find(words[1], go => go.GetComponent<Button>() != null, output)?.GetComponent<Button>().onClick.Invoke();
+				Find(words[1], go => go.GetComponents<Button>().Length > 0, output)?.GetComponent<Button>().onClick.Invoke();
 				break;
 			case "type":
-				InputField field = Find(words[1], go => go.GetComponent<InputField>() != null, output)?.GetComponent<InputField>();
+				InputField field = Find(words[1], go => go.GetComponents<InputField>().Length > 0, output)?.GetComponent<InputField>();
 				if (field != null)
 				{
 					field.text = words.Length > 2 ? words[2] : "";

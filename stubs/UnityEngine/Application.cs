@@ -22,7 +22,7 @@ namespace UnityEngine
 			}
 			set { persistent = value; PlayerPrefs.Reload(); }
 		}
-		public static string temporaryCachePath => Path.Combine(persistentDataPath, "cache");
+		public static string temporaryCachePath => Directory.CreateDirectory(Path.Combine(persistentDataPath, "cache")).FullName;
 		public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
 		public static bool isEditor => false;
 		public static bool isPlaying => true;

@@ -13,8 +13,10 @@ namespace UnityEngine
 	{
 		// scene name -> the scene's root component type (filled by the player)
 		public static Dictionary<string, Type> SceneTable = new Dictionary<string, Type>();
+		// prefab name -> the component class its root holds, for a GetComponent of an abstract class on a placeholder prefab
+		public static Dictionary<string, Type> PrefabTable = new Dictionary<string, Type>();
 		// how deep unset serialized references get blank objects
-		const int WireDepth = 2;
+		const int WireDepth = 4;
 
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<Transform> roots = new List<Transform>();

@@ -62,8 +62,12 @@ namespace UnityEngine
 		{
 			foreach (var c in components)
 				if (type.IsInstanceOfType(c)) return c;
-			if (placeholder && !destroyed && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
-				return EngineLoop.AddComponent(this, type, 0);
+			if (placeholder && !destroyed && typeof(Component).IsAssignableFrom(type))
+			{
+				// a prefab holds a concrete class: for an abstract one, the class the prefab table gives for its name
+				var held = !type.IsAbstract ? type : EngineLoop.PrefabTable.TryGetValue(name.Replace("(Clone)", ""), out var t) && type.IsAssignableFrom(t) ? t : null;
+				if (held != null) return EngineLoop.AddComponent(this, held, 0);
+			}
 			return null;
 		}
 		public T[] GetComponents<T>() => components.OfType<T>().ToArray();

@@ -59,6 +59,8 @@ namespace UnityEngine
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
 			if (p == parentT) return;
+			for (var a = p; a != null; a = a.parentT)
+				if (a == this) return;
 			Vector3 wp = position, ws = lossyScale;
 			Quaternion wr = rotation;
 			var before = EngineLoop.ActivityOf(go);

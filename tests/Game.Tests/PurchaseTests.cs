@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Modules.InAppPurchasing;
+using Torrenia.Fc;
 using Torrenia.Fc.InAppPurchasing;
 using UniRx;
 using UnityEngine;
@@ -11,36 +12,23 @@ using Xunit;
 [Collection("EngineLoop")]
 public class PurchaseTests : IDisposable
 {
+	readonly string folder = Path.Combine(Path.GetTempPath(), "purchase-tests-" + Guid.NewGuid().ToString("N"));
 	readonly GameServer server;
 	readonly FcPurchaseManager manager;
 
 	public PurchaseTests()
 	{
 		EngineLoop.Reset();
-		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "purchase-tests-" + Guid.NewGuid().ToString("N"));
-		server = new GameServer(DataDir(), null);
-		Defs.SERVER = server.Start().TrimEnd('/');
-		new GameObject("ApiManager").AddComponent<ApiManager>();
-		manager = new GameObject("FcPurchaseManager").AddComponent<FcPurchaseManager>();
+		server = Program.Start(folder);
+		Program.Settle();
+		manager = CommonObject.Instance.PurchaseManager;
 	}
 
 	public void Dispose()
 	{
 		EngineLoop.Reset();
 		server.Dispose();
-	}
-
-	static string DataDir()
-	{
-		for (var dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
-		{
-			string data = Path.Combine(dir.FullName, "stubs", "GameServer", "data");
-			if (Directory.Exists(data))
-			{
-				return data;
-			}
-		}
-		throw new DirectoryNotFoundException("stubs/GameServer/data");
+		Directory.Delete(folder, true);
 	}
 
 	[Fact]

@@ -24,7 +24,8 @@ namespace UnityEngine
 	{
 		readonly Dictionary<string, int> integers = new Dictionary<string, int>();
 		readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-		string state = "";
+		// the controller's entry state, which the game's animators name "Default"
+		string state = "Default";
 
 		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 
