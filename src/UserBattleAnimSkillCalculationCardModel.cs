@@ -80,7 +80,7 @@ public class UserBattleAnimSkillCalculationCardModel{
 	/// 装着パーツ
 	/// </summary>
 	public void setEquipStatus() {
-		CardData cardData = _data as CardData;
+		CardData cardData = _data;
 		// Only equipped cards gain the equipment values. They are added to the current stats, so
 		// calling this twice without a reset adds them twice.
 		if(cardData.getFlg(CardFlg.EquippedFlg)){

@@ -120,6 +120,23 @@ public partial class UserBattleResult : MonoBehaviourBase
     }
 
     /// <summary>
+    /// ディアマックスしたカードのボイスAssetBundle読み込み
+    /// </summary>
+    private System.Collections.IEnumerator loadVoiceAssetBundle()
+    {
+        foreach (var dearMax in _dearMaxList)
+        {
+            var url = JsonObject.GetStringForKey(dearMax.Value, DefsJsonKey.GetUserBattleResult.FriendshipMaxList.VOICE_ASSET_URL);
+            // No voice URL means no voice bundle is loaded for this card.
+            if (!string.IsNullOrEmpty(url))
+            {
+                AssetBundleCache.setCache(AssetBundleUseBase.AssetBundleDataKey.CardVoice, url);
+                yield return StartCoroutine(Torrenia.Fc.CommonObject.Instance._CardAssetBundleManager.load(AssetBundleUseBase.AssetBundleDataKey.CardVoice, dearMax.Key, true));
+            }
+        }
+    }
+
+    /// <summary>
     /// シーンを閉じる
     /// </summary>
     /// <param name="nextScene">遷移先のシーン</param>

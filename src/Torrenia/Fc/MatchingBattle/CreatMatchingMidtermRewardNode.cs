@@ -14,7 +14,7 @@ namespace Torrenia.Fc.MatchingBattle
 		GameObject _thumbnailRoot;
 		[SerializeField]
 		Text _itemName;
-		Thumbnail _thumbnail;
+		Test.Thumbnail.Thumbnail _thumbnail;
 		/// <summary>
 		/// obj must be a WinPointMidtermRewardModel. The as-cast gives null for any other type and
 		/// the next line throws.
@@ -31,7 +31,7 @@ namespace Torrenia.Fc.MatchingBattle
 			// Each create makes another thumbnail under _thumbnailRoot, and only the latest is
 			// kept in _thumbnail.
 			GameObject gameObject = Extensions.UnityUtility.Instantiate(this._thumbnailRoot, this._thumbnailPrefab, false);
-			this._thumbnail = gameObject.GetComponent<Thumbnail>();
+			this._thumbnail = gameObject.GetComponent<Test.Thumbnail.Thumbnail>();
 			ItemInfo itemInfo = new ItemInfo(model._rewardType, model._rewardId);
 			this._thumbnail.UpdateContents(itemInfo, false, false);
 		}

@@ -14,7 +14,7 @@ namespace Torrenia.Fc.MatchingBattle
         GameObject _thumbnailRoot;
 		[SerializeField]
 		Text _itemName;
-		Thumbnail _thumbnail;
+		Test.Thumbnail.Thumbnail _thumbnail;
 		public override void create(object obj, List<UnityAction<object>> actionList)
 		{
 			// obj must be a WinPointRewardModel. Another type gives null and the field access
@@ -29,7 +29,7 @@ namespace Torrenia.Fc.MatchingBattle
 			// A new thumbnail is instantiated on every create. Nothing here removes an earlier
 			// one.
 			GameObject gameObject = Extensions.UnityUtility.Instantiate(this._thumbnailRoot, this._thumbnailPrefab, false);
-			this._thumbnail = gameObject.GetComponent<Thumbnail>();
+			this._thumbnail = gameObject.GetComponent<Test.Thumbnail.Thumbnail>();
 			ItemInfo itemInfo = new ItemInfo(model._rewardType, model._rewardId);
 			this._thumbnail.UpdateContents(itemInfo, false, false);
 		}

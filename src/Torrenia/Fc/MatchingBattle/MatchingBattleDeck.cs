@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Torrenia.Fc.Test.Thumbnail;
-using Torrenia.Fc.Test.UI;
 using Object = UnityEngine.Object;
 using UnityEngine;
 using UnityEngine.UI;

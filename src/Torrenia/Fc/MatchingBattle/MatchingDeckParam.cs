@@ -1,4 +1,3 @@
-using Torrenia.Fc.Test.Scene;
 using Torrenia.Fc.Test.Thumbnail;
 
 namespace Torrenia.Fc.MatchingBattle

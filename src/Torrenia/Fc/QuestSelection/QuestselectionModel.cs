@@ -16,6 +16,14 @@ namespace Torrenia.Fc.QuestSelection
 	/// </summary>
 	public class QuestInfo
 	{
+		/// <summary>Values of _status, as CreateQuestNode reads them (0 new, 1 visited, 2 cleared).</summary>
+		public static class QuestStatus
+		{
+			public const int New = 0;
+			public const int Visited = 1;
+			public const int Cleared = 2;
+		}
+
 		/// <summary>Quest ID</summary>
 		public int _id             { get; private set; }
 		/// <summary>Questシリアル</summary>
@@ -115,6 +123,14 @@ namespace Torrenia.Fc.QuestSelection
 	/// </summary>
 	public class QuestSectionInfo
 	{
+		/// <summary>Values of _status; Open is the one shown with the New! badge.</summary>
+		public enum StageStatus
+		{
+			Open = 0,
+			New = 1,
+			Clear = 2,
+		}
+
 		/// <summary>
 		/// Quest ID
 		/// </summary>

@@ -7,6 +7,14 @@ namespace Torrenia.Fc.QuestSelection
     /// </summary>
     public class RivalInfo
     {
+        /// <summary>Values of _status, the same as DefsClient.CheerStatus.</summary>
+        public static class RivalStatus
+        {
+            public const int New = DefsClient.CheerStatus.UNREAD;
+            public const int Visited = DefsClient.CheerStatus.READ;
+            public const int Cleared = DefsClient.CheerStatus.CLEAR;
+        }
+
         public string _raid_battle_title { private set; get; }
         public int _raid_battle_id { private set; get; }
         public int _raid_boss_level { private set;  get; }

@@ -124,7 +124,7 @@ namespace Torrenia.Fc.QuestSelection
                     thumbnailInfo.DeSerialize(json);
 
                     var info = new ItemInfo(thumbnailInfo._ThumbnailType, thumbnailInfo.Id);
-                    dropThumbnails[ix].UpdateContents(info);
+                    dropThumbnails[ix].UpdateContents(info, false, false);
                     UnityUtility.SetActive(dropThumbnails[ix].gameObject, true);
                     ix++;
                 }

@@ -107,7 +107,7 @@ namespace Torrenia.Fc.UserBattle
 			}
 
 			battleDate.text = month + "/" + day + "  " + hour + ":" + minute;
-			thumbnailView.SetThumbnail(Torrenia.ThumbnailType.Card, historyInfo.ReaderCardId);
+			thumbnailView.SetThumbnail(ThumbnailType.Card, historyInfo.ReaderCardId);
 			// UserRank is treated as 1-based; rank 1 picks ranklist[0], and a value outside
 			// 1..ranklist.Length throws.
 			rankImage.sprite = ranklist[historyInfo.UserRank - 1];

@@ -4,7 +4,6 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 using Torrenia.Fc.Test.Thumbnail;
 using Torrenia.Fc.CardDeck;
-using Torrenia.Fc.ThumbnailWindow;
 using JsonFx.Json;
 
 namespace Torrenia.Fc.UserBattle
@@ -40,11 +39,11 @@ namespace Torrenia.Fc.UserBattle
         private UnityEngine.UI.Text _skillEffect;
         /// <summary> サムネイルリスト </summary>
         [SerializeField]
-        private List<Thumbnail> _objThumbnailList;
+        private List<Test.Thumbnail.Thumbnail> _objThumbnailList;
 
         /// <summary> サポーターのサムネイル </summary>
         [SerializeField]
-        private Thumbnail _objSupportThumbnail;
+        private Test.Thumbnail.Thumbnail _objSupportThumbnail;
         /// <summary> サポーターのスキルテキスト </summary>
         [SerializeField]
         private Text _objSupportSkillText;
@@ -121,7 +120,7 @@ namespace Torrenia.Fc.UserBattle
             int i = 0;
             // Thumbnails pair with deck entries by position; the deck must have at least as many
             // entries as there are thumbnails.
-            foreach (Thumbnail thumbnail in _objThumbnailList)
+            foreach (Test.Thumbnail.Thumbnail thumbnail in _objThumbnailList)
             {
                 
                 thumbnail.UpdateContents(info._getInfoList[i]._ThumbnailBaseInfo,false);

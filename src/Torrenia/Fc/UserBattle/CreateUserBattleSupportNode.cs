@@ -185,11 +185,11 @@ namespace Torrenia.Fc.UserBattle
 	{
 		/// <summary>カードのサムネイル</summary>
 		[SerializeField]
-		private Thumbnail _cardThumbnail;
+		private Test.Thumbnail.Thumbnail _cardThumbnail;
 
 		/// <summary>装備のサムネイル</summary>
 		[SerializeField]
-		private Thumbnail _equipmentThumbnail;
+		private Test.Thumbnail.Thumbnail _equipmentThumbnail;
 
 		/// <summary>クリック用のイベント</summary>
 		[SerializeField]
@@ -352,8 +352,8 @@ namespace Torrenia.Fc.UserBattle
 				_defense.text = (cardInfo._Card._CalculationCard._CalculationDefense + equipmentInfo._Equipment._CalculationEquipment._CalculationDefense).ToString();
 				// Technique and evade are summed first and then turned into a letter grade, so the
 				// grade reflects the combined value.
-				_technique.text = Calculation.getParamAlphabet((cardInfo._Card._CalculationCard._CalculationTechnique + equipmentInfo._Equipment._CalculationEquipment._CalculationTechnique));
-				_evade.text = Calculation.getParamAlphabet((cardInfo._Card._CalculationCard._CalculationEvade + equipmentInfo._Equipment._CalculationEquipment._CalculationEvade));
+				_technique.text = Torrenia.Fc.Card.Calculation.getParamAlphabet((cardInfo._Card._CalculationCard._CalculationTechnique + equipmentInfo._Equipment._CalculationEquipment._CalculationTechnique));
+				_evade.text = Torrenia.Fc.Card.Calculation.getParamAlphabet((cardInfo._Card._CalculationCard._CalculationEvade + equipmentInfo._Equipment._CalculationEquipment._CalculationEvade));
 			}
 			else
 			{

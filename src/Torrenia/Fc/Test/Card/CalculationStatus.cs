@@ -13,6 +13,8 @@ namespace Torrenia.Fc.Test.Card
 		public int _CalculationSpeed;
 		public int _CalculationTechnique;
 		public int _CalculationEvade;
+		public string _CalculationTechniqueText;
+		public string _CalculationEvadeText;
 
 		public CalculationStatus(Fc.Card.CardInfo info)
 		{
@@ -21,6 +23,8 @@ namespace Torrenia.Fc.Test.Card
 			_CalculationSpeed = info.getStatus(Fc.Card.CardInfo.CardStatus.CalculationSpeed);
 			_CalculationTechnique = info.getStatus(Fc.Card.CardInfo.CardStatus.CalculationTechnique);
 			_CalculationEvade = info.getStatus(Fc.Card.CardInfo.CardStatus.CalculationEvade);
+			_CalculationTechniqueText = info.getStatusStr(Fc.Card.CardInfo.CardStatusStr.TechniqueText);
+			_CalculationEvadeText = info.getStatusStr(Fc.Card.CardInfo.CardStatusStr.EvadeText);
 		}
 	}
 }
