@@ -41,6 +41,13 @@ public class CardCompositionMaterial : MonoBehaviourBase
 
 	private Dictionary<int, CardMasterModel> _CardMasterModelList = new Dictionary< int, CardMasterModel >();
 
+	/// <summary>
+	/// The kind of base card (character or equipment) the card screen put in the cache.
+	/// </summary>
+	public Defs.CardType _CardType{
+		get{ return CardCompositionCache.getCardType(); }
+	}
+
 	public int _maxMaterialCount{
 		get{
 			return !Defs.cardCompositionMaterialLimitCount.ContainsKey( _compoProcessType ) 
@@ -89,7 +96,7 @@ public class CardCompositionMaterial : MonoBehaviourBase
 		if(callback != null)
 		{
 			CacheMasterDataManager.setCardRelatedMasterDataList(callback._data);
-			yield return StartCoroutine(_GetCardAssetBundleManager.load(AssetBundleUseBase.AssetBundleDataKey.CardThumbnail , JsonObject.GetListJsonDicForKey(callback._data , DefsJsonKey.Card.MASTER)));
+			yield return StartCoroutine(Torrenia.Fc.CommonObject.Instance._CardAssetBundleManager.load(AssetBundleUseBase.AssetBundleDataKey.CardThumbnail , JsonObject.GetListJsonDicForKey(callback._data , DefsJsonKey.Card.MASTER)));
 
 			// 基礎として選択されているカードの情報を取得する
 			Dictionary<string, object> selectedCardJsonObj = CacheMasterDataManager.getUserCardByPrimaryKey( CardCompositionCache.getSelectUserCardId() );
@@ -149,7 +156,7 @@ public class CardCompositionMaterial : MonoBehaviourBase
 		closeExpCardNodeListGameObject();
 
 		// ボタンの制御
-		_buttonsView.init( _compoProcessType );
+		_buttonsView.init( _CardType, _compoProcessType );
 
 		// 素材選択数
 		_compoMaterialSelectCountView.init( _maxMaterialCount );
@@ -750,7 +757,7 @@ public class CardCompositionMaterial : MonoBehaviourBase
 			{
 				res = true;
 			}else if( isExpCardView &&
-				ctnModel.getThumbnailStatus(ThumbnailStatus.Element) == CardElement.ALL )
+				ctnModel.getThumbnailStatus(ThumbnailStatus.Element) == (int)CardElement.Element.Exp )
 			{
 				res = true;
 			}

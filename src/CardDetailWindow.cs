@@ -156,7 +156,7 @@ public class CardDetailWindow : MonoBehaviour {
 	public IEnumerator openDetailWindow( ThumbnailBaseInfo info ) {
 
 		// Cards of the "other" element never open a popup.
-		if( ElementInfo.isOtherCardElement( info._Card._CardMaster.Element ) ) { yield break; }
+		if( ElementInfo.isOtherCardElement( (int)info._Card._CardMaster.Element ) ) { yield break; }
 
 		ApiResult callback = null;
 		Dictionary <string, object> param = new Dictionary <string, object>

@@ -43,7 +43,7 @@ public class CompoBaseCardParamView : MonoBehaviour
     /// <summary>
     /// Its card type decides whether the skill level row appears for power-up.
     /// </summary>
-    [SerializeField] private Torrenia.Fc.CardCompositionMaterial.CardCompositionMaterial _cardComposition;
+    [SerializeField] private global::CardCompositionMaterial _cardComposition;
     
     /// <summary>
     /// 初期化処理.

@@ -22,6 +22,9 @@ public class CreatePopup : MonoBehaviour
 	private Text _objTitle;					//!< タイトル
 
 	[SerializeField]
+	private Text _objMessage;				//!< タイトル下の文言
+
+	[SerializeField]
 	private RectTransform _objFooterButtons;	//!< フッターボタンの親
 
 	[SerializeField]
@@ -74,6 +77,7 @@ public class CreatePopup : MonoBehaviour
 	{
 		PopupButtonModelList model = _buttonModels[modeName];
 		_objTitle.text = model._title;
+		_objMessage.text = model._message;
 
 		deleteButtons();
 		createButtons(model._footerModel, _objFooterButtons);

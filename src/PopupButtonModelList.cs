@@ -17,11 +17,17 @@ public class PopupButtonModelList
 	/// </summary>
 	public List<PopupButtonModel> _headerModel { get; private set; }
 
-	public void setModel(string key, string title, List<PopupButtonModel> footerModel, List<PopupButtonModel> headerModel = null)
+	/// <summary>
+	/// The text shown under the title; null when the mode has none.
+	/// </summary>
+	public string _message { get; private set; }
+
+	public void setModel(string key, string title, List<PopupButtonModel> footerModel, List<PopupButtonModel> headerModel = null, string message = null)
 	{
 		_key = key;
 		_title = title;
 		_footerModel = footerModel;
 		_headerModel = headerModel;
+		_message = message;
 	}
 }

@@ -10,7 +10,6 @@ using System.Collections.Generic;
 using Torrenia.Fc.Test.Thumbnail;
 using UnityEngine;
 using UnityEngine.UI;
-using Torrenia.Fc.Thumbnail;
 
 namespace Torrenia.Fc.CardBox
 {

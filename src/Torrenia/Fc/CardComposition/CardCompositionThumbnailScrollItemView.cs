@@ -12,7 +12,6 @@ using Torrenia.Fc.CardComposition;
 using Torrenia.Fc.Test.Card;
 using static Torrenia.Fc.Test.Card.CardSort;
 using Torrenia.Fc.Test.Thumbnail;
-using Torrenia.Fc.UF;
 using Extensions;
 using Modules.UI;
 using UnityEngine;

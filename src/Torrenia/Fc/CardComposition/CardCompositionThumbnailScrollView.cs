@@ -12,6 +12,7 @@ using Modules.UI.VirtualScroll;
 using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
+using Torrenia.Fc.Test.Thumbnail;
 
 namespace Torrenia.Fc.CardComposition
 {

@@ -5,6 +5,7 @@ using System.Linq;
 using JsonFx.Json;
 using UniRx;
 using Torrenia.Fc.Card;
+using Torrenia.Fc.Test.Thumbnail;
 
 namespace Torrenia.Fc.CardCompositionMaterial
 {

@@ -42,7 +42,7 @@ namespace Torrenia.Fc.CardDeck  {
         /// <summary>
         /// サムネイルViewのリスト
         /// </summary>
-        List<Thumbnail> _thumbnailViewList = new List<Thumbnail>();
+        List<Test.Thumbnail.Thumbnail> _thumbnailViewList = new List<Test.Thumbnail.Thumbnail>();
         /// <summary>
         /// 選択デッキ画面のモデル
         /// </summary>
@@ -116,7 +116,7 @@ namespace Torrenia.Fc.CardDeck  {
         public IEnumerator createThumbnailViewList() {
             var count = 0;
             while(_parentList.Count > count) {
-                var thumbnailView = UnityUtility.Instantiate<Thumbnail>(_parentList[count].gameObject, _prefab, false);
+                var thumbnailView = UnityUtility.Instantiate<Test.Thumbnail.Thumbnail>(_parentList[count].gameObject, _prefab, false);
                 // AddTo ties the subscription to this component's lifetime, and the lambda reads
                 // _model when the event fires.
                 thumbnailView.OnSetClickAction().Subscribe(x=>{

@@ -1,13 +1,11 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-using Api = Torrenia.Fc.Test.Api;
 using Modules.UI.VirtualScroll;
 
 using System;
 
 using Extensions;
-using Torrenia.Fc.Test.PowerType.List;
 using Torrenia.Fc.Test.Thumbnail;
 using UniRx;
 using Torrenia.Fc.Test.Card;

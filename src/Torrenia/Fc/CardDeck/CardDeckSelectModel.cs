@@ -8,7 +8,6 @@ using Torrenia.Fc.Test.Card;
 using Torrenia.Fc.Test.Thumbnail;
 using UnityEngine;
 using UniRx;
-using Torrenia.Fc.Test.Select.Filter;
 
 namespace Torrenia.Fc.CardDeck
 {

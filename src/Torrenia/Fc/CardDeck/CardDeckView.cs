@@ -6,7 +6,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Torrenia.Fc.Card.CardDetailWindow;
 using Torrenia.Fc.Test.Thumbnail;
-using Models.Item;
 
 namespace Torrenia.Fc.CardDeck
 {

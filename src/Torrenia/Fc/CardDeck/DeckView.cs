@@ -30,7 +30,7 @@ public class DeckView : MonoBehaviour {
 	[SerializeField] private RuntimeAnimatorController _leftAnimation;
 	[SerializeField] private RuntimeAnimatorController _rightAnimation;
 	private CardDeckModel _cardDeckModel;
-	private List<Thumbnail> _thumbnailList = new List<Thumbnail>();
+	private List<Test.Thumbnail.Thumbnail> _thumbnailList = new List<Test.Thumbnail.Thumbnail>();
 	private bool _isActive;
 	/// <summary>
 	/// One letter per team index, so a team number from 0 to 9 maps to a single letter; a larger
@@ -100,7 +100,7 @@ public class DeckView : MonoBehaviour {
 		for(int i=0;_thumbnailRoot.Count > i;i++){
 			GameObject thumbnailObject = Instantiate(_thumbnailPrefab);
 			thumbnailObject.GetComponent<RectTransform> ().SetParent (_thumbnailRoot[i].transform, false);
-			Thumbnail thumbnail =thumbnailObject.GetComponent<Thumbnail>();
+			Test.Thumbnail.Thumbnail thumbnail =thumbnailObject.GetComponent<Test.Thumbnail.Thumbnail>();
 			thumbnail.SetSize(150,150);
 			
 			thumbnail.OnSetClickAction().Subscribe(x=>{

@@ -375,7 +375,7 @@ namespace Torrenia.Fc.CardSale {
 				
 				// 削除処理
 				foreach ( var x in _selectThumbnailInfoList ){
-					if ( x._Type == ThumbnailType.Card ){
+					if ( x._Type == ItemType.Card ){
 						x._Card._CardVariableData._isDelFlg = true;
 					}
 					else {

@@ -10,6 +10,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UniRx;
+using Torrenia.Fc.Test.Thumbnail;
 
 namespace Torrenia.Fc.CardSale
 {

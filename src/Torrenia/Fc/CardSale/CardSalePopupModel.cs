@@ -3,6 +3,7 @@
  */
 using System.Collections.Generic;
 using UnityEngine;
+using Torrenia.Fc.Test.Thumbnail;
 
 namespace Torrenia.Fc.CardSale
 {

@@ -6,6 +6,7 @@
 using System;
 using Modules.UI.VirtualScroll;
 using UniRx;
+using Torrenia.Fc.Test.Thumbnail;
 
 namespace Torrenia.Fc.CardSale
 {

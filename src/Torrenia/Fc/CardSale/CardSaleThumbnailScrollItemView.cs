@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using UniRx;
 using Extensions;
 using System.Collections;
+using Torrenia.Fc.Test.Thumbnail;
 
 namespace Torrenia.Fc.CardSale
 {

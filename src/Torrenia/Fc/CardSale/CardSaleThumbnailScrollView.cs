@@ -9,6 +9,7 @@ using UnityEngine.UI;
 using UniRx;
 using System;
 using Extensions;
+using Torrenia.Fc.Test.Thumbnail;
 
 namespace Torrenia.Fc.CardSale
 {

@@ -4,7 +4,6 @@
  * thumbnail and frame image requests to the base view's equipment defaults. clear drops every
  * badge sprite, then runs the base clear.
  */
-using Torrenia.Fc.Utilities.Extension;
 using Torrenia.Fc.Sort;
 using Extensions;
 using UnityEngine;

@@ -233,7 +233,7 @@ namespace Torrenia.Fc.Card.CardDetailWindow
                 _isDeposit = _cardInfo._Card._UserCard._Status == (int) Defs.CardStatus.DEPOSIT;
             }
 
-            if (_cardInfo._Card._CardMaster.Rarity == (int) DefsCardMaster.Rarity.GRASHU)
+            if (_cardInfo._Card._CardMaster.Rarity == (int) RarityInfo.CardRarity.EX)
             {
                 _isDeposit = true;
             }

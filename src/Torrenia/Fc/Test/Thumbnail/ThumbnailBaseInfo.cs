@@ -19,6 +19,11 @@ namespace Torrenia.Fc.Test.Thumbnail
         /// </summary>
         public int _Id { get { return ItemType.Equipment == _Type ? _Equipment._UserEquipment._EquipmentId : _Card._UserCard._CardId; } }
 
+        /// <summary>
+        /// Whether the user has had the card or equipment (set by setGetFlg).
+        /// </summary>
+        public bool _GetFlg { get { return ItemType.Equipment == _Type ? _Equipment._UserEquipment._GetFlg : _Card._UserCard._GetFlg; } }
+
         public void setUserCardInformation(Dictionary<string, object> jsonObj)
         {
             _Type = ItemType.Card;
