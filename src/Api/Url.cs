@@ -40,6 +40,7 @@ namespace Api
 		public static readonly string EXE_EXCHANGE = "/api/exe_exchange?";
 		public static readonly string EXE_FRIEND_APPROVAL = "/api/exe_friend_approval?";
 		public static readonly string EXE_GACHA = "/api/exe_gacha?";
+		public static readonly string EXE_MISSION_REWARD = "/api/exe_mission_reward?";
 		public static readonly string EXE_PANEL_RESET = "/api/exe_panel_reset?";
 		public static readonly string EXE_QUEST_READY = "/api/exe_quest_ready?";
 		public static readonly string EXE_QUEST_RESULT = "/api/exe_quest_result?";
@@ -107,6 +108,7 @@ namespace Api
 		public static readonly string GET_MATCHING_DECK_SD_CHARA_DATA_LIST = "/api/get_matching_deck_sd_chara_data_list?";
 		public static readonly string GET_MATCHING_EVENT_DAILY_RANKING_LIST = "/api/get_matching_event_daily_ranking_list?";
 		public static readonly string GET_MATCHING_RAIVAL_DATA = "/api/get_matching_raival_data?";
+		public static readonly string GET_MISSION_INFO = "/api/get_mission_info?";
 		public static readonly string GET_NEWS_LIST = "/api/get_news_list?";
 		public static readonly string GET_NOTICE_LIST = "/api/get_notice_list?";
 		public static readonly string GET_PRESENT_HISTORY_LIST = "/api/get_present_history_list?";
@@ -134,6 +136,7 @@ namespace Api
 		public static readonly string GET_SHOP_BANNER = "/api/get_shop_banner?";
 		public static readonly string GET_STAGE_BOSS_BATTLE_RESULT = "/api/get_stage_boss_battle_result?";
 		public static readonly string GET_STAGE_BOSS_INFO = "/api/get_stage_boss_info?";
+		public static readonly string GET_STAMP_LIST = "/api/get_stamp_list?";
 		public static readonly string GET_SUGOROKU_INFO = "/api/get_sugoroku_info?";
 		public static readonly string GET_TAKEOVER_ID = "/api/get_takeover_id?";
 		public static readonly string GET_THUMBNAIL_MASTER = "/api/get_thumbnail_master?";

@@ -492,6 +492,28 @@ namespace DefsJsonKey {
         /// "newfriend" has no underscore, unlike the other keys.
         /// </summary>
         public static readonly string NEW_FRIEND = "newfriend";
+        public static readonly string IMAGE = "image";
+        public static readonly string TEXT = "text";
+    }
+
+    /// <summary>
+    /// Keys of a menu button node; CreateFriendButtonModel reads these.
+    /// </summary>
+    public class createList {
+        public static readonly string CHANGE_SCENE_TYPE = "scene";
+    }
+
+    public class Common {
+        public static readonly string ACTION = "action";
+        public static readonly string FRIEND_TEXT = "friendtext";
+    }
+
+    //スタンプ一括情報;
+    public class StampGroup {
+        public static readonly string GROUP_ID = "group_id";
+        public static readonly string ASSET_PATH = "asset_path";
+        public static readonly string STAMP_LIST = "stamp_list";
+        public static readonly string STAMP_GROUP_LIST = "stamp_group_list";
     }
 
     //----------------------------------------------------------

@@ -53,6 +53,21 @@ namespace Torrenia.Fc.Chat
             return Observable.FromCoroutine(FetchStampInfoInternal);
         }
 
+        private IEnumerator FetchStampInfoInternal()
+        {
+            ApiResult callback = null;
+            yield return SingletonMonoBehaviour<ApiManager>.Instance.requestApi(Api.Url.GET_STAMP_LIST, result => { callback = result; });
+
+            // Each owned group is kept by its id and its bundle loaded, so its icon and stamps can be drawn.
+            foreach (var json in JsonObject.GetListJsonDicForKey(callback._data, DefsJsonKey.StampGroup.STAMP_GROUP_LIST))
+            {
+                var info = new StampGroupInformation();
+                info.Deserialize(json);
+                _stampGroupInformation[info._GroupId] = info;
+                yield return CommonObject.Instance._ChatAssetBundleManager.load(info._GroupId, info._AssetPath);
+            }
+        }
+
         /// <summary>
         /// 掲示板の取得
         /// </summary>

@@ -13,7 +13,7 @@ namespace Torrenia.Fc.Circle
 	public class CircleMembersScrollItemView : global::Modules.UI.VirtualScrollItem<CircleMemberInfo>
 	{
 		[SerializeField]
-		private Thumbnail _thumbnail;
+		private Test.Thumbnail.Thumbnail _thumbnail;
 
 		[SerializeField]
 		private Image _leader;

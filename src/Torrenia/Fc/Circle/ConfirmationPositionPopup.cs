@@ -19,7 +19,7 @@ namespace Torrenia.Fc.Circle
         [SerializeField] private Text userName;
         [SerializeField] private Text description;
         [SerializeField] private Text rest;
-        [SerializeField] private Thumbnail thumbnail;
+        [SerializeField] private Test.Thumbnail.Thumbnail thumbnail;
         [SerializeField] private ButtonEx decisionButton; // 決定ボタン
         [SerializeField] private ButtonEx closeButton; // 閉じるボタン
     

@@ -23,7 +23,7 @@ namespace Torrenia.Fc.Circle
 		private Text _name;
 
 		[SerializeField]
-		private Thumbnail _thumbnail;
+		private Test.Thumbnail.Thumbnail _thumbnail;
 
 		[SerializeField]
 		private ButtonEx _closeButton;

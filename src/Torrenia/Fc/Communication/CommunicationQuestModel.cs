@@ -403,7 +403,7 @@ namespace Torrenia.Fc.Communication
 
 
 		/// <summary>
-		/// State machine: the first response gives Start or Normal. After that, going into fever
+		/// State machine: the first response gives Start or Default. After that, going into fever
 		/// gives Start, staying in it gives Fever, and leaving it gives Finish.
 		/// </summary>
 		private void UpdateFeverState(FeverInfoResponse response)
@@ -412,12 +412,12 @@ namespace Torrenia.Fc.Communication
 
 			if (FeverState == FeverType.None)
 			{
-				FeverState = response.is_fever ? FeverType.Start : FeverType.Normal;
+				FeverState = response.is_fever ? FeverType.Start : FeverType.Default;
 			}
 			else
 			{
 				var isPrevFever = IsFever;
-				FeverState = response.is_fever ? FeverType.Fever : FeverType.Normal;
+				FeverState = response.is_fever ? FeverType.Fever : FeverType.Default;
 
 				if (!isPrevFever && response.is_fever)
 				{
@@ -468,7 +468,7 @@ namespace Torrenia.Fc.Communication
 
 			if (CommunicationId != null)
 			{
-				actionQueue.Enqueue(!IsFever ? ActionType.CanCommunicate : ActionType.CanCommunicateFever);
+				actionQueue.Enqueue(!IsFever ? ActionType.NormalCommunication : ActionType.BonusCommunication);
 			}
 			else
 			{
@@ -491,7 +491,7 @@ namespace Torrenia.Fc.Communication
 
 			if (CommunicationId != null)
 			{
-				actionQueue.Enqueue(!IsFever ? ActionType.CanCommunicate : ActionType.CanCommunicateFever);
+				actionQueue.Enqueue(!IsFever ? ActionType.NormalCommunication : ActionType.BonusCommunication);
 			}
 			else
 			{

@@ -36,8 +36,8 @@ namespace Torrenia.Fc.FriendList
 		[SerializeField] private GameObject _thumbnailRoot;
 		[SerializeField] private GameObject _equipThumbnailRoot;
 
-		private Thumbnail _thumbnail;
-		private Thumbnail _equipThumbnail;
+		private Test.Thumbnail.Thumbnail _thumbnail;
+		private Test.Thumbnail.Thumbnail _equipThumbnail;
 
 		private FriendListModel _model;
 
@@ -100,10 +100,10 @@ namespace Torrenia.Fc.FriendList
 		{
 			// Both thumbnails come from the same prefab and are made once per row; here they are
 			// only sized, and ThumbnailViewUpdate fills in their content.
-			_thumbnail = UnityUtility.Instantiate<Thumbnail>(_thumbnailRoot, _thumbnailPrefab, false);
+			_thumbnail = UnityUtility.Instantiate<Test.Thumbnail.Thumbnail>(_thumbnailRoot, _thumbnailPrefab, false);
 			_thumbnail.SetSize(130, 130);
 
-			_equipThumbnail = UnityUtility.Instantiate<Thumbnail>(_equipThumbnailRoot, _thumbnailPrefab, false);
+			_equipThumbnail = UnityUtility.Instantiate<Test.Thumbnail.Thumbnail>(_equipThumbnailRoot, _thumbnailPrefab, false);
 			_equipThumbnail.SetSize(81, 81);
 		}
 

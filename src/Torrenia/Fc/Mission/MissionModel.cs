@@ -63,7 +63,7 @@ namespace Torrenia.Fc.Mission
             var param = new Dictionary<string, object>();
             // The request result is assigned by callback, so request is only read after the yield
             // has finished.
-            yield return SingletonMonoBehaviour<ApiManager>.Instance.requestApi(Url.GET_MISSION_INFO, x => request = x, param);
+            yield return SingletonMonoBehaviour<ApiManager>.Instance.requestApi(Api.Url.GET_MISSION_INFO, x => request = x, param);
 
             if (request._isSuccess)
             {
@@ -124,7 +124,7 @@ namespace Torrenia.Fc.Mission
             };
 
             ApiResult request = null;
-            yield return SingletonMonoBehaviour<ApiManager>.Instance.requestApi(Url.EXE_MISSION_REWARD, result => request = result, param);
+            yield return SingletonMonoBehaviour<ApiManager>.Instance.requestApi(Api.Url.EXE_MISSION_REWARD, result => request = result, param);
             if (request._isSuccess)
             {
                 // The list is refetched before onReceivedReward fires, so listeners see the
@@ -147,7 +147,7 @@ namespace Torrenia.Fc.Mission
             };
 
             ApiResult request = null;
-            yield return SingletonMonoBehaviour<ApiManager>.Instance.requestApi(Url.EXE_MISSION_REWARD, result => request = result, apiParams);
+            yield return SingletonMonoBehaviour<ApiManager>.Instance.requestApi(Api.Url.EXE_MISSION_REWARD, result => request = result, apiParams);
             if (request._isSuccess)
             {
                 yield return this.FetchMissionInfos().ToYieldInstruction();

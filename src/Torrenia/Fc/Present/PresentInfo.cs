@@ -95,7 +95,7 @@ namespace Torrenia.Fc.Present
             ThumbnailBaseInfo = new Thumbnail.ThumbnailBaseInfo();
             // ItemInfo is built from the raw send_type string and send_id, independent of the
             // switch above.
-            this.ItemInfo = new Torrenia.Fc.Present.ItemInfo(JsonObject.GetStringForKey(jsonObj, "send_type"), JsonObject.GetIntegerForKey(jsonObj, "send_id"));
+            this.ItemInfo = new Torrenia.Fc.ItemInfo(JsonObject.GetStringForKey(jsonObj, "send_type"), JsonObject.GetIntegerForKey(jsonObj, "send_id"));
             //大元の図鑑データを元にカードデータを生成して、サムネイル作成するだけの処理です。
             if (this._type == SendType.CARD)
             {

@@ -37,7 +37,7 @@ namespace Torrenia.Fc.Present
         /// shown.
         /// </summary>
         public PresentInfo _presentInfo;
-        private ThumbnailBaseListInfo _listInfo;
+        private Test.Thumbnail.ThumbnailBaseListInfo _listInfo;
 
         #endregion
 
@@ -118,7 +118,7 @@ namespace Torrenia.Fc.Present
             {
                 // Present mode shows only the receive button; sell mode shows only the sell
                 // button.
-                if (_presentModel._State == ViewState.Present)
+                if (_presentModel._State == ViewState.Receive)
                 {
                     _receiveButton.SetActive(true);
                     _sellButton.SetActive(false);
@@ -136,7 +136,7 @@ namespace Torrenia.Fc.Present
                 _limitTime.color = new Color32(246, 54, 153, 255); //#F63699
                 _limitText.enabled = true;
             } else {
-                if (_presentModel._State == ViewState.Present)
+                if (_presentModel._State == ViewState.Receive)
                 {
                     _receiveButton.SetActive(true);
                     _sellButton.SetActive(false);
