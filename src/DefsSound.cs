@@ -114,7 +114,9 @@ public class DefsSound
 		se_045,
 		se_046,
 		se_047,
-		se_048
+		se_048,
+		TRG_VIBRATION,
+		TRG_DAMAGE
 	}
 
 	/// <summary>

@@ -39,10 +39,10 @@ public class ExchangeMaterialInformationModel : Model
         // Category names must match the enum names exactly. Unknown or missing names give NONE.
         string mainCategory = JsonObject.GetStringForKey(jsonObj, "main_category");
         _mainCategory = mainCategory != null && Enum.IsDefined(typeof(ItemModel.Category), mainCategory) ?
-            (ItemModel.Category)Enum.Parse(typeof(ItemModel.Category), mainCategory) : ItemModel.Category.NONE;
+            (ItemModel.Category)Enum.Parse(typeof(ItemModel.Category), mainCategory) : ItemModel.Category.None;
         string subCategory = JsonObject.GetStringForKey(jsonObj, "sub_category");
         _subCategory = subCategory != null && Enum.IsDefined(typeof(ItemModel.SubCategory), subCategory) ?
-            (ItemModel.SubCategory)Enum.Parse(typeof(ItemModel.SubCategory), subCategory) : ItemModel.SubCategory.NONE;
+            (ItemModel.SubCategory)Enum.Parse(typeof(ItemModel.SubCategory), subCategory) : ItemModel.SubCategory.None;
     }
 
     /// <summary>

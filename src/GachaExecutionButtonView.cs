@@ -99,7 +99,7 @@ public class GachaExecutionButtonView : MonoBehaviour
     private void setItemImage(GachaExecutionButtonModel model)
     {
         // Reads _model, which create has already set to the same model.
-        if (_model._itemImageId == ItemModel.ItemId.NONE || model._isBox)
+        if (_model._itemImageId == ItemModel.ItemId.None || model._isBox)
         {
             _gameObjImageItem.SetActive(false);
             return;
@@ -206,7 +206,7 @@ public class GachaExecutionButtonView : MonoBehaviour
 
         // Finished draws are always disabled; only non-POINT and non-TICKET draws also show the
         // close overlay.
-        if(model._gachaStatus == Torrenia.Fc.Constants.Gacha.StatusId.Finish)
+        if(model._gachaStatus == Torrenia.Fc.Constants.Gacha.GachaButtonStatus.Finish)
         {
             if (model._isOffViewDrawingEnd)
             {

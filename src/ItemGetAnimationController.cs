@@ -34,7 +34,7 @@ public class ItemGetAnimationController : MonoBehaviour
             // Wraps the id as {USER_CARD_LIST: {CARD_ID: id}}, the shape the thumbnail model
             // reads.
             info.DeSerialize(createCardJson(id));
-            _createThumbnailNode.create(info);
+            _createThumbnailNode.create(info, null);
         }
 
         SoundManager.Instance.playSE(DefsSound.SE.se_035);

@@ -170,7 +170,7 @@ public class TutorialLeaderSelectViewManager : MoveLaterallyManager {
     void playVoice(int charaId) {
         DefsClient.SoundPaths.TutorialCharaVoice tutorialCharaVoice = getTutorialCharaVoiceEnum(charaId);
 
-        if (tutorialCharaVoice != DefsClient.SoundPaths.TutorialCharaVoice._NONE) {
+        if (tutorialCharaVoice != DefsClient.SoundPaths.TutorialCharaVoice.None) {
             SoundManager.Instance.playVoiceByTutorial(tutorialCharaVoice);
         }
     }
@@ -180,7 +180,7 @@ public class TutorialLeaderSelectViewManager : MoveLaterallyManager {
         // stays silent.
         return Enum.IsDefined(typeof(DefsClient.SoundPaths.TutorialCharaVoice), charaId)
             ? (DefsClient.SoundPaths.TutorialCharaVoice)Enum.ToObject(typeof(DefsClient.SoundPaths.TutorialCharaVoice), charaId)
-            : DefsClient.SoundPaths.TutorialCharaVoice._NONE;
+            : DefsClient.SoundPaths.TutorialCharaVoice.None;
     }
 
     /// <summary>

@@ -39,5 +39,22 @@ namespace Extensions
             }
             return min;
         }
+
+        /// <summary>
+        /// The index of the first element that matches; -1 when none does.
+        /// </summary>
+        public static int IndexOf<T>(this IEnumerable<T> source, Func<T, bool> predicate)
+        {
+            int index = 0;
+            foreach (T item in source)
+            {
+                if (predicate(item))
+                {
+                    return index;
+                }
+                index++;
+            }
+            return -1;
+        }
     }
 }

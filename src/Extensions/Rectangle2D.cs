@@ -12,10 +12,17 @@ namespace Extensions
         public float yMin { get; private set; }
         public float yMax { get; private set; }
 
+        public float width
+        {
+            get { return xMax - xMin; }
+        }
+
         public float height
         {
             get { return yMax - yMin; }
         }
+
+        public Vector2 center { get { return new Vector2((xMin + xMax) * 0.5f, (yMin + yMax) * 0.5f); } }
 
         public Vector2 topLeft { get { return new Vector2(xMin, yMax); } }
         public Vector2 topRight { get { return new Vector2(xMax, yMax); } }

@@ -10,6 +10,14 @@ namespace Torrenia.Fc
 {
 	public class CreateSdCharacter : MonoBehaviour
 	{
+		/// <summary>
+		/// The expression numbers Create takes; Normal is the plain face, expression 1.
+		/// </summary>
+		public static class CharacterSize
+		{
+			public const int Normal = 1;
+		}
+
 		[SerializeField]
 		private Image sdCharaImage;
 

@@ -23,7 +23,7 @@ namespace Torrenia.Fc
         [SerializeField]
         GameObject completeObject;
 
-        Thumbnail thumbnail;
+        Test.Thumbnail.Thumbnail thumbnail;
 
         /// <summary>
         /// 報酬アイテムを設定する
@@ -34,7 +34,7 @@ namespace Torrenia.Fc
             // The thumbnail is made once and reused when the view is filled again.
             if (thumbnail == null)
             {
-                thumbnail = UnityUtility.Instantiate<Thumbnail>(thumbnailRoot.gameObject, thumbnailPrefab, false);
+                thumbnail = UnityUtility.Instantiate<Test.Thumbnail.Thumbnail>(thumbnailRoot.gameObject, thumbnailPrefab, false);
                 // Resized to fit the root, whatever size the prefab has.
                 thumbnail.RectTransform.SetSize(thumbnailRoot.GetSize());
             }

@@ -25,7 +25,7 @@ namespace Torrenia.Fc.BoardGameGacha
 		[SerializeField] private GameObject thumbnailPrefab;
 
 		private BoardGameGachaModel gachaModel;
-		private Thumbnail thumbnail;
+		private Test.Thumbnail.Thumbnail thumbnail;
 
 		public void Initialize()
 		{
@@ -63,7 +63,7 @@ namespace Torrenia.Fc.BoardGameGacha
 			{
 				// The thumbnail is created on the first call and reused after that, sized to fill
 				// thumbnailRoot.
-				thumbnail = UnityUtility.Instantiate<Thumbnail>(thumbnailRoot.gameObject, thumbnailPrefab, false);
+				thumbnail = UnityUtility.Instantiate<Test.Thumbnail.Thumbnail>(thumbnailRoot.gameObject, thumbnailPrefab, false);
 				thumbnail.SetSize(thumbnailRoot.GetSize().x, thumbnailRoot.GetSize().y);
 			}
 			// Item and Card are drawn the same way; any other type leaves the thumbnail's content

@@ -25,7 +25,7 @@ namespace Torrenia.Fc.BoardGameGacha
 
 		[SerializeField] SpriteAtlasImage squareSpriteAtlas;
 
-		Thumbnail thumbnail;
+		Test.Thumbnail.Thumbnail thumbnail;
 
 		/// <summary>
 		/// マスの初期化
@@ -64,7 +64,7 @@ namespace Torrenia.Fc.BoardGameGacha
 			//アイテムの情報
 			if (thumbnail == null)
 			{
-				thumbnail = UnityUtility.Instantiate<Thumbnail>(thumbnailRoot.gameObject, thumbnailPrefab, false);
+				thumbnail = UnityUtility.Instantiate<Test.Thumbnail.Thumbnail>(thumbnailRoot.gameObject, thumbnailPrefab, false);
 				thumbnail.SetSize(thumbnailRoot.GetSize().x, thumbnailRoot.GetSize().y);
 			}
 			// Item and Card are drawn the same way; other types leave the existing thumbnail

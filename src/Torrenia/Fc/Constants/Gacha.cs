@@ -35,11 +35,8 @@ namespace Torrenia.Fc.Constants
 		public enum GachaButtonStatus
 		{
 			SelectGachaCnt = 0,
-		}
-
-		public enum StatusId
-		{
-			Finish,
+			/// <summary> 引換完了 </summary>
+			Finish = 1,
 		}
 
 		/// <summary>

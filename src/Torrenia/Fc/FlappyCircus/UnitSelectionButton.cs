@@ -23,7 +23,7 @@ namespace Torrenia.Fc.FlappyCircus
 		[SerializeField]
 		private GameObject selectionRoot;
 
-		private Thumbnail thumbnail;
+		private Test.Thumbnail.Thumbnail thumbnail;
 
 		private EffectController selectionEffect;
 
@@ -46,7 +46,7 @@ namespace Torrenia.Fc.FlappyCircus
 
 			if (thumbnail == null)
 			{
-				thumbnail = UnityUtility.Instantiate<Thumbnail>(thumbnailRoot.gameObject, thumbnailPrefab, false);
+				thumbnail = UnityUtility.Instantiate<Test.Thumbnail.Thumbnail>(thumbnailRoot.gameObject, thumbnailPrefab, false);
 				var size = thumbnailRoot.GetSize();
 				thumbnail.SetSize(size.x, size.y);
 			}

@@ -55,7 +55,7 @@ namespace Torrenia.Fc.LoginBonus {
 
             RectTransform rectTransform = gameObject.GetComponent<RectTransform>();
             //プレハブをinstantiateする
-            Thumbnail thumbnail = UnityUtility.Instantiate<Thumbnail>(_thumbnailroot, _thumbnailprefab, false);
+            Test.Thumbnail.Thumbnail thumbnail = UnityUtility.Instantiate<Test.Thumbnail.Thumbnail>(_thumbnailroot, _thumbnailprefab, false);
             // The thumbnail is fixed at 100 by 100 no matter what the prefab size is.
             thumbnail.SetSize(100f, 100F);
 

@@ -34,6 +34,8 @@ namespace Torrenia.Fc.Test.Thumbnail
         private GameObject shadow;
         [SerializeField]
         private GameObject bonusIcon;
+        [SerializeField]
+        private GameObject newIcon;
 
         /// <summary>
         /// A card with no user card row (a master-only card) shows no limit break and no status.
@@ -65,6 +67,11 @@ namespace Torrenia.Fc.Test.Thumbnail
         public void ChangeShadow(bool isShadow)
         {
             UnityUtility.SetActive(shadow, isShadow);
+        }
+
+        public void ChangeNew(bool isNew)
+        {
+            UnityUtility.SetActive(newIcon, isNew);
         }
 
         public void HideSelection()
