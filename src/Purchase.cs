@@ -292,6 +292,32 @@ public class Purchase : MonoBehaviourBase
     }
 
     /// <summary>
+    /// Reads the products on sale again; the banner list is rebuilt when the update completes.
+    /// </summary>
+    public void reloadItem()
+    {
+        Torrenia.Fc.CommonObject.Instance.PurchaseManager.UpdateProducts().Subscribe().AddTo(this);
+    }
+
+    /// <summary>
+    /// Reads the purchase list again and hands its product ids to the store's purchase manager,
+    /// so that the products can be bought again after a failed purchase.
+    /// </summary>
+    public IEnumerator getPurchaseOpenListApi()
+    {
+        ApiResult callback = null;
+        yield return StartCoroutine(ApiManager.Instance.requestApi(Api.Url.GET_PURCHASE_OPEN_LIST, (ApiResult result) =>
+        {
+            callback = result;
+        }));
+
+        if (callback._isSuccess)
+        {
+            SingletonMonoBehaviour<PurchaseManager>.Instance.SetProductKey(callback);
+        }
+    }
+
+    /// <summary>
     /// シーンが閉じる処理
     /// </summary>
     /// <returns></returns>

@@ -50,7 +50,7 @@ namespace Torrenia.Fc
 
                     // The base init calls create for the first page, so _modelList and the dots
                     // must be ready before this call.
-                    init<GachaRecommendCardDetailModel>(_modelList, create, _loadAnimationType);
+                    init<GachaRecommendCardDetailModel>(_modelList, create, _loadAnimationType, 0);
 
                     _EntryPointList.changeColor(_selectIndex);
 

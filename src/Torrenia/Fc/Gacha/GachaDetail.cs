@@ -350,9 +350,9 @@ namespace Torrenia.Fc.Gacha
 
 					ApiManager.Instance.requestApi (
 
-						url: Api.Url.EXE_GACHA,
+						api: Api.Url.EXE_GACHA,
 						callback: finishGachaExecution,
-						requestParam: param
+						param: param
 					)
 				);
 			} else {
@@ -392,9 +392,9 @@ namespace Torrenia.Fc.Gacha
 
 					ApiManager.Instance.requestApi (
 
-						url: Api.Url.EXE_BOX_RESET,
+						api: Api.Url.EXE_BOX_RESET,
 						callback: boxResetNextApi,
-						requestParam: param
+						param: param
 					)
 				);
 			}
@@ -438,9 +438,9 @@ namespace Torrenia.Fc.Gacha
 			// rebuild.
 			StartCoroutine (
 				ApiManager.Instance.requestApi (
-					url: Api.Url.EXE_PANEL_RESET,
+					api: Api.Url.EXE_PANEL_RESET,
 					callback: boxResetNextApi,
-					requestParam: param
+					param: param
 				)
 			);
 			_objPopupSmall.closeAnimetion ();
@@ -452,7 +452,7 @@ namespace Torrenia.Fc.Gacha
 		{
 			yield return StartCoroutine (
 				ApiManager.Instance.requestApi (
-					url: Api.Url.GET_GACHA_DETAIL_LIST,
+					api: Api.Url.GET_GACHA_DETAIL_LIST,
 					callback: setGachaDetailListDetailModels
 				)
 			);

@@ -22,5 +22,14 @@ namespace Torrenia.Fc.Test.Card
 			_CalculationTechnique = info.getStatus(Fc.Card.CardInfo.CardStatus.CalculationTechnique);
 			_CalculationEvade = info.getStatus(Fc.Card.CardInfo.CardStatus.CalculationEvade);
 		}
+
+		public CalculationStatus(FlappyCircus.UserCardData data)
+		{
+			_CalculationAttack = data.RisingAttack;
+			_CalculationDefense = data.RisingDefense;
+			_CalculationSpeed = data.RisingSpeed;
+			_CalculationTechnique = data.RisingTechnique;
+			_CalculationEvade = data.RisingEvade;
+		}
 	}
 }

@@ -21,5 +21,16 @@ namespace Torrenia.Fc.Test.Card
 			_CardMaster = CardMaster.GetMasterByCardId(_UserCard._CardId);
 			_CalculationCard = new CalculationStatus(new Fc.Card.CardInfo(jsonObj, Fc.Thumbnail.ThumbnailType.Card));
 		}
+
+		/// <summary>
+		/// A card of the minigame's own data, with the stats it has there.
+		/// </summary>
+		public CardData(FlappyCircus.UserCardData data)
+		{
+			_UserCard = new UserCardInformation(data);
+			_CardVariableData = new CardVariableData(_UserCard);
+			_CardMaster = CardMaster.GetMasterByCardId(_UserCard._CardId);
+			_CalculationCard = new CalculationStatus(data);
+		}
 	}
 }

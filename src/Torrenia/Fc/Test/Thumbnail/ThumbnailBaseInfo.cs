@@ -25,6 +25,12 @@ namespace Torrenia.Fc.Test.Thumbnail
             _Card = new Card.CardData(jsonObj);
         }
 
+        public void setUserCardInfomation(FlappyCircus.UserCardData data)
+        {
+            _Type = ItemType.Card;
+            _Card = new Card.CardData(data);
+        }
+
         public void setUserEquipmentInfomation(Dictionary<string, object> jsonObj)
         {
             _Type = ItemType.Equipment;
