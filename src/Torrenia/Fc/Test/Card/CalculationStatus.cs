@@ -26,5 +26,14 @@ namespace Torrenia.Fc.Test.Card
 			_CalculationTechniqueText = info.getStatusStr(Fc.Card.CardInfo.CardStatusStr.TechniqueText);
 			_CalculationEvadeText = info.getStatusStr(Fc.Card.CardInfo.CardStatusStr.EvadeText);
 		}
+
+		public CalculationStatus(FlappyCircus.UserCardData data)
+		{
+			_CalculationAttack = data.RisingAttack;
+			_CalculationDefense = data.RisingDefense;
+			_CalculationSpeed = data.RisingSpeed;
+			_CalculationTechnique = data.RisingTechnique;
+			_CalculationEvade = data.RisingEvade;
+		}
 	}
 }
