@@ -43,7 +43,7 @@ namespace Torrenia.Fc.CardSale {
 		private Defs.CardType _cardType;
 
 		private CardSaleModel _model;
-		private List<CardSortType> _sortList;
+		private List<Test.Card.CardSort.CardSortType> _sortList;
 		/// <summary>
 		/// This list drives everything about the pending sale: the count label, the gold total, the
 		/// IDs sent to the server and the equipped-item warning. It stays within MAXSALE_NUM.
