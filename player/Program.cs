@@ -38,6 +38,16 @@ public static class Program
 		{ "TutorialScenarioExplain", typeof(TutorialMonoBehaviourBase) },
 	};
 
+	/// <summary>Node prefabs whose class has another name (the node list's model names the class: LeftIconButton01 gets a CreateIconButtonModel).</summary>
+	static readonly Dictionary<string, string> PrefabClasses = new Dictionary<string, string>
+	{
+		{ "BannerPrefab", "CreateBanner" }, { "LeftIconButton01", "CreateIconButton" }, { "WidthLongButton01", "CreateWidthLongButton" },
+		{ "ItemUseRecovery", "ItemUseRecorvery" }, { "QuestStageNode", "CreateStageNode" }, { "ScenarioCharaSelectButton", "CreateScenarioCharaButton" },
+		{ "LoginNomalViewNode", "CreateLoginNomalNode" }, { "LoginTotalViewNode", "CreateLoginTotalNode" }, { "EventRankingPlayerNode", "CreateEventRankingNode" },
+		{ "EventRankingOtherNode", "CreateEventRankingNode" }, { "PopupGachaDetailText", "CreatePopupGachaDetailTextView" },
+		{ "CreateCircleEventRankingRewardHeaderNode", "CreatCircleEventRewardHeaderNode" },
+	};
+
 	/// <summary>What the GameStartup scene held; each stays loaded across scenes.</summary>
 	static readonly Type[] GameStartup =
 	{
@@ -78,10 +88,13 @@ public static class Program
 			if (root == null) TutorialRoots.TryGetValue(scene, out root);
 			if (root != null) EngineLoop.SceneTable[scene] = root;
 		}
-		// a node prefab holds the class named after it, most with "Create" (or "Creat") before the name
+		// a node prefab holds the class named after it, with or without "Create" (or "Creat") before the name, or the one PrefabClasses names
 		foreach (Type t in typeof(NodeObject).Assembly.GetTypes().Where(t => typeof(NodeObject).IsAssignableFrom(t) && !t.IsAbstract))
-			EngineLoop.PrefabTable[Regex.Replace(t.Name, "^Creat(e)?", "")] = t;
-		EngineLoop.PrefabTable["BannerPrefab"] = typeof(CreateBanner);
+		{
+			string name = Regex.Replace(t.Name, "^Creat(e)?", "");
+			foreach (string prefab in new[] { name, "Create" + name, "Creat" + name }.Concat(PrefabClasses.Where(p => p.Value == t.Name).Select(p => p.Key)))
+				EngineLoop.PrefabTable[prefab] = t;
+		}
 		UnityEngine.SceneManagement.SceneManager.sceneLoaded -= AddSceneExtras;
 		UnityEngine.SceneManagement.SceneManager.sceneLoaded += AddSceneExtras;
 

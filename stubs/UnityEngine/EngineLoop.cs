@@ -244,6 +244,7 @@ namespace UnityEngine
 			if (typeof(Component).IsAssignableFrom(ft))
 			{
 				var g = NewChild(place, name);
+				g.placeholder = true;
 				return ft == typeof(Transform) ? g.transform : AddComponent(g, ft, depth + 1);
 			}
 			if (typeof(ScriptableObject).IsAssignableFrom(ft))

@@ -64,11 +64,21 @@ namespace UnityEngine
 				if (type.IsInstanceOfType(c)) return c;
 			if (placeholder && !destroyed && typeof(Component).IsAssignableFrom(type))
 			{
-				// a prefab holds a concrete class: for an abstract one, the class the prefab table gives for its name
-				var held = !type.IsAbstract ? type : EngineLoop.PrefabTable.TryGetValue(name.Replace("(Clone)", ""), out var t) && type.IsAssignableFrom(t) ? t : null;
+				// a prefab holds a concrete class: for an abstract one, the class the prefab table gives for its name, else the only one there is
+				var held = !type.IsAbstract ? type : EngineLoop.PrefabTable.TryGetValue(name.Replace("(Clone)", ""), out var t) && type.IsAssignableFrom(t) ? t : OnlyConcrete(type);
 				if (held != null) return EngineLoop.AddComponent(this, held, 0);
 			}
 			return null;
+		}
+		static readonly Dictionary<Type, Type> onlyConcrete = new Dictionary<Type, Type>();
+		static Type OnlyConcrete(Type type)
+		{
+			if (!onlyConcrete.TryGetValue(type, out var only))
+			{
+				var all = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes()).Where(t => !t.IsAbstract && !t.ContainsGenericParameters && type.IsAssignableFrom(t)).Take(2).ToArray();
+				onlyConcrete[type] = only = all.Length == 1 ? all[0] : null;
+			}
+			return only;
 		}
 		public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 		public T GetComponentInChildren<T>()
