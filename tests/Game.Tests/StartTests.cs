@@ -31,20 +31,36 @@ public class StartTests : IDisposable
 		return UnityEngine.Object.FindObjectsOfType<Text>().Any(t => t.text == text);
 	}
 
-	[Fact]
-	public void SavedUserWithTutorialClearedBootsToHomeWithTheirLevel()
+	// A phone that kept the server data's user (1000001, tutorial cleared), as a data takeover leaves it, taps Title.
+	static void BootToHomeAsTheServerUser()
 	{
-		// A phone that kept the server data's user (1000001, tutorial cleared), as a data takeover leaves it.
 		PlayerPrefs.SetString(Defs.PLAYER_PREFS_DIRECTLY_USE_KEY.AUTH_CODE.ToString(), CryptAES.getEncryptString("1000001"));
 		PlayerPrefs.SetString(Defs.PLAYER_PREFS_DIRECTLY_USE_KEY.AUTH_KEY.ToString(), CryptAES.getEncryptString("5e1c0a7d9b2f4e6a8c3d1f0b7a9e2c4d"));
 		UserInfo.setUserData(UserInfo.getUserIdCryptAES(), UserInfo.getUserKeyCryptAES());
 		TutorialManager.Instance.executionTutorialEnd();
-
 		Program.Command("call Title.changeScene", Console.Out);
 		Program.Settle();
+	}
+
+	[Fact]
+	public void SavedUserWithTutorialClearedBootsToHomeWithTheirLevel()
+	{
+		BootToHomeAsTheServerUser();
 
 		Assert.Equal(SceneManager.Scenes.Home, SceneManager.Instance._currentScene);
 		Assert.True(Shows("12"));
+	}
+
+	[Fact]
+	public void MenuListsItsButtonsFromTheNodePrefabs()
+	{
+		BootToHomeAsTheServerUser();
+
+		Program.Command("call MainMenu.changeSceneMenu", Console.Out);
+		Program.Settle();
+
+		Assert.Equal(SceneManager.Scenes.Menu, SceneManager.Instance._currentScene);
+		Assert.True(Shows("ショップ") && Shows("タイトルへ戻る"));
 	}
 
 	[Fact]
