@@ -65,7 +65,7 @@ namespace UnityEngine
 			if (placeholder && !destroyed && typeof(Component).IsAssignableFrom(type))
 			{
 				// a prefab holds a concrete class: for an abstract one, the class the prefab table gives for its name, else the only one there is
-				var held = !type.IsAbstract ? type : EngineLoop.PrefabTable.TryGetValue(name.Replace("(Clone)", ""), out var t) && type.IsAssignableFrom(t) ? t : OnlyConcrete(type);
+				var held = !type.IsAbstract ? type : EngineLoop.PrefabTable.TryGetValue(name.Replace("(Clone)", ""), out var t) && type.IsAssignableFrom(t) ? t : OnlyConcrete(type) ?? NamedAbove(type);
 				if (held != null) return EngineLoop.AddComponent(this, held, 0);
 			}
 			return null;
@@ -79,6 +79,19 @@ namespace UnityEngine
 				onlyConcrete[type] = only = all.Length == 1 ? all[0] : null;
 			}
 			return only;
+		}
+		// of several concrete classes, the one named most like a component above it, of its namespace (an XxxScrollView's items are XxxScrollItemViews)
+		Type NamedAbove(Type type)
+		{
+			var all = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes()).Where(t => !t.IsAbstract && !t.ContainsGenericParameters && type.IsAssignableFrom(t)).ToArray();
+			Func<string, string, int> common = (a, b) => a.Zip(b, (x, y) => x == y).TakeWhile(same => same).Count();
+			for (var up = transform.parentT; up != null; up = up.parentT)
+				foreach (var c in up.go.components)
+				{
+					var best = all.Where(t => t.Namespace == c.GetType().Namespace).OrderByDescending(t => common(t.Name, c.GetType().Name)).FirstOrDefault();
+					if (best != null) return best;
+				}
+			return null;
 		}
 		public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 		public T GetComponentInChildren<T>()
