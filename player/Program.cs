@@ -27,6 +27,7 @@ public static class Program
 	{
 		{ "CommonBoot", new[] { typeof(UserCreate) } },
 		{ "TutorialEnd", new[] { typeof(UserCreate) } },
+		{ "QuestAnim", new[] { typeof(QuestAnimPopUpManager), typeof(QuestBgManager), typeof(QuestProductionManager), typeof(QuestItemList), typeof(StageBossManager), typeof(RaidBossManager) } },
 	};
 
 	/// <summary>Tutorial scenes without a class of their own: the explaining ones have the shared tutorial root (it shows the
