@@ -243,6 +243,10 @@ namespace UnityEngine
 			}
 			if (typeof(Component).IsAssignableFrom(ft))
 			{
+				// a game class the object or one above it holds is the one the scene file points at (a view's screen root)
+				for (var t = ft.Assembly != typeof(Object).Assembly ? place : null; t != null; t = t.parent)
+					foreach (var c in t.gameObject.components)
+						if (ft.IsInstanceOfType(c)) return c;
 				var g = NewChild(place, name);
 				g.placeholder = true;
 				return ft == typeof(Transform) ? g.transform : AddComponent(g, ft, depth + 1);
