@@ -27,6 +27,7 @@ public static class Program
 	{
 		{ "CommonBoot", new[] { typeof(UserCreate) } },
 		{ "TutorialEnd", new[] { typeof(UserCreate) } },
+		{ "QuestAnim", new[] { typeof(QuestAnimPopUpManager), typeof(QuestBgManager), typeof(QuestProductionManager), typeof(QuestItemList), typeof(StageBossManager), typeof(RaidBossManager) } },
 	};
 
 	/// <summary>Tutorial scenes without a class of their own: the explaining ones have the shared tutorial root (it shows the
@@ -52,7 +53,7 @@ public static class Program
 	static readonly Type[] GameStartup =
 	{
 		typeof(SoundManager), typeof(Loading), typeof(ApiManager), typeof(BackgroundManager), typeof(Torrenia.Fc.CommonObject),
-		typeof(TutorialManager), typeof(DefsTutorial), typeof(TutorialCache), typeof(ScenarioCache), typeof(SceneManager),
+		typeof(TutorialManager), typeof(DefsTutorial), typeof(TutorialCache), typeof(ScenarioCache), typeof(SceneManager), typeof(Torrenia.Fc.SpriteCacheManager),
 	};
 
 	public static int Main(string[] args)
