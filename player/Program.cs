@@ -27,6 +27,7 @@ public static class Program
 	{
 		{ "CommonBoot", new[] { typeof(UserCreate) } },
 		{ "TutorialEnd", new[] { typeof(UserCreate) } },
+		{ "GachaDetail", new[] { typeof(GachaResources) } },
 	};
 
 	/// <summary>Tutorial scenes without a class of their own: the explaining ones have the shared tutorial root (it shows the

@@ -5,8 +5,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// ポイントガチャの詳細表示: title, period, explanation and the point it uses.
-/// The buttons pass this view to the detail screen's actions, in the order of its action list:
-/// draw confirmation, gacha detail, recommended cards.
+/// One draw button per entry of the detail list; the detail and recommended-card buttons call the detail screen's
+/// actions 2 and 3 (its list: draw confirmation, box reset, gacha detail, recommended cards, panel reset).
 /// </summary>
 public class GachaPattern1View : MonoBehaviour
 {
@@ -21,7 +21,7 @@ public class GachaPattern1View : MonoBehaviour
     [SerializeField]
     private Text _useItemText;
     [SerializeField]
-    private Button _executionButton;
+    private GameObject _executionButtonParent;
     [SerializeField]
     private Button _detailButton;
     [SerializeField]
@@ -38,7 +38,6 @@ public class GachaPattern1View : MonoBehaviour
     public void viewInit()
     {
         _model = null;
-        _executionButton.onClick.RemoveAllListeners();
         _detailButton.onClick.RemoveAllListeners();
         _recommendButton.onClick.RemoveAllListeners();
         gameObject.SetActive(false);
@@ -51,9 +50,9 @@ public class GachaPattern1View : MonoBehaviour
         _periodText.text = _model._priodText;
         _explanationText.text = _model._gachaExpla;
         _useItemText.text = _gachaCommon.getTextUseItemNum1(_model, userPointModel);
-        _executionButton.onClick.AddListener(() => actionList[0](this));
-        _detailButton.onClick.AddListener(() => actionList[1](this));
-        _recommendButton.onClick.AddListener(() => actionList[2](this));
+        GachaPattern2View.createExecutionButtons(_executionButtonParent, model, actionList);
+        _detailButton.onClick.AddListener(() => actionList[2](this));
+        _recommendButton.onClick.AddListener(() => actionList[3](this));
         gameObject.SetActive(true);
     }
 

@@ -5,8 +5,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// 有償・チケットガチャの詳細表示: title, period, explanation and both costs (paid and free stones, or the ticket).
-/// The buttons pass this view to the detail screen's actions, in the order of its action list:
-/// draw confirmation, gacha detail, recommended cards.
+/// One draw button per entry of the detail list; the detail and recommended-card buttons call the detail screen's
+/// actions 2 and 3 (its list: draw confirmation, box reset, gacha detail, recommended cards, panel reset).
 /// </summary>
 public class GachaPattern2View : MonoBehaviour
 {
@@ -23,7 +23,7 @@ public class GachaPattern2View : MonoBehaviour
     [SerializeField]
     private Text _useItemText2;
     [SerializeField]
-    private Button _executionButton;
+    private GameObject _executionButtonParent;
     [SerializeField]
     private Button _detailButton;
     [SerializeField]
@@ -40,7 +40,6 @@ public class GachaPattern2View : MonoBehaviour
     public void viewInit()
     {
         _model = null;
-        _executionButton.onClick.RemoveAllListeners();
         _detailButton.onClick.RemoveAllListeners();
         _recommendButton.onClick.RemoveAllListeners();
         gameObject.SetActive(false);
@@ -54,10 +53,24 @@ public class GachaPattern2View : MonoBehaviour
         _explanationText.text = _model._gachaExpla;
         _useItemText1.text = _gachaCommon.getTextUseItemNum1(_model, userPointModel);
         _useItemText2.text = _gachaCommon.getTextUseItemNum2(_model, userPointModel);
-        _executionButton.onClick.AddListener(() => actionList[0](this));
-        _detailButton.onClick.AddListener(() => actionList[1](this));
-        _recommendButton.onClick.AddListener(() => actionList[2](this));
+        GachaPattern2View.createExecutionButtons(_executionButtonParent, model, actionList);
+        _detailButton.onClick.AddListener(() => actionList[2](this));
+        _recommendButton.onClick.AddListener(() => actionList[3](this));
         gameObject.SetActive(true);
+    }
+
+    /// <summary>
+    /// ガチャ実行ボタンを作成: one per detail list entry, placed in list order (upper left first).
+    /// </summary>
+    public static void createExecutionButtons(GameObject parent, GachaDetailListDetailModel model, List<UnityAction<object>> actionList)
+    {
+        int position = 0;
+        foreach (var detail in model._gachaInfoModel._detailDicJsonObj.Values)
+        {
+            var buttonModel = new GachaExecutionButtonModel(model._gachaGroupId, model._gachaInfoModel._gachaCategory, (Torrenia.Fc.Constants.Gacha.ExecutionButtonPosition)(++position));
+            buttonModel.DeSerialize(detail);
+            Extensions.UnityUtility.Instantiate<GachaExecutionButtonView>(parent, Resources.Load<GameObject>(DefsClient.PrefabPaths.GACHA_EXECUTION_BUTTON_PATH)).create(buttonModel, actionList);
+        }
     }
 
     public void updateAlpha(float alpha)
