@@ -42,7 +42,7 @@ public static class Program
 	static readonly Type[] GameStartup =
 	{
 		typeof(SoundManager), typeof(Loading), typeof(ApiManager), typeof(BackgroundManager), typeof(Torrenia.Fc.CommonObject),
-		typeof(TutorialManager), typeof(DefsTutorial), typeof(TutorialCache), typeof(ScenarioCache), typeof(SceneManager),
+		typeof(TutorialManager), typeof(DefsTutorial), typeof(TutorialCache), typeof(ScenarioCache), typeof(SceneManager), typeof(Torrenia.Fc.SpriteCacheManager),
 	};
 
 	public static int Main(string[] args)
