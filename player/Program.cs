@@ -31,10 +31,13 @@ public static class Program
 		{ "GachaDetail", new[] { typeof(GachaResources) } },
 	};
 
-	/// <summary>Tutorial scenes without a class of their own: the explaining ones have the shared tutorial root (it shows the
-	/// scene's help images), TutorialStart, which has none, the plain root.</summary>
-	static readonly Dictionary<string, Type> TutorialRoots = new Dictionary<string, Type>
+	/// <summary>Scenes whose root class has another name: the draw animation, the collaboration event's top; of the tutorial
+	/// scenes without a class of their own, the explaining ones have the shared tutorial root (it shows the scene's help
+	/// images), TutorialStart, which has none, the plain root.</summary>
+	static readonly Dictionary<string, Type> SceneRoots = new Dictionary<string, Type>
 	{
+		{ "GachaExecution", typeof(GachaAnimation) },
+		{ "CollaborationEventTop", typeof(Torrenia.Fc.CollaborationEvent.CollaborationEventScene) },
 		{ "TutorialStart", typeof(MonoBehaviourBase) },
 		{ "TutorialUserBattleExplain", typeof(TutorialMonoBehaviourBase) },
 		{ "TutorialScenarioExplain", typeof(TutorialMonoBehaviourBase) },
@@ -87,7 +90,7 @@ public static class Program
 		foreach (string scene in Enum.GetNames(typeof(SceneManager.Scenes)))
 		{
 			Type root = types.FirstOrDefault(t => t.Name == scene) ?? types.FirstOrDefault(t => t.Name == scene + "Scene");
-			if (root == null) TutorialRoots.TryGetValue(scene, out root);
+			if (root == null) SceneRoots.TryGetValue(scene, out root);
 			if (root != null) EngineLoop.SceneTable[scene] = root;
 		}
 		// a node prefab holds the class named after it, with or without "Create" (or "Creat") before the name, or the one PrefabClasses names
