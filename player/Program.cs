@@ -31,13 +31,16 @@ public static class Program
 		{ "GachaDetail", new[] { typeof(GachaResources) } },
 	};
 
-	/// <summary>Scenes whose root class has another name: the draw animation, the collaboration event's top; of the tutorial
+	/// <summary>Scenes whose root class has another name: the draw animation, the collaboration event's top, the user battle's
+	/// two entries after its start cut-in (Top1 with a round under way: the battle, Top2: the card choice); of the tutorial
 	/// scenes without a class of their own, the explaining ones have the shared tutorial root (it shows the scene's help
 	/// images), TutorialStart, which has none, the plain root.</summary>
 	static readonly Dictionary<string, Type> SceneRoots = new Dictionary<string, Type>
 	{
 		{ "GachaExecution", typeof(GachaAnimation) },
 		{ "CollaborationEventTop", typeof(Torrenia.Fc.CollaborationEvent.CollaborationEventScene) },
+		{ "UserBattleAnimTop1", typeof(UserBattleAnimBattle) },
+		{ "UserBattleAnimTop2", typeof(UserBattleAnimSelectCard) },
 		{ "TutorialStart", typeof(MonoBehaviourBase) },
 		{ "TutorialUserBattleExplain", typeof(TutorialMonoBehaviourBase) },
 		{ "TutorialScenarioExplain", typeof(TutorialMonoBehaviourBase) },
