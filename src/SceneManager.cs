@@ -397,6 +397,8 @@ public class SceneManager : SingletonMonoBehaviour<SceneManager>
 	/// </summary>
 	public void pushScene(Scenes nextScene)
 	{
+		// A scene already loading or queued is not loaded twice (the battle skip pushes its result after the cut-in has).
+		if (_IsNowLoading && nextScene == _nextScene) return;
 		_nextScene = nextScene;
 		_hasNextScene = true;
 		if (!_IsNowLoading)
