@@ -26,13 +26,13 @@ public class StartTests : IDisposable
 		Directory.Delete(_folder, true);
 	}
 
-	static bool Shows(string text)
+	internal static bool Shows(string text)
 	{
 		return UnityEngine.Object.FindObjectsOfType<Text>().Any(t => t.text == text);
 	}
 
 	// A phone that kept the server data's user (1000001, tutorial cleared), as a data takeover leaves it, taps Title.
-	static void BootToHomeAsTheServerUser()
+	internal static void BootToHomeAsTheServerUser()
 	{
 		PlayerPrefs.SetString(Defs.PLAYER_PREFS_DIRECTLY_USE_KEY.AUTH_CODE.ToString(), CryptAES.getEncryptString("1000001"));
 		PlayerPrefs.SetString(Defs.PLAYER_PREFS_DIRECTLY_USE_KEY.AUTH_KEY.ToString(), CryptAES.getEncryptString("5e1c0a7d9b2f4e6a8c3d1f0b7a9e2c4d"));
