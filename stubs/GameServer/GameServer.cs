@@ -2,7 +2,8 @@
 // An API request is answered with the payload kept for its Api.Url name in data/<NAME>.json, inside the envelope
 // ApiResult reads, encrypted with the game's CryptAES; a name without a payload answers api_status FATAL.
 // "{server}" in a payload becomes this server's address; a "$user" value becomes the calling user's user_info.
-// Each folder data/bundles/<name>/ is served as the zip bundles/<name>.zip (the engine stand-in's AssetBundle).
+// Each folder data/bundles/<name>/ is served as the zip bundles/<name>.zip (the engine stand-in's AssetBundle);
+// a file under data/resources/ (a scenario table) is served as it is at its path.
 // Users: those in data/users.json, plus those it creates (kept in the state file, so a later run knows them).
 using System;
 using System.Collections.Generic;
@@ -98,6 +99,12 @@ public class GameServer : IDisposable
 		{
 			string name = raw.Substring("/bundles/".Length).Split('?')[0];
 			if (!_bundles.TryGetValue(name, out body)) { context.Response.StatusCode = 404; return; }
+		}
+		else if (raw.StartsWith("/resources/"))
+		{
+			string file = Path.Combine(_dataDir, Uri.UnescapeDataString(raw.Substring(1).Split('?')[0]));
+			if (!File.Exists(file)) { context.Response.StatusCode = 404; return; }
+			body = File.ReadAllBytes(file);
 		}
 		else
 		{
