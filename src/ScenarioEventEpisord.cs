@@ -66,6 +66,7 @@ public class ScenarioEventEpisord : ScenarioBase {
     /// </summary>
     /// <param name="self">LoadItem</param>
     public override void changeScene(object self) {
+        _butonModel = self as CreateScenarioEventEpisordButton;
         _objPopup.setTouchProtection(true);
         // Unlike the character screen, the download starts here for every scenario status.
         StartCoroutine(voiceDownloadApi());
