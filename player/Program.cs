@@ -74,7 +74,9 @@ public static class Program
 			while ((line = input.ReadLine()) != null && line.Trim() != "quit")
 			{
 				Console.WriteLine("> " + line);
-				Command(line.Trim(), Console.Out);
+				// as in Unity, an exception in a tapped button's handler is logged and the player goes on
+				try { Command(line.Trim(), Console.Out); }
+				catch (Exception e) { Debug.LogException(e is TargetInvocationException ? e.InnerException : e); }
 				Settle();
 			}
 		}
