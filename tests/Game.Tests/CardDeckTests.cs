@@ -4,30 +4,12 @@ using UnityEngine;
 using Xunit;
 
 // The team formation screen behind the card menu.
-[Collection("EngineLoop")]
-public class CardDeckTests : IDisposable
+public class CardDeckTests : PlayerTests
 {
-	readonly string _folder = Path.Combine(Path.GetTempPath(), "carddeck-tests-" + Guid.NewGuid().ToString("N"));
-	readonly GameServer _server;
-
-	public CardDeckTests()
-	{
-		EngineLoop.Reset();
-		_server = Program.Start(_folder);
-		Program.Settle();
-	}
-
-	public void Dispose()
-	{
-		EngineLoop.Reset();
-		_server.Dispose();
-		Directory.Delete(_folder, true);
-	}
-
 	[Fact]
 	public void TeamFormationButtonOpensTheMainTeamWithItsCostFromTheServerTeamList()
 	{
-		StartTests.BootToHomeAsTheServerUser();
+		BootToHomeAsTheServerUser();
 		Program.Command("call MainMenu.changeSceneCard", Console.Out);
 		Program.Settle();
 

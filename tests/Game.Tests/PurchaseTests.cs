@@ -9,26 +9,13 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
-[Collection("EngineLoop")]
-public class PurchaseTests : IDisposable
+public class PurchaseTests : PlayerTests
 {
-	readonly string folder = Path.Combine(Path.GetTempPath(), "purchase-tests-" + Guid.NewGuid().ToString("N"));
-	readonly GameServer server;
 	readonly FcPurchaseManager manager;
 
 	public PurchaseTests()
 	{
-		EngineLoop.Reset();
-		server = Program.Start(folder);
-		Program.Settle();
 		manager = CommonObject.Instance.PurchaseManager;
-	}
-
-	public void Dispose()
-	{
-		EngineLoop.Reset();
-		server.Dispose();
-		Directory.Delete(folder, true);
 	}
 
 	[Fact]

@@ -4,30 +4,11 @@ using UnityEngine;
 using Xunit;
 
 // A quest episode's story (scene ScenarioExecution) for a signed-in player, from the server stand-in's scenario table.
-[Collection("EngineLoop")]
-public class ScenarioTests : IDisposable
+public class ScenarioTests : PlayerTests
 {
-	readonly string _folder = Path.Combine(Path.GetTempPath(), "scenario-tests-" + Guid.NewGuid().ToString("N"));
-	readonly GameServer _server;
-
 	public ScenarioTests()
 	{
-		EngineLoop.Reset();
-		_server = Program.Start(_folder);
-		Program.Settle();
-		PlayerPrefs.SetString(Defs.PLAYER_PREFS_DIRECTLY_USE_KEY.AUTH_CODE.ToString(), CryptAES.getEncryptString("1000001"));
-		PlayerPrefs.SetString(Defs.PLAYER_PREFS_DIRECTLY_USE_KEY.AUTH_KEY.ToString(), CryptAES.getEncryptString("5e1c0a7d9b2f4e6a8c3d1f0b7a9e2c4d"));
-		UserInfo.setUserData(UserInfo.getUserIdCryptAES(), UserInfo.getUserKeyCryptAES());
-		TutorialManager.Instance.executionTutorialEnd();
-		Program.Command("call Title.changeScene", Console.Out);
-		Program.Settle();
-	}
-
-	public void Dispose()
-	{
-		EngineLoop.Reset();
-		_server.Dispose();
-		Directory.Delete(_folder, true);
+		BootToHomeAsTheServerUser();
 	}
 
 	[Fact]

@@ -6,35 +6,11 @@ using UnityEngine.UI;
 using Xunit;
 
 // The shop (scene Purchase) for a signed-in player, against the server stand-in's purchase list.
-[Collection("EngineLoop")]
-public class ShopTests : IDisposable
+public class ShopTests : PlayerTests
 {
-	readonly string _folder = Path.Combine(Path.GetTempPath(), "shop-tests-" + Guid.NewGuid().ToString("N"));
-	readonly GameServer _server;
-
 	public ShopTests()
 	{
-		EngineLoop.Reset();
-		_server = Program.Start(_folder);
-		Program.Settle();
-		PlayerPrefs.SetString(Defs.PLAYER_PREFS_DIRECTLY_USE_KEY.AUTH_CODE.ToString(), CryptAES.getEncryptString("1000001"));
-		PlayerPrefs.SetString(Defs.PLAYER_PREFS_DIRECTLY_USE_KEY.AUTH_KEY.ToString(), CryptAES.getEncryptString("5e1c0a7d9b2f4e6a8c3d1f0b7a9e2c4d"));
-		UserInfo.setUserData(UserInfo.getUserIdCryptAES(), UserInfo.getUserKeyCryptAES());
-		TutorialManager.Instance.executionTutorialEnd();
-		Program.Command("call Title.changeScene", Console.Out);
-		Program.Settle();
-	}
-
-	public void Dispose()
-	{
-		EngineLoop.Reset();
-		_server.Dispose();
-		Directory.Delete(_folder, true);
-	}
-
-	static bool Shows(string text)
-	{
-		return UnityEngine.Object.FindObjectsOfType<Text>().Any(t => t.text == text);
+		BootToHomeAsTheServerUser();
 	}
 
 	[Fact]
