@@ -64,26 +64,19 @@ namespace UnityEngine
 				if (type.IsInstanceOfType(c)) return c;
 			if (placeholder && !destroyed && typeof(Component).IsAssignableFrom(type))
 			{
-				// a prefab holds a concrete class: for an abstract one, the class the prefab table gives for its name, else the only one there is
-				var held = !type.IsAbstract ? type : EngineLoop.PrefabTable.TryGetValue(name.Replace("(Clone)", ""), out var t) && type.IsAssignableFrom(t) ? t : OnlyConcrete(type) ?? NamedAbove(type);
+				// a prefab holds a concrete class: for an abstract one, the class the prefab table gives for its name, else the only
+				// one there is, else the one named most like a component above it, of its namespace (an XxxScrollView's items are XxxScrollItemViews)
+				var held = !type.IsAbstract ? type : EngineLoop.PrefabTable.TryGetValue(name.Replace("(Clone)", ""), out var t) && type.IsAssignableFrom(t) ? t : ConcreteHeld(type);
 				if (held != null) return EngineLoop.AddComponent(this, held, 0);
 			}
 			return null;
 		}
-		static readonly Dictionary<Type, Type> onlyConcrete = new Dictionary<Type, Type>();
-		static Type OnlyConcrete(Type type)
+		static readonly Dictionary<Type, Type[]> concrete = new Dictionary<Type, Type[]>();
+		Type ConcreteHeld(Type type)
 		{
-			if (!onlyConcrete.TryGetValue(type, out var only))
-			{
-				var all = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes()).Where(t => !t.IsAbstract && !t.ContainsGenericParameters && type.IsAssignableFrom(t)).Take(2).ToArray();
-				onlyConcrete[type] = only = all.Length == 1 ? all[0] : null;
-			}
-			return only;
-		}
-		// of several concrete classes, the one named most like a component above it, of its namespace (an XxxScrollView's items are XxxScrollItemViews)
-		Type NamedAbove(Type type)
-		{
-			var all = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes()).Where(t => !t.IsAbstract && !t.ContainsGenericParameters && type.IsAssignableFrom(t)).ToArray();
+			if (!concrete.TryGetValue(type, out var all))
+				concrete[type] = all = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes()).Where(t => !t.IsAbstract && !t.ContainsGenericParameters && type.IsAssignableFrom(t)).ToArray();
+			if (all.Length == 1) return all[0];
 			Func<string, string, int> common = (a, b) => a.Zip(b, (x, y) => x == y).TakeWhile(same => same).Count();
 			for (var up = transform.parentT; up != null; up = up.parentT)
 				foreach (var c in up.go.components)
