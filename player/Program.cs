@@ -56,6 +56,35 @@ public static class Program
 		{ "CreateCircleEventRankingRewardHeaderNode", "CreatCircleEventRewardHeaderNode" },
 	};
 
+	/// <summary>The scene files' slot lists: "Class.field" → how many slots that serialized list or array held, each the count
+	/// the code implies (where it comes from beside it).</summary>
+	static readonly Dictionary<string, int> Slots = new Dictionary<string, int>
+	{
+		{ "CardBoxThumbnailScrollItemView._parentList", 6 }, // rows of 6: CardBoxModel.cs:94
+		{ "CardBoxPopup._parentList", 10 }, // the selection limit: CardBox.cs:643
+		{ "EquipmentBoxThumbnailScrollItemView._parentList", 6 }, // rows of 6: EquipmentBoxModel.cs:85
+		{ "CardBookThumbnailScrollItemView._parentList", 6 }, // rows of 6: CardBookModel.cs:120
+		{ "CardSaleThumbnailScrollItemView._parentList", 6 }, // rows of 6: CardSaleModel.cs:145
+		{ "CardSalePopupScrollItemView.parentList", 5 }, // rows of 5: CardSalePopupModel.cs:35
+		{ "CardCompositionThumbnailScrollItemView._parentList", 6 }, // rows of 6: CardCompositionModel.cs:104
+		{ "CardCompositionMaterialPopup._parentList", 1 }, // the one card the popup shows
+		{ "EquipmentThumbnailScrollItemView._parentList", 6 }, // rows of 6: EquipmentModel.cs:104
+		{ "CardDeckScrollItemView._parentList", 6 }, // rows of 6: iMax in CardDeckSelectModel.cs:188
+		{ "CardDeckView._tabImageList", 5 }, { "CardDeckView._tabButton", 5 }, // teams A–E
+		{ "DeckView._thumbnailRoot", 5 }, // five cards a team
+		{ "CardDefenseDeckView._thumbnailList", 5 }, { "CardDefenseDeckView._leaderImage", 5 }, // five cards a team, new Image[5]
+		{ "CardCompositionAnim._thumbnailList", 10 }, // the material limit of the composition
+	};
+
+	/// <summary>Slots that each carried their own serialized value, their index: "Class.field" of the list → the slot's field.</summary>
+	static readonly Dictionary<string, string> SlotIndex = new Dictionary<string, string>
+	{
+		{ "CardDefenseDeckView._thumbnailList", "_defenseOrder" }, // DefenseOrderThumbnail.cs:26, the orders 0..4
+	};
+
+	/// <summary>Fields whose object stood under a group of its own in the scene (the code switches the group: CardBox.cs:198).</summary>
+	static readonly string[] Groups = { "CardBox._elementButton" };
+
 	/// <summary>What the GameStartup scene held; each stays loaded across scenes.</summary>
 	static readonly Type[] GameStartup =
 	{
@@ -65,7 +94,8 @@ public static class Program
 
 	public static int Main(string[] args)
 	{
-		string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".cardgame");
+		// a HOME that does not exist yet is a new phone's: its folder is made, not left to the working directory
+		string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile, Environment.SpecialFolderOption.DoNotVerify), ".cardgame");
 		using (Start(folder))
 		{
 			TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
@@ -105,6 +135,9 @@ public static class Program
 			foreach (string prefab in new[] { name, "Create" + name, "Creat" + name }.Concat(PrefabClasses.Where(p => p.Value == t.Name).Select(p => p.Key)))
 				EngineLoop.PrefabTable[prefab] = t;
 		}
+		foreach (var slot in Slots) EngineLoop.SlotTable[slot.Key] = slot.Value;
+		foreach (var index in SlotIndex) EngineLoop.SlotIndexTable[index.Key] = index.Value;
+		EngineLoop.GroupTable.UnionWith(Groups);
 		UnityEngine.SceneManagement.SceneManager.sceneLoaded -= AddSceneExtras;
 		UnityEngine.SceneManagement.SceneManager.sceneLoaded += AddSceneExtras;
 

@@ -15,6 +15,12 @@ namespace UnityEngine
 		public static Dictionary<string, Type> SceneTable = new Dictionary<string, Type>();
 		// prefab name -> the component class its root holds, for a GetComponent of an abstract class on a placeholder prefab
 		public static Dictionary<string, Type> PrefabTable = new Dictionary<string, Type>();
+		// "Class.field" -> how many slots the scene file held in that serialized list or array (filled by the player)
+		public static Dictionary<string, int> SlotTable = new Dictionary<string, int>();
+		// "Class.field" -> the field of each slot's component that the scene set to the slot's index
+		public static Dictionary<string, string> SlotIndexTable = new Dictionary<string, string>();
+		// "Class.field"s whose blank stood under a group of its own in the scene (code reaches its parent)
+		public static HashSet<string> GroupTable = new HashSet<string>();
 		// how deep unset serialized references get blank objects
 		const int WireDepth = 4;
 
@@ -220,10 +226,49 @@ namespace UnityEngine
 			for (var t = target.GetType(); t != null && t != typeof(object); t = t.BaseType)
 				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (!Serialized(f) || t.Assembly == typeof(Object).Assembly && !f.IsDefined(typeof(SerializeField)) || f.GetValue(target) != null) continue;
-					var blank = Blank(f.FieldType, f.Name, place, depth);
+					if (!Serialized(f) || t.Assembly == typeof(Object).Assembly && !f.IsDefined(typeof(SerializeField))) continue;
+					string key = Key(target, f);
+					var value = f.GetValue(target);
+					// a listed array that the class presets with nulls gets its slots too
+					if (value != null && !(value is Array preset && SlotTable.ContainsKey(key) && preset.Cast<object>().All(x => x == null))) continue;
+					var blank = SlotTable.ContainsKey(key) ? Slots(f.FieldType, key, f.Name, place, depth)
+						: Blank(f.FieldType, f.Name, GroupTable.Contains(key) ? NewChild(place, f.Name + "Group").transform : place, depth);
 					if (blank != null) f.SetValue(target, blank);
 				}
+		}
+
+		static string Key(object target, FieldInfo f)
+		{
+			string own = target.GetType().Name + "." + f.Name;
+			return SlotTable.ContainsKey(own) || GroupTable.Contains(own) ? own : f.DeclaringType.Name + "." + f.Name;
+		}
+
+		// a listed list or array: as many new blanks as the scene file held, each slot's index set where the table says
+		static object Slots(Type ft, string key, string name, Transform place, int depth)
+		{
+			Type element = ft.IsArray ? ft.GetElementType() : ft.GetGenericArguments()[0];
+			int count = SlotTable[key];
+			var items = Array.CreateInstance(element, count);
+			for (int i = 0; i < count; i++)
+			{
+				object slot = typeof(Component).IsAssignableFrom(element) && element != typeof(Transform)
+					? AddComponent(NewPlaceholder(place, name + i), element, depth + 1)
+					: Blank(element, name + i, place, depth);
+				if (SlotIndexTable.TryGetValue(key, out var index) && slot != null)
+					slot.GetType().GetField(index, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(slot, i);
+				items.SetValue(slot, i);
+			}
+			if (ft.IsArray) return items;
+			var list = (IList)Activator.CreateInstance(ft);
+			foreach (var item in items) list.Add(item);
+			return list;
+		}
+
+		static GameObject NewPlaceholder(Transform place, string name)
+		{
+			var g = NewChild(place, name);
+			g.placeholder = true;
+			return g;
 		}
 
 		static object Blank(Type ft, string name, Transform place, int depth)
