@@ -29,6 +29,18 @@ public static class Program
 		{ "TutorialEnd", new[] { typeof(UserCreate) } },
 		{ "QuestAnim", new[] { typeof(QuestAnimPopUpManager), typeof(QuestBgManager), typeof(QuestProductionManager), typeof(QuestItemList), typeof(StageBossManager), typeof(RaidBossManager) } },
 		{ "GachaDetail", new[] { typeof(GachaResources) } },
+
+		// account and social
+
+		// gacha, shop, items, stories
+
+		// quests, bosses, raids
+
+		// user battle, matching teams
+
+		// events, Flappy Circus
+
+		// circles
 	};
 
 	/// <summary>Scenes whose root class has another name: the draw animation, the collaboration event's top, the user battle's
@@ -44,6 +56,18 @@ public static class Program
 		{ "TutorialStart", typeof(MonoBehaviourBase) },
 		{ "TutorialUserBattleExplain", typeof(TutorialMonoBehaviourBase) },
 		{ "TutorialScenarioExplain", typeof(TutorialMonoBehaviourBase) },
+
+		// account and social
+
+		// gacha, shop, items, stories
+
+		// quests, bosses, raids
+
+		// user battle, matching teams
+
+		// events, Flappy Circus
+
+		// circles
 	};
 
 	/// <summary>Node prefabs whose class has another name (the node list's model names the class: LeftIconButton01 gets a CreateIconButtonModel).</summary>
@@ -54,12 +78,25 @@ public static class Program
 		{ "LoginNomalViewNode", "CreateLoginNomalNode" }, { "LoginTotalViewNode", "CreateLoginTotalNode" }, { "EventRankingPlayerNode", "CreateEventRankingNode" },
 		{ "EventRankingOtherNode", "CreateEventRankingNode" }, { "PopupGachaDetailText", "CreatePopupGachaDetailTextView" },
 		{ "CreateCircleEventRankingRewardHeaderNode", "CreatCircleEventRewardHeaderNode" },
+
+		// account and social
+
+		// gacha, shop, items, stories
+
+		// quests, bosses, raids
+
+		// user battle, matching teams
+
+		// events, Flappy Circus
+
+		// circles
 	};
 
 	/// <summary>The scene files' slot lists: "Class.field" → how many slots that serialized list or array held, each the count
 	/// the code implies (where it comes from beside it).</summary>
 	static readonly Dictionary<string, int> Slots = new Dictionary<string, int>
 	{
+		// cards
 		{ "CardBoxThumbnailScrollItemView._parentList", 6 }, // rows of 6: CardBoxModel.cs:94
 		{ "CardBoxPopup._parentList", 10 }, // the selection limit: CardBox.cs:643
 		{ "EquipmentBoxThumbnailScrollItemView._parentList", 6 }, // rows of 6: EquipmentBoxModel.cs:85
@@ -74,16 +111,53 @@ public static class Program
 		{ "DeckView._thumbnailRoot", 5 }, // five cards a team
 		{ "CardDefenseDeckView._thumbnailList", 5 }, { "CardDefenseDeckView._leaderImage", 5 }, // five cards a team, new Image[5]
 		{ "CardCompositionAnim._thumbnailList", 10 }, // the material limit of the composition
+		// account and social
+
+		// gacha, shop, items, stories
+
+		// quests, bosses, raids
+
+		// user battle, matching teams
+
+		// events, Flappy Circus
+
+		// circles
 	};
 
 	/// <summary>Slots that each carried their own serialized value, their index: "Class.field" of the list → the slot's field.</summary>
 	static readonly Dictionary<string, string> SlotIndex = new Dictionary<string, string>
 	{
 		{ "CardDefenseDeckView._thumbnailList", "_defenseOrder" }, // DefenseOrderThumbnail.cs:26, the orders 0..4
+		// account and social
+
+		// gacha, shop, items, stories
+
+		// quests, bosses, raids
+
+		// user battle, matching teams
+
+		// events, Flappy Circus
+
+		// circles
 	};
 
 	/// <summary>Fields whose object stood under a group of its own in the scene (the code switches the group: CardBox.cs:198).</summary>
-	static readonly string[] Groups = { "CardBox._elementButton" };
+	static readonly string[] Groups =
+	{
+		"CardBox._elementButton",
+
+		// account and social
+
+		// gacha, shop, items, stories
+
+		// quests, bosses, raids
+
+		// user battle, matching teams
+
+		// events, Flappy Circus
+
+		// circles
+	};
 
 	/// <summary>What the GameStartup scene held; each stays loaded across scenes.</summary>
 	static readonly Type[] GameStartup =
@@ -117,7 +191,7 @@ public static class Program
 	public static GameServer Start(string folder)
 	{
 		Directory.CreateDirectory(folder);
-		var server = new GameServer(Path.Combine(AppContext.BaseDirectory, "data"), Path.Combine(folder, "server-users.json"));
+		var server = new GameServer(Path.Combine(AppContext.BaseDirectory, "data"), Path.Combine(folder, "server-state.json"));
 		Defs.SERVER = server.Start();
 		Application.persistentDataPath = folder;
 

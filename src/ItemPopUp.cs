@@ -259,6 +259,8 @@ public class ItemPopUp : MonoBehaviour
     /// </summary>
     private void initDiamondConfirmationPopup()
     {
+        _objPopupDiamondConfirmation.createPopupViewPrefab(DefsClient.PopupPrefabPaths.VIEW_SMALL);
+
         var buttonArray = new List<PopupButtonModel>()
         {
             new PopupButtonModel(DefsStr.PopupButtonText.CANCEL, DefsClient.CommonSpriteNames.BTN_OFF, () =>

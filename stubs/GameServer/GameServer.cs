@@ -5,6 +5,9 @@
 // Each folder data/bundles/<name>/ is served as the zip bundles/<name>.zip (the engine stand-in's AssetBundle);
 // a file under data/resources/ (a scenario table) is served as it is at its path.
 // Users: those in data/users.json, plus those it creates (kept in the state file, so a later run knows them).
+// Where an answer depends on what the client sent or did before, a method named after the Api.Url name (in a
+// GameServer.<part>.cs file) gets the payload, the request's parameters and the user, and returns the answer;
+// what it changes it keeps in the state file's sections (Kept), so the next answer shows it.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -18,7 +21,7 @@ using System.Text.Json.Nodes;
 using JObject = System.Text.Json.Nodes.JsonObject;
 using System.Threading;
 
-public class GameServer : IDisposable
+public partial class GameServer : IDisposable
 {
 	/// <summary>Api.Url name of the user creation request.</summary>
 	public const string CreateUserApi = "CREATE_USER";
@@ -32,6 +35,7 @@ public class GameServer : IDisposable
 	readonly Dictionary<string, byte[]> _bundles = new Dictionary<string, byte[]>();
 	readonly JsonArray _users;
 	readonly JsonArray _createdUsers;
+	readonly JObject _state;
 	Thread _thread;
 
 	/// <summary>The base address (no "/" at the end), as Defs.SERVER takes it.</summary>
@@ -55,7 +59,8 @@ public class GameServer : IDisposable
 				_bundles[Path.GetFileName(dir) + ".zip"] = zip.ToArray();
 			}
 		_users = (JsonArray)JsonNode.Parse(File.ReadAllText(Path.Combine(dataDir, "users.json")));
-		_createdUsers = stateFile != null && File.Exists(stateFile) ? (JsonArray)JsonNode.Parse(File.ReadAllText(stateFile)) : new JsonArray();
+		_state = stateFile != null && File.Exists(stateFile) ? (JObject)JsonNode.Parse(File.ReadAllText(stateFile)) : new JObject();
+		_createdUsers = (JsonArray)(_state["created"] ??= new JsonArray());
 	}
 
 	/// <summary>Listens on a free loopback port; returns the base address.</summary>
@@ -182,7 +187,7 @@ public class GameServer : IDisposable
 			};
 			user["user_info"]["user_id"] = id;
 			_createdUsers.Add(user);
-			if (_stateFile != null) File.WriteAllText(_stateFile, _createdUsers.ToJsonString());
+			Save();
 			return Credentials(user);
 		}
 		if (name == AssumeUserApi)
@@ -198,10 +203,26 @@ public class GameServer : IDisposable
 			return found == null ? null : Credentials(found);
 		}
 		string file = name == null ? null : Path.Combine(_dataDir, name + ".json");
-		if (file == null || !File.Exists(file)) return null;
-		string text = File.ReadAllText(file).Replace("{server}", Address);
-		text = text.Replace("\"$user\"", user == null ? "null" : user["user_info"].ToJsonString());
-		return (JObject)JsonNode.Parse(text);
+		JObject answer = null;
+		if (file != null && File.Exists(file))
+		{
+			string text = File.ReadAllText(file).Replace("{server}", Address);
+			text = text.Replace("\"$user\"", user == null ? "null" : user["user_info"].ToJsonString());
+			answer = (JObject)JsonNode.Parse(text);
+		}
+		MethodInfo handler = name == null ? null : GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic);
+		return handler == null ? answer : (JObject)handler.Invoke(this, new object[] { answer, param, user });
+	}
+
+	/// <summary>A section of the kept state (made on first use); Save writes it.</summary>
+	JObject Kept(string section)
+	{
+		return (JObject)(_state[section] ??= new JObject());
+	}
+
+	void Save()
+	{
+		if (_stateFile != null) File.WriteAllText(_stateFile, _state.ToJsonString());
 	}
 
 	/// <summary>data1/data2 (DefsJsonKey.CreateUser): the user's id and key, each after four characters, encrypted (Title cuts the four off).</summary>
