@@ -186,6 +186,8 @@ public partial class GameServer : IDisposable
 				["user_info"] = JsonNode.Parse(File.ReadAllText(Path.Combine(_dataDir, "new_user.json"))),
 			};
 			user["user_info"]["user_id"] = id;
+			user["user_info"]["mid"] = id;
+			user["user_info"]["screen_id"] = id.ToString();
 			_createdUsers.Add(user);
 			Save();
 			return Credentials(user);

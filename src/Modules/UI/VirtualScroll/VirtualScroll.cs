@@ -33,8 +33,12 @@ namespace Modules.UI.VirtualScroll {
 			return onCreateItem;
 		}
 
-		/// <summary>Makes the items the contents need, initializes them, then fills them.</summary>
+		/// <summary>
+		/// Makes the items the contents need anew, initializes them, then fills them; the items made before are the
+		/// caller's, which destroys them before it sets up again (FriendList.cs:196).
+		/// </summary>
 		public IObservable<Unit> SetupContents() {
+			listItems.Clear();
 			return UpdateContents();
 		}
 
