@@ -1,7 +1,8 @@
 // The start: does the Unity player's part (shared/DESIGN.md) and no more. It starts the game server stand-in on
-// loopback and points Defs.SERVER at it, keeps PlayerPrefs in a folder under the user's home, fills the scene
-// table, builds the GameStartup scene's persistent objects, pushes Title and runs frames. As the phone's screen
-// and finger it reads lines (standard input, or the file given as argument):
+// loopback and points Defs.SERVER at it, keeps the phone's data in a folder under the user's home (the server's state in
+// its subfolder server/, where Title's delete cache does not reach; a file maintenance.txt there puts the server in
+// maintenance), fills the scene table, builds the GameStartup scene's persistent objects, pushes Title and runs
+// frames. As the phone's screen and finger it reads lines (standard input, or the file given as argument):
 //   show                 the scene, and the active objects that hold a text, a button or an input field, with their texts
 //   tap NAME             invokes the onClick of the active button on the object NAME
 //   call CLASS.METHOD    invokes a public method of the active component CLASS (as an inspector-wired event)
@@ -190,8 +191,8 @@ public static class Program
 	/// <summary>Starts the server, sets the paths and the scene table, builds GameStartup and pushes Title.</summary>
 	public static GameServer Start(string folder)
 	{
-		Directory.CreateDirectory(folder);
-		var server = new GameServer(Path.Combine(AppContext.BaseDirectory, "data"), Path.Combine(folder, "server-state.json"));
+		Directory.CreateDirectory(Path.Combine(folder, "server"));
+		var server = new GameServer(Path.Combine(AppContext.BaseDirectory, "data"), Path.Combine(folder, "server", "server-state.json"));
 		Defs.SERVER = server.Start();
 		Application.persistentDataPath = folder;
 

@@ -393,7 +393,9 @@ public class SceneManager : SingletonMonoBehaviour<SceneManager>
 
 	/// <summary>
 	/// A push made while another is running (as the boot scene pushes from its openScene) runs
-	/// after it; of several such pushes the last one wins.
+	/// after it; of several such pushes the last one wins. Title and Maintenance cut the running
+	/// change short (its open or close may wait on an API error for good), and the root it was
+	/// opening or closing is not closed.
 	/// </summary>
 	public void pushScene(Scenes nextScene)
 	{
@@ -401,6 +403,12 @@ public class SceneManager : SingletonMonoBehaviour<SceneManager>
 		if (_IsNowLoading && nextScene == _nextScene) return;
 		_nextScene = nextScene;
 		_hasNextScene = true;
+		if (_IsNowLoading && (nextScene == Scenes.Title || nextScene == Scenes.Maintenance))
+		{
+			StopAllCoroutines();
+			_currentRoot = null;
+			_IsNowLoading = false;
+		}
 		if (!_IsNowLoading)
 		{
 			StartCoroutine(changeScenes());

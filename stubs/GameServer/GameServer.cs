@@ -4,6 +4,8 @@
 // "{server}" in a payload becomes this server's address; a "$user" value becomes the calling user's user_info.
 // Each folder data/bundles/<name>/ is served as the zip bundles/<name>.zip (the engine stand-in's AssetBundle);
 // a file under data/resources/ (a scenario table) is served as it is at its path.
+// A payload (or a method's answer) that holds api_status/api_message gives them to the envelope. While the file
+// maintenance.txt lies beside the state file, every request answers api_status 6 (maintenance) with its text.
 // Users: those in data/users.json, plus those it creates (kept in the state file, so a later run knows them).
 // Where an answer depends on what the client sent or did before, a method named after the Api.Url name (in a
 // GameServer.<part>.cs file) gets the payload, the request's parameters and the user, and returns the answer;
@@ -27,6 +29,8 @@ public partial class GameServer : IDisposable
 	public const string CreateUserApi = "CREATE_USER";
 	/// <summary>Api.Url name of the account recovery (data takeover) request.</summary>
 	public const string AssumeUserApi = "EXE_ASSUME_USER";
+	/// <summary>The file that, beside the state file, puts the server in maintenance (its text is the message).</summary>
+	public const string MaintenanceFile = "maintenance.txt";
 
 	readonly string _dataDir;
 	readonly string _stateFile;
@@ -129,13 +133,13 @@ public partial class GameServer : IDisposable
 		context.Response.OutputStream.Write(body, 0, body.Length);
 	}
 
-	/// <summary>The envelope ApiResult reads; a null result answers FATAL.</summary>
+	/// <summary>The envelope ApiResult reads; a null result answers FATAL; a result that holds api_status/api_message gives them.</summary>
 	static JObject Envelope(JObject result)
 	{
 		var envelope = new JObject
 		{
-			[DefsJsonKey.Api.API_STATUS] = result == null ? 2 : 0, // ApiResult.STATUS FATAL : OK,
-			[DefsJsonKey.Api.API_MESSAGE] = "",
+			[DefsJsonKey.Api.API_STATUS] = result == null ? 2 : (int?)result[DefsJsonKey.Api.API_STATUS] ?? 0, // ApiResult.STATUS FATAL : OK,
+			[DefsJsonKey.Api.API_MESSAGE] = (string)result?[DefsJsonKey.Api.API_MESSAGE] ?? "",
 			[DefsJsonKey.Api.ACCSESS_TIME] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
 			[DefsJsonKey.Api.RESULT] = result ?? new JObject(),
 		};
@@ -175,6 +179,10 @@ public partial class GameServer : IDisposable
 
 	JObject Result(string name, Dictionary<string, string> param, JObject user)
 	{
+		// while the maintenance file lies beside the state file, every request answers maintenance with its text
+		string maintenance = _stateFile == null ? null : Path.Combine(Path.GetDirectoryName(_stateFile), MaintenanceFile);
+		if (maintenance != null && File.Exists(maintenance))
+			return new JObject { [DefsJsonKey.Api.API_STATUS] = 6, [DefsJsonKey.Api.API_MESSAGE] = File.ReadAllText(maintenance).Trim() }; // ApiResult.STATUS.MAINTENANCE
 		if (name == CreateUserApi)
 		{
 			// A new user starts from data/new_user.json with the next free id and a random key.

@@ -363,7 +363,7 @@ namespace UnityEngine
 			if (routine != null && routine.owner == (object)owner) routine.done = true;
 		}
 
-		static void StopCoroutines(MonoBehaviour owner)
+		internal static void StopCoroutines(MonoBehaviour owner)
 		{
 			foreach (var co in coroutines)
 				if (co.owner == (object)owner) co.done = true;

@@ -14,6 +14,7 @@ namespace UnityEngine
 			return EngineLoop.StartCoroutine(this, (IEnumerator)m.Invoke(this, value == null ? null : new[] { value }));
 		}
 		public void StopCoroutine(Coroutine routine) => EngineLoop.StopCoroutine(this, routine);
+		public void StopAllCoroutines() => EngineLoop.StopCoroutines(this);
 
 		public void Invoke(string methodName, float time) => EngineLoop.AddInvoke(this, methodName, time);
 	}

@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.PlayerPrefs (Unity engine): key/values kept in a file under Application.persistentDataPath.
+// Stand-in for UnityEngine.PlayerPrefs (Unity engine): key/values kept in a file under Application.persistentDataPath, in
+// a folder of their own (shared_prefs), as a phone keeps them apart from the app's files.
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -9,7 +10,7 @@ namespace UnityEngine
 	public static class PlayerPrefs
 	{
 		static Dictionary<string, string> values;
-		static string FilePath => Path.Combine(Application.persistentDataPath, "PlayerPrefs.json");
+		static string FilePath => Path.Combine(Application.persistentDataPath, "shared_prefs", "PlayerPrefs.json");
 
 		static Dictionary<string, string> Values
 		{
@@ -33,6 +34,10 @@ namespace UnityEngine
 		public static float GetFloat(string key) => Values.TryGetValue(key, out var v) && v[0] == 'f' ? float.Parse(v.Substring(1), CultureInfo.InvariantCulture) : 0f;
 		public static bool HasKey(string key) => Values.ContainsKey(key);
 		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-		public static void Save() => File.WriteAllText(FilePath, JsonSerializer.Serialize(Values));
+		public static void Save()
+		{
+			Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
+			File.WriteAllText(FilePath, JsonSerializer.Serialize(Values));
+		}
 	}
 }
