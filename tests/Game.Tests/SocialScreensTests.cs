@@ -46,7 +46,10 @@ public class SocialScreensTests : PlayerTests
 		Play("call Home.changeScenePresent");
 		Assert.Equal(new[] { "スタミナドリンク", "サキ" }, Texts("_title"));
 
-		Play("tap _receiveButton", "tap OK");
+		Play("tap _receiveButton");
+		Assert.True(Shows("「スタミナドリンク」×2を受け取りました"));
+
+		Play("tap OK");
 		Assert.Equal(new[] { "サキ" }, Texts("_title"));
 
 		Play("call Present.bulkReceivingPresent");
