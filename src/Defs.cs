@@ -256,7 +256,7 @@ public class Defs
 		CARD = C,
 	}
 
-	public static readonly int CARD_LIMITBREAK_MAX_COUNT = 4;
+	public static readonly int CARD_LIMITBREAK_MAX_COUNT = 3;
 	public static readonly int CARD_LIMIT_BREACK_MAX_COUNT = CARD_LIMITBREAK_MAX_COUNT;
 	public static readonly int COMPO_EVOLUTION_USER_CARD_MAX_FRIEND_SHIP = 100;
 
@@ -271,7 +271,7 @@ public class Defs
 	/// <summary>レアリティごとの強化上限回数</summary>
 	public static readonly Dictionary<int, int> cardRisingMaxCountEachRarity = new Dictionary<int, int>
 	{
-		{ 1, 10 }, { 2, 20 }, { 3, 30 }, { 4, 40 }, { 5, 50 },
+		{ 10, 10 }, { 20, 20 }, { 30, 30 }, { 40, 40 }, { 50, 50 },
 	};
 
 	/// <summary>合成の種類ごとの素材上限数</summary>

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.WWW (Unity engine): real HTTP through HttpClient (file:// reads the file).
-// A request completes within the frame that first asks about it, so runs stay frame-deterministic.
+// As in Unity, a request is not done when first asked (a coroutine waits a frame); it completes by the next time it is
+// asked, so runs stay frame-deterministic.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -78,9 +79,19 @@ namespace UnityEngine
 			}
 		}
 
+		bool asked;
+		bool Answered
+		{
+			get
+			{
+				if (!asked) { asked = true; return false; }
+				return Finished;
+			}
+		}
+
 		string url { get; }
-		public bool isDone => Finished;
-		public override bool keepWaiting => !Finished;
+		public bool isDone => Answered;
+		public override bool keepWaiting => !Answered;
 		public float progress => Finished ? 1f : 0f;
 		public string error => Finished ? failure : null;
 		public byte[] bytes => Finished ? body : new byte[0];

@@ -18,7 +18,7 @@ public class CardDeckTests : PlayerTests
 		Program.Settle();
 
 		var levels = UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>().Where(t => t.name == "levelText" && t.text != "").Select(t => t.text);
-		Assert.Equal(new[] { "Lv.10", "Lv.5", "Lv.1", "Lv.1", "Lv.1" }, levels);
+		Assert.Equal(new[] { "Lv.1", "Lv.1", "Lv.1", "Lv.1", "Lv.5", "Lv.5", "Lv.10", "Lv.10" }, levels); // by attack, ascending: rows of 6 and 2
 	}
 
 	[Fact]

@@ -39,11 +39,12 @@ namespace Modules.UI.VirtualScroll {
 		}
 
 		/// <summary>
-		/// Re-reads Contents: makes (and initializes) the items that are missing, fills one item per entry and
-		/// hides the items left over.
+		/// Re-reads Contents: makes (and initializes) the items that are missing (a caller may have destroyed some),
+		/// fills one item per entry and hides the items left over.
 		/// </summary>
 		public IObservable<Unit> UpdateContents() {
 			var contents = Contents ?? new T[0];
+			listItems.RemoveAll(item => item == null);
 			var created = new List<IObservable<Unit>>();
 			while (listItems.Count < contents.Length) {
 				var item = UnityUtility.Instantiate(content.gameObject, itemPrefab.gameObject);

@@ -1,0 +1,329 @@
+// The card jobs' answers that depend on the request or on what the user did before: the user's cards, gear, teams and
+// wallet as the card box, sale, composition, limit break, evolution, equipping and team formation left them. They are
+// kept per user in the state file's "cards" section, first taken from the data files (GET_USER_CARD_LIST,
+// GET_USER_EQUIPMENT_LIST, GET_CARD_DECK_LIST) and the user's user_info; each answer is that payload with the kept lists.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
+using JObject = System.Text.Json.Nodes.JsonObject;
+
+public partial class GameServer
+{
+	JObject Payload(string name)
+	{
+		return (JObject)JsonNode.Parse(File.ReadAllText(Path.Combine(_dataDir, name + ".json")));
+	}
+
+	/// <summary>The user's kept card state; user_info's wallet and counts follow it.</summary>
+	JObject Cards(JObject user)
+	{
+		JObject all = Kept("cards");
+		string id = (string)user["id"];
+		if (all[id] == null)
+		{
+			JObject deck = Payload("GET_CARD_DECK_LIST");
+			all[id] = new JObject
+			{
+				["user_card_list"] = Payload("GET_USER_CARD_LIST")["user_card_list"].DeepClone(),
+				["user_equipment_list"] = Payload("GET_USER_EQUIPMENT_LIST")["user_equipment_list"].DeepClone(),
+				["team_list"] = deck["team_list"].DeepClone(),
+				["active_team_no"] = deck["active_team_no"].DeepClone(),
+				["money"] = user["user_info"]["money"].DeepClone(),
+			};
+		}
+		JObject state = (JObject)all[id];
+		// a card in a team is in use (use_flg), as the box and the sale read it
+		var inTeams = new HashSet<int>(((JObject)state["team_list"]).SelectMany(t => t.Value.AsArray()).Select(c => (int)c["user_card_id"]));
+		foreach (JsonNode card in state["user_card_list"].AsArray())
+			card["use_flg"] = inTeams.Contains((int)card["user_card_id"]) ? 1 : 0;
+		JsonNode info = user["user_info"];
+		info["money"] = (int)state["money"];
+		info["unit_cnt"] = state["user_card_list"].AsArray().Count(c => (int)c["status"] == 1);
+		info["deposit_cnt"] = state["user_card_list"].AsArray().Count(c => (int)c["status"] == 2);
+		info["equipment_cnt"] = state["user_equipment_list"].AsArray().Count;
+		return state;
+	}
+
+	static List<int> Ids(Dictionary<string, string> param, string key)
+	{
+		return param.GetValueOrDefault(key, "").Split('_', StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToList();
+	}
+
+	static JsonNode Row(JsonNode list, string key, int id)
+	{
+		return list.AsArray().FirstOrDefault(r => (int)r[key] == id);
+	}
+
+	JsonNode CardMaster(int cardId)
+	{
+		return Row(Payload("GET_ALL_CARDMASTER")["card_master"], "card_id", cardId);
+	}
+
+	JsonNode EquipmentMaster(int equipmentId)
+	{
+		return Row(Payload("GET_ALL_EQUIPMENT")["equipment_master"], "equipment_id", equipmentId);
+	}
+
+	JObject GET_USER_INFO(JObject answer, Dictionary<string, string> param, JObject user)
+	{
+		Cards(user);
+		answer["user_info"] = user["user_info"].DeepClone();
+		return answer;
+	}
+
+	/// <summary>The card box asks for "all" (roster and storage); the other screens get the roster.</summary>
+	JObject GET_USER_CARD_LIST(JObject answer, Dictionary<string, string> param, JObject user)
+	{
+		bool all = param.GetValueOrDefault("type") == "all";
+		answer["user_card_list"] = new JsonArray(Cards(user)["user_card_list"].AsArray().Where(c => all || (int)c["status"] == 1).Select(c => c.DeepClone()).ToArray());
+		return answer;
+	}
+
+	JObject GET_USER_EQUIPMENT_LIST(JObject answer, Dictionary<string, string> param, JObject user)
+	{
+		answer["user_equipment_list"] = Cards(user)["user_equipment_list"].DeepClone();
+		return answer;
+	}
+
+	JObject GET_CARD_DECK_LIST(JObject answer, Dictionary<string, string> param, JObject user)
+	{
+		JObject state = Cards(user);
+		answer["user_card_list"] = state["user_card_list"].DeepClone();
+		answer["team_list"] = state["team_list"].DeepClone();
+		answer["active_team_no"] = state["active_team_no"].DeepClone();
+		return answer;
+	}
+
+	/// <summary>The evolution list: the payload's cards as they are now (an evolved one is gone).</summary>
+	JObject GET_CARD_EVOLUTION_LIST(JObject answer, Dictionary<string, string> param, JObject user)
+	{
+		JsonNode cards = Cards(user)["user_card_list"];
+		answer["user_card_list"] = new JsonArray(answer["user_card_list"].AsArray().Select(c => Row(cards, "user_card_id", (int)c["user_card_id"]))
+			.Where(c => c != null && (int)c["card_id"] == (int)Row(answer["user_card_list"], "user_card_id", (int)c["user_card_id"])["card_id"]).Select(c => c.DeepClone()).ToArray());
+		return answer;
+	}
+
+	/// <summary>Team formation's save: "teamN" lists "user_card_id-def_order", "active" the main team.</summary>
+	JObject EXE_SET_CARD_DECK(JObject answer, Dictionary<string, string> param, JObject user)
+	{
+		JObject state = Cards(user);
+		var teams = new JObject();
+		for (int i = 1; param.ContainsKey("team" + i); i++)
+			teams[i.ToString()] = new JsonArray(param["team" + i].Split('_', StringSplitOptions.RemoveEmptyEntries).Select(c => c.Split('-'))
+				.Select(c => (JsonNode)new JObject { ["user_card_id"] = int.Parse(c[0]), ["def_order"] = int.Parse(c[1]) }).ToArray());
+		state["team_list"] = teams;
+		state["active_team_no"] = int.Parse(param.GetValueOrDefault("active", "1"));
+		Save();
+		return answer;
+	}
+
+	JObject EXE_USER_CARD_LOCK(JObject answer, Dictionary<string, string> param, JObject user)
+	{
+		JsonNode card = Row(Cards(user)["user_card_list"], "user_card_id", int.Parse(param[Api.AddParamKey.EXE_USER_CARD_LOCK_ID]));
+		card["lock_flg"] = int.Parse(param[Api.AddParamKey.EXE_USER_CARD_LOCK_STATUS]);
+		Save();
+		return new JObject();
+	}
+
+	JObject EXE_USER_EQUIPMENT_LOCK(JObject answer, Dictionary<string, string> param, JObject user)
+	{
+		JsonNode equipment = Row(Cards(user)["user_equipment_list"], "user_equipment_id", int.Parse(param[Api.AddParamKey.EXE_USER_EQUIPMENT_ID]));
+		equipment["lock_flg"] = int.Parse(param[Api.AddParamKey.EXE_USER_CARD_LOCK_STATUS]);
+		Save();
+		return new JObject();
+	}
+
+	/// <summary>Storage: type "2" moves the cards to the box (status 2), "1" calls them back; a card in a team stays.</summary>
+	JObject EXE_CARD_DEPOSIT(JObject answer, Dictionary<string, string> param, JObject user)
+	{
+		JObject state = Cards(user);
+		foreach (int id in Ids(param, "id"))
+		{
+			JsonNode card = Row(state["user_card_list"], "user_card_id", id);
+			if ((int)card["use_flg"] == 0) card["status"] = param["type"] == "2" ? 2 : 1;
+		}
+		Cards(user);
+		Save();
+		return new JObject();
+	}
+
+	/// <summary>The sale: each card's master price into the wallet; a card in a team or locked is not sold.</summary>
+	JObject EXE_CARD_SALE(JObject answer, Dictionary<string, string> param, JObject user)
+	{
+		JObject state = Cards(user);
+		foreach (int id in Ids(param, "id"))
+		{
+			JsonNode card = Row(state["user_card_list"], "user_card_id", id);
+			if (card == null || (int)card["use_flg"] != 0 || (int)card["lock_flg"] != 0) continue;
+			state["money"] = (int)state["money"] + (int)CardMaster((int)card["card_id"])["price"];
+			state["user_card_list"].AsArray().Remove(card);
+		}
+		Cards(user);
+		Save();
+		return new JObject { ["money"] = (int)state["money"] };
+	}
+
+	JObject EXE_USER_EQUIPMENT_SALE(JObject answer, Dictionary<string, string> param, JObject user)
+	{
+		JObject state = Cards(user);
+		foreach (int id in Ids(param, "user_equipment_id"))
+		{
+			JsonNode equipment = Row(state["user_equipment_list"], "user_equipment_id", id);
+			if (equipment == null || (int)equipment["lock_flg"] != 0) continue;
+			state["money"] = (int)state["money"] + (int)EquipmentMaster((int)equipment["equipment_id"])["price"];
+			Unequip(state, (int)equipment["set_user_card_id"]);
+			state["user_equipment_list"].AsArray().Remove(equipment);
+		}
+		Cards(user);
+		Save();
+		return new JObject { ["money"] = (int)state["money"] };
+	}
+
+	/// <summary>The level a total exp reaches on the card's level table, at most the max level of its rarity and limit break
+	/// (as UserCardManager.calcLevelByExp and CardLevel.getCardMaxLevel on the client).</summary>
+	int LevelOf(JsonNode card, JsonNode master)
+	{
+		List<int> table = Payload("GET_CARD_LEVEL_UP_MASTER")["level_up_master"][master["level_up_type"].ToString()].AsObject().Select(l => (int)l.Value).ToList();
+		int level = table.Count(exp => exp <= (int)card["exp"]);
+		return Math.Min(Math.Max(level, 1), CardLevel.getCardMaxLevel((int)master["rarity"], (int)card["limit_break_cnt"]));
+	}
+
+	/// <summary>Power up ("base", "mtrl"): each material gives its master's comp_base_exp times its level, half as much again
+	/// for the base's element; the gold is the base's level times 100 a material (CardCompositionMaterial's rule).</summary>
+	JObject EXE_CARD_COMPOSITION(JObject answer, Dictionary<string, string> param, JObject user)
+	{
+		return Compose(param, user, false);
+	}
+
+	/// <summary>Limit break ("base", "mtrl"): as the power up, and each material of the base's card id raises the count by
+	/// one, up to Defs.CARD_LIMITBREAK_MAX_COUNT.</summary>
+	JObject EXE_CARD_LIMIT_BREAK(JObject answer, Dictionary<string, string> param, JObject user)
+	{
+		return Compose(param, user, true);
+	}
+
+	JObject Compose(Dictionary<string, string> param, JObject user, bool limitBreak)
+	{
+		JObject state = Cards(user);
+		JsonNode card = Row(state["user_card_list"], "user_card_id", int.Parse(param["base"]));
+		JsonNode master = CardMaster((int)card["card_id"]);
+		int baseLevel = (int)card["level"], baseLimitBreak = (int)card["limit_break_cnt"], exp = 0, gold = 0;
+		var materials = new JsonArray();
+		foreach (int id in Ids(param, "mtrl"))
+		{
+			JsonNode material = Row(state["user_card_list"], "user_card_id", id);
+			JsonNode materialMaster = CardMaster((int)material["card_id"]);
+			materials.Add((int)material["card_id"]);
+			if (limitBreak && (int)material["card_id"] == (int)card["card_id"])
+				card["limit_break_cnt"] = Math.Min((int)card["limit_break_cnt"] + 1, Defs.CARD_LIMITBREAK_MAX_COUNT);
+			exp += (int)Math.Round((int)materialMaster["comp_base_exp"] * (int)material["level"] * ((int)materialMaster["element"] == (int)master["element"] ? 1.5 : 1.0));
+			gold += baseLevel * 100;
+			state["user_card_list"].AsArray().Remove(material);
+		}
+		card["exp"] = (int)card["exp"] + exp;
+		card["level"] = LevelOf(card, master);
+		state["money"] = (int)state["money"] - gold;
+		Cards(user);
+		Save();
+		return new JObject
+		{
+			["user_card_detail"] = card.DeepClone(),
+			["card_master"] = new JsonArray(master.DeepClone()),
+			["mtrl_card_id_list"] = materials,
+			["comp_result"] = 1,
+			["get_exp"] = exp,
+			["base_card_level"] = baseLevel,
+			["after_card_level"] = (int)card["level"],
+			["base_skill_level"] = (int)card["card_skill_level"],
+			["after_skill_level"] = (int)card["card_skill_level"],
+			["base_limit_break_cnt"] = baseLimitBreak,
+			["after_limit_break_cnt"] = (int)card["limit_break_cnt"],
+			["money"] = (int)state["money"],
+		};
+	}
+
+	/// <summary>Evolution ("exe_card_evolution_base_id", "exe_card_evolution_evol_id"): the card becomes the evolution master's
+	/// card at level 1 and its materials are used.</summary>
+	JObject EXE_CARD_EVOLUTION(JObject answer, Dictionary<string, string> param, JObject user)
+	{
+		JObject state = Cards(user);
+		JsonNode card = Row(state["user_card_list"], "user_card_id", int.Parse(param[Api.AddParamKey.EXE_CARD_EVOLUTION_BASE_ID]));
+		JsonNode evolution = Payload("GET_CARD_EVOLUTION_LIST")["evo_card_master"].AsObject()
+			.Select(e => e.Value).First(e => (int)e["evo_id"] == int.Parse(param[Api.AddParamKey.EXE_CARD_EVOLUTION_EVOL_ID]));
+		JsonNode before = card.DeepClone();
+		card["card_id"] = (int)evolution["evo_card_id"];
+		card["level"] = 1;
+		card["exp"] = 0;
+		card["limit_break_cnt"] = 0;
+		card["friendship_pt"] = 0;
+		Cards(user);
+		Save();
+		return new JObject
+		{
+			["user_card_list"] = new JObject { ["base_card"] = before, ["evo_card"] = card.DeepClone(), ["friendship_pt"] = 0 },
+			["card_master"] = new JsonArray(CardMaster((int)before["card_id"]).DeepClone(), CardMaster((int)card["card_id"]).DeepClone()),
+			["mtrl_item_id_list"] = new JsonArray(evolution["material_list"].AsArray().Select(m => (JsonNode)new JObject { ["item_id"] = (int)m["item_id"] }).ToArray()),
+		};
+	}
+
+	void Unequip(JObject state, int userCardId)
+	{
+		JsonNode card = Row(state["user_card_list"], "user_card_id", userCardId);
+		if (card != null) card["set_user_equipment_id"] = 0;
+	}
+
+	/// <summary>Equipping: the gear goes on the card ("get_user_card_detail_id"; 0 takes it off), off the card it was on.</summary>
+	JObject EXE_USER_EQUIPMENT_SETTING(JObject answer, Dictionary<string, string> param, JObject user)
+	{
+		JObject state = Cards(user);
+		int cardId = int.Parse(param[Api.AddParamKey.GET_USER_CARD_DETAIL_ID]);
+		JsonNode equipment = Row(state["user_equipment_list"], "user_equipment_id", int.Parse(param[Api.AddParamKey.EXE_USER_EQUIPMENT_ID]));
+		Unequip(state, (int)equipment["set_user_card_id"]);
+		JsonNode card = Row(state["user_card_list"], "user_card_id", cardId);
+		if (card != null)
+		{
+			JsonNode worn = Row(state["user_equipment_list"], "user_equipment_id", (int)card["set_user_equipment_id"]);
+			if (worn != null) { worn["set_user_card_id"] = 0; worn["set_user_card_name_level"] = ""; }
+			card["set_user_equipment_id"] = (int)equipment["user_equipment_id"];
+		}
+		equipment["set_user_card_id"] = cardId;
+		equipment["set_user_card_name_level"] = card == null ? "" : (string)CardMaster((int)card["card_id"])["name"] + " Lv." + (int)card["level"];
+		Save();
+		return new JObject();
+	}
+
+	JObject GET_USER_EQUIPMENT_DETAIL(JObject answer, Dictionary<string, string> param, JObject user)
+	{
+		JsonNode equipment = Row(Cards(user)["user_equipment_list"], "user_equipment_id", int.Parse(param["user_equipment_id"]));
+		return new JObject
+		{
+			["user_equipment_detail"] = new JsonArray(equipment.DeepClone()),
+			["equipment_master"] = new JsonArray(EquipmentMaster((int)equipment["equipment_id"]).DeepClone()),
+		};
+	}
+
+	JObject GET_BOOK_EQUIPMENT_DETAIL(JObject answer, Dictionary<string, string> param, JObject user)
+	{
+		int id = int.Parse(param["equipment_id"]);
+		return new JObject
+		{
+			["user_equipment_detail"] = new JsonArray(new JObject { ["equipment_id"] = id, ["level"] = 1 }),
+			["equipment_master"] = new JsonArray(EquipmentMaster(id).DeepClone()),
+		};
+	}
+
+	/// <summary>The album's card: its master with the lines it speaks (serif1-3) and its character.</summary>
+	JObject GET_CARD_BOOK_DETAIL(JObject answer, Dictionary<string, string> param, JObject user)
+	{
+		JsonNode master = CardMaster(int.Parse(param["card_id"])).DeepClone();
+		JsonNode serif = answer["serif"][master["card_id"].ToString()];
+		for (int i = 1; i <= 3; i++) master["serif" + i] = serif[i - 1].DeepClone();
+		return new JObject
+		{
+			["card_master"] = master,
+			["chara_master"] = Row(Payload("GET_THUMBNAIL_MASTER")["chara_master"], "character_id", (int)master["character_id"]).DeepClone(),
+		};
+	}
+}
