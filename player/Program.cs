@@ -3,22 +3,25 @@
 // its subfolder server/, where Title's delete cache does not reach; a file maintenance.txt there puts the server in
 // maintenance), fills the scene table, builds the GameStartup scene's persistent objects, pushes Title and runs
 // frames. As the phone's screen and finger it reads lines (standard input, or the file given as argument):
-//   show                 the scene, and the active objects that hold a text, a button or an input field, with their texts
+//   show                 the scene, and the active objects that hold a text, a button, an input field or a slider, with their texts
 //   tap NAME             invokes the onClick of the active button on the object NAME
 //   call CLASS.METHOD    invokes a public method of the active component CLASS (as an inspector-wired event)
-//   type NAME TEXT       fills the input field on NAME and ends the edit
+//   type NAME TEXT       fills the input field on NAME and ends the edit (or moves the slider on NAME to the value TEXT)
+//   drag NAME DX         draws a finger across the object NAME by DX pixels (negative: to the left): begin drag, drag
 //   wait N               runs N frames
 //   quit
 // NAME is an object's name or the end of its path ("Popup/OkButton"); "NAME#2" takes the second match.
 // Between commands it runs frames until the game is idle.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Threading;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static class Program
@@ -113,6 +116,8 @@ public static class Program
 		{ "CardDefenseDeckView._thumbnailList", 5 }, { "CardDefenseDeckView._leaderImage", 5 }, // five cards a team, new Image[5]
 		{ "CardCompositionAnim._thumbnailList", 10 }, // the material limit of the composition
 		// account and social
+		{ "NormalLoginBonusPanel._loginItemList", 7 }, // a seven-stamp card, days 1..7: NormalLoginBonusInfo.cs:72, NormalLoginBonusPanel.cs:34
+		{ "EventLoginBonusItemManager._weekItemParentList", 2 }, // two rows of seven: EventLoginBonusItemManager.cs:48,89
 
 		// gacha, shop, items, stories
 
@@ -252,7 +257,8 @@ public static class Program
 				output.WriteLine("scene " + SceneManager.Instance._currentScene);
 				foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
 				{
-					string texts = string.Join(" | ", go.GetComponents<Text>().Where(t => t.enabled).Select(t => t.text).Concat(go.GetComponents<InputField>().Select(f => "[" + f.text + "]")).Where(s => !string.IsNullOrEmpty(s)));
+					string texts = string.Join(" | ", go.GetComponents<Text>().Where(t => t.enabled).Select(t => t.text).Concat(go.GetComponents<InputField>().Select(f => "[" + f.text + "]"))
+						.Concat(go.GetComponents<Slider>().Select(s => "<" + s.value.ToString(CultureInfo.InvariantCulture) + ">")).Where(s => !string.IsNullOrEmpty(s)));
 					bool button = go.GetComponents<Button>().Length > 0;
 					if (texts.Length > 0 || button)
 						output.WriteLine(PathOf(go) + (button ? " (button)" : "") + (texts.Length > 0 ? ": " + texts : ""));
@@ -262,12 +268,14 @@ public static class Program
 				Find(words[1], go => go.GetComponents<Button>().Length > 0, output)?.GetComponent<Button>().onClick.Invoke();
 				break;
 			case "type":
-				InputField field = Find(words[1], go => go.GetComponents<InputField>().Length > 0, output)?.GetComponent<InputField>();
+				GameObject typed = Find(words[1], go => go.GetComponents<InputField>().Length > 0 || go.GetComponents<Slider>().Length > 0, output);
+				InputField field = typed?.GetComponents<InputField>().FirstOrDefault();
 				if (field != null)
 				{
 					field.text = words.Length > 2 ? words[2] : "";
 					field.onEndEdit.Invoke(field.text);
 				}
+				else if (typed != null) typed.GetComponent<Slider>().value = float.Parse(words[2], CultureInfo.InvariantCulture);
 				break;
 			case "call":
 				string[] names = words[1].Split('.');
@@ -276,11 +284,22 @@ public static class Program
 				if (method == null) output.WriteLine("no active " + words[1]);
 				else method.Invoke(target, null);
 				break;
+			case "drag":
+				GameObject dragged = Find(words[1], go => go.GetComponents<IDragHandler>().Length > 0, output);
+				if (dragged != null)
+				{
+					var pointer = new PointerEventData(null);
+					foreach (IBeginDragHandler handler in dragged.GetComponents<IBeginDragHandler>()) handler.OnBeginDrag(pointer);
+					pointer.position = new Vector2(float.Parse(words[2]), 0f);
+					pointer.dragging = true;
+					foreach (IDragHandler handler in dragged.GetComponents<IDragHandler>()) handler.OnDrag(pointer);
+				}
+				break;
 			case "wait":
 				EngineLoop.Run(int.Parse(words[1]));
 				break;
 			default:
-				output.WriteLine("commands: show, tap NAME, call CLASS.METHOD, type NAME TEXT, wait N, quit");
+				output.WriteLine("commands: show, tap NAME, call CLASS.METHOD, type NAME TEXT, drag NAME DX, wait N, quit");
 				break;
 		}
 	}

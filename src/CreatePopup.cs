@@ -71,6 +71,14 @@ public class CreatePopup : MonoBehaviour
 	}
 
 	/// <summary>
+	/// Clears the body (the single-list opener shows only its own list).
+	/// </summary>
+	public void deleteViewNodeList()
+	{
+		_objCreateList.deleteCreateList();
+	}
+
+	/// <summary>
 	/// Sets the title and rebuilds the buttons for the mode; the mode must have been set before.
 	/// </summary>
 	public IEnumerator createButtonModel(string modeName)

@@ -80,8 +80,8 @@ public class Home : MonoBehaviourBase
 
     /// <summary>
     /// Runs the home-boot requests one after another: login, first-login campaign, banner list and
-    /// event list. Each waits for the previous to finish. Their results are stored in locals but
-    /// not read later in this method.
+    /// event list. Each waits for the previous to finish. The banner and event lists become the
+    /// two banner rows; each home character's image and background come from its asset bundles.
     /// </summary>
     public override IEnumerator openScene()
     {
@@ -121,6 +121,12 @@ public class Home : MonoBehaviourBase
         // 画像リストを初期化
         yield return StartCoroutine(initializeImageList());
 
+        // バナーとイベントバナー
+        yield return StartCoroutine(createBannerModel(resultBannerList._data.GetListJsonDicForKey(DefsJsonKey.GetBannerList.BANNER_LIST), _bannerObjectList.Add, () => _objBanner.SetActive(false)));
+        _objBanner.GetComponent<BannerManager>().setBannerList(_bannerObjectList, _bannerSpriteList);
+        yield return StartCoroutine(createBannerModel(resultEventList._data.GetListJsonDicForKey(DefsJsonKey.GetBannerList.BANNER_EVENT_LIST), _eventBannerObjectList.Add, () => _objEventBanner.SetActive(false)));
+        _objEventBanner.GetComponent<BannerManager>().setBannerList(_eventBannerObjectList, _bannerSpriteList);
+
         // The list is cleared before refilling so that reopening the scene does not append the
         // characters a second time.
         _homeBootInfoCharaModels.Clear();
@@ -134,6 +140,9 @@ public class Home : MonoBehaviourBase
         foreach (HomeBootInfoCharaModel homeBootInfoCharaModel in homeBootInfoModel._homeCharaList)
         {
             _homeBootInfoCharaModels.Add(homeBootInfoCharaModel);
+            // キャラと背景の画像(キーは1から)
+            yield return StartCoroutine(AssetBundleManager.loadAssetBundle(homeBootInfoCharaModel._cardAssetUrl, (AssetBundle bundle) => setCharaSpriteList(getHomeAssetBundleSpirte(bundle), charaCount + 1)));
+            yield return StartCoroutine(AssetBundleManager.loadAssetBundle(homeBootInfoCharaModel._cardBgAssetUrl, (AssetBundle bundle) => setBgSpriteList(getHomeAssetBundleSpirte(bundle), charaCount + 1)));
 
             if (homeBootInfoModel._selectedCharaId == homeBootInfoCharaModel._cardId)
             {
@@ -151,6 +160,7 @@ public class Home : MonoBehaviourBase
         // The drag control takes its character count from the loaded sprites, so it must be set
         // after the image lists are filled.
         _controlDrag.setCharaCount(_charaSpriteList.Count);
+        _controlDrag.setDelegate(changeCharacterLeftAndSerif, changeCharacterRightAndSerif, changeCardSerifClick);
 
         // 共通ポップアップを作成
         initializePopup();

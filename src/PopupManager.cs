@@ -320,7 +320,8 @@ public class PopupManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// General opener. isDefaultPosition is passed on to setViewNodeList.
+    /// General opener: the list replaces what the popup showed. isDefaultPosition is passed on to
+    /// setViewNodeList.
     /// </summary>
     public IEnumerator openAnimetion(string modeName, NodeInfoList info, bool isDefaultPosition = false)
     {
@@ -329,6 +330,7 @@ public class PopupManager : MonoBehaviour {
         }
 
         setTouchProtection (true);
+        _objPopup.deleteViewNodeList();
         _objPopup.setViewNodeList(info, isDefaultPosition);
         yield return StartCoroutine(create(modeName));
         

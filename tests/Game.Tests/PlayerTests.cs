@@ -32,7 +32,8 @@ public abstract class PlayerTests : IDisposable
 		return UnityEngine.Object.FindObjectsOfType<Text>().Any(t => t.text == text);
 	}
 
-	// A phone that kept the server data's user (1000001, tutorial cleared), as a data takeover leaves it, taps Title.
+	// A phone that kept the server data's user (1000001, tutorial cleared), as a data takeover leaves it, taps Title
+	// (and skips the login bonus that the day's first login shows).
 	protected static void BootToHomeAsTheServerUser()
 	{
 		PlayerPrefs.SetString(Defs.PLAYER_PREFS_DIRECTLY_USE_KEY.AUTH_CODE.ToString(), CryptAES.getEncryptString("1000001"));
@@ -41,5 +42,10 @@ public abstract class PlayerTests : IDisposable
 		TutorialManager.Instance.executionTutorialEnd();
 		Program.Command("call Title.changeScene", Console.Out);
 		Program.Settle();
+		if (SceneManager.Instance._currentScene == SceneManager.Scenes.LoginBonusAnim)
+		{
+			Program.Command("tap _skipButton", Console.Out);
+			Program.Settle();
+		}
 	}
 }
