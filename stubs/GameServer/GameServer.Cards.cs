@@ -66,13 +66,6 @@ public partial class GameServer
 		return Row(Payload("GET_ALL_EQUIPMENT")["equipment_master"], "equipment_id", equipmentId);
 	}
 
-	JObject GET_USER_INFO(JObject answer, Dictionary<string, string> param, JObject user)
-	{
-		Cards(user);
-		answer["user_info"] = user["user_info"].DeepClone();
-		return answer;
-	}
-
 	/// <summary>The card box asks for "all" (roster and storage); the other screens get the roster.</summary>
 	JObject GET_USER_CARD_LIST(JObject answer, Dictionary<string, string> param, JObject user)
 	{

@@ -142,12 +142,17 @@ public partial class GameServer
 		return answer;
 	}
 
-	/// <summary>The user search by screen_id: that user's user_info, or null for none; without it, the caller's.</summary>
+	/// <summary>The user search by screen_id: that user's user_info, or null for none; without it, the caller's with its cards' counts and wallet.</summary>
 	JObject GET_USER_INFO(JObject answer, Dictionary<string, string> param, JObject user)
 	{
 		string screenId;
 		if (param.TryGetValue(DefsJsonKey.UserInfo.SCREEN_ID, out screenId))
 			answer[DefsJsonKey.UserInfo.USER_INFO_KEY] = FindUser(u => (string)u["user_info"]?[DefsJsonKey.UserInfo.SCREEN_ID] == screenId) is JObject found ? Info(found).DeepClone() : null;
+		else
+		{
+			Cards(user);
+			answer[DefsJsonKey.UserInfo.USER_INFO_KEY] = user["user_info"].DeepClone();
+		}
 		return answer;
 	}
 
