@@ -118,6 +118,9 @@ public static class Program
 		// account and social
 		{ "NormalLoginBonusPanel._loginItemList", 7 }, // a seven-stamp card, days 1..7: NormalLoginBonusInfo.cs:72, NormalLoginBonusPanel.cs:34
 		{ "EventLoginBonusItemManager._weekItemParentList", 2 }, // two rows of seven: EventLoginBonusItemManager.cs:48,89
+		{ "MissionScrollItemView.rewardItemRoot", 4 }, { "MissionDetailView.rewardItemRoot", 4 }, // MissionModel.MissionRewardMax: MissionModel.cs:14
+		{ "HelpMultiButtonScrollItemView.parentList", 2 }, // rows of 2: HelpListModel.cs:27
+		{ "UserRankBadgeData.spriteList", 16 }, // the friend rows' rank badges, ranks 1..16: maxRank in UserBattleRankResultModel.cs:33
 
 		// gacha, shop, items, stories
 
