@@ -335,7 +335,8 @@ namespace Torrenia.Fc.Equipment
                 { DefsJsonKey.EquippedCardStatus.AFTER_SPEED, beforeSpeed + addSpeed },{ DefsJsonKey.EquippedCardStatus.ADD_SPEED, addSpeed },
                 { DefsJsonKey.EquippedCardStatus.PRE_TECHNIQUE, preTechnique },{ DefsJsonKey.EquippedCardStatus.ADD_TECHNIQUE, addTechnique },
                 { DefsJsonKey.EquippedCardStatus.PRE_EVADE, preEvade },{ DefsJsonKey.EquippedCardStatus.ADD_EVADE, addEvade },
-                { DefsJsonKey.EquippedCardStatus.ADD_COST, addCost }
+                { DefsJsonKey.EquippedCardStatus.ADD_COST, addCost },
+                { DefsJsonKey.EquippedCardStatus.AFTER_COST, _baseCardInfo._Card._CardMaster.Cost + addCost }
             };
             model.DeSerialize(args);
             return _equippedCardModel;
