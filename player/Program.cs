@@ -7,6 +7,7 @@
 //   call CLASS.METHOD    invokes a public method of the active component CLASS (as an inspector-wired event)
 //   type NAME TEXT       fills the input field on NAME and ends the edit
 //   wait N               runs N frames
+//   hold NAME N          a finger held on the active object NAME for N frames: pointer down, N frames, pointer up
 //   quit
 // NAME is an object's name or the end of its path ("Popup/OkButton"); "NAME#2" takes the second match.
 // Between commands it runs frames until the game is idle.
@@ -39,6 +40,8 @@ public static class Program
 		// user battle, matching teams
 
 		// events, Flappy Circus
+		{ "AccumulatedPointsEventTop", new[] { typeof(EventAssetBundleManager) } }, // AccumulatedPointsEventTop.cs:87 takes it from its own object
+		{ "FlightTraining", new[] { typeof(Torrenia.Fc.EffectRoot) } }, // the effects' roots (FlightTrainingView.cs:267), found as a singleton
 
 		// circles
 	};
@@ -88,6 +91,10 @@ public static class Program
 		// user battle, matching teams
 
 		// events, Flappy Circus
+		{ "CreatMatchingDailyPlayerNode", "CreatMatchingRaivalNode" }, { "CreatMatchingDailyOtherNode", "CreatMatchingRaivalNode" }, // their rows are CreatMatchingRaivalModels
+		// the event top's popups: PopupManager takes their CreatePopup, then the subclass that the prefab held (PopupManager.cs:147-181)
+		{ "ViewEventRankingView", "CreatePopupRanking" }, { "ViewMatchingEventRankingView", "CreatPopupMatchingRanking" }, { "ViewCircleEventRankingView", "CreatCircleEventRankPopup" },
+		{ "ViewMatchingEventRaivalView", "CreatPopupMatchingRaival" }, { "ViewEventRewardView", "CreatePopupReward" },
 
 		// circles
 	};
@@ -120,6 +127,11 @@ public static class Program
 		// user battle, matching teams
 
 		// events, Flappy Circus
+		{ "AccumulatedPointsEventButtonManager._buttonList", 8 }, // a button for each ButtonAction (AccumulatedPointsEventButtonManager.cs:13)
+		{ "SoundManager._BGM", 12 }, { "SoundManager._BGMLoop", 12 }, // a clip for each DefsSound.BGM, indexed by it (SoundManager.cs:543); the flight plays its stage's own clip
+		{ "GameEditParams.scoreParams", 11 }, // an entry for each ScoreObject.Type (ScoreObjectManager.cs looks its type up)
+		{ "ResultView.contentRoot", 4 }, // the four result rows (ResultView.cs: distance, bonus, score, high score)
+		{ "ResultContentItemView.titleColors", 2 }, { "ResultContentItemView.spriteNames", 2 }, // one per ResultItemInfoType (ResultContentItemView.cs:43)
 
 		// circles
 	};
@@ -137,6 +149,8 @@ public static class Program
 		// user battle, matching teams
 
 		// events, Flappy Circus
+		{ "AccumulatedPointsEventButtonManager._buttonList", "_action" }, // each button's ButtonAction, in the enum's order
+		{ "GameEditParams.scoreParams", "type" }, // each entry's ScoreObject.Type, in the enum's order
 
 		// circles
 	};
@@ -155,6 +169,40 @@ public static class Program
 		// user battle, matching teams
 
 		// events, Flappy Circus
+
+		// circles
+	};
+
+	/// <summary>Fields that the scene pointed at an object another component above holds: "Class.field" → "Other.field".</summary>
+	static readonly Dictionary<string, string> Shared = new Dictionary<string, string>
+	{
+		// account and social
+
+		// gacha, shop, items, stories
+
+		// quests, bosses, raids
+
+		// user battle, matching teams
+
+		// events, Flappy Circus
+		{ "ObstacleObjectManager.fieldObjectPool", "FlightTrainingField.fieldObjectPool" }, { "ScoreObjectManager.fieldObjectPool", "FlightTrainingField.fieldObjectPool" }, // one pool: FlightTrainingField.cs:58 sets it up for both
+
+		// circles
+	};
+
+	/// <summary>Fields whose object the scene held inactive: a popup that its Open shows (its Awake, and what that starts, waits for it).</summary>
+	static readonly string[] Inactive =
+	{
+		// account and social
+
+		// gacha, shop, items, stories
+
+		// quests, bosses, raids
+
+		// user battle, matching teams
+
+		// events, Flappy Circus
+		"FlappyEventTopView.rankingPopUpView", "FlappyEventTopView.rewardPopUpView", // the dropdown's first value shows the list fetched before the open
 
 		// circles
 	};
@@ -203,7 +251,7 @@ public static class Program
 			if (root != null) EngineLoop.SceneTable[scene] = root;
 		}
 		// a node prefab holds the class named after it, with or without "Create" (or "Creat") before the name, or the one PrefabClasses names
-		foreach (Type t in typeof(NodeObject).Assembly.GetTypes().Where(t => typeof(NodeObject).IsAssignableFrom(t) && !t.IsAbstract))
+		foreach (Type t in typeof(NodeObject).Assembly.GetTypes().Where(t => (typeof(NodeObject).IsAssignableFrom(t) || PrefabClasses.ContainsValue(t.Name)) && !t.IsAbstract))
 		{
 			string name = Regex.Replace(t.Name, "^Creat(e)?", "");
 			foreach (string prefab in new[] { name, "Create" + name, "Creat" + name }.Concat(PrefabClasses.Where(p => p.Value == t.Name).Select(p => p.Key)))
@@ -212,6 +260,8 @@ public static class Program
 		foreach (var slot in Slots) EngineLoop.SlotTable[slot.Key] = slot.Value;
 		foreach (var index in SlotIndex) EngineLoop.SlotIndexTable[index.Key] = index.Value;
 		EngineLoop.GroupTable.UnionWith(Groups);
+		EngineLoop.InactiveTable.UnionWith(Inactive);
+		foreach (var shared in Shared) EngineLoop.SharedTable[shared.Key] = shared.Value;
 		UnityEngine.SceneManagement.SceneManager.sceneLoaded -= AddSceneExtras;
 		UnityEngine.SceneManagement.SceneManager.sceneLoaded += AddSceneExtras;
 
@@ -278,8 +328,18 @@ public static class Program
 			case "wait":
 				EngineLoop.Run(int.Parse(words[1]));
 				break;
+			case "hold":
+				GameObject held = Find(words[1], go => go.GetComponents<UnityEngine.EventSystems.IPointerDownHandler>().Length > 0, output);
+				if (held != null)
+				{
+					var finger = new UnityEngine.EventSystems.PointerEventData(null);
+					foreach (var handler in held.GetComponents<UnityEngine.EventSystems.IPointerDownHandler>()) handler.OnPointerDown(finger);
+					EngineLoop.Run(int.Parse(words[2]));
+					foreach (var handler in held.GetComponents<UnityEngine.EventSystems.IPointerUpHandler>()) handler.OnPointerUp(finger);
+				}
+				break;
 			default:
-				output.WriteLine("commands: show, tap NAME, call CLASS.METHOD, type NAME TEXT, wait N, quit");
+				output.WriteLine("commands: show, tap NAME, call CLASS.METHOD, type NAME TEXT, wait N, hold NAME N, quit");
 				break;
 		}
 	}

@@ -7,7 +7,9 @@ using UnityEngine.UI;
 /// <summary>
 /// The popup view that PopupManager makes from a prefab. It keeps the button models of every mode
 /// set on it; openAnimetion on PopupManager fills the body from a NodeInfoList, builds the
-/// buttons of the named mode, then shows the popup. It starts hidden.
+/// buttons of the named mode, then shows the popup. A closed popup's content stands hidden from its
+/// first frame on, while the popup itself stays active: its subclasses start their list coroutines
+/// before the open.
 /// </summary>
 [RequireComponent(typeof(Animator))]
 public class CreatePopup : MonoBehaviour
@@ -36,10 +38,19 @@ public class CreatePopup : MonoBehaviour
 
 	private Animator _animator;
 
+	private bool _isOpen;
+
 	public virtual void Awake()
 	{
 		_animator = GetComponent<Animator>();
-		gameObject.SetActive(false);
+	}
+
+	private void Start()
+	{
+		if (!_isOpen)
+		{
+			setContentActive(false);
+		}
 	}
 
 	/// <summary>
@@ -59,10 +70,12 @@ public class CreatePopup : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Adds the nodes to the body; isDefaultPosition scrolls the body back to the top.
+	/// Shows the nodes in the body in place of the ones shown before (the ranking popups check the
+	/// body's node count for the list just set); isDefaultPosition scrolls the body back to the top.
 	/// </summary>
 	public void setViewNodeList(NodeInfoList info, bool isDefaultPosition)
 	{
+		_objCreateList.deleteCreateList();
 		_objCreateList.create(info);
 		if (isDefaultPosition)
 		{
@@ -90,7 +103,8 @@ public class CreatePopup : MonoBehaviour
 
 	public void openAnimetion()
 	{
-		gameObject.SetActive(true);
+		_isOpen = true;
+		setContentActive(true);
 		_animator.CrossFade("OpenAnimation", 0f);
 	}
 
@@ -111,7 +125,16 @@ public class CreatePopup : MonoBehaviour
 		yield return new WaitForSeconds(length);
 		_objCreateList.deleteCreateList();
 		deleteButtons();
-		gameObject.SetActive(false);
+		_isOpen = false;
+		setContentActive(false);
+	}
+
+	private void setContentActive(bool isActive)
+	{
+		foreach (Transform child in transform)
+		{
+			child.gameObject.SetActive(isActive);
+		}
 	}
 
 	/// <summary>

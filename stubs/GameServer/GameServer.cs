@@ -2,7 +2,7 @@
 // An API request is answered with the payload kept for its Api.Url name in data/<NAME>.json, inside the envelope
 // ApiResult reads, encrypted with the game's CryptAES; a name without a payload answers api_status FATAL.
 // "{server}" in a payload becomes this server's address; a "$user" value becomes the calling user's user_info.
-// Each folder data/bundles/<name>/ is served as the zip bundles/<name>.zip (the engine stand-in's AssetBundle);
+// Each folder data/bundles/<name>/ is served as the zip bundles/<name>.zip, or bundles/<name> (the engine stand-in's AssetBundle);
 // a file under data/resources/ (a scenario table) is served as it is at its path.
 // Users: those in data/users.json, plus those it creates (kept in the state file, so a later run knows them).
 // Where an answer depends on what the client sent or did before, a method named after the Api.Url name (in a
@@ -103,7 +103,8 @@ public partial class GameServer : IDisposable
 		if (raw.StartsWith("/bundles/"))
 		{
 			string name = raw.Substring("/bundles/".Length).Split('?')[0];
-			if (!_bundles.TryGetValue(name, out body)) { context.Response.StatusCode = 404; return; }
+			// a bundle's URL may end in its name alone, as the game's bundle cache keys it
+			if (!_bundles.TryGetValue(name, out body) && !_bundles.TryGetValue(name + ".zip", out body)) { context.Response.StatusCode = 404; return; }
 		}
 		else if (raw.StartsWith("/resources/"))
 		{

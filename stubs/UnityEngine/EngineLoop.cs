@@ -21,6 +21,10 @@ namespace UnityEngine
 		public static Dictionary<string, string> SlotIndexTable = new Dictionary<string, string>();
 		// "Class.field"s whose blank stood under a group of its own in the scene (code reaches its parent)
 		public static HashSet<string> GroupTable = new HashSet<string>();
+		// "Class.field" -> "Other.field": the scene pointed the field at the object that the nearest Other above holds in its field
+		public static Dictionary<string, string> SharedTable = new Dictionary<string, string>();
+		// "Class.field"s whose blank the scene held inactive (a popup its Open shows: its Awake waits for that)
+		public static HashSet<string> InactiveTable = new HashSet<string>();
 		// how deep unset serialized references get blank objects
 		const int WireDepth = 4;
 
@@ -221,7 +225,8 @@ namespace UnityEngine
 
 		internal static void Wire(object target, Transform place, int depth)
 		{
-			if (depth >= WireDepth) return;
+			// the engine's own UI classes get their few references at any depth (a ScrollRect always has its content)
+			if (depth >= WireDepth && target.GetType().Assembly != typeof(Object).Assembly) return;
 			// the engine's own classes: only their [SerializeField] references (ScrollRect's content, Dropdown's template...)
 			for (var t = target.GetType(); t != null && t != typeof(object); t = t.BaseType)
 				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -231,8 +236,9 @@ namespace UnityEngine
 					var value = f.GetValue(target);
 					// a listed array that the class presets with nulls gets its slots too
 					if (value != null && !(value is Array preset && SlotTable.ContainsKey(key) && preset.Cast<object>().All(x => x == null))) continue;
+					if (SharedTable.TryGetValue(key, out var other) && Held(place, other) is object same) { f.SetValue(target, same); continue; }
 					var blank = SlotTable.ContainsKey(key) ? Slots(f.FieldType, key, f.Name, place, depth)
-						: Blank(f.FieldType, f.Name, GroupTable.Contains(key) ? NewChild(place, f.Name + "Group").transform : place, depth);
+						: Blank(f.FieldType, f.Name, GroupTable.Contains(key) ? NewChild(place, f.Name + "Group").transform : place, depth, InactiveTable.Contains(key));
 					if (blank != null) f.SetValue(target, blank);
 				}
 		}
@@ -240,7 +246,18 @@ namespace UnityEngine
 		static string Key(object target, FieldInfo f)
 		{
 			string own = target.GetType().Name + "." + f.Name;
-			return SlotTable.ContainsKey(own) || GroupTable.Contains(own) ? own : f.DeclaringType.Name + "." + f.Name;
+			return SlotTable.ContainsKey(own) || GroupTable.Contains(own) || InactiveTable.Contains(own) || SharedTable.ContainsKey(own) ? own : f.DeclaringType.Name + "." + f.Name;
+		}
+
+		// what the nearest component of class "Other" above place holds in its field "field" ("Other.field")
+		static object Held(Transform place, string otherField)
+		{
+			string[] parts = otherField.Split('.');
+			for (var t = place; t != null; t = t.parent)
+				foreach (var c in t.gameObject.components)
+					if (c.GetType().Name == parts[0])
+						return c.GetType().GetField(parts[1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.GetValue(c);
+			return null;
 		}
 
 		// a listed list or array: as many new blanks as the scene file held, each slot's index set where the table says
@@ -253,7 +270,7 @@ namespace UnityEngine
 			{
 				object slot = typeof(Component).IsAssignableFrom(element) && element != typeof(Transform)
 					? AddComponent(NewPlaceholder(place, name + i), element, depth + 1)
-					: Blank(element, name + i, place, depth);
+					: Blank(element, name + i, element.IsClass && !typeof(Object).IsAssignableFrom(element) ? NewChild(place, name + i).transform : place, depth);
 				if (SlotIndexTable.TryGetValue(key, out var index) && slot != null)
 					slot.GetType().GetField(index, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(slot, i);
 				items.SetValue(slot, i);
@@ -271,7 +288,7 @@ namespace UnityEngine
 			return g;
 		}
 
-		static object Blank(Type ft, string name, Transform place, int depth)
+		static object Blank(Type ft, string name, Transform place, int depth, bool inactive = false)
 		{
 			if (ft == typeof(string)) return "";
 			if (ft.IsArray)
@@ -294,6 +311,7 @@ namespace UnityEngine
 						if (ft.IsInstanceOfType(c)) return c;
 				var g = NewChild(place, name);
 				g.placeholder = true;
+				if (inactive) g.SetActive(false);
 				return ft == typeof(Transform) ? g.transform : AddComponent(g, ft, depth + 1);
 			}
 			if (typeof(ScriptableObject).IsAssignableFrom(ft))

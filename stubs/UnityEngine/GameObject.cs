@@ -64,9 +64,10 @@ namespace UnityEngine
 				if (type.IsInstanceOfType(c)) return c;
 			if (placeholder && !destroyed && typeof(Component).IsAssignableFrom(type))
 			{
-				// a prefab holds a concrete class: for an abstract one, the class the prefab table gives for its name, else the only
-				// one there is, else the one named most like a component above it, of its namespace (an XxxScrollView's items are XxxScrollItemViews)
-				var held = !type.IsAbstract ? type : EngineLoop.PrefabTable.TryGetValue(name.Replace("(Clone)", ""), out var t) && type.IsAssignableFrom(t) ? t : ConcreteHeld(type);
+				// a prefab holds a concrete class: the class the prefab table gives for its name where it is one, else the asked
+				// class itself, and for an abstract one the only one there is, else the one named most like a component above it,
+				// of its namespace (an XxxScrollView's items are XxxScrollItemViews)
+				var held = EngineLoop.PrefabTable.TryGetValue(name.Replace("(Clone)", ""), out var t) && type.IsAssignableFrom(t) ? t : !type.IsAbstract ? type : ConcreteHeld(type);
 				if (held != null) return EngineLoop.AddComponent(this, held, 0);
 			}
 			return null;
