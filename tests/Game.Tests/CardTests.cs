@@ -1,0 +1,252 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using Torrenia.Fc.Master;
+using Torrenia.Fc.Test.Thumbnail;
+using UnityEngine.UI;
+using Xunit;
+
+// The card jobs behind the card menu and the album, as a player taps them from Home as the server data's user
+// (cards 1-5 in every team, 6-8 free; card 1 is ミナ Lv.10, card 4 サキ at full limit break), and the rules they rest on.
+public class CardTests : PlayerTests, IDisposable
+{
+	// the card screens keep their choices (card type, process type, the edited team) in the game's Cache for the next
+	// visit; a test leaves none for the next test's phone
+	void IDisposable.Dispose()
+	{
+		Cache.getInstance().clear();
+		Dispose();
+	}
+
+	static void Run(params string[] commands)
+	{
+		foreach (string command in commands)
+		{
+			Program.Command(command, Console.Out);
+			Program.Settle();
+		}
+	}
+
+	// the text that the newest active object whose path ends so shows (as show prints it)
+	static string Text(string name)
+	{
+		return UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.enabled && t.text != "" && PathOf(t.transform).EndsWith("/" + name)).Select(t => t.text).LastOrDefault() ?? "";
+	}
+
+	static string PathOf(UnityEngine.Transform t)
+	{
+		return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+	}
+
+	const string Row2 = "itemPrefab(Clone)/_parentList{0}/_prefab(Clone)/button#2";
+
+	[Fact]
+	public void CardBoxMovesAFreeCardToStorageAndBackButNotACardInATeam()
+	{
+		BootToHomeAsTheServerUser();
+		Run("call MainMenu.changeSceneCard", "tap 名簿/_button", "tap _changeModeButton",
+			"tap _parentList0/_prefab(Clone)/button", "tap _parentList5/_prefab(Clone)/button", // card 3 (in the teams), card 7
+			"call CardBox.openConfirmation", "tap _popUp/_okButton");
+		Assert.Equal("7/200", Text("_cardPossessionText"));
+
+		Run("tap _otherElementButton", "tap _changeModeButton", "tap _parentList0/_prefab(Clone)/button", "call CardBox.openConfirmation", "tap _popUp/_okButton");
+
+		Assert.Equal("0/100", Text("_cardPossessionText"));
+	}
+
+	[Fact]
+	public void AlbumOpensAnOwnedCardAndIgnoresTheUnownedOne()
+	{
+		BootToHomeAsTheServerUser();
+		Run("call MainMenu.changeSceneMenu", "tap LeftIconButton01(Clone)/_button/_target#3", "tap _parentList3/_prefab(Clone)/button");
+		Assert.False(Shows("サキ・覚醒"));
+
+		Run("tap _parentList0/_prefab(Clone)/button");
+
+		Assert.Equal("ミナ", Text("_detailWindow/_name"));
+	}
+
+	[Fact]
+	public void SaleOfTwoFreeCardsPaysTheirPricesAndRefusesACardInATeam()
+	{
+		BootToHomeAsTheServerUser();
+		Run("call MainMenu.changeSceneCard", "tap 引退/_button",
+			"tap itemPrefab(Clone)/_parentList3/_prefab(Clone)/button", "tap itemPrefab(Clone)/_parentList5/_prefab(Clone)/button", // cards 8 (300) and 7 (200)
+			"tap " + string.Format(Row2, 1)); // card 1, in the teams
+		Assert.Equal("2/50", Text("_objSelectUnitText"));
+		Assert.Equal("500", Text("_objGetGoldText"));
+
+		Run("call CardSale.openConfirmation", "tap _popUp/_okButton");
+
+		Assert.True(Shows("所持ゴールド : 25500"));
+	}
+
+	[Fact]
+	public void PowerUpWithTwoMaterialsComputesExpAndGoldAndRaisesTheLevel()
+	{
+		BootToHomeAsTheServerUser();
+		Run("call MainMenu.changeSceneCard", "tap 強化合成/_button", "tap " + string.Format(Row2, 1), // card 1
+			"tap _objButton#5", "tap _objButton#6"); // card 6 (サキ Lv.10, 50 exp a level) and card 7 (リオ Lv.5, 80)
+		Assert.Equal("900", Text("_compoBaseCardParamView/_textGetExp"));
+		Assert.Equal("2000", Text("_compoBaseCardParamView/_textUseGold")); // level 10 × 100 a material
+		Assert.Equal("0 / 30", Text("_compoBaseCardParamView/_textCardCompoLimit")); // SR's rising count
+
+		Run("call CardCompositionMaterial.openConfirmation", "tap _objFooterButtons/OK");
+
+		Assert.Equal(SceneManager.Scenes.CardCompositionResult, SceneManager.Instance._currentScene);
+		Assert.Equal("11", Text("_levelText"));
+	}
+
+	[Fact]
+	public void LimitBreakWithTheSameCardRaisesTheMaxLevel()
+	{
+		BootToHomeAsTheServerUser();
+		Run("call MainMenu.changeSceneCard", "tap 限界突破/_button", "tap " + string.Format(Row2, 0), // card 1
+			"tap _objNormalCardCreateNodeList/ThumbnailView(Clone)/ThumbnailCompositionMaterialNode(Clone)/_objButton", // card 8, the same card
+			"call CardCompositionMaterial.openConfirmation", "tap _objFooterButtons/OK");
+
+		Assert.Equal("10 / <color=#014BC7FF>70</color>", Text("_levelMaxLevel")); // SR: 60, 70 after one break
+	}
+
+	[Fact]
+	public void EvolutionShowsWhatAnIneligibleCardLacksAndEvolvesAnEligibleOne()
+	{
+		BootToHomeAsTheServerUser();
+		Run("call MainMenu.changeSceneCard", "tap 覚醒/_button", "tap itemPrefab(Clone)/_parentList1/_prefab(Clone)/button"); // card 1
+		Assert.Equal("(必要な限界突破数に達していません)", Text("_objNotReachLevel"));
+		Assert.Equal("<color=#f63699>5</color><color=#666666>/10</color>", Text("_text"));
+
+		Run("tap _objBackButton/_objBackButton", "tap 覚醒/_button", "tap itemPrefab(Clone)/_parentList0/_prefab(Clone)/button", // card 4
+			"call CardEvolution.onClickConfirmation", "tap _objFooterButtons/OK");
+
+		Assert.Equal(SceneManager.Scenes.CardEvolutionResult, SceneManager.Instance._currentScene);
+		Assert.Equal("サキ・覚醒", Text("_nameText"));
+	}
+
+	[Fact]
+	public void EquippingGearConfirmsItsBonusAndCostAndSavesTheSetting()
+	{
+		BootToHomeAsTheServerUser();
+		Run("call MainMenu.changeSceneCard", "call Card.equipmentButtonPush", "tap 装備/_button", "tap " + string.Format(Row2, 1), // card 1
+			"tap itemPrefab(Clone)/_parentList0/_prefab(Clone)/button"); // 木の剣
+		Assert.Equal("<color=fuchsia> (+10)</color>", Text("_textAddAttack"));
+		Assert.Equal("8", Text("_textCost"));
+
+		Run("call Equipment.onClickEquippedButton", "tap _popup/_okButton", "tap " + string.Format(Row2, 1), "tap itemPrefab(Clone)/_parentList0/_prefab(Clone)/button");
+
+		Assert.Equal("装備を外す", Text("_equippedButtonText"));
+	}
+
+	[Fact]
+	public void TeamFormationSwitchesTeamsSetsTheMainTeamAndSavesTheDefenseOrderOnLeaving()
+	{
+		BootToHomeAsTheServerUser();
+		Run("call MainMenu.changeSceneCard", "tap チーム編成/_button", "tap _tabButton1", "call DeckView.EndAnimation", "tap _mainteamDecideButtonEx");
+		Assert.Equal("チームB", Text("_teamNameText"));
+		Assert.Equal("メイン設定中", Text("_mainteamDecideText"));
+
+		// team B is cards 2, 4, 1, 3, 5: the first and the last swap their orders
+		Run("tap _objFooterButtons/閉じる", "tap _changeDefenseOrderButton", "tap _thumbnailList0/_thumbnailRoot/_thumbnailPrefab(Clone)/button",
+			"tap _thumbnailList4/_thumbnailRoot/_thumbnailPrefab(Clone)/button", "tap _decisionButton", "tap _objBackButton/_objBackButton",
+			"tap チーム編成/_button", "tap _changeDefenseOrderButton");
+
+		Assert.Equal("チームB", Text("_teamNameText"));
+		Assert.Equal(new[] { "Lv.1", "Lv.1", "Lv.10", "Lv.1", "Lv.5" }, Enumerable.Range(0, 5)
+			.Select(i => UnityEngine.GameObject.Find("CardDeckDefenseOrder/_deck/_thumbnailList" + i + "/_thumbnailRoot/_thumbnailPrefab(Clone)/otherExpansionController/levelText").GetComponent<Text>().text));
+	}
+
+	[Fact]
+	public void AutoEditPutsTheStrongestCardsInTheTeam()
+	{
+		BootToHomeAsTheServerUser();
+		Run("call MainMenu.changeSceneCard", "tap チーム編成/_button", "tap _autoEditButton", "tap _objFooterButtons/OK");
+
+		Assert.Equal("32 / 50", Text("_costNumText")); // cards 1, 6, 2, 7 and 8 instead of 28's 1-5
+	}
+
+	// ---- the rules ----
+
+	[Fact]
+	public void TeamTotalsAddTheGearsStatsButNotACost()
+	{
+		BootToHomeAsTheServerUser();
+		Run("call MainMenu.changeSceneCard", "call Card.equipmentButtonPush", "tap 装備/_button", "tap " + string.Format(Row2, 1),
+			"tap itemPrefab(Clone)/_parentList0/_prefab(Clone)/button", "call Equipment.onClickEquippedButton", "tap _popup/_okButton");
+
+		Run("tap _objBackButton/_objBackButton", "call Card.cardButtonPush", "tap チーム編成/_button");
+
+		Assert.Equal("615", Text("_attackNumText")); // 605 + the gear's 10
+		Assert.Equal("28 / 50", Text("_costNumText"));
+	}
+
+	[Theory]
+	[InlineData("_objButton#7", "150")] // ミナ Lv.1 on ミナ: 100 exp, half as much again for the same element
+	[InlineData("_objButton#6", "400")] // リオ Lv.5: 80 a level
+	[InlineData("_objButton#4", "0")] // リオ Lv.1 in the teams: not a material
+	public void PowerUpExpIsTheMaterialsBaseExpTimesItsLevelWithTheElementBonus(string material, string exp)
+	{
+		BootToHomeAsTheServerUser();
+		Run("call MainMenu.changeSceneCard", "tap 強化合成/_button", "tap " + string.Format(Row2, 1), "tap " + material);
+
+		Assert.Equal(exp, Text("_compoBaseCardParamView/_textGetExp"));
+		Assert.Equal(exp == "0" ? "0" : "1000", Text("_compoBaseCardParamView/_textUseGold"));
+	}
+
+	[Theory]
+	[InlineData(10, 0, 20)] // N
+	[InlineData(20, 3, 60)] // R at full limit break
+	[InlineData(30, 1, 70)] // SR after one break
+	[InlineData(50, 3, 120)] // UR at full limit break
+	[InlineData(3, 0, 1)] // not a rarity CardRarity names
+	public void MaxLevelComesFromRarityAndLimitBreaks(int rarity, int limitBreaks, int maxLevel)
+	{
+		Assert.Equal(maxLevel, CardLevel.getCardMaxLevel(rarity, limitBreaks));
+		Assert.Equal(maxLevel, Torrenia.Fc.Card.LevelInfo.getCardMaxLevel(rarity, limitBreaks));
+	}
+
+	[Fact]
+	public void EveryRarityHasAMaxLevelAtTheLimitBreakCountDefsAllowsAndARisingCount()
+	{
+		foreach (int rarity in Enum.GetValues(typeof(CardRarity)))
+		{
+			Assert.True(CardLevel.getCardMaxLevel(rarity, Defs.CARD_LIMITBREAK_MAX_COUNT) > 1);
+			Assert.True(Defs.cardRisingMaxCountEachRarity.ContainsKey(rarity));
+		}
+	}
+
+	[Theory]
+	[InlineData(new[] { 0 }, new[] { 0 }, new[] { 0 }, 10, true)] // any card
+	[InlineData(new[] { 101 }, new[] { 0 }, new[] { 0 }, 10, true)] // card 101 named
+	[InlineData(new[] { 102 }, new[] { 2 }, new[] { 2 }, 10, false)] // another card, character and element only
+	[InlineData(new[] { 102 }, new[] { 2 }, new[] { 1 }, 10, true)] // its element
+	[InlineData(new[] { 0 }, new[] { 0 }, new[] { 0 }, 40, false)] // rarity above the card's 30
+	public void GearIsAvailableToACardAsItsRarityAndRestrictionListsSay(int[] cardIds, int[] characterIds, int[] elements, int rarity, bool available)
+	{
+		BootToHomeAsTheServerUser();
+		EquipmentMasterData[] kept = { EquipmentMaster.GetMasterByEquipmentId(201), EquipmentMaster.GetMasterByEquipmentId(202) };
+		try
+		{
+			EquipmentMaster.SetMaster(new[] { new EquipmentMasterData(new EquipmentMasterData.Response
+			{
+				equipment_id = 201, name = "木の剣", element = 1, rarity = rarity, attack_trend = 1, defense_trend = 1, speed_trend = 1, technique_trend = 1, evade_trend = 1,
+				available_card_id = cardIds, available_character_id = characterIds, available_character_element = elements,
+			}) });
+			var card = new ThumbnailBaseInfo();
+			card.setUserCardInformation(new Dictionary<string, object> { { "user_card_id", 1L }, { "card_id", 101L }, { "level", 10L } });
+			var result = new ApiResult();
+			typeof(ApiResult).GetProperty("_data").SetValue(result, new Dictionary<string, object> { { "user_equipment_list", new List<object> {
+				new Dictionary<string, object> { { "user_equipment_id", 11L }, { "equipment_id", 201L }, { "level", 1L } } } } });
+			var model = new Torrenia.Fc.Equipment.EquipmentModel(card);
+
+			IEnumerator fetch = model.FetchThumbnailInfos(result, card);
+			while (fetch.MoveNext()) { }
+
+			Assert.Equal(!available, model.GetThumbnailListInfos()[0]._getInfoList[0]._Equipment._EquipmentVariableData._noAvailable);
+		}
+		finally
+		{
+			EquipmentMaster.SetMaster(kept.Where(m => m != null).ToArray());
+		}
+	}
+}
