@@ -37,6 +37,7 @@ public static class Program
 		// quests, bosses, raids
 
 		// user battle, matching teams
+		{ "UserBattleAnimBattle", new[] { typeof(UserBattleAnimMap) } }, { "UserBattleAnimTop1", new[] { typeof(UserBattleAnimMap) } },
 
 		// events, Flappy Circus
 
@@ -86,6 +87,7 @@ public static class Program
 		// quests, bosses, raids
 
 		// user battle, matching teams
+		{ "CheerHistoryNode", "CreateRivalHistoryNode" }, { "CheerRewardNode", "CreateRemunerationNode" },
 
 		// events, Flappy Circus
 
@@ -118,6 +120,28 @@ public static class Program
 		// quests, bosses, raids
 
 		// user battle, matching teams
+		{ "BattleHistoryScrollItemView.ranklist", 16 }, { "UserRankScrollItemView.rankList", 16 }, // a badge per rank, as above
+		// one reward a rank, as the top names it (rank_info's reward_name × reward_num: UserBattleView.cs:91)
+		{ "UserRankScrollItemView.itemNameObject", 1 }, { "UserRankScrollItemView.nameList", 1 }, { "UserRankScrollItemView.amountTextList", 1 },
+		{ "UserBattleSelectDeck._tabList", 5 }, // teams 0..LIST_NUM_MAX (4): UserBattleSelectDeck.cs:168-174
+		{ "BattleSelectDeck._objThumbnailList", 5 }, // five cards a team
+		{ "UserBattleAnimSelectCard._playerCardList", 5 }, { "UserBattleAnimSelectCard._enemyCardList", 5 }, // five cards a side, five rounds: UserBattleAnimModel.cs:80
+		{ "TeamResult._cardList", 5 }, // the team's five cards: TeamResultModel.cs:23
+		{ "UserBattleAnimResult._roundResultInfoList", 5 }, // a panel per round, rounds 1..5: UserBattleAnimResult.cs:171
+		{ "UserBattleAnimView._playerSpriteRenderer", 3 }, { "UserBattleAnimView._enemySpriteRenderer", 3 }, // FaceSpriteCount: UserBattleAnimView.cs:111
+		{ "UserBattleAnimView._scoreSprite", 10 }, // a sprite per digit 0..9: UserBattleAnimView.cs:425
+		{ "BehaviorSelectionManager._selectDogfightPointList", 3 }, { "BehaviorSelectionManager._selectBuoyTouchPointList", 3 }, // [0..2]: BehaviorSelectionManager.cs:214-234
+		{ "BehaviorSelectionButtonAnimation._valueList", 3 }, // three digits: BehaviorSelectionButtonAnimation.cs:105-119
+		{ "EntiretyGameBulletinBoardManager._playerPointList", 3 }, { "EntiretyGameBulletinBoardManager._enemyPointList", 3 }, // first to three wins: UserBattleAnimModel.cs:80
+		// five entries a matching team: the main team's cards, each card's assist team (AssistDeckView.cs:85), all six in the popup
+		{ "MatchingBattleDeckView._mainDeckIconList", 5 }, { "AssistDeckView._assistDeckIconList", 5 },
+		{ "AllDeckView._mainDeck", 5 }, { "AllDeckView._assistDeck_1", 5 }, { "AllDeckView._assistDeck_2", 5 }, { "AllDeckView._assistDeck_3", 5 },
+		{ "AllDeckView._assistDeck_4", 5 }, { "AllDeckView._assistDeck_5", 5 },
+		// loop bound 5: BattleAnimationView.cs:71
+		{ "BattleAnimationView.playerImages", 5 }, { "BattleAnimationView.unitSkillImages", 5 }, { "BattleAnimationView.unitSkillNames", 5 },
+		{ "BattleAnimationView.playersAnims", 5 }, { "BattleAnimationView.unitSkillAnims", 5 },
+		{ "UserRankBadgeData.spriteList", 16 }, // a badge per rank, 1..maxRank: UserBattleRankResultModel.cs:33
+		{ "UserBattleView.SdList", 5 }, // the team's five cards (deck_info)
 
 		// events, Flappy Circus
 
@@ -153,6 +177,39 @@ public static class Program
 		// quests, bosses, raids
 
 		// user battle, matching teams
+
+		// events, Flappy Circus
+
+		// circles
+	};
+
+	/// <summary>What the scenes' animation clips did through their events when they ended: a state played (or a bool set true,
+	/// for the transition it starts) → "Class.method" or "Class.method:argument", one per event. The receiver is the
+	/// component of that class on the animator's object or one above it, else the first active one.</summary>
+	static readonly Dictionary<string, string[]> ClipEvents = new Dictionary<string, string[]>
+	{
+		// account and social
+
+		// gacha, shop, items, stories
+
+		// quests, bosses, raids
+
+		// user battle, matching teams
+		// the round's points come from its clips' events (UserBattleAnimBattle.cs:125-128, 423-441): a buoy touch one
+		// (UserBattleAnimBattleFirstPhase.cs:242-252), a dogfight clip as many as its name says, as the skipped path adds them
+		{ "BuoyTouch", new[] { "AnimationEventController.customEvent:addPointBuoyTouch" } },
+		{ "DogFight_1Point_After_BuoyTouch", new[] { "AnimationEventController.customEvent:addPoint" } },
+		{ "DogFight_1Point_After_Shortcut", new[] { "AnimationEventController.customEvent:addPoint" } },
+		{ "DogFight_1Point_Left_To_Buoy", new[] { "AnimationEventController.customEvent:addPoint" } },
+		{ "DogFight_1Point_Right_To_Buoy", new[] { "AnimationEventController.customEvent:addPoint" } },
+		{ "DogFight_2Point_After_BuoyTouch", new[] { "AnimationEventController.customEvent:addPoint", "AnimationEventController.customEvent:addPoint" } },
+		{ "DogFight_2Point_After_Shortcut", new[] { "AnimationEventController.customEvent:addPoint", "AnimationEventController.customEvent:addPoint" } },
+		{ "DogFight_2Point_Left_To_Buoy", new[] { "AnimationEventController.customEvent:addPoint", "AnimationEventController.customEvent:addPoint" } },
+		{ "DogFight_2Point_Right_To_Buoy", new[] { "AnimationEventController.customEvent:addPoint", "AnimationEventController.customEvent:addPoint" } },
+		{ "Out", new[] { "BattleSelectDeck.EndAnimation" } }, // the team view's way out ends in the next view: BattleSelectDeck.cs:191-211
+		// the rank badge's clip changes the rank, then the cut-in follows: UserBattleRankResultAnimController.cs, UserBattleRankResultView.cs:166-185
+		{ "RankUpAnim", new[] { "UserBattleRankResultAnimController.ChangeSpriteEvent" } },
+		{ "RankDownAnim3", new[] { "UserBattleRankResultAnimController.ChangeSpriteEvent" } },
 
 		// events, Flappy Circus
 
@@ -212,6 +269,7 @@ public static class Program
 		foreach (var slot in Slots) EngineLoop.SlotTable[slot.Key] = slot.Value;
 		foreach (var index in SlotIndex) EngineLoop.SlotIndexTable[index.Key] = index.Value;
 		EngineLoop.GroupTable.UnionWith(Groups);
+		Animator.clipEnded = ClipEnded;
 		UnityEngine.SceneManagement.SceneManager.sceneLoaded -= AddSceneExtras;
 		UnityEngine.SceneManagement.SceneManager.sceneLoaded += AddSceneExtras;
 
@@ -225,7 +283,34 @@ public static class Program
 	{
 		Type[] extras;
 		if (SceneExtras.TryGetValue(scene.name, out extras))
-			foreach (Type t in extras) GameObject.Find(scene.name).AddComponent(t);
+			foreach (Type t in extras)
+			{
+				// a singleton stood on an object of its own: a second copy destroys its whole GameObject (SingletonMonoBehaviour.cs:31-34)
+				GameObject host = GameObject.Find(scene.name);
+				if (t.BaseType.IsGenericType && t.BaseType.GetGenericTypeDefinition() == typeof(SingletonMonoBehaviour<>))
+				{
+					var own = new GameObject(t.Name);
+					own.transform.SetParent(host.transform, false);
+					host = own;
+				}
+				host.AddComponent(t);
+			}
+	}
+
+	static void ClipEnded(Animator animator, string state)
+	{
+		string[] calls;
+		if (!ClipEvents.TryGetValue(state, out calls)) return;
+		foreach (string call in calls)
+		{
+			string[] parts = call.Split(':'), names = parts[0].Split('.');
+			Func<MonoBehaviour, bool> named = c => c.GetType().Name == names[0];
+			MonoBehaviour target = null;
+			for (Transform t = animator.transform; t != null && target == null; t = t.parent)
+				target = t.GetComponents<MonoBehaviour>().FirstOrDefault(named);
+			target = target ?? UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().FirstOrDefault(named);
+			target?.GetType().GetMethod(names[1]).Invoke(target, parts.Length > 1 ? new object[] { parts[1] } : null);
+		}
 	}
 
 	/// <summary>Runs frames until no scene is loading and no request is open (a few quiet frames in a row).</summary>

@@ -288,10 +288,14 @@ namespace UnityEngine
 			}
 			if (typeof(Component).IsAssignableFrom(ft))
 			{
-				// a game class the object or one above it holds is the one the scene file points at (a view's screen root)
+				// a game class the object or one above it holds is the one the scene file points at (a view's screen root),
+				// and so is the one a component above it already points at by a field of that class (a view the screen holds)
 				for (var t = ft.Assembly != typeof(Object).Assembly ? place : null; t != null; t = t.parent)
 					foreach (var c in t.gameObject.components)
+					{
 						if (ft.IsInstanceOfType(c)) return c;
+						if (t != place && Held(c, ft) is Component held) return held;
+					}
 				var g = NewChild(place, name);
 				g.placeholder = true;
 				return ft == typeof(Transform) ? g.transform : AddComponent(g, ft, depth + 1);
@@ -310,6 +314,14 @@ namespace UnityEngine
 				Wire(v, place, depth + 1);
 				return v;
 			}
+			return null;
+		}
+
+		static Component Held(Component c, Type ft)
+		{
+			for (var t = c.GetType(); t != null && t != typeof(object); t = t.BaseType)
+				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if (f.FieldType == ft && Serialized(f) && f.GetValue(c) is Component held && held) return held;
 			return null;
 		}
 

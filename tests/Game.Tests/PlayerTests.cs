@@ -16,6 +16,8 @@ public abstract class PlayerTests : IDisposable
 	protected PlayerTests()
 	{
 		EngineLoop.Reset();
+		// a new phone starts the game afresh: no master data cached by an earlier test
+		CacheMasterDataManager._CacheMasterDataList = null;
 		_server = Program.Start(_folder);
 		Program.Settle();
 	}

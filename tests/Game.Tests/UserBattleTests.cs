@@ -1,28 +1,171 @@
 using System;
-using System.IO;
+using System.Collections.Generic;
+using System.Linq;
+using JsonFx.Json;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
-// The user battle from its start scene (as the deck choice pushes it) to the result screens, against the server stand-in.
+// The user battle from Home's menu, against the server stand-in: the top and its popups, the choice of opponent,
+// supporter and team, the battle played round by round and by skip to the result and the rank result; and the rules
+// they rest on: the BP check, a round's score and the rank change.
 public class UserBattleTests : PlayerTests
 {
-	[Fact]
-	public void SkippedBattleReportsItsResultAndShowsTheResultScreen()
+	static void Run(params string[] commands)
 	{
-		BootToHomeAsTheServerUser();
-		SceneManager.Instance.pushScene(SceneManager.Scenes.UserBattleAnimStart);
-		Program.Settle();
-
-		foreach (string command in new[] { "call UserBattleStartCutInManager.onClickSkip", "tap OK" })
+		foreach (string command in commands)
 		{
 			Program.Command(command, Console.Out);
 			Program.Settle();
 		}
-		Assert.Equal(SceneManager.Scenes.UserBattleAnimResult, SceneManager.Instance._currentScene);
-		Assert.Equal(1, PlayerPrefs.GetInt(Defs.PLAYER_PREFS_KEY.USER_BATTLE_RESULT.ToString(), 0));
+	}
 
-		Program.Command("tap _button", Console.Out);
-		Program.Settle();
-		Assert.Equal(SceneManager.Scenes.UserBattleResult, SceneManager.Instance._currentScene);
+	static string[] Texts(string name)
+	{
+		return UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.name == name && t.enabled).Select(t => t.text).ToArray();
+	}
+
+	static string Text(string name)
+	{
+		return Texts(name).Single();
+	}
+
+	// From Home to the deck choice: the second opponent (サキ使い), the first supporter, team C.
+	static void ChooseOpponentSupporterAndTeam()
+	{
+		BootToHomeAsTheServerUser();
+		Run("call MainMenu.changeSceneUserBattle", "tap _objChangeSceneButton", "tap _button#2", "tap OK", "tap _button", "tap _tabList2");
+	}
+
+	// The battle's points so far (rounds won), as the battle scenes keep the model.
+	static int[] VictoryPoints()
+	{
+		var model = (Dictionary<string, object>)Cache.getInstance().get("UserBattleAnimModel"); // DefsCache.UserBattleAnim.USER_BATTLE_MODEL
+		return new[] { JsonObject.GetIntegerForKey(model, DefsJsonKey.UserBattle.UserBattleModel.PLAYER_VICTORY_POINT),
+			JsonObject.GetIntegerForKey(model, DefsJsonKey.UserBattle.UserBattleModel.ENEMY_VICTORY_POINT) };
+	}
+
+	// The result window, then the rank result with its points counted up or down.
+	static void ThroughTheResultToTheRankResult()
+	{
+		Run("tap _button", "call BattleResultWindow.changeScene", "call BattleResultWindow.changeScene", "wait 100");
+		Assert.Equal(SceneManager.Scenes.UserBattleRankResult, SceneManager.Instance._currentScene);
+	}
+
+	[Fact]
+	public void TheTopShowsRankRankingHistoryRewardsAndRules()
+	{
+		BootToHomeAsTheServerUser();
+		Run("call MainMenu.changeSceneUserBattle", "call UserBattle.openPopupRanking", "call UserBattle.openPopupHistory",
+			"call UserBattle.openPopupReward", "call UserBattle.openPupupRankDetail", "call UserBattle.openPopupRule");
+
+		Assert.Equal("190pt", Text("BattlePoint"));
+		Assert.Equal("200pt達成報酬", Text("NeedRankPointText"));
+		Assert.Equal(new[] { "1位", "2位", "3位", "8位" }, Texts("rankNumber"));
+		Assert.Contains("サンプル", Texts("userName"));
+		Assert.Equal("(+10pt)", Text("point"));
+		Assert.Contains("1位〜10位", Texts("rankingRangeText"));
+		Assert.Contains("200", Texts("needPoint"));
+		Assert.Equal("他のユーザーと対戦してランクptを集めよう。", Text("bodyText"));
+	}
+
+	[Fact]
+	public void TheChosenOpponentSupporterAndTeamMeetInTheBattle()
+	{
+		ChooseOpponentSupporterAndTeam();
+		Run("call BattleSelectDeck.onClickBattleStart");
+		Assert.Equal("サキ使い", Text("_enemyNameText"));
+
+		Run("call UserBattleStartCutInManager.onTapButton");
+		Assert.Equal(SceneManager.Scenes.UserBattleAnimTop2, SceneManager.Instance._currentScene);
+		Func<string, string[]> levels = side => Enumerable.Range(0, 5).Select(i => UnityEngine.Object.FindObjectsOfType<Text>()
+			.Single(t => t.name == "levelText" && t.transform.parent.parent.name == side + i).text).ToArray();
+		Assert.Equal(new[] { "Lv.10", "Lv.1", "Lv.1", "Lv.5", "Lv.1" }, levels("_playerCardList")); // team C
+		Assert.Equal(new[] { "Lv.12", "Lv.10", "Lv.11", "Lv.9", "Lv.8" }, levels("_enemyCardList"));
+		Run("tap _supportButton");
+		Assert.Contains("ミナ", Texts("_name").Concat(Texts("_cardName")).Concat(Texts("_supportName")));
+	}
+
+	// The top lets the battle start only with the BP its data asks (use_bp 1); below it, the BP item popup opens.
+	[Theory]
+	[InlineData(0, SceneManager.Scenes.UserBattle, true)]
+	[InlineData(1, SceneManager.Scenes.UserBattleSelectOpponent, false)]
+	public void TheBattleStartsOnlyWithTheBPItAsks(int bp, SceneManager.Scenes next, bool popup)
+	{
+		BootToHomeAsTheServerUser();
+		Run("call MainMenu.changeSceneUserBattle");
+		SceneManager.Instance._BattlePoint = bp;
+		Run("tap _objChangeSceneButton");
+
+		Assert.Equal(next, SceneManager.Instance._currentScene);
+		Assert.Equal(popup, Shows("BP回復"));
+	}
+
+	[Fact]
+	public void ARoundPlayedByCardAndStrategyScoresByItsClipsAndTheBattleEndsInTheRankResult()
+	{
+		ChooseOpponentSupporterAndTeam();
+		Run("call BattleSelectDeck.onClickBattleStart", "call UserBattleStartCutInManager.onTapButton");
+		for (int round = 0; SceneManager.Instance._currentScene != SceneManager.Scenes.UserBattleAnimResult; round++)
+		{
+			Run("tap _playerCardList" + round + "/button", "tap _decisionButton", "wait 300", "tap _selectBuoyTouchButton", "wait 300");
+			var board = new[] { int.Parse(Text("_playerPointText")), int.Parse(Text("_enemyPointText")) };
+			// three buoys, each a point to one side, so a round never ends 00–00
+			Assert.True(board.Sum() >= 3);
+			Run("tap _screenButton", "wait 100");
+		}
+		int[] won = VictoryPoints();
+		Assert.True(won.Max() == 3 || won.Sum() == 5);
+
+		ThroughTheResultToTheRankResult();
+		Assert.Equal(190 + 5 * (won[0] - won[1]) + "pt", Text("_rankPointText"));
+	}
+
+	[Fact]
+	public void ASkippedBattleReportsItsRoundsAndEndsInTheRankResult()
+	{
+		ChooseOpponentSupporterAndTeam();
+		Run("call BattleSelectDeck.onClickBattleStart", "call UserBattleStartCutInManager.onClickSkip", "tap OK");
+		Assert.Equal(SceneManager.Scenes.UserBattleAnimResult, SceneManager.Instance._currentScene);
+		int[] won = VictoryPoints();
+
+		ThroughTheResultToTheRankResult();
+		Assert.Equal(190 + 5 * (won[0] - won[1]) + "pt", Text("_rankPointText"));
+		Run("tap _screanButton", "call UserBattle.openPopupHistory");
+		Assert.Equal(SceneManager.Scenes.UserBattle, SceneManager.Instance._currentScene);
+		Assert.Equal("サキ使い", Texts("userName").First());
+	}
+
+	// A round's result from its points, seen from each side.
+	[Theory]
+	[InlineData(3, 1, UserBattleAnimCardModel.VictoryState.WIN, UserBattleAnimCardModel.VictoryState.LOSE)]
+	[InlineData(1, 3, UserBattleAnimCardModel.VictoryState.LOSE, UserBattleAnimCardModel.VictoryState.WIN)]
+	[InlineData(2, 2, UserBattleAnimCardModel.VictoryState.DRAW, UserBattleAnimCardModel.VictoryState.DRAW)]
+	public void ARoundIsWonByTheMorePoints(int player, int enemy, UserBattleAnimCardModel.VictoryState user, UserBattleAnimCardModel.VictoryState opponent)
+	{
+		var round = new UserBattleFlyingCircusModel { _playerPoint = player, _enemyPoint = enemy };
+		Assert.Equal(user, UserBattleAnimBattle.getBattleState(round, UserBattleFlyingCircusModel.PlayerType.USER));
+		Assert.Equal(opponent, UserBattleAnimBattle.getBattleState(round, UserBattleFlyingCircusModel.PlayerType.ENEMY));
+	}
+
+	// The rank result counts the points from before to after; crossing the next rank's points raises the rank (its badge
+	// the rank's slot), falling below the rank's own lowers it, and the next rank's points follow.
+	[Theory]
+	[InlineData(190, 200, 15, 300, 2, 3, "205pt", "300pt")]
+	[InlineData(105, 200, -10, 100, 2, 1, "95pt", "100pt")]
+	[InlineData(120, 200, 5, 200, 2, 2, "125pt", "200pt")]
+	public void TheRankChangesWhereThePointsCrossItsBounds(int before, int need, int add, int afterNeed, int rank, int afterRank, string points, string next)
+	{
+		BootToHomeAsTheServerUser();
+		Cache.getInstance().set("userBattleRankResultData", // DefsCache.UserBattle.USER_BATTLE_RANK_RESULT
+			JsonReader.Deserialize<UserBattleRankResultModel>(
+			"{\"before_rank_pt\":" + before + ",\"before_need_pt\":" + need + ",\"add_rank_pt\":" + add + ",\"after_need_pt\":" + afterNeed +
+			",\"before_rank\":" + rank + ",\"after_rank\":" + afterRank + ",\"card_img_path\":\"\"}"));
+		SceneManager.Instance.pushScene(SceneManager.Scenes.UserBattleRankResult);
+		Run("wait 200");
+
+		Assert.Equal(points, Text("_rankPointText"));
+		Assert.Equal(next, Text("_rankNextPointText"));
+		Assert.Equal("spriteList" + (afterRank - 1), UnityEngine.Object.FindObjectOfType<UserRankView>().GetComponentInChildren<Image>().sprite.name);
 	}
 }

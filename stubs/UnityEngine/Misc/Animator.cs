@@ -27,20 +27,35 @@ namespace UnityEngine
 		// the controller's entry state, which the game's animators name "Default"
 		string state = "Default";
 
-		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+		// a scene's animator held its controller (a blank one, until the code gives another)
+		public RuntimeAnimatorController runtimeAnimatorController { get; set; } = new RuntimeAnimatorController();
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { name = state };
 
-		public void Play(string stateName) { state = stateName; }
-		public void Play(string stateName, int layer) { state = stateName; }
-		public void Play(string stateName, int layer, float normalizedTime) { state = stateName; }
-		public void CrossFade(string stateName, float normalizedTransitionDuration) { state = stateName; }
-		public void CrossFade(string stateName, float normalizedTransitionDuration, int layer) { state = stateName; }
+		public void Play(string stateName) { Enter(stateName); }
+		public void Play(string stateName, int layer) { Enter(stateName); }
+		public void Play(string stateName, int layer, float normalizedTime) { Enter(stateName); }
+		public void CrossFade(string stateName, float normalizedTransitionDuration) { Enter(stateName); }
+		public void CrossFade(string stateName, float normalizedTransitionDuration, int layer) { Enter(stateName); }
 
 		public void SetTrigger(string name) { }
-		public void SetBool(string name, bool value) { bools[name] = value; }
+		public void SetBool(string name, bool value) { bools[name] = value; if (value) ended.Add(name); }
 		public void SetInteger(string name, int value) { integers[name] = value; }
 		public int GetInteger(string name) => integers.TryGetValue(name, out var value) ? value : 0;
+
+		// The events of a played state's clip (or of the transition a bool set true starts): the player names what each
+		// calls, as the clip's events did. The clip ends at once, so they come at the end of that frame (LateUpdate).
+		public static System.Action<Animator, string> clipEnded;
+		readonly List<string> ended = new List<string>();
+
+		void Enter(string stateName) { state = stateName; ended.Add(stateName); }
+
+		void LateUpdate()
+		{
+			var names = ended.ToArray();
+			ended.Clear();
+			foreach (var name in names) clipEnded?.Invoke(this, name);
+		}
 	}
 
 	public class AnimationEvent
