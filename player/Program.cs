@@ -1,23 +1,28 @@
 // The start: does the Unity player's part (shared/DESIGN.md) and no more. It starts the game server stand-in on
-// loopback and points Defs.SERVER at it, keeps PlayerPrefs in a folder under the user's home, fills the scene
-// table, builds the GameStartup scene's persistent objects, pushes Title and runs frames. As the phone's screen
-// and finger it reads lines (standard input, or the file given as argument):
-//   show                 the scene, and the active objects that hold a text, a button or an input field, with their texts
+// loopback and points Defs.SERVER at it, keeps the phone's data in a folder under the user's home (the server's state in
+// its subfolder server/, where Title's delete cache does not reach; a file maintenance.txt there puts the server in
+// maintenance), fills the scene table, builds the GameStartup scene's persistent objects, pushes Title and runs
+// frames. As the phone's screen and finger it reads lines (standard input, or the file given as argument):
+//   show                 the scene, and the active objects that hold a text, a button, an input field or a slider, with their texts
 //   tap NAME             invokes the onClick of the active button on the object NAME
 //   call CLASS.METHOD    invokes a public method of the active component CLASS (as an inspector-wired event)
-//   type NAME TEXT       fills the input field on NAME and ends the edit
+//   type NAME TEXT       fills the input field on NAME and ends the edit (or moves the slider on NAME to the value TEXT)
+//   drag NAME DX         draws a finger across the object NAME by DX pixels (negative: to the left): begin drag, drag
 //   wait N               runs N frames
+//   hold NAME N          a finger held on the active object NAME for N frames: pointer down, N frames, pointer up
 //   quit
 // NAME is an object's name or the end of its path ("Popup/OkButton"); "NAME#2" takes the second match.
 // Between commands it runs frames until the game is idle.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Threading;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static class Program
@@ -40,6 +45,8 @@ public static class Program
 		{ "UserBattleAnimBattle", new[] { typeof(UserBattleAnimMap) } }, { "UserBattleAnimTop1", new[] { typeof(UserBattleAnimMap) } },
 
 		// events, Flappy Circus
+		{ "AccumulatedPointsEventTop", new[] { typeof(EventAssetBundleManager) } }, // AccumulatedPointsEventTop.cs:87 takes it from its own object
+		{ "FlightTraining", new[] { typeof(Torrenia.Fc.EffectRoot) } }, // the effects' roots (FlightTrainingView.cs:267), found as a singleton
 
 		// circles
 	};
@@ -90,6 +97,10 @@ public static class Program
 		{ "CheerHistoryNode", "CreateRivalHistoryNode" }, { "CheerRewardNode", "CreateRemunerationNode" },
 
 		// events, Flappy Circus
+		{ "CreatMatchingDailyPlayerNode", "CreatMatchingRaivalNode" }, { "CreatMatchingDailyOtherNode", "CreatMatchingRaivalNode" }, // their rows are CreatMatchingRaivalModels
+		// the event top's popups: PopupManager takes their CreatePopup, then the subclass that the prefab held (PopupManager.cs:147-181)
+		{ "ViewEventRankingView", "CreatePopupRanking" }, { "ViewMatchingEventRankingView", "CreatPopupMatchingRanking" }, { "ViewCircleEventRankingView", "CreatCircleEventRankPopup" },
+		{ "ViewMatchingEventRaivalView", "CreatPopupMatchingRaival" }, { "ViewEventRewardView", "CreatePopupReward" },
 
 		// circles
 	};
@@ -106,21 +117,29 @@ public static class Program
 		{ "CardSaleThumbnailScrollItemView._parentList", 6 }, // rows of 6: CardSaleModel.cs:145
 		{ "CardSalePopupScrollItemView.parentList", 5 }, // rows of 5: CardSalePopupModel.cs:35
 		{ "CardCompositionThumbnailScrollItemView._parentList", 6 }, // rows of 6: CardCompositionModel.cs:104
-		{ "CardCompositionMaterialPopup._parentList", 1 }, // the one card the popup shows
+		{ "CardCompositionMaterialPopup._parentList", 1 }, // the one card it is opened with: CardComposition.cs:253
 		{ "EquipmentThumbnailScrollItemView._parentList", 6 }, // rows of 6: EquipmentModel.cs:104
 		{ "CardDeckScrollItemView._parentList", 6 }, // rows of 6: iMax in CardDeckSelectModel.cs:188
-		{ "CardDeckView._tabImageList", 5 }, { "CardDeckView._tabButton", 5 }, // teams A–E
-		{ "DeckView._thumbnailRoot", 5 }, // five cards a team
-		{ "CardDefenseDeckView._thumbnailList", 5 }, { "CardDefenseDeckView._leaderImage", 5 }, // five cards a team, new Image[5]
-		{ "CardCompositionAnim._thumbnailList", 10 }, // the material limit of the composition
+		{ "CardDeckView._tabImageList", 5 }, { "CardDeckView._tabButton", 5 }, // teams A–E: DECK_MAX_DEFAULT "5", ApplicationDefinitions.cs:692
+		{ "DeckView._thumbnailRoot", 5 }, // five cards a team: the team list's rows (GET_CARD_DECK_LIST), DeckInfo per team
+		{ "CardDefenseDeckView._thumbnailList", 5 }, { "CardDefenseDeckView._leaderImage", 5 }, // five cards a team, new Image[5]: CardDefenseDeckView.cs:51
+		{ "CardCompositionAnim._thumbnailList", 10 }, // the power up's material limit: cardCompositionMaterialLimitCount, Defs.cs:280
+		{ "CardEvolutionView._itemThumbnailList", 1 }, { "CardEvolutionAnim._materialList", 1 }, // an evolution's material_list rows (GET_CARD_EVOLUTION_LIST: one item each)
+		{ "EquipmentStatusView._prefabList", 3 }, // the row prefabs DEFAULT, DESCRIPTION, ENDLINE: prefabNameList, EquipmentStatusView.cs:72
+
 		// account and social
+		{ "MissionScrollItemView.rewardItemRoot", 4 }, { "MissionDetailView.rewardItemRoot", 4 }, // MissionModel.MissionRewardMax: MissionModel.cs:14
+		{ "HelpMultiButtonScrollItemView.parentList", 2 }, // rows of 2: HelpListModel.cs:27
+		{ "UserRankBadgeData.spriteList", 16 }, // the friend rows' rank badges, ranks 1..16: maxRank in UserBattleRankResultModel.cs:33
+		{ "NormalLoginBonusPanel._loginItemList", 7 }, // a seven-stamp card, days 1..7: NormalLoginBonusInfo.cs:72, NormalLoginBonusPanel.cs:34
+		{ "EventLoginBonusItemManager._weekItemParentList", 2 }, // two rows of seven: EventLoginBonusItemManager.cs:48,89
 
 		// gacha, shop, items, stories
 
 		// quests, bosses, raids
 
 		// user battle, matching teams
-		{ "BattleHistoryScrollItemView.ranklist", 16 }, { "UserRankScrollItemView.rankList", 16 }, // a badge per rank, as above
+		{ "BattleHistoryScrollItemView.ranklist", 16 }, { "UserRankScrollItemView.rankList", 16 }, // a badge per rank, 1..maxRank: UserBattleRankResultModel.cs:33
 		// one reward a rank, as the top names it (rank_info's reward_name × reward_num: UserBattleView.cs:91)
 		{ "UserRankScrollItemView.itemNameObject", 1 }, { "UserRankScrollItemView.nameList", 1 }, { "UserRankScrollItemView.amountTextList", 1 },
 		{ "UserBattleSelectDeck._tabList", 5 }, // teams 0..LIST_NUM_MAX (4): UserBattleSelectDeck.cs:168-174
@@ -140,10 +159,14 @@ public static class Program
 		// loop bound 5: BattleAnimationView.cs:71
 		{ "BattleAnimationView.playerImages", 5 }, { "BattleAnimationView.unitSkillImages", 5 }, { "BattleAnimationView.unitSkillNames", 5 },
 		{ "BattleAnimationView.playersAnims", 5 }, { "BattleAnimationView.unitSkillAnims", 5 },
-		{ "UserRankBadgeData.spriteList", 16 }, // a badge per rank, 1..maxRank: UserBattleRankResultModel.cs:33
 		{ "UserBattleView.SdList", 5 }, // the team's five cards (deck_info)
 
 		// events, Flappy Circus
+		{ "AccumulatedPointsEventButtonManager._buttonList", 8 }, // a button for each ButtonAction (AccumulatedPointsEventButtonManager.cs:13)
+		{ "SoundManager._BGM", 12 }, { "SoundManager._BGMLoop", 12 }, // a clip for each DefsSound.BGM, indexed by it (SoundManager.cs:543); the flight plays its stage's own clip
+		{ "GameEditParams.scoreParams", 11 }, // an entry for each ScoreObject.Type (ScoreObjectManager.cs looks its type up)
+		{ "ResultView.contentRoot", 4 }, // the four result rows (ResultView.cs: distance, bonus, score, high score)
+		{ "ResultContentItemView.titleColors", 2 }, { "ResultContentItemView.spriteNames", 2 }, // one per ResultItemInfoType (ResultContentItemView.cs:43)
 
 		// circles
 	};
@@ -161,6 +184,8 @@ public static class Program
 		// user battle, matching teams
 
 		// events, Flappy Circus
+		{ "AccumulatedPointsEventButtonManager._buttonList", "_action" }, // each button's ButtonAction, in the enum's order
+		{ "GameEditParams.scoreParams", "type" }, // each entry's ScoreObject.Type, in the enum's order
 
 		// circles
 	};
@@ -179,6 +204,45 @@ public static class Program
 		// user battle, matching teams
 
 		// events, Flappy Circus
+
+		// circles
+	};
+
+	/// <summary>Fields that the scene pointed at an object another component above holds: "Class.field" → "Other.field".</summary>
+	static readonly Dictionary<string, string> Shared = new Dictionary<string, string>
+	{
+		// account and social
+
+		// gacha, shop, items, stories
+
+		// quests, bosses, raids
+
+		// user battle, matching teams
+		// the phase managers play on the scene's view, the one the battle gives the round's model (UserBattleAnimBattle.cs:157)
+		{ "UserBattleAnimBattleFirstPhase._userBattleAnimView", "UserBattleAnimBattle._userBattleAnimView" },
+		{ "UserBattleAnimBattleSecondPhase._userBattleAnimView", "UserBattleAnimBattle._userBattleAnimView" },
+		{ "UserBattleAnimBattleThirdPhase._userBattleAnimView", "UserBattleAnimBattle._userBattleAnimView" },
+		{ "UserBattleAnimBattleFourthPhase._userBattleAnimView", "UserBattleAnimBattle._userBattleAnimView" },
+
+		// events, Flappy Circus
+		{ "ObstacleObjectManager.fieldObjectPool", "FlightTrainingField.fieldObjectPool" }, { "ScoreObjectManager.fieldObjectPool", "FlightTrainingField.fieldObjectPool" }, // one pool: FlightTrainingField.cs:58 sets it up for both
+
+		// circles
+	};
+
+	/// <summary>Fields whose object the scene held inactive: a popup that its Open shows (its Awake, and what that starts, waits for it).</summary>
+	static readonly string[] Inactive =
+	{
+		// account and social
+
+		// gacha, shop, items, stories
+
+		// quests, bosses, raids
+
+		// user battle, matching teams
+
+		// events, Flappy Circus
+		"FlappyEventTopView.rankingPopUpView", "FlappyEventTopView.rewardPopUpView", // the dropdown's first value shows the list fetched before the open
 
 		// circles
 	};
@@ -247,8 +311,8 @@ public static class Program
 	/// <summary>Starts the server, sets the paths and the scene table, builds GameStartup and pushes Title.</summary>
 	public static GameServer Start(string folder)
 	{
-		Directory.CreateDirectory(folder);
-		var server = new GameServer(Path.Combine(AppContext.BaseDirectory, "data"), Path.Combine(folder, "server-state.json"));
+		Directory.CreateDirectory(Path.Combine(folder, "server"));
+		var server = new GameServer(Path.Combine(AppContext.BaseDirectory, "data"), Path.Combine(folder, "server", "server-state.json"));
 		Defs.SERVER = server.Start();
 		Application.persistentDataPath = folder;
 
@@ -260,7 +324,7 @@ public static class Program
 			if (root != null) EngineLoop.SceneTable[scene] = root;
 		}
 		// a node prefab holds the class named after it, with or without "Create" (or "Creat") before the name, or the one PrefabClasses names
-		foreach (Type t in typeof(NodeObject).Assembly.GetTypes().Where(t => typeof(NodeObject).IsAssignableFrom(t) && !t.IsAbstract))
+		foreach (Type t in typeof(NodeObject).Assembly.GetTypes().Where(t => (typeof(NodeObject).IsAssignableFrom(t) || PrefabClasses.ContainsValue(t.Name)) && !t.IsAbstract))
 		{
 			string name = Regex.Replace(t.Name, "^Creat(e)?", "");
 			foreach (string prefab in new[] { name, "Create" + name, "Creat" + name }.Concat(PrefabClasses.Where(p => p.Value == t.Name).Select(p => p.Key)))
@@ -269,6 +333,8 @@ public static class Program
 		foreach (var slot in Slots) EngineLoop.SlotTable[slot.Key] = slot.Value;
 		foreach (var index in SlotIndex) EngineLoop.SlotIndexTable[index.Key] = index.Value;
 		EngineLoop.GroupTable.UnionWith(Groups);
+		EngineLoop.InactiveTable.UnionWith(Inactive);
+		foreach (var shared in Shared) EngineLoop.SharedTable[shared.Key] = shared.Value;
 		Animator.clipEnded = ClipEnded;
 		UnityEngine.SceneManagement.SceneManager.sceneLoaded -= AddSceneExtras;
 		UnityEngine.SceneManagement.SceneManager.sceneLoaded += AddSceneExtras;
@@ -336,7 +402,8 @@ public static class Program
 				output.WriteLine("scene " + SceneManager.Instance._currentScene);
 				foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
 				{
-					string texts = string.Join(" | ", go.GetComponents<Text>().Where(t => t.enabled).Select(t => t.text).Concat(go.GetComponents<InputField>().Select(f => "[" + f.text + "]")).Where(s => !string.IsNullOrEmpty(s)));
+					string texts = string.Join(" | ", go.GetComponents<Text>().Where(t => t.enabled).Select(t => t.text).Concat(go.GetComponents<InputField>().Select(f => "[" + f.text + "]"))
+						.Concat(go.GetComponents<Slider>().Select(s => "<" + s.value.ToString(CultureInfo.InvariantCulture) + ">")).Where(s => !string.IsNullOrEmpty(s)));
 					bool button = go.GetComponents<Button>().Length > 0;
 					if (texts.Length > 0 || button)
 						output.WriteLine(PathOf(go) + (button ? " (button)" : "") + (texts.Length > 0 ? ": " + texts : ""));
@@ -346,12 +413,14 @@ public static class Program
 				Find(words[1], go => go.GetComponents<Button>().Length > 0, output)?.GetComponent<Button>().onClick.Invoke();
 				break;
 			case "type":
-				InputField field = Find(words[1], go => go.GetComponents<InputField>().Length > 0, output)?.GetComponent<InputField>();
+				GameObject typed = Find(words[1], go => go.GetComponents<InputField>().Length > 0 || go.GetComponents<Slider>().Length > 0, output);
+				InputField field = typed?.GetComponents<InputField>().FirstOrDefault();
 				if (field != null)
 				{
 					field.text = words.Length > 2 ? words[2] : "";
 					field.onEndEdit.Invoke(field.text);
 				}
+				else if (typed != null) typed.GetComponent<Slider>().value = float.Parse(words[2], CultureInfo.InvariantCulture);
 				break;
 			case "call":
 				string[] names = words[1].Split('.');
@@ -360,11 +429,32 @@ public static class Program
 				if (method == null) output.WriteLine("no active " + words[1]);
 				else method.Invoke(target, null);
 				break;
+			case "drag":
+				GameObject dragged = Find(words[1], go => go.GetComponents<IDragHandler>().Length > 0, output);
+				if (dragged != null)
+				{
+					var pointer = new PointerEventData(null);
+					foreach (IBeginDragHandler handler in dragged.GetComponents<IBeginDragHandler>()) handler.OnBeginDrag(pointer);
+					pointer.position = new Vector2(float.Parse(words[2]), 0f);
+					pointer.dragging = true;
+					foreach (IDragHandler handler in dragged.GetComponents<IDragHandler>()) handler.OnDrag(pointer);
+				}
+				break;
 			case "wait":
 				EngineLoop.Run(int.Parse(words[1]));
 				break;
+			case "hold":
+				GameObject held = Find(words[1], go => go.GetComponents<UnityEngine.EventSystems.IPointerDownHandler>().Length > 0, output);
+				if (held != null)
+				{
+					var finger = new UnityEngine.EventSystems.PointerEventData(null);
+					foreach (var handler in held.GetComponents<UnityEngine.EventSystems.IPointerDownHandler>()) handler.OnPointerDown(finger);
+					EngineLoop.Run(int.Parse(words[2]));
+					foreach (var handler in held.GetComponents<UnityEngine.EventSystems.IPointerUpHandler>()) handler.OnPointerUp(finger);
+				}
+				break;
 			default:
-				output.WriteLine("commands: show, tap NAME, call CLASS.METHOD, type NAME TEXT, wait N, quit");
+				output.WriteLine("commands: show, tap NAME, call CLASS.METHOD, type NAME TEXT, drag NAME DX, wait N, hold NAME N, quit");
 				break;
 		}
 	}

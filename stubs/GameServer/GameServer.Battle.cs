@@ -1,7 +1,9 @@
 // The user battle's answers that depend on the request or on what the user did before: the ranking by tab and range,
 // the opponent's team, the battle's play data from the chosen opponent, supporter and team, its result and the rank
-// change computed from what the client reports, the history and the top's rank. Kept per user in the state file's
-// "battle" section: rank and rank points, win and loss counts, the battles fought (history) and the battle under way.
+// change computed from what the client reports, the history and the top's rank; the matching battle's teams. Kept per
+// user in the state file's "battle" section: rank and rank points, win and loss counts, the battles fought (history) and
+// the battle under way; in "matching" the matching teams as last saved. The user's teams and cards are the ones the
+// card part keeps (Cards).
 // Rank points: 5 per round won beyond the opponent's (3–1 +10, 2–3 −5, a draw 0), never below 0; the rank is the
 // highest of GET_RANK_REWARD_LIST whose need_pt they reach. A battle's start spends use_bp of the user's battle_pt.
 using System;
@@ -152,13 +154,13 @@ public partial class GameServer
 		return list["friend_list"].AsArray().Concat(list["supporter_list"].AsArray()).FirstOrDefault(s => s["mid"].ToString() == (string)battle["smid"]);
 	}
 
-	/// <summary>The user's team (1–5) from its deck list: the cards' rows in team order.</summary>
-	List<JsonNode> Team(int deck)
+	/// <summary>The user's team (1–5) as its team formation keeps it: the cards' rows in team order.</summary>
+	List<JsonNode> Team(JObject user, int deck)
 	{
-		JsonNode list = BattleData("GET_CARD_DECK_LIST");
-		JsonNode team = list["team_list"][deck.ToString()] ?? list["team_list"]["1"];
+		JObject cards = Cards(user);
+		JsonNode team = cards["team_list"][deck.ToString()] ?? cards["team_list"]["1"];
 		return team.AsArray().OrderBy(c => (int)c["def_order"])
-			.Select(c => list["user_card_list"].AsArray().First(u => (int)u["user_card_id"] == (int)c["user_card_id"])).ToList();
+			.Select(c => cards["user_card_list"].AsArray().First(u => (int)u["user_card_id"] == (int)c["user_card_id"])).ToList();
 	}
 
 	/// <summary>The play data of the battle under way: the user's team, the opponent's and the supporter's leader card.</summary>
@@ -167,7 +169,7 @@ public partial class GameServer
 		var battle = (JObject)Battle(user)["battle"];
 		if (battle == null) return null;
 		JsonNode opponent = Opponent(battle), supporter = Supporter(battle);
-		var player = Team((int)battle["deck"]);
+		var player = Team(user, (int)battle["deck"]);
 		var enemy = opponent["user_team_info"].AsArray().ToList();
 		answer["user_battle_conf"]["battle_player_name"] = (string)user["user_info"]["nickname"];
 		answer["user_battle_conf"]["battle_enemy_name"] = (string)opponent["user_info"]["name"];
@@ -238,7 +240,7 @@ public partial class GameServer
 			info["friend_flg"] = (int)supporter["is_friend"];
 			info["supporter_leader_card"] = supporter["leader_card"].DeepClone();
 		}
-		var team = Team((int)battle["deck"]);
+		var team = Team(user, (int)battle["deck"]);
 		for (int i = 0; i < team.Count; i++)
 		{
 			info["card_id" + (i + 1)] = (int)team[i]["card_id"];
@@ -288,7 +290,7 @@ public partial class GameServer
 		JObject kept = Matching(user, (JObject)BattleData("GET_MATCHING_BATTLE_CARD_DECK_LIST"));
 		var teams = ((JObject)kept["team_list"]).Select(t => t.Value.AsArray()).ToList();
 		int main = (int)kept["active_team_no"] - 1;
-		JsonArray userCards = BattleData("GET_USER_CARD_LIST")["user_card_list"].AsArray();
+		JsonArray userCards = Cards(user)["user_card_list"].AsArray();
 		JsonArray cards = BattleData("GET_ALL_CARDMASTER")["card_master"].AsArray(), charas = BattleData("GET_ALL_CHARAMASTER")["chara_master"].AsArray();
 		Func<JsonArray, JsonArray> characters = team => new JsonArray(team.OrderBy(c => (int)c["def_order"]).Select(c =>
 		{

@@ -6,17 +6,10 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The matching battle's teams, pushed as the points event's top pushes them: a card chosen anew for a place of the main
-// team in its assist popup, the teams saved, and the screen opened again from what the server kept.
+// The matching battle's teams, pushed as the points event's top pushes them: a card of the main team's assist team
+// chosen in its popup, the teams saved, and the screen opened again from what the server kept.
 public class MatchingTeamTests : PlayerTests
 {
-	static int[] MainTeam()
-	{
-		var model = (MatchingBattleDeckModel)typeof(MatchingBattleDeck).GetField("_matchingModel", BindingFlags.Instance | BindingFlags.NonPublic)
-			.GetValue(UnityEngine.Object.FindObjectOfType<MatchingBattleDeck>());
-		return model._matchingDeckList[model._mainTeamNumber].Select(p => p._userCardId).ToArray();
-	}
-
 	static void Run(params string[] commands)
 	{
 		foreach (string command in commands)
@@ -26,6 +19,14 @@ public class MatchingTeamTests : PlayerTests
 		}
 	}
 
+	// the user cards of a team: the main team, or the assist team of main card n (the team at index n + 2)
+	static int[] Team(int? assistOf = null)
+	{
+		var model = (MatchingBattleDeckModel)typeof(MatchingBattleDeck).GetField("_matchingModel", BindingFlags.Instance | BindingFlags.NonPublic)
+			.GetValue(UnityEngine.Object.FindObjectOfType<MatchingBattleDeck>());
+		return model._matchingDeckList[assistOf.HasValue ? assistOf.Value + 2 : model._mainTeamNumber].Select(p => p._userCardId).ToArray();
+	}
+
 	static void Push()
 	{
 		SceneManager.Instance.pushScene(SceneManager.Scenes.MatchingBattleDeck);
@@ -33,26 +34,30 @@ public class MatchingTeamTests : PlayerTests
 	}
 
 	[Fact]
-	public void ACardChosenForTheMainTeamIsSavedAndReadBack()
+	public void ACardChosenForAnAssistTeamIsSavedAndReadBack()
 	{
 		BootToHomeAsTheServerUser();
 		Push();
-		Assert.Equal(new[] { 1, 2, 3, 4, 5 }, MainTeam());
+		Assert.Equal(new[] { 1, 2, 3, 4, 5 }, Team());
+		Assert.Equal(new[] { 0, 0, 0, 0, 0 }, Team(1));
 
-		// the second card's assist popup, its main card chosen anew: the first card, so the two swap places
-		Run("tap _mainDeckIconList1/_button", "tap _mainCharaIcon/_button");
-		Text first = UnityEngine.Object.FindObjectsOfType<Text>().Single(t => t.name == "levelText" && t.text == "Lv.10"); // card 1
-		Run("tap " + first.transform.parent.parent.parent.name + "/_prefab(Clone)/button", "tap _decideButton");
+		// the second main card's assist team, its first place: the cards of the main team can't be chosen, the others can
+		Run("tap _mainDeckIconList1/_button", "tap _assistDeckIconList0/_button");
+		for (int card = 1; SceneManager.Instance._currentScene == SceneManager.Scenes.CardDeckSelectCard; card++)
+			Run("tap _prefab(Clone)/button#" + card);
+		Run("tap _decideButton");
 		SceneManager.Instance.pushScene(SceneManager.Scenes.Home);
 		Program.Settle();
 		Push();
-		Assert.Equal(new[] { 2, 1, 3, 4, 5 }, MainTeam());
+		Assert.Equal(new[] { 1, 2, 3, 4, 5 }, Team());
+		Assert.Contains(Team(1)[0], new[] { 6, 7, 8 });
 
-		// the teams' characters: the main team's five, the assist teams' places empty
+		// the teams' characters: the main team's five, the one card of the second card's assist team
 		Run("tap _openSdCharaButton");
 		var all = UnityEngine.Object.FindObjectOfType<AllDeckView>();
-		Func<string, Image[]> images = name => Enumerable.Range(0, 5).Select(i => all.transform.Find(name + i).GetComponent<Image>()).ToArray();
-		Assert.All(images("_mainDeck"), i => Assert.True(i.enabled));
-		Assert.All(images("_assistDeck_1"), i => Assert.False(i.enabled));
+		Func<string, bool[]> shown = name => Enumerable.Range(0, 5).Select(i => all.transform.Find(name + i).GetComponent<Image>().enabled).ToArray();
+		Assert.Equal(new[] { true, true, true, true, true }, shown("_mainDeck"));
+		Assert.Equal(new[] { false, false, false, false, false }, shown("_assistDeck_1"));
+		Assert.Equal(new[] { true, false, false, false, false }, shown("_assistDeck_2"));
 	}
 }

@@ -108,11 +108,15 @@ public class UserBattleTests : PlayerTests
 		Run("call BattleSelectDeck.onClickBattleStart", "call UserBattleStartCutInManager.onTapButton");
 		for (int round = 0; SceneManager.Instance._currentScene != SceneManager.Scenes.UserBattleAnimResult; round++)
 		{
-			Run("tap _playerCardList" + round + "/button", "tap _decisionButton", "wait 300", "tap _selectBuoyTouchButton", "wait 300");
+			// the round runs to its strategy choice, and after it to its result (the skip button gone)
+			Run("tap _playerCardList" + round + "/button", "tap _decisionButton");
+			Assert.True(EngineLoop.RunUntil(() => Texts("_supportCountText").Any(t => t.Length > 0), 3000));
+			Run("tap _selectBuoyTouchButton");
+			Assert.True(EngineLoop.RunUntil(() => !GameObject.Find("_skipButton"), 3000));
 			var board = new[] { int.Parse(Text("_playerPointText")), int.Parse(Text("_enemyPointText")) };
 			// three buoys, each a point to one side, so a round never ends 00–00
 			Assert.True(board.Sum() >= 3);
-			Run("tap _screenButton", "wait 100");
+			Run("tap _screenButton", "wait 10");
 		}
 		int[] won = VictoryPoints();
 		Assert.True(won.Max() == 3 || won.Sum() == 5);
