@@ -88,6 +88,7 @@ public class CreatPopupMatchingRanking : CreatePopup
         SingletonMonoBehaviour<Loading>.Instance._getApiLoading.startLoading();
         yield return null;
 
+        _objCreateList.deleteCreateList();
         setViewNodeList(info, false);
         SingletonMonoBehaviour<Loading>.Instance._getApiLoading.endLoading();
 

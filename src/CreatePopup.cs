@@ -70,12 +70,10 @@ public class CreatePopup : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Shows the nodes in the body in place of the ones shown before (the ranking popups check the
-	/// body's node count for the list just set); isDefaultPosition scrolls the body back to the top.
+	/// Adds the nodes to the body; isDefaultPosition scrolls the body back to the top.
 	/// </summary>
 	public void setViewNodeList(NodeInfoList info, bool isDefaultPosition)
 	{
-		_objCreateList.deleteCreateList();
 		_objCreateList.create(info);
 		if (isDefaultPosition)
 		{
