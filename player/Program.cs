@@ -26,12 +26,13 @@ using UnityEngine.UI;
 
 public static class Program
 {
-	/// <summary>Scene objects that the scene file held beside the root (the root's code finds them with GetComponent).</summary>
+	/// <summary>Scene objects that the scene file held beside the root (the root's code finds them with GetComponent; a singleton,
+	/// found by its type, gets an object of its own under the root).</summary>
 	static readonly Dictionary<string, Type[]> SceneExtras = new Dictionary<string, Type[]>
 	{
 		{ "CommonBoot", new[] { typeof(UserCreate) } },
 		{ "TutorialEnd", new[] { typeof(UserCreate) } },
-		{ "QuestAnim", new[] { typeof(QuestAnimPopUpManager), typeof(QuestBgManager), typeof(QuestProductionManager), typeof(QuestItemList), typeof(StageBossManager), typeof(RaidBossManager) } },
+		{ "QuestAnim", new[] { typeof(QuestAnimPopUpManager), typeof(QuestBgManager), typeof(QuestProductionManager), typeof(QuestItemList), typeof(StageBossManager), typeof(RaidBossManager), typeof(QuestSerifManager) } },
 		{ "GachaDetail", new[] { typeof(GachaResources) } },
 
 		// account and social
@@ -39,6 +40,7 @@ public static class Program
 		// gacha, shop, items, stories
 
 		// quests, bosses, raids
+		{ "BossAnim", new[] { typeof(Torrenia.Fc.BossAnim.BossAnimAssetBundle) } },
 
 		// user battle, matching teams
 
@@ -66,6 +68,7 @@ public static class Program
 		// gacha, shop, items, stories
 
 		// quests, bosses, raids
+		{ "BossAnim", typeof(Torrenia.Fc.BossAnim.BossAnimScene) }, // of the two roots, the one its callers' caches and next scenes meet: see Start
 
 		// user battle, matching teams
 
@@ -88,6 +91,7 @@ public static class Program
 		// gacha, shop, items, stories
 
 		// quests, bosses, raids
+		{ "CheerHistoryNode", "CreateRivalHistoryNode" }, { "CheerRewardNode", "CreateRemunerationNode" }, // RivalHistory's rows of others' raids
 
 		// user battle, matching teams
 
@@ -125,6 +129,10 @@ public static class Program
 		// gacha, shop, items, stories
 
 		// quests, bosses, raids
+		{ "BattleAnimationView.playerImages", 5 }, { "BattleAnimationView.unitSkillImages", 5 }, { "BattleAnimationView.unitSkillNames", 5 }, // the boss fight's
+		{ "BattleAnimationView.playersAnims", 5 }, { "BattleAnimationView.unitSkillAnims", 5 }, // five cards: BattleAnimationView.cs:69, UIView.cs:72
+		{ "ContributePlayerResult._koumokuSprite", 2 }, // the user's own, others': ContributePlayerResult.cs:25/27
+		{ "CreateResultPlayerData._bgSprite", 2 }, { "CreateResultPlayerData._friendButtonSprite", 2 }, // own/others, off/on: CreateResultPlayerData.cs:62/66, 101/105
 
 		// user battle, matching teams
 
@@ -207,8 +215,12 @@ public static class Program
 		Type[] types = typeof(SceneManager).Assembly.GetTypes().Where(t => typeof(MonoBehaviourBase).IsAssignableFrom(t)).ToArray();
 		foreach (string scene in Enum.GetNames(typeof(SceneManager.Scenes)))
 		{
-			Type root = types.FirstOrDefault(t => t.Name == scene) ?? types.FirstOrDefault(t => t.Name == scene + "Scene");
-			if (root == null) SceneRoots.TryGetValue(scene, out root);
+			// SceneRoots also picks between two roots of a scene: BossAnim's is Torrenia.Fc.BossAnim.BossAnimScene, which reads
+			// the ids its callers cache (StageBossManager, RaidBossAlternativeView) and caches what QuestResult and RaidResult
+			// read; the global BossAnim (the old engine's BattleGUIMgr) opens nothing and stays built
+			Type root;
+			if (!SceneRoots.TryGetValue(scene, out root))
+				root = types.FirstOrDefault(t => t.Name == scene) ?? types.FirstOrDefault(t => t.Name == scene + "Scene");
 			if (root != null) EngineLoop.SceneTable[scene] = root;
 		}
 		// a node prefab holds the class named after it, with or without "Create" (or "Creat") before the name, or the one PrefabClasses names
@@ -226,15 +238,39 @@ public static class Program
 
 		foreach (Type t in GameStartup)
 			UnityEngine.Object.DontDestroyOnLoad(new GameObject(t.Name, t));
+		// the scene wired each footer button _objXButton to MainMenu.changeSceneX (MainMenuFooter.cs:31/40)
+		MainMenu menu = UnityEngine.Object.FindObjectOfType<MainMenu>();
+		MainMenuFooter footer = UnityEngine.Object.FindObjectOfType<MainMenuFooter>();
+		foreach (FieldInfo f in typeof(MainMenuFooter).GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(f => f.FieldType == typeof(Button)))
+		{
+			MethodInfo change = typeof(MainMenu).GetMethod("changeScene" + Regex.Match(f.Name, "^_obj(\\w+)Button$").Groups[1].Value, Type.EmptyTypes);
+			((Button)f.GetValue(footer)).onClick.AddListener(() => change.Invoke(menu, null));
+		}
 		SceneManager.Instance.pushScene(SceneManager.Scenes.Title);
 		return server;
 	}
 
 	static void AddSceneExtras(UnityEngine.SceneManagement.Scene scene, UnityEngine.SceneManagement.LoadSceneMode mode)
 	{
+		GameObject root = GameObject.Find(scene.name);
+		if (root == null) return;
+		// the scene file tagged its root BaseScene (a popup's parent: RaidBossAlternativeView.cs:221)
+		root.tag = "BaseScene";
 		Type[] extras;
 		if (SceneExtras.TryGetValue(scene.name, out extras))
-			foreach (Type t in extras) GameObject.Find(scene.name).AddComponent(t);
+			foreach (Type t in extras)
+			{
+				// a singleton, found by its type, sat on an object of its own (RaidBossManager destroys its own object,
+				// RaidBossManager.cs:239); the others, which the root gets with GetComponent, on the root
+				GameObject own = root;
+				for (Type b = t; b != null && own == root; b = b.BaseType)
+					if (b.IsGenericType && b.GetGenericTypeDefinition() == typeof(SingletonMonoBehaviour<>))
+					{
+						own = new GameObject(t.Name);
+						own.transform.SetParent(root.transform);
+					}
+				own.AddComponent(t);
+			}
 	}
 
 	/// <summary>Runs frames until no scene is loading and no request is open (a few quiet frames in a row).</summary>

@@ -22,7 +22,7 @@ namespace UnityEngine
 		// "Class.field"s whose blank stood under a group of its own in the scene (code reaches its parent)
 		public static HashSet<string> GroupTable = new HashSet<string>();
 		// how deep unset serialized references get blank objects
-		const int WireDepth = 4;
+		const int WireDepth = 5;
 
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<Transform> roots = new List<Transform>();

@@ -1,6 +1,6 @@
 // Stand-in for Unity's UnityEngine animation types: nothing is animated; a state that is played
 // counts as finished at once (normalizedTime 1), so the code waiting on it goes on, and the
-// parameters set are kept.
+// parameters set are kept; a finished slide Move<From>To<Place> rests at Stop<Place>.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -29,7 +29,15 @@ namespace UnityEngine
 
 		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 
-		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { name = state };
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { name = Rest(state) };
+
+		// A slide Move<From>To<Place> has played at once, and its controller went on to rest at Stop<Place> (the quest
+		// lists' MoveLeftToCenter rests at StopCenter).
+		static string Rest(string name)
+		{
+			var slide = System.Text.RegularExpressions.Regex.Match(name, "^Move\\w+To([A-Z]\\w*)$");
+			return slide.Success ? "Stop" + slide.Groups[1].Value : name;
+		}
 
 		public void Play(string stateName) { state = stateName; }
 		public void Play(string stateName, int layer) { state = stateName; }
