@@ -27,12 +27,13 @@ using UnityEngine.UI;
 
 public static class Program
 {
-	/// <summary>Scene objects that the scene file held beside the root (the root's code finds them with GetComponent).</summary>
+	/// <summary>Scene objects that the scene file held beside the root (the root's code finds them with GetComponent; a singleton,
+	/// found by its type, gets an object of its own under the root).</summary>
 	static readonly Dictionary<string, Type[]> SceneExtras = new Dictionary<string, Type[]>
 	{
 		{ "CommonBoot", new[] { typeof(UserCreate) } },
 		{ "TutorialEnd", new[] { typeof(UserCreate) } },
-		{ "QuestAnim", new[] { typeof(QuestAnimPopUpManager), typeof(QuestBgManager), typeof(QuestProductionManager), typeof(QuestItemList), typeof(StageBossManager), typeof(RaidBossManager) } },
+		{ "QuestAnim", new[] { typeof(QuestAnimPopUpManager), typeof(QuestBgManager), typeof(QuestProductionManager), typeof(QuestItemList), typeof(StageBossManager), typeof(RaidBossManager), typeof(QuestSerifManager) } },
 		{ "GachaDetail", new[] { typeof(GachaResources) } },
 
 		// account and social
@@ -40,6 +41,7 @@ public static class Program
 		// gacha, shop, items, stories
 
 		// quests, bosses, raids
+		{ "BossAnim", new[] { typeof(Torrenia.Fc.BossAnim.BossAnimAssetBundle) } },
 
 		// user battle, matching teams
 		{ "UserBattleAnimBattle", new[] { typeof(UserBattleAnimMap) } }, { "UserBattleAnimTop1", new[] { typeof(UserBattleAnimMap) } },
@@ -70,6 +72,7 @@ public static class Program
 		// gacha, shop, items, stories
 
 		// quests, bosses, raids
+		{ "BossAnim", typeof(Torrenia.Fc.BossAnim.BossAnimScene) }, // of the two roots, the one its callers' caches and next scenes meet: see Start
 
 		// user battle, matching teams
 
@@ -92,9 +95,9 @@ public static class Program
 		// gacha, shop, items, stories
 
 		// quests, bosses, raids
+		{ "CheerHistoryNode", "CreateRivalHistoryNode" }, { "CheerRewardNode", "CreateRemunerationNode" }, // RivalHistory's rows of others' raids
 
 		// user battle, matching teams
-		{ "CheerHistoryNode", "CreateRivalHistoryNode" }, { "CheerRewardNode", "CreateRemunerationNode" },
 
 		// events, Flappy Circus
 		{ "CreatMatchingDailyPlayerNode", "CreatMatchingRaivalNode" }, { "CreatMatchingDailyOtherNode", "CreatMatchingRaivalNode" }, // their rows are CreatMatchingRaivalModels
@@ -137,6 +140,10 @@ public static class Program
 		// gacha, shop, items, stories
 
 		// quests, bosses, raids
+		{ "BattleAnimationView.playerImages", 5 }, { "BattleAnimationView.unitSkillImages", 5 }, { "BattleAnimationView.unitSkillNames", 5 }, // the boss fight's
+		{ "BattleAnimationView.playersAnims", 5 }, { "BattleAnimationView.unitSkillAnims", 5 }, // five cards: BattleAnimationView.cs:69, UIView.cs:72
+		{ "ContributePlayerResult._koumokuSprite", 2 }, // the user's own, others': ContributePlayerResult.cs:25/27
+		{ "CreateResultPlayerData._bgSprite", 2 }, { "CreateResultPlayerData._friendButtonSprite", 2 }, // own/others, off/on: CreateResultPlayerData.cs:62/66, 101/105
 
 		// user battle, matching teams
 		{ "BattleHistoryScrollItemView.ranklist", 16 }, { "UserRankScrollItemView.rankList", 16 }, // a badge per rank, 1..maxRank: UserBattleRankResultModel.cs:33
@@ -156,9 +163,6 @@ public static class Program
 		{ "MatchingBattleDeckView._mainDeckIconList", 5 }, { "AssistDeckView._assistDeckIconList", 5 },
 		{ "AllDeckView._mainDeck", 5 }, { "AllDeckView._assistDeck_1", 5 }, { "AllDeckView._assistDeck_2", 5 }, { "AllDeckView._assistDeck_3", 5 },
 		{ "AllDeckView._assistDeck_4", 5 }, { "AllDeckView._assistDeck_5", 5 },
-		// loop bound 5: BattleAnimationView.cs:71
-		{ "BattleAnimationView.playerImages", 5 }, { "BattleAnimationView.unitSkillImages", 5 }, { "BattleAnimationView.unitSkillNames", 5 },
-		{ "BattleAnimationView.playersAnims", 5 }, { "BattleAnimationView.unitSkillAnims", 5 },
 		{ "UserBattleView.SdList", 5 }, // the team's five cards (deck_info)
 
 		// events, Flappy Circus
@@ -319,8 +323,12 @@ public static class Program
 		Type[] types = typeof(SceneManager).Assembly.GetTypes().Where(t => typeof(MonoBehaviourBase).IsAssignableFrom(t)).ToArray();
 		foreach (string scene in Enum.GetNames(typeof(SceneManager.Scenes)))
 		{
-			Type root = types.FirstOrDefault(t => t.Name == scene) ?? types.FirstOrDefault(t => t.Name == scene + "Scene");
-			if (root == null) SceneRoots.TryGetValue(scene, out root);
+			// SceneRoots also picks between two roots of a scene: BossAnim's is Torrenia.Fc.BossAnim.BossAnimScene, which reads
+			// the ids its callers cache (StageBossManager, RaidBossAlternativeView) and caches what QuestResult and RaidResult
+			// read; the global BossAnim (the old engine's BattleGUIMgr) opens nothing and stays built
+			Type root;
+			if (!SceneRoots.TryGetValue(scene, out root))
+				root = types.FirstOrDefault(t => t.Name == scene) ?? types.FirstOrDefault(t => t.Name == scene + "Scene");
 			if (root != null) EngineLoop.SceneTable[scene] = root;
 		}
 		// a node prefab holds the class named after it, with or without "Create" (or "Creat") before the name, or the one PrefabClasses names
@@ -341,25 +349,38 @@ public static class Program
 
 		foreach (Type t in GameStartup)
 			UnityEngine.Object.DontDestroyOnLoad(new GameObject(t.Name, t));
+		// the scene wired each footer button _objXButton to MainMenu.changeSceneX (MainMenuFooter.cs:31/40)
+		MainMenu menu = UnityEngine.Object.FindObjectOfType<MainMenu>();
+		MainMenuFooter footer = UnityEngine.Object.FindObjectOfType<MainMenuFooter>();
+		foreach (FieldInfo f in typeof(MainMenuFooter).GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(f => f.FieldType == typeof(Button)))
+		{
+			MethodInfo change = typeof(MainMenu).GetMethod("changeScene" + Regex.Match(f.Name, "^_obj(\\w+)Button$").Groups[1].Value, Type.EmptyTypes);
+			((Button)f.GetValue(footer)).onClick.AddListener(() => change.Invoke(menu, null));
+		}
 		SceneManager.Instance.pushScene(SceneManager.Scenes.Title);
 		return server;
 	}
 
 	static void AddSceneExtras(UnityEngine.SceneManagement.Scene scene, UnityEngine.SceneManagement.LoadSceneMode mode)
 	{
+		GameObject root = GameObject.Find(scene.name);
+		if (root == null) return;
+		// the scene file tagged its root BaseScene (a popup's parent: RaidBossAlternativeView.cs:221)
+		root.tag = "BaseScene";
 		Type[] extras;
 		if (SceneExtras.TryGetValue(scene.name, out extras))
 			foreach (Type t in extras)
 			{
-				// a singleton stood on an object of its own: a second copy destroys its whole GameObject (SingletonMonoBehaviour.cs:31-34)
-				GameObject host = GameObject.Find(scene.name);
-				if (t.BaseType.IsGenericType && t.BaseType.GetGenericTypeDefinition() == typeof(SingletonMonoBehaviour<>))
-				{
-					var own = new GameObject(t.Name);
-					own.transform.SetParent(host.transform, false);
-					host = own;
-				}
-				host.AddComponent(t);
+				// a singleton, found by its type, sat on an object of its own (RaidBossManager destroys its own object,
+				// RaidBossManager.cs:239); the others, which the root gets with GetComponent, on the root
+				GameObject own = root;
+				for (Type b = t; b != null && own == root; b = b.BaseType)
+					if (b.IsGenericType && b.GetGenericTypeDefinition() == typeof(SingletonMonoBehaviour<>))
+					{
+						own = new GameObject(t.Name);
+						own.transform.SetParent(root.transform);
+					}
+				own.AddComponent(t);
 			}
 	}
 

@@ -26,7 +26,7 @@ namespace UnityEngine
 		// "Class.field"s whose blank the scene held inactive (a popup its Open shows: its Awake waits for that)
 		public static HashSet<string> InactiveTable = new HashSet<string>();
 		// how deep unset serialized references get blank objects
-		const int WireDepth = 4;
+		const int WireDepth = 5;
 
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<Transform> roots = new List<Transform>();

@@ -1,6 +1,6 @@
 // Stand-in for Unity's UnityEngine animation types: nothing is animated; a state that is played
 // counts as finished at once (normalizedTime 1), so the code waiting on it goes on, and the
-// parameters set are kept.
+// parameters set are kept; a finished slide Move<From>To<Place> rests at Stop<Place>.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -30,7 +30,15 @@ namespace UnityEngine
 		// a scene's animator held its controller (a blank one, until the code gives another)
 		public RuntimeAnimatorController runtimeAnimatorController { get; set; } = new RuntimeAnimatorController();
 
-		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { name = state };
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { name = Rest(state) };
+
+		// A slide Move<From>To<Place> has played at once, and its controller went on to rest at Stop<Place> (the quest
+		// lists' MoveLeftToCenter rests at StopCenter).
+		static string Rest(string name)
+		{
+			var slide = System.Text.RegularExpressions.Regex.Match(name, "^Move\\w+To([A-Z]\\w*)$");
+			return slide.Success ? "Stop" + slide.Groups[1].Value : name;
+		}
 
 		public void Play(string stateName) { Enter(stateName); }
 		public void Play(string stateName, int layer) { Enter(stateName); }
