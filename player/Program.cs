@@ -202,7 +202,8 @@ public static class Program
 		// user battle, matching teams
 
 		// events, Flappy Circus
-		"FlappyEventTopView.rankingPopUpView", "FlappyEventTopView.rewardPopUpView", // the dropdown's first value shows the list fetched before the open
+		"FlappyEventTopView.rankingPopUpView", "FlappyEventTopView.rewardPopUpView", "CommunicationTopView.rewardPopUpView", // the dropdown's first value shows the list fetched before the open
+		"CommunicationQuestView.talkView", "CommunicationQuestView.requireManualPopupView", // shown by their Open, hidden by their Close; their Initialize leaves them be
 
 		// circles
 	};

@@ -188,4 +188,125 @@ public partial class GameServer
 			{ ["score_name"] = "達成報酬", ["score_title"] = (string)r["title"], ["reward"] = r["reward"].DeepClone() }).ToArray());
 		return answer;
 	}
+
+	// ---- Communication event: the user's communication exp (and level), event points, trainings, manuals (event items),
+	// stamina, the open talk and the fever's end are kept per user ("communication").
+
+	/// <summary>The user's communication event state.</summary>
+	JObject CommState(JObject user)
+	{
+		string id = (string)user["id"];
+		JObject kept = Kept("communication");
+		if (kept[id] == null)
+			kept[id] = new JObject { ["exp"] = 0, ["score"] = 0, ["trainings"] = 0, ["comm_id"] = 0, ["fever_until"] = "",
+				["event_item"] = (int)EventPayload("COMM_EXEC_QUEST")["event_item"], ["action_pt"] = (int)user["user_info"]["action_pt"] };
+		return (JObject)kept[id];
+	}
+
+	/// <summary>The level the exp reaches (levels: the exp each level starts at), its base and the next level's exp.</summary>
+	JObject CommData(JObject state)
+	{
+		int[] levels = ((JsonArray)EventPayload("COMM_GET_EVENT_DATA")["levels"]).Select(l => (int)l).ToArray();
+		int exp = (int)state["exp"];
+		int level = levels.Count(l => l <= exp);
+		return new JObject { ["comm_level"] = level, ["comm_exp"] = exp, ["base_comm_exp"] = levels[level - 1], ["next_comm_exp"] = level < levels.Length ? levels[level] : levels[level - 1] };
+	}
+
+	static bool CommFever(JObject state)
+	{
+		string until = (string)state["fever_until"];
+		return until != "" && DateTime.Now < DateTime.Parse(until);
+	}
+
+	/// <summary>The fever, the user's status and the communication data that both quest answers carry.</summary>
+	void CommStatus(JsonNode data, JObject state, JObject user)
+	{
+		bool fever = CommFever(state);
+		data["fever"] = new JObject { ["is_fever"] = fever, ["limit_time"] = fever ? (string)state["fever_until"] : "" };
+		JObject status = (JObject)user["user_info"].DeepClone();
+		status["action_pt"] = (int)state["action_pt"];
+		status["event_item"] = (int)state["event_item"];
+		data["user_status"] = status;
+		data["comm_data"] = CommData(state);
+	}
+
+	/// <summary>The event top: the user's points, rank among the event's players, the points to the next reward, and the communication level.</summary>
+	JObject COMM_GET_EVENT_DATA(JObject answer, Dictionary<string, string> param, JObject user)
+	{
+		JObject state = CommState(user);
+		int score = (int)state["score"];
+		JsonNode data = answer["data"];
+		data["score"]["total_score"] = score;
+		data["score"]["ranking"] = ((JsonArray)answer["players"]).Count(p => (int)p > score) + 1;
+		int[] next = ((JsonArray)answer["score_rewards"]).Select(r => (int)r).Where(r => r > score).ToArray();
+		data["score"]["next_reward_score"] = next.Length == 0 ? 0 : next.Min() - score;
+		JObject comm = CommData(state);
+		comm["max_comm_level"] = ((JsonArray)answer["levels"]).Count;
+		data["comm"] = comm;
+		foreach (string key in new[] { "levels", "score_rewards", "players" }) answer.Remove(key);
+		return answer;
+	}
+
+	/// <summary>The rewards; a point reward is got once the user's points reach it, a level reward once the level does.</summary>
+	JObject COMM_GET_REWARD_DATA(JObject answer, Dictionary<string, string> param, JObject user)
+	{
+		JObject state = CommState(user);
+		JsonNode data = answer["data"];
+		foreach (JsonNode r in (JsonArray)data["achievement_reward_list"]) r["is_get"] = (int)state["score"] >= (int)r["score"];
+		foreach (JsonNode r in (JsonArray)data["levelup_reward_list"]) r["is_get"] = (int)CommData(state)["comm_level"] >= (int)r["level"];
+		return answer;
+	}
+
+	/// <summary>A training (menu_id), or without one the quest's state. A training takes stamina and gives event points,
+	/// communication exp and its drops, both doubled in a fever; every comm_every-th training opens a talk (comm_id), the
+	/// fever_at-th starts a fever of fever_minutes. Short of stamina, the state comes back unchanged.</summary>
+	JObject COMM_EXEC_QUEST(JObject answer, Dictionary<string, string> param, JObject user)
+	{
+		JObject state = CommState(user);
+		JsonNode data = answer["data"];
+		JsonNode result = data["quest_result"];
+		int use = (int)result["use_action_pt"];
+		JsonNode menu = param.ContainsKey("menu_id") ? answer["menus"][param["menu_id"]] : null;
+		if (menu != null && (int)state["action_pt"] >= use)
+		{
+			int rate = CommFever(state) ? 2 : 1;
+			state["action_pt"] = (int)state["action_pt"] - use;
+			state["trainings"] = (int)state["trainings"] + 1;
+			state["score"] = (int)state["score"] + (int)menu["score"] * rate;
+			state["exp"] = (int)state["exp"] + (int)menu["comm_pt"] * rate;
+			if ((int)state["trainings"] % (int)answer["comm_every"] == 0) state["comm_id"] = (int)state["trainings"];
+			if ((int)state["trainings"] == (int)answer["fever_at"])
+				state["fever_until"] = DateTime.Now.AddMinutes((int)answer["fever_minutes"]).ToString("yyyy-MM-dd HH:mm:ss");
+			Save();
+			result["words"] = (string)menu["words"];
+			result["drop_item"] = new JsonArray(((JsonArray)menu["drop_item"]).Select(d => { JsonNode x = d.DeepClone(); x["num"] = (int)x["num"] * rate; return x; }).ToArray());
+			result["drop_comm_pt"] = (int)menu["comm_pt"] * rate;
+		}
+		result["comm_id"] = (int)state["comm_id"];
+		CommStatus(data, state, user);
+		foreach (string key in new[] { "menus", "comm_every", "fever_at", "fever_minutes", "event_item" }) answer.Remove(key);
+		return answer;
+	}
+
+	/// <summary>The open talk (comm_id) in the way talk_id asks: plain, with a manual or with a set of three (the manuals
+	/// are the event items); its exp is doubled in a fever. It closes the talk; a talk not open, or manuals short, is refused.</summary>
+	JObject COMM_EXEC_COMMUNICATION(JObject answer, Dictionary<string, string> param, JObject user)
+	{
+		JObject state = CommState(user);
+		JsonNode talk = answer["talks"][param.GetValueOrDefault("talk_id", "")];
+		if (talk == null || (int)state["comm_id"] == 0 || param.GetValueOrDefault("comm_id") != ((int)state["comm_id"]).ToString()
+			|| (int)state["event_item"] < (int)talk["manual"])
+			return null;
+		int rate = CommFever(state) ? 2 : 1;
+		state["event_item"] = (int)state["event_item"] - (int)talk["manual"];
+		state["exp"] = (int)state["exp"] + (int)talk["comm_pt"] * rate;
+		state["comm_id"] = 0;
+		Save();
+		JsonNode data = answer["data"];
+		data["comm_result"]["state_id"] = (int)talk["state_id"];
+		data["comm_result"]["words"] = (string)talk["words"];
+		CommStatus(data, state, user);
+		answer.Remove("talks");
+		return answer;
+	}
 }
