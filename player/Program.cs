@@ -5,7 +5,7 @@
 //   show                 the scene, and the active objects that hold a text, a button or an input field, with their texts
 //   tap NAME             invokes the onClick of the active button on the object NAME
 //   call CLASS.METHOD    invokes a public method of the active component CLASS (as an inspector-wired event)
-//   type NAME TEXT       fills the input field on NAME and ends the edit
+//   type NAME TEXT       fills the input field on NAME and ends the edit, or picks the option TEXT of the dropdown on NAME
 //   wait N               runs N frames
 //   hold NAME N          a finger held on the active object NAME for N frames: pointer down, N frames, pointer up
 //   quit
@@ -202,7 +202,8 @@ public static class Program
 		// user battle, matching teams
 
 		// events, Flappy Circus
-		"FlappyEventTopView.rankingPopUpView", "FlappyEventTopView.rewardPopUpView", "CommunicationTopView.rewardPopUpView", // the dropdown's first value shows the list fetched before the open
+		"FlappyEventTopView.rankingPopUpView", "FlappyEventTopView.rewardPopUpView", "CommunicationTopView.rewardPopUpView",
+		"CollaborationEventView.rewardPopupView", // the dropdown's first value shows the list fetched before the open
 		"CommunicationQuestView.talkView", "CommunicationQuestView.requireManualPopupView", // shown by their Open, hidden by their Close; their Initialize leaves them be
 
 		// circles
@@ -312,11 +313,19 @@ public static class Program
 				Find(words[1], go => go.GetComponents<Button>().Length > 0, output)?.GetComponent<Button>().onClick.Invoke();
 				break;
 			case "type":
-				InputField field = Find(words[1], go => go.GetComponents<InputField>().Length > 0, output)?.GetComponent<InputField>();
+				GameObject typed = Find(words[1], go => go.GetComponents<InputField>().Length > 0 || go.GetComponents<Dropdown>().Length > 0, output);
+				InputField field = typed?.GetComponent<InputField>();
 				if (field != null)
 				{
 					field.text = words.Length > 2 ? words[2] : "";
 					field.onEndEdit.Invoke(field.text);
+				}
+				Dropdown dropdown = typed?.GetComponent<Dropdown>();
+				if (dropdown != null)
+				{
+					int option = dropdown.options.FindIndex(o => o.text == (words.Length > 2 ? words[2] : ""));
+					if (option < 0) output.WriteLine("no option " + (words.Length > 2 ? words[2] : ""));
+					else dropdown.value = option;
 				}
 				break;
 			case "call":
