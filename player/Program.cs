@@ -1,11 +1,14 @@
 // The start: does the Unity player's part (shared/DESIGN.md) and no more. It starts the game server stand-in on
-// loopback and points Defs.SERVER at it, keeps PlayerPrefs in a folder under the user's home, fills the scene
-// table, builds the GameStartup scene's persistent objects, pushes Title and runs frames. As the phone's screen
-// and finger it reads lines (standard input, or the file given as argument):
-//   show                 the scene, and the active objects that hold a text, a button or an input field, with their texts
+// loopback and points Defs.SERVER at it, keeps the phone's data in a folder under the user's home (the server's state in
+// its subfolder server/, where Title's delete cache does not reach; a file maintenance.txt there puts the server in
+// maintenance), fills the scene table, builds the GameStartup scene's persistent objects, pushes Title and runs
+// frames. As the phone's screen and finger it reads lines (standard input, or the file given as argument):
+//   show                 the scene, and the active objects that hold a text, a button, an input field or a slider, with their texts
 //   tap NAME             invokes the onClick of the active button on the object NAME
 //   call CLASS.METHOD    invokes a public method of the active component CLASS (as an inspector-wired event)
-//   type NAME TEXT       fills the input field on NAME and ends the edit, or picks the option TEXT of the dropdown on NAME
+//   type NAME TEXT       fills the input field on NAME and ends the edit (or moves the slider on NAME to the value TEXT,
+//                        or picks the option TEXT of the dropdown on NAME)
+//   drag NAME DX         draws a finger across the object NAME by DX pixels (negative: to the left): begin drag, drag
 //   wait N               runs N frames
 //   hold NAME N          a finger held on the active object NAME for N frames: pointer down, N frames, pointer up
 //   quit
@@ -13,12 +16,14 @@
 // Between commands it runs frames until the game is idle.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Threading;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static class Program
@@ -111,14 +116,22 @@ public static class Program
 		{ "CardSaleThumbnailScrollItemView._parentList", 6 }, // rows of 6: CardSaleModel.cs:145
 		{ "CardSalePopupScrollItemView.parentList", 5 }, // rows of 5: CardSalePopupModel.cs:35
 		{ "CardCompositionThumbnailScrollItemView._parentList", 6 }, // rows of 6: CardCompositionModel.cs:104
-		{ "CardCompositionMaterialPopup._parentList", 1 }, // the one card the popup shows
+		{ "CardCompositionMaterialPopup._parentList", 1 }, // the one card it is opened with: CardComposition.cs:253
 		{ "EquipmentThumbnailScrollItemView._parentList", 6 }, // rows of 6: EquipmentModel.cs:104
 		{ "CardDeckScrollItemView._parentList", 6 }, // rows of 6: iMax in CardDeckSelectModel.cs:188
-		{ "CardDeckView._tabImageList", 5 }, { "CardDeckView._tabButton", 5 }, // teams A–E
-		{ "DeckView._thumbnailRoot", 5 }, // five cards a team
-		{ "CardDefenseDeckView._thumbnailList", 5 }, { "CardDefenseDeckView._leaderImage", 5 }, // five cards a team, new Image[5]
-		{ "CardCompositionAnim._thumbnailList", 10 }, // the material limit of the composition
+		{ "CardDeckView._tabImageList", 5 }, { "CardDeckView._tabButton", 5 }, // teams A–E: DECK_MAX_DEFAULT "5", ApplicationDefinitions.cs:692
+		{ "DeckView._thumbnailRoot", 5 }, // five cards a team: the team list's rows (GET_CARD_DECK_LIST), DeckInfo per team
+		{ "CardDefenseDeckView._thumbnailList", 5 }, { "CardDefenseDeckView._leaderImage", 5 }, // five cards a team, new Image[5]: CardDefenseDeckView.cs:51
+		{ "CardCompositionAnim._thumbnailList", 10 }, // the power up's material limit: cardCompositionMaterialLimitCount, Defs.cs:280
+		{ "CardEvolutionView._itemThumbnailList", 1 }, { "CardEvolutionAnim._materialList", 1 }, // an evolution's material_list rows (GET_CARD_EVOLUTION_LIST: one item each)
+		{ "EquipmentStatusView._prefabList", 3 }, // the row prefabs DEFAULT, DESCRIPTION, ENDLINE: prefabNameList, EquipmentStatusView.cs:72
+
 		// account and social
+		{ "MissionScrollItemView.rewardItemRoot", 4 }, { "MissionDetailView.rewardItemRoot", 4 }, // MissionModel.MissionRewardMax: MissionModel.cs:14
+		{ "HelpMultiButtonScrollItemView.parentList", 2 }, // rows of 2: HelpListModel.cs:27
+		{ "UserRankBadgeData.spriteList", 16 }, // the friend rows' rank badges, ranks 1..16: maxRank in UserBattleRankResultModel.cs:33
+		{ "NormalLoginBonusPanel._loginItemList", 7 }, // a seven-stamp card, days 1..7: NormalLoginBonusInfo.cs:72, NormalLoginBonusPanel.cs:34
+		{ "EventLoginBonusItemManager._weekItemParentList", 2 }, // two rows of seven: EventLoginBonusItemManager.cs:48,89
 
 		// gacha, shop, items, stories
 
@@ -240,8 +253,8 @@ public static class Program
 	/// <summary>Starts the server, sets the paths and the scene table, builds GameStartup and pushes Title.</summary>
 	public static GameServer Start(string folder)
 	{
-		Directory.CreateDirectory(folder);
-		var server = new GameServer(Path.Combine(AppContext.BaseDirectory, "data"), Path.Combine(folder, "server-state.json"));
+		Directory.CreateDirectory(Path.Combine(folder, "server"));
+		var server = new GameServer(Path.Combine(AppContext.BaseDirectory, "data"), Path.Combine(folder, "server", "server-state.json"));
 		Defs.SERVER = server.Start();
 		Application.persistentDataPath = folder;
 
@@ -303,7 +316,8 @@ public static class Program
 				output.WriteLine("scene " + SceneManager.Instance._currentScene);
 				foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
 				{
-					string texts = string.Join(" | ", go.GetComponents<Text>().Where(t => t.enabled).Select(t => t.text).Concat(go.GetComponents<InputField>().Select(f => "[" + f.text + "]")).Where(s => !string.IsNullOrEmpty(s)));
+					string texts = string.Join(" | ", go.GetComponents<Text>().Where(t => t.enabled).Select(t => t.text).Concat(go.GetComponents<InputField>().Select(f => "[" + f.text + "]"))
+						.Concat(go.GetComponents<Slider>().Select(s => "<" + s.value.ToString(CultureInfo.InvariantCulture) + ">")).Where(s => !string.IsNullOrEmpty(s)));
 					bool button = go.GetComponents<Button>().Length > 0;
 					if (texts.Length > 0 || button)
 						output.WriteLine(PathOf(go) + (button ? " (button)" : "") + (texts.Length > 0 ? ": " + texts : ""));
@@ -313,20 +327,21 @@ public static class Program
 				Find(words[1], go => go.GetComponents<Button>().Length > 0, output)?.GetComponent<Button>().onClick.Invoke();
 				break;
 			case "type":
-				GameObject typed = Find(words[1], go => go.GetComponents<InputField>().Length > 0 || go.GetComponents<Dropdown>().Length > 0, output);
-				InputField field = typed?.GetComponent<InputField>();
+				GameObject typed = Find(words[1], go => go.GetComponents<InputField>().Length > 0 || go.GetComponents<Slider>().Length > 0 || go.GetComponents<Dropdown>().Length > 0, output);
+				InputField field = typed?.GetComponents<InputField>().FirstOrDefault();
+				Dropdown dropdown = typed?.GetComponents<Dropdown>().FirstOrDefault();
 				if (field != null)
 				{
 					field.text = words.Length > 2 ? words[2] : "";
 					field.onEndEdit.Invoke(field.text);
 				}
-				Dropdown dropdown = typed?.GetComponent<Dropdown>();
-				if (dropdown != null)
+				else if (dropdown != null)
 				{
 					int option = dropdown.options.FindIndex(o => o.text == (words.Length > 2 ? words[2] : ""));
 					if (option < 0) output.WriteLine("no option " + (words.Length > 2 ? words[2] : ""));
 					else dropdown.value = option;
 				}
+				else if (typed != null) typed.GetComponent<Slider>().value = float.Parse(words[2], CultureInfo.InvariantCulture);
 				break;
 			case "call":
 				string[] names = words[1].Split('.');
@@ -334,6 +349,17 @@ public static class Program
 				MethodInfo method = target?.GetType().GetMethods().FirstOrDefault(m => m.Name == names[1] && m.GetParameters().Length == 0);
 				if (method == null) output.WriteLine("no active " + words[1]);
 				else method.Invoke(target, null);
+				break;
+			case "drag":
+				GameObject dragged = Find(words[1], go => go.GetComponents<IDragHandler>().Length > 0, output);
+				if (dragged != null)
+				{
+					var pointer = new PointerEventData(null);
+					foreach (IBeginDragHandler handler in dragged.GetComponents<IBeginDragHandler>()) handler.OnBeginDrag(pointer);
+					pointer.position = new Vector2(float.Parse(words[2]), 0f);
+					pointer.dragging = true;
+					foreach (IDragHandler handler in dragged.GetComponents<IDragHandler>()) handler.OnDrag(pointer);
+				}
 				break;
 			case "wait":
 				EngineLoop.Run(int.Parse(words[1]));
@@ -349,7 +375,7 @@ public static class Program
 				}
 				break;
 			default:
-				output.WriteLine("commands: show, tap NAME, call CLASS.METHOD, type NAME TEXT, wait N, hold NAME N, quit");
+				output.WriteLine("commands: show, tap NAME, call CLASS.METHOD, type NAME TEXT, drag NAME DX, wait N, hold NAME N, quit");
 				break;
 		}
 	}

@@ -33,17 +33,22 @@ namespace Modules.UI.VirtualScroll {
 			return onCreateItem;
 		}
 
-		/// <summary>Makes the items the contents need, initializes them, then fills them.</summary>
+		/// <summary>
+		/// Makes the items the contents need anew, initializes them, then fills them; the items made before are the
+		/// caller's, which destroys them before it sets up again (FriendList.cs:196).
+		/// </summary>
 		public IObservable<Unit> SetupContents() {
+			listItems.Clear();
 			return UpdateContents();
 		}
 
 		/// <summary>
-		/// Re-reads Contents: makes (and initializes) the items that are missing, fills one item per entry and
-		/// hides the items left over.
+		/// Re-reads Contents: makes (and initializes) the items that are missing (a caller may have destroyed some),
+		/// fills one item per entry and hides the items left over.
 		/// </summary>
 		public IObservable<Unit> UpdateContents() {
 			var contents = Contents ?? new T[0];
+			listItems.RemoveAll(item => item == null);
 			var created = new List<IObservable<Unit>>();
 			while (listItems.Count < contents.Length) {
 				var item = UnityUtility.Instantiate(content.gameObject, itemPrefab.gameObject);
