@@ -6,7 +6,8 @@
 //   show                 the scene, and the active objects that hold a text, a button, an input field or a slider, with their texts
 //   tap NAME             invokes the onClick of the active button on the object NAME
 //   call CLASS.METHOD    invokes a public method of the active component CLASS (as an inspector-wired event)
-//   type NAME TEXT       fills the input field on NAME and ends the edit (or moves the slider on NAME to the value TEXT)
+//   type NAME TEXT       fills the input field on NAME and ends the edit (or moves the slider on NAME to the value TEXT,
+//                        or picks the option TEXT of the dropdown on NAME)
 //   drag NAME DX         draws a finger across the object NAME by DX pixels (negative: to the left): begin drag, drag
 //   wait N               runs N frames
 //   hold NAME N          a finger held on the active object NAME for N frames: pointer down, N frames, pointer up
@@ -246,7 +247,9 @@ public static class Program
 		// user battle, matching teams
 
 		// events, Flappy Circus
-		"FlappyEventTopView.rankingPopUpView", "FlappyEventTopView.rewardPopUpView", // the dropdown's first value shows the list fetched before the open
+		"FlappyEventTopView.rankingPopUpView", "FlappyEventTopView.rewardPopUpView", "CommunicationTopView.rewardPopUpView",
+		"CollaborationEventView.rewardPopupView", // the dropdown's first value shows the list fetched before the open
+		"CommunicationQuestView.talkView", "CommunicationQuestView.requireManualPopupView", // shown by their Open, hidden by their Close; their Initialize leaves them be
 
 		// circles
 	};
@@ -434,12 +437,19 @@ public static class Program
 				Find(words[1], go => go.GetComponents<Button>().Length > 0, output)?.GetComponent<Button>().onClick.Invoke();
 				break;
 			case "type":
-				GameObject typed = Find(words[1], go => go.GetComponents<InputField>().Length > 0 || go.GetComponents<Slider>().Length > 0, output);
+				GameObject typed = Find(words[1], go => go.GetComponents<InputField>().Length > 0 || go.GetComponents<Slider>().Length > 0 || go.GetComponents<Dropdown>().Length > 0, output);
 				InputField field = typed?.GetComponents<InputField>().FirstOrDefault();
+				Dropdown dropdown = typed?.GetComponents<Dropdown>().FirstOrDefault();
 				if (field != null)
 				{
 					field.text = words.Length > 2 ? words[2] : "";
 					field.onEndEdit.Invoke(field.text);
+				}
+				else if (dropdown != null)
+				{
+					int option = dropdown.options.FindIndex(o => o.text == (words.Length > 2 ? words[2] : ""));
+					if (option < 0) output.WriteLine("no option " + (words.Length > 2 ? words[2] : ""));
+					else dropdown.value = option;
 				}
 				else if (typed != null) typed.GetComponent<Slider>().value = float.Parse(words[2], CultureInfo.InvariantCulture);
 				break;
