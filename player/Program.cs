@@ -33,7 +33,7 @@ public static class Program
 	static readonly Dictionary<string, Type[]> SceneExtras = new Dictionary<string, Type[]>
 	{
 		{ "CommonBoot", new[] { typeof(UserCreate) } },
-		{ "TutorialEnd", new[] { typeof(UserCreate) } },
+		{ "TutorialEnd", new[] { typeof(UserCreate), typeof(InputField) } }, // and the name's input field (its text shows in _textName: Shared)
 		{ "QuestAnim", new[] { typeof(QuestAnimPopUpManager), typeof(QuestBgManager), typeof(QuestProductionManager), typeof(QuestItemList), typeof(StageBossManager), typeof(RaidBossManager), typeof(QuestSerifManager) } },
 		{ "GachaDetail", new[] { typeof(GachaResources) } },
 
@@ -55,16 +55,14 @@ public static class Program
 	};
 
 	/// <summary>Scenes whose root class has another name: the draw animation, the collaboration event's top, the user battle's
-	/// two entries after its start cut-in (Top1 with a round under way: the battle, Top2: the card choice); of the tutorial
-	/// scenes without a class of their own, the explaining ones have the shared tutorial root (it shows the scene's help
-	/// images), TutorialStart, which has none, the plain root.</summary>
+	/// two entries after its start cut-in (Top1 with a round under way: the battle, Top2: the card choice); the tutorial's
+	/// explaining scenes, without a class of their own, have the shared tutorial root (it shows the scene's help images).</summary>
 	static readonly Dictionary<string, Type> SceneRoots = new Dictionary<string, Type>
 	{
 		{ "GachaExecution", typeof(GachaAnimation) },
 		{ "CollaborationEventTop", typeof(Torrenia.Fc.CollaborationEvent.CollaborationEventScene) },
 		{ "UserBattleAnimTop1", typeof(UserBattleAnimBattle) },
 		{ "UserBattleAnimTop2", typeof(UserBattleAnimSelectCard) },
-		{ "TutorialStart", typeof(MonoBehaviourBase) },
 		{ "TutorialUserBattleExplain", typeof(TutorialMonoBehaviourBase) },
 		{ "TutorialScenarioExplain", typeof(TutorialMonoBehaviourBase) },
 
@@ -139,6 +137,7 @@ public static class Program
 		{ "EventLoginBonusItemManager._weekItemParentList", 2 }, // two rows of seven: EventLoginBonusItemManager.cs:48,89
 
 		// gacha, shop, items, stories
+		{ "ScenarioCharacterScrollItemView._parentList", 3 }, // rows of three: ScenarioCharacterModel.cs:54
 
 		// quests, bosses, raids
 		{ "BattleAnimationView.playerImages", 5 }, { "BattleAnimationView.unitSkillImages", 5 }, { "BattleAnimationView.unitSkillNames", 5 }, // the boss fight's
@@ -217,6 +216,7 @@ public static class Program
 	static readonly Dictionary<string, string> Shared = new Dictionary<string, string>
 	{
 		// account and social
+		{ "InputField.m_TextComponent", "TutorialEnd._textName" }, // the name typed shows in the Text that TutorialEnd reads (TutorialEnd.cs:30)
 
 		// gacha, shop, items, stories
 

@@ -142,6 +142,7 @@ namespace Api
 		public static readonly string GET_THUMBNAIL_MASTER = "/api/get_thumbnail_master?";
 		public static readonly string GET_THUMBNAIL_MASTER_EQUIPE = "/api/get_thumbnail_master_equipe?";
 		public static readonly string GET_TITLE_IMAGE = "/api/get_title_image?";
+		public static readonly string GET_TUTORIAL_INIT = "/api/get_tutorial_init?";
 		public static readonly string GET_USER_BATTLE_DECK_INFO = "/api/get_user_battle_deck_info?";
 		public static readonly string GET_USER_BATTLE_HISTORY = "/api/get_user_battle_history?";
 		public static readonly string GET_USER_BATTLE_INFO = "/api/get_user_battle_info?";

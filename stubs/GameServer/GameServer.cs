@@ -2,7 +2,8 @@
 // An API request is answered with the payload kept for its Api.Url name in data/<NAME>.json, inside the envelope
 // ApiResult reads, encrypted with the game's CryptAES; a name without a payload answers api_status FATAL.
 // "{server}" in a payload becomes this server's address; a "$user" value becomes the calling user's user_info.
-// Each folder data/bundles/<name>/ is served as the zip bundles/<name>.zip, or bundles/<name> (the engine stand-in's AssetBundle);
+// Each folder data/bundles/<name>/ is served as the zip bundles/<name>.zip, or bundles/<name> (the engine stand-in's AssetBundle;
+// a file in a subfolder keeps its path there, as a bundle's asset names carry their folders);
 // a file under data/resources/ (a scenario table) is served as it is at its path.
 // A payload (or a method's answer) that holds api_status/api_message gives them to the envelope. While the file
 // maintenance.txt lies beside the state file, every request answers api_status 6 (maintenance) with its text.
@@ -58,8 +59,8 @@ public partial class GameServer : IDisposable
 			{
 				var zip = new MemoryStream();
 				using (var archive = new ZipArchive(zip, ZipArchiveMode.Create, true))
-					foreach (string file in Directory.GetFiles(dir))
-						archive.CreateEntryFromFile(file, Path.GetFileName(file));
+					foreach (string file in Directory.GetFiles(dir, "*", SearchOption.AllDirectories))
+						archive.CreateEntryFromFile(file, Path.GetRelativePath(dir, file).Replace('\\', '/'));
 				_bundles[Path.GetFileName(dir) + ".zip"] = zip.ToArray();
 			}
 		_users = (JsonArray)JsonNode.Parse(File.ReadAllText(Path.Combine(dataDir, "users.json")));
