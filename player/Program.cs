@@ -32,12 +32,20 @@ public static class Program
 	/// found by its type, gets an object of its own under the root).</summary>
 	static readonly Dictionary<string, Type[]> SceneExtras = new Dictionary<string, Type[]>
 	{
-		{ "CommonBoot", new[] { typeof(UserCreate) } },
+		{ "CommonBoot", new[] { typeof(UserCreate), typeof(TutorialManager) } },
 		{ "TutorialEnd", new[] { typeof(UserCreate), typeof(InputField) } }, // and the name's input field (its text shows in _textName: Shared)
 		{ "QuestAnim", new[] { typeof(QuestAnimPopUpManager), typeof(QuestBgManager), typeof(QuestProductionManager), typeof(QuestItemList), typeof(StageBossManager), typeof(RaidBossManager), typeof(QuestSerifManager) } },
-		{ "GachaDetail", new[] { typeof(GachaResources) } },
+		{ "GachaDetail", new[] { typeof(GachaResources), typeof(TutorialManager) } },
 
 		// account and social
+		// the tutorial's end destroys the lasting TutorialManager (TutorialEnd.cs:70); the screens that still ask for it held one of
+		// their own, as do CommonBoot, GachaDetail and AccumulatedPointsEventTop above (while the lasting one lives, a copy destroys itself)
+		{ "Title", new[] { typeof(TutorialManager) } }, { "Card", new[] { typeof(TutorialManager) } }, { "CardComposition", new[] { typeof(TutorialManager) } },
+		{ "CardCompositionMaterial", new[] { typeof(TutorialManager) } }, { "CardBox", new[] { typeof(TutorialManager) } }, { "CardSale", new[] { typeof(TutorialManager) } },
+		{ "Equipment", new[] { typeof(TutorialManager) } }, { "GachaResult", new[] { typeof(TutorialManager) } }, { "Quest", new[] { typeof(TutorialManager) } },
+		{ "ScenarioTop", new[] { typeof(TutorialManager) } }, { "ScenarioCharacter", new[] { typeof(TutorialManager) } },
+		{ "ScenarioCharacterEpisord", new[] { typeof(TutorialManager) } }, { "UserBattle", new[] { typeof(TutorialManager) } },
+		{ "UserBattleSelectOpponent", new[] { typeof(TutorialManager) } }, { "CircleSearchTop", new[] { typeof(TutorialManager) } },
 
 		// gacha, shop, items, stories
 
@@ -48,7 +56,7 @@ public static class Program
 		{ "UserBattleAnimBattle", new[] { typeof(UserBattleAnimMap) } }, { "UserBattleAnimTop1", new[] { typeof(UserBattleAnimMap) } },
 
 		// events, Flappy Circus
-		{ "AccumulatedPointsEventTop", new[] { typeof(EventAssetBundleManager) } }, // AccumulatedPointsEventTop.cs:87 takes it from its own object
+		{ "AccumulatedPointsEventTop", new[] { typeof(EventAssetBundleManager), typeof(TutorialManager) } }, // AccumulatedPointsEventTop.cs:87 takes it from its own object
 		{ "FlightTraining", new[] { typeof(Torrenia.Fc.EffectRoot) } }, // the effects' roots (FlightTrainingView.cs:267), found as a singleton
 
 		// circles

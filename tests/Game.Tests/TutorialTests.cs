@@ -55,6 +55,11 @@ public class TutorialTests : PlayerTests
 		Play("type TutorialEnd ハナ", "call TutorialEnd.onClickOpenConfirmationPopup", "tap OK", "tap _skipButton");
 		Assert.Equal(SceneManager.Scenes.Home, Scene());
 		Assert.True(SceneManager.Instance._isTutorialClear);
+
+		// the end took the tutorial's TutorialManager away; a screen's own shows its explanation
+		Play("call MainMenu.changeSceneCard");
+		Assert.Equal(SceneManager.Scenes.Card, Scene());
+		Assert.True(Shows("1/7"));
 	}
 
 	[Theory]
