@@ -45,6 +45,7 @@ public static class Program
 		// events, Flappy Circus
 
 		// circles
+		{ "CircleLeaderAssign", new[] { typeof(Torrenia.Fc.Thumbnail.ThumbnailSpriteCache) } },
 	};
 
 	/// <summary>Scenes whose root class has another name: the draw animation, the collaboration event's top, the user battle's
@@ -131,6 +132,14 @@ public static class Program
 		// events, Flappy Circus
 
 		// circles
+		{ "CircleSearchPopup.searchTypeButtons", 6 }, // a policy each: CircleSearchTopModel._searchTypeLabelList, CircleSearchTopModel.cs:31
+		{ "CreateCircleView._policyButtons", 5 }, // SearchType 1..5 (index + 1): CreateCircleView.cs:42, SearchType.cs
+		{ "CircleFacilityGroup._viewList", 3 }, // the loop bound: CircleFacilityGroup.cs:30
+		{ "CircleInvestmentPopUp._consumedPlusButtonList", 3 }, { "CircleInvestmentPopUp._consumedMinusButtonList", 3 }, // ±1000, 10000, 100000: CircleInvestmentPopUp.cs:91
+		{ "SelectPositionPopup.positionButtons", 4 }, // a CirclePositionButtonType each: SelectPositionPopup.cs:39
+		{ "MemberSearchPopup.searchTypeButtons", 3 }, // a MemberInviteType each: MemberSearchPopup.cs:38
+		{ "StampScrollItemView._stamps", 2 }, // two stamps a row: StampScrollItemView.cs:28
+		{ "StampIconListView._iconViewList", 4 }, // groups 1..4: StampIconListView.cs:31
 	};
 
 	/// <summary>Slots that each carried their own serialized value, their index: "Class.field" of the list → the slot's field.</summary>
@@ -150,7 +159,8 @@ public static class Program
 		// circles
 	};
 
-	/// <summary>Fields whose object stood under a group of its own in the scene (the code switches the group: CardBox.cs:198).</summary>
+	/// <summary>Fields whose object stood under a group of its own in the scene (the code switches the group: CardBox.cs:198);
+	/// "Class.field>other": under the object of the class's field other (the code switches that object).</summary>
 	static readonly string[] Groups =
 	{
 		"CardBox._elementButton",
@@ -166,6 +176,8 @@ public static class Program
 		// events, Flappy Circus
 
 		// circles
+		// a member row's buttons, shown by role: CircleMembersScrollItemView.cs:101
+		"CircleMembersScrollItemView._expulsButton>_objButtons", "CircleMembersScrollItemView._takeoverButton>_objButtons", "CircleMembersScrollItemView.addPositionButton>_objButtons",
 	};
 
 	/// <summary>What the GameStartup scene held; each stays loaded across scenes.</summary>

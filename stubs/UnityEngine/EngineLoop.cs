@@ -19,7 +19,8 @@ namespace UnityEngine
 		public static Dictionary<string, int> SlotTable = new Dictionary<string, int>();
 		// "Class.field" -> the field of each slot's component that the scene set to the slot's index
 		public static Dictionary<string, string> SlotIndexTable = new Dictionary<string, string>();
-		// "Class.field"s whose blank stood under a group of its own in the scene (code reaches its parent)
+		// "Class.field"s whose blank stood under a group of its own in the scene (code reaches its parent); "Class.field>other":
+		// it stood under the object of the class's field other (code switches that object)
 		public static HashSet<string> GroupTable = new HashSet<string>();
 		// how deep unset serialized references get blank objects
 		const int WireDepth = 4;
@@ -232,9 +233,17 @@ namespace UnityEngine
 					// a listed array that the class presets with nulls gets its slots too
 					if (value != null && !(value is Array preset && SlotTable.ContainsKey(key) && preset.Cast<object>().All(x => x == null))) continue;
 					var blank = SlotTable.ContainsKey(key) ? Slots(f.FieldType, key, f.Name, place, depth)
-						: Blank(f.FieldType, f.Name, GroupTable.Contains(key) ? NewChild(place, f.Name + "Group").transform : place, depth);
+						: Blank(f.FieldType, f.Name, GroupTable.Contains(key) ? NewChild(place, f.Name + "Group").transform : Under(target, key) ?? place, depth);
 					if (blank != null) f.SetValue(target, blank);
 				}
+		}
+
+		// the object of the field that a "Class.field>other" entry names, where it is wired already
+		static Transform Under(object target, string key)
+		{
+			string other = GroupTable.Where(g => g.StartsWith(key + ">")).Select(g => g.Substring(key.Length + 1)).FirstOrDefault();
+			var field = other == null ? null : target.GetType().GetField(other, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			return (field?.GetValue(target) as GameObject)?.transform;
 		}
 
 		static string Key(object target, FieldInfo f)

@@ -129,6 +129,9 @@ namespace Torrenia.Fc.Chat
 
             // Assumes the message carries the "Text[d]" prefix; a shorter string throws here.
             string sendString = tmpStr.Substring("Text[d]".Length);
+            // The post goes through the text moderation first and carries the text id it gets there.
+            yield return torvatraObj.SendTextDataToTorvatra(Torrenia.Fc.Circle.SendTextType.ChatText, sendString);
+            textDataParam.Add(DefsJsonKey.Circle.CHAT_TEXT_ID, torvatraObj.torvatraModel.ChatTextId);
 
             yield return SingletonMonoBehaviour<ApiManager>.Instance.requestApi(Api.Url.CIRCLE_BBS, result => { callback = result; }, textDataParam);
             //送れた処理

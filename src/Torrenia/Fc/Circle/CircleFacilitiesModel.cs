@@ -241,15 +241,13 @@ public class CircleFacilitiesModel
 	public void changeConsumedGold( int gold , CircleFacilityUserInformation info)
 	{
 		_consumedGold += gold;
-		// The level is looked up from the amount before clamping, so a value out of range here is
-		// used as given.
-		var levelInfo = info._DetailInformation.getCircleFacilityLevelUpInformation (info._Exp + _consumedGold);
 		// 減算されすぎたら 0にする
 		if (0 > _consumedGold) {
 			_consumedGold = 0;
 		} else if(_consumedGold > _possessionGold){
 			_consumedGold = _possessionGold;
 		}
+		var levelInfo = info._DetailInformation.getCircleFacilityLevelUpInformation (info._Exp + _consumedGold);
 
 		// At max level the amount is cut to exactly what is needed to fill the final level, e.g.
 		// with 100 exp and 300 required, it becomes 200.

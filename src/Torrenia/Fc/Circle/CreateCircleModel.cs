@@ -21,6 +21,7 @@ namespace Torrenia.Fc.Circle
         private Subject<bool> _onUpdateAutoApproval = null;
 
         private bool _isCreate = false;             //サークル作成画面 or サークル編集画面
+        private TorvatraCorrespondence _torvatraObj;    //名前と説明文の審査
 
         private string _circleName = string.Empty;  //サークルの名前
         private string _message = string.Empty;     //サークルの説明文
@@ -48,6 +49,7 @@ namespace Torrenia.Fc.Circle
         public CreateCircleModel(bool isCreate, TorvatraCorrespondence torvatraObj = null, Sprite[] sprites = null) 
 		{
 			_isCreate = isCreate;
+            _torvatraObj = torvatraObj;
             if(sprites == null)
             {
                 _sprites = Resources.LoadAll<Sprite>(DefsClient.AtlasPaths.COMMON_PATH);    //読み込み
@@ -181,13 +183,18 @@ namespace Torrenia.Fc.Circle
             // escaped form, not the raw text.
             string tmpCircleName = WWW.EscapeURL(_circleName);
             string tmpMessage = WWW.EscapeURL(_message);
+            // The name and the description go through the text moderation first; an empty one is refused there.
+            yield return _torvatraObj.SendTextDataToTorvatra(SendTextType.CircleNameText, _circleName);
+            yield return _torvatraObj.SendTextDataToTorvatra(SendTextType.CircleCommentText, _message);
 
             var param = new Dictionary<string, object>
             {
                 { DefsJsonKey.Circle.CIRCLE_NAME, tmpCircleName },
                 { DefsJsonKey.Circle.CIRCLE_COMMENT, tmpMessage },
                 { DefsJsonKey.Circle.POLICY_TYPE, (int)_nowSearchType },
-                { DefsJsonKey.Circle.AUTO_APPROVAL, _isAutoApproval ? 1 : 0 }
+                { DefsJsonKey.Circle.AUTO_APPROVAL, _isAutoApproval ? 1 : 0 },
+                { DefsJsonKey.Circle.CIRCLE_NAME_TEXT_ID, _torvatraObj.torvatraModel.CircleNameTextId },
+                { DefsJsonKey.Circle.CIRCLE_COMMENT_TEXT_ID, _torvatraObj.torvatraModel.CircleCommentTextId }
             };
 
             ApiResult callback = null;
@@ -213,13 +220,17 @@ namespace Torrenia.Fc.Circle
             string tmpMessage = WWW.EscapeURL(_message);
             // Requires a cached club; if the cache holds none, reading its id fails.
             CircleInformation info = CircleInformationCache.getCacheCircleInformation();
+            yield return _torvatraObj.SendTextDataToTorvatra(SendTextType.CircleNameText, _circleName);
+            yield return _torvatraObj.SendTextDataToTorvatra(SendTextType.CircleCommentText, _message);
             var param = new Dictionary<string, object>
             {
                 { DefsJsonKey.Circle.CIRCLE_NAME, tmpCircleName },
                 { DefsJsonKey.Circle.CIRCLE_COMMENT, tmpMessage },
                 { DefsJsonKey.Circle.POLICY_TYPE, (int)_nowSearchType },
                 { DefsJsonKey.Circle.AUTO_APPROVAL, _isAutoApproval ? 1 : 0 },
-                { DefsJsonKey.Circle.CIRCLE_ID, info._GuildId }
+                { DefsJsonKey.Circle.CIRCLE_ID, info._GuildId },
+                { DefsJsonKey.Circle.CIRCLE_NAME_TEXT_ID, _torvatraObj.torvatraModel.CircleNameTextId },
+                { DefsJsonKey.Circle.CIRCLE_COMMENT_TEXT_ID, _torvatraObj.torvatraModel.CircleCommentTextId }
             };
 
             // After the edit the cache is refetched so later screens show the new values.

@@ -17,6 +17,7 @@ namespace Torrenia.Fc.Circle
 		[SerializeField] private Button[] _policyButtons;	//!< index + 1 = SearchType
 		[SerializeField] private Toggle _autoApprovalToggle;
 		[SerializeField] private Button _createButton;
+		[SerializeField] private TorvatraCorrespondence _torvatraCorrespondence;
 
 		private CreateCircleModel _model;
 		private Animator _animator;
@@ -27,7 +28,7 @@ namespace Torrenia.Fc.Circle
 		public IEnumerator initialize(bool isCreate)
 		{
 			_animator = GetComponent<Animator> () as Animator;
-			_model = new CreateCircleModel (isCreate);
+			_model = new CreateCircleModel (isCreate, _torvatraCorrespondence);
 
 			// The views follow the model, so they subscribe before initializeUpdate emits.
 			_model.OnUpdateCircleNameAsObservable ().Subscribe (name => _circleNameInput.text = name).AddTo (this);

@@ -1,0 +1,269 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using TORVATRA.Unity;
+using Torrenia.Fc;
+using Torrenia.Fc.Chat;
+using Torrenia.Fc.Circle;
+using Torrenia.Fc.CircleEvent;
+using UniRx;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// The circle screens from Home, as the server data's user: the leader of ほしのわ (sub leader フレンド, members ミナト and
+// ユウ); ひだまり takes anyone in at once, あかつき invited the user; ソラ is in no circle. By the player's taps.
+public class CircleTests : PlayerTests
+{
+	public CircleTests()
+	{
+		BootToHomeAsTheServerUser();
+	}
+
+	static void Play(params string[] lines)
+	{
+		foreach (string line in lines)
+		{
+			Program.Command(line, Console.Out);
+			Program.Settle();
+		}
+	}
+
+	// the texts of the active objects whose path ends so
+	static string[] Texts(string path)
+	{
+		return UnityEngine.Object.FindObjectsOfType<Text>().Where(t => PathOf(t.transform).EndsWith("/" + path)).Select(t => t.text).ToArray();
+	}
+
+	static string PathOf(Transform t)
+	{
+		return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+	}
+
+	// the names on the rows of a scroll view
+	static string[] Rows(string scrollView)
+	{
+		return Texts(scrollView + "/content/itemPrefab(Clone)/_name");
+	}
+
+	static T Find<T>(string name) where T : Component
+	{
+		return UnityEngine.Object.FindObjectsOfType<T>().Single(c => c.name == name);
+	}
+
+	static bool Active(string name)
+	{
+		return UnityEngine.Object.FindObjectsOfType<GameObject>().Any(g => g.name == name);
+	}
+
+	static SceneManager.Scenes Scene()
+	{
+		return SceneManager.Instance._currentScene;
+	}
+
+	// the leader disbands ほしのわ and comes back to the circle button: the search top
+	static void DisbandAndOpenTheSearch()
+	{
+		Play("call MainMenu.changeSceneCircle", "tap _menuButton", "tap _dissolutionButtondeItem", "tap _confirmationDissolutionPopUp/_decisionButton",
+			"tap _confirmationExecutionPopup/_decisionButton", "call MainMenu.changeSceneCircle");
+	}
+
+	[Fact]
+	public void ACircleFoundByItsIdTakesThePlayerInAndItsHomeShowsIt()
+	{
+		DisbandAndOpenTheSearch();
+		Assert.Equal(SceneManager.Scenes.CircleSearchTop, Scene());
+		Assert.Equal(new[] { "ひだまり", "あかつき" }, Rows("_searchCircleScrollView"));
+
+		Play("type _circleIdSearch 501", "tap _circleSearchButton");
+		Assert.Equal(new[] { "ひだまり" }, Texts("_nameText"));
+
+		Play("tap _confirmationCirclePopUp/_decideButton", "tap _confirmationExecutionPopup/_decisionButton");
+		Assert.Equal(SceneManager.Scenes.CircleHome, Scene());
+		Assert.Equal(new[] { "ひだまり" }, Texts("_informationView/_name"));
+		Assert.Equal(new[] { "2 / 20" }, Texts("_memberCount"));
+	}
+
+	[Fact]
+	public void AnEmptyNameIsRefusedByTheModerationAndANamedCircleIsBuiltWithTheUserAsItsLeader()
+	{
+		DisbandAndOpenTheSearch();
+		Play("tap _createCircleButton", "type _messageInput 初心者歓迎", "tap _createButton");
+		Assert.Equal(SceneManager.Scenes.CircleSearchTop, Scene());
+
+		Play("type _circleNameInput こもれび", "tap _createButton");
+		Assert.Equal(SceneManager.Scenes.CircleHome, Scene());
+		Assert.Equal(new[] { "こもれび" }, Texts("_informationView/_name"));
+		Play("tap _menuButton");
+		Assert.True(Active("_dissolutionButtondeItem"));
+	}
+
+	[Fact]
+	public void TheLeaderEditsTheCircleAndItsHomeShowsTheNewName()
+	{
+		Play("call MainMenu.changeSceneCircle", "tap _menuButton");
+		Assert.True(Active("_changeInformationButton") && Active("_dissolutionButtondeItem") && Active("authorityTransferButton"));
+		Assert.False(Active("_withdrawalButton"));
+
+		Play("tap _changeInformationButton", "type _circleNameInput ほしのわ二号", "tap _createButton", "tap _objBackButton/_objBackButton");
+		Assert.Equal(SceneManager.Scenes.CircleHome, Scene());
+		Assert.Equal(new[] { "ほしのわ二号" }, Texts("_informationView/_name"));
+	}
+
+	[Fact]
+	public void AMemberGivenTheSubLeadersRoleMovesUpTheMemberList()
+	{
+		Play("call MainMenu.changeSceneCircle", "tap _menuButton", "tap _memberButton");
+		Assert.Equal(new[] { "サンプル", "フレンド", "ミナト", "ユウ" }, Rows("_circleMembersScrollView"));
+
+		Play("tap addPositionButton#3", "tap positionButtons1", "tap confirmationPositionPopup/decisionButton");
+		Assert.Equal(new[] { "サンプル", "フレンド", "ユウ", "ミナト" }, Rows("_circleMembersScrollView"));
+		Assert.Equal(new[] { "リーダー", "サブリーダー", "サブリーダー", "メンバー" }, Texts("positionText"));
+	}
+
+	[Fact]
+	public void FullPositionsAndTheMembersOwnOneCannotBeChosen()
+	{
+		Play("call MainMenu.changeSceneCircle", "tap _menuButton", "tap _memberButton");
+		Play("tap addPositionButton#3", "tap positionButtons1", "tap confirmationPositionPopup/decisionButton", "tap confirmationPositionPopup/closeButton");
+		Play("tap addPositionButton#3");
+		Assert.Equal(new[] { "ミナト" }, Texts("selectPositionPopup/userName"));
+		Assert.Equal(new[] { false, false, true, true }, Enumerable.Range(0, 4).Select(i => Find<ButtonEx>("positionButtons" + i).interactable));
+	}
+
+	[Fact]
+	public void AfterHandingOverTheLeadTheFormerLeaderMayOnlyLeaveAndManagesNoMember()
+	{
+		Play("call MainMenu.changeSceneCircle", "tap _menuButton", "tap authorityTransferButton");
+		Assert.Equal(3, UnityEngine.Object.FindObjectsOfType<ButtonEx>().Count(b => b.name == "_takeoverButton"));
+
+		Play("tap _takeoverButton", "tap confirmationUserPopup/_decisionButton", "tap confirmationExecutionPopup/_decisionButton");
+		Assert.Equal(SceneManager.Scenes.CircleMenu, Scene());
+		Assert.True(Active("_withdrawalButton"));
+		Assert.False(Active("_changeInformationButton") || Active("_dissolutionButtondeItem") || Active("authorityTransferButton"));
+
+		Play("tap _memberButton");
+		Assert.Equal(new[] { "リーダー", "メンバー", "メンバー", "メンバー" }, Texts("positionText"));
+		Assert.False(Active("_objButtons"));
+		Assert.False(Find<ButtonEx>("_inviteButton").interactable);
+	}
+
+	[Fact]
+	public void AnExpelledMemberCanBeInvitedAgainAndTheInviteListGoesByAttack()
+	{
+		Play("call MainMenu.changeSceneCircle", "tap _menuButton", "tap _memberButton");
+		Play("tap _expulsButton#3", "tap _confirmationUserPopUp/_decisionButton");
+		Assert.Equal(new[] { "サンプル", "フレンド", "ミナト" }, Rows("_circleMembersScrollView"));
+
+		Play("tap _inviteButton");
+		Assert.Equal(new[] { "ソラ", "ユウ" }, Rows("_notAffiliationMembersScrollView"));
+
+		Play("tap _inviteButton#3", "tap _confirmationUserPopUp/_decisionButton", "tap _invitedButton");
+		Assert.Equal(new[] { "ユウ" }, Rows("_notAffiliationMembersScrollView"));
+	}
+
+	[Fact]
+	public void InvestedGoldRaisesTheFacilitysLevelAndLeavesTheWallet()
+	{
+		Play("call MainMenu.changeSceneCircle", "tap _menuButton", "tap _facilityInformationButton");
+		Assert.Equal(new[] { "Lv2", "Lv1", "Lv1" }, Texts("_circleFacilityGroup/_viewList0/_level").Concat(Texts("_viewList1/_level")).Concat(Texts("_viewList2/_level")));
+
+		Play("tap _viewList2/_button", "tap _consumedPlusButtonList1", "tap _consumedPlusButtonList0");
+		Assert.Equal(new[] { "あと9000" }, Texts("_nextExperience"));
+		Assert.Equal(new[] { "25000 > 14000" }, Texts("_consumptionDifferenceGold"));
+
+		Play("tap _decideButton");
+		Assert.Equal(new[] { "Lv2", "Lv1", "Lv2" }, Texts("_circleFacilityGroup/_viewList0/_level").Concat(Texts("_viewList1/_level")).Concat(Texts("_viewList2/_level")));
+		Assert.Equal(new[] { "オールラウンダーの防御力+2%" }, Texts("_viewList2/_explanation"));
+		Assert.Equal(new[] { "14,000" }, Texts("_objMoney"));
+	}
+
+	[Theory]
+	[InlineData("_consumedPlusButtonList2", "25000")] // 100000 is more than the wallet holds
+	[InlineData("_consumedMinusButtonList0", "0")] // nothing below 0
+	public void ThePlannedGoldStaysBetweenNothingAndTheWallet(string button, string planned)
+	{
+		Play("call MainMenu.changeSceneCircle", "tap _menuButton", "tap _facilityInformationButton", "tap _viewList2/_button", "tap " + button);
+		Assert.Equal(new[] { planned }, Texts("_consumedGold"));
+	}
+
+	[Theory]
+	[InlineData(0, 1, false, 5000, 0f)]
+	[InlineData(7000, 2, false, 20000, 2000f / 15000f)]
+	[InlineData(20000, 3, false, 50000, 0f)]
+	[InlineData(60000, 4, true, 50000, 1f)]
+	public void TheFacilityLevelIsTheLastThresholdTheGoldReaches(int gold, int level, bool max, int next, float slider)
+	{
+		var info = new CircleFacilityDetailInformation.CircleFacilityLevelUpInformation(gold, new Dictionary<int, int> { { 1, 0 }, { 2, 5000 }, { 3, 20000 }, { 4, 50000 } });
+		Assert.Equal(level, info._Level);
+		Assert.Equal(max, info._IsMaxLevel);
+		Assert.Equal(next, info._NextExp);
+		Assert.Equal(slider, info.getLevelUpSliderValue(), 4);
+	}
+
+	[Fact]
+	public void APostIsModeratedThenKeptAndShowsOnTheBoardAndTheHome()
+	{
+		Play("call MainMenu.changeSceneCircle", "tap toBulletinBoardButton");
+		Assert.Equal(new[] { "よろしくお願いします" }, Texts("itemPrefab(Clone)/_objMessage"));
+		Assert.False(Find<ButtonEx>("button").interactable);
+
+		Play("type inputField 今夜集まりましょう");
+		Assert.True(Find<ButtonEx>("button").interactable);
+		Play("tap _chatFunctionInputMessage/button");
+		Assert.Equal(new[] { "よろしくお願いします", "今夜集まりましょう" }, Texts("itemPrefab(Clone)/_objMessage"));
+		string textId = UnityEngine.Object.FindObjectOfType<TorvatraCorrespondence>().torvatraModel.ChatTextId;
+		Assert.Equal("今夜集まりましょう", RestApiHelper.Request.GetInspection(textId).Wait().GetFirstEntry().data);
+
+		Play("tap _iconViewList0", "tap _stamps1/_button", "tap _objBackButton/_objBackButton");
+		Assert.Equal(SceneManager.Scenes.CircleHome, Scene());
+		Assert.Equal(new[] { "サンプル" }, Texts("nameText"));
+		Assert.False(Active("messageText"));
+	}
+
+	[Theory]
+	[InlineData("Text[d]また明日<br>よろしく", ChatMessageInfo.MessageType.Text, "また明日\nよろしく", 0, 0)]
+	[InlineData("Stamp[d]1-12", ChatMessageInfo.MessageType.Stamp, "Stamp", 1, 12)]
+	[InlineData("Stamp[d]1", ChatMessageInfo.MessageType.Text, "エラー", 0, 0)]
+	[InlineData("Stamp[d]a-2", ChatMessageInfo.MessageType.Text, "エラー", 0, 0)]
+	[InlineData("Hi", ChatMessageInfo.MessageType.Text, "エラー", 0, 0)]
+	public void ABoardMessageIsTextAfterItsTagOrAStampOfAGroupAndAnId(string message, ChatMessageInfo.MessageType type, string shown, int group, int stamp)
+	{
+		var info = new ChatMessageInfo(new Dictionary<string, object> { { "mid", 1000002L }, { "message", message } }, 1000001);
+		Assert.Equal(type, info._Type);
+		Assert.Equal(shown, info._Message);
+		Assert.Equal(group, info._GroupId);
+		Assert.Equal(stamp, info._StampId);
+		Assert.False(info._isSelf);
+	}
+
+	[Fact]
+	public void TheCircleRankingGoesByPointsAndEachRankRewardTierHasItsRewardsRow()
+	{
+		ApiResult result = null;
+		ApiManager.Instance.StartCoroutine(ApiManager.Instance.requestApi(Api.Url.GET_CIRCLE_EVENT_RANKING_LIST, r => result = r, new Dictionary<string, object> { { "id", 1 } }));
+		Program.Settle();
+		var ranking = JsonObject.GetListJsonDicForKey(result._data, DefsJsonKey.AccumulatedPointsEventTop.RANKING_LIST).Select(json =>
+		{
+			var model = new CircleEventRankingModel();
+			model.DeSerialize(json);
+			return model;
+		}).ToList();
+		Assert.Equal(new[] { "あかつき", "ひだまり", "ほしのわ" }, ranking.Select(m => m.CircleName));
+		Assert.Equal(new[] { 1, 2, 3 }, ranking.Select(m => m.CircleRanking));
+
+		var node = new GameObject("CircleEventRankingNode").AddComponent<CircleEventRankingNode>();
+		var rows = new CircleEventModel().createNodeInfoListCircleEventRank(ranking)._nodeInfoList;
+		node.create(rows.Single()._nodeDataList[2]._data, null);
+		Assert.Equal(new[] { "3位", "1800pt", "Lv2", "ほしのわ" }, node.GetComponentsInChildren<Text>().Select(t => t.text).Take(4));
+
+		var eventModel = new AccumulatedPointsEventModel();
+		eventModel.DeSerialize((Dictionary<string, object>)MiniJSON.Json.Deserialize("{\"circle_event_flg\": 1, \"circle_ranking\": 3, \"circle_event_point\": 1800, \"circle_ranking_reward_list\": ["
+			+ "{\"rank_min\": 1, \"rank_max\": 1, \"reward\": [{\"reward_type\": \"I\", \"reward_name\": \"スタミナドリンク\", \"reward_id\": 301, \"reward_num\": 5}, {\"reward_type\": \"C\", \"reward_id\": 101, \"reward_num\": 1}]},"
+			+ "{\"rank_min\": 2, \"rank_max\": 3, \"reward\": [{\"reward_type\": \"I\", \"reward_name\": \"スタミナドリンク\", \"reward_id\": 301, \"reward_num\": 2}]}]}"));
+		var tiers = eventModel.circleEventModel.creatNodeInfoListCircleRankingRewardPopup(eventModel)._nodeInfoList;
+		Assert.Equal(new[] { 1, 2, 1, 1 }, tiers.Select(t => t._nodeDataList.Count));
+		Assert.Equal(new[] { ItemType.Item, ItemType.Card }, tiers[1]._nodeDataList.Select(d => ((CircleEventRankingRewardModel.RewardInfo)d._data).RewardType));
+		Assert.Equal(3, eventModel.circleEventModel.CircleEventRanking);
+	}
+}
