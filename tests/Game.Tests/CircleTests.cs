@@ -74,6 +74,8 @@ public class CircleTests : PlayerTests
 		DisbandAndOpenTheSearch();
 		Assert.Equal(SceneManager.Scenes.CircleSearchTop, Scene());
 		Assert.Equal(new[] { "ひだまり", "あかつき" }, Rows("_searchCircleScrollView"));
+		Play("tap _informationButton#2");
+		Assert.Equal(new[] { "アオイ" }, Texts("_circleInformationPopUp/leaderNameText"));
 
 		Play("type _circleIdSearch 501", "tap _circleSearchButton");
 		Assert.Equal(new[] { "ひだまり" }, Texts("_nameText"));
@@ -132,7 +134,7 @@ public class CircleTests : PlayerTests
 	}
 
 	[Fact]
-	public void AfterHandingOverTheLeadTheFormerLeaderMayOnlyLeaveAndManagesNoMember()
+	public void AfterHandingOverTheLeadTheFormerLeaderManagesNoMemberAndMayLeave()
 	{
 		Play("call MainMenu.changeSceneCircle", "tap _menuButton", "tap authorityTransferButton");
 		Assert.Equal(3, UnityEngine.Object.FindObjectsOfType<ButtonEx>().Count(b => b.name == "_takeoverButton"));
@@ -146,6 +148,11 @@ public class CircleTests : PlayerTests
 		Assert.Equal(new[] { "リーダー", "メンバー", "メンバー", "メンバー" }, Texts("positionText"));
 		Assert.False(Active("_objButtons"));
 		Assert.False(Find<ButtonEx>("_inviteButton").interactable);
+
+		Play("tap _objBackButton/_objBackButton", "tap _withdrawalButton", "tap _confirmationWithdrawalPopUp/_decideButton", "tap _confirmationExecutionPopup/_decisionButton");
+		Assert.Equal(SceneManager.Scenes.Home, Scene());
+		Play("call MainMenu.changeSceneCircle");
+		Assert.Equal(new[] { "ほしのわ", "ひだまり", "あかつき" }, Rows("_searchCircleScrollView"));
 	}
 
 	[Fact]
