@@ -113,6 +113,18 @@ public class CircleTests : PlayerTests
 	}
 
 	[Fact]
+	public void BackOnTheHomeOfADisbandedCircleThePlayerIsToldAndSentHome()
+	{
+		Play("call MainMenu.changeSceneCircle", "tap _menuButton", "tap _dissolutionButtondeItem", "tap _confirmationDissolutionPopUp/_decisionButton");
+		Play("tap _objBackButton/_objBackButton");
+		Assert.Equal(SceneManager.Scenes.CircleHome, Scene());
+		Assert.Equal(new[] { "サークルが解散されたか\nサークルから除名されました\nホームに移動します" }, Texts("_confirmationExecutionPopup/_text"));
+
+		Play("tap _confirmationExecutionPopup/_decisionButton");
+		Assert.Equal(SceneManager.Scenes.Home, Scene());
+	}
+
+	[Fact]
 	public void AMemberGivenTheSubLeadersRoleMovesUpTheMemberList()
 	{
 		Play("call MainMenu.changeSceneCircle", "tap _menuButton", "tap _memberButton");
