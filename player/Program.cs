@@ -9,6 +9,7 @@
 //   type NAME TEXT       fills the input field on NAME and ends the edit (or moves the slider on NAME to the value TEXT)
 //   drag NAME DX         draws a finger across the object NAME by DX pixels (negative: to the left): begin drag, drag
 //   wait N               runs N frames
+//   hold NAME N          a finger held on the active object NAME for N frames: pointer down, N frames, pointer up
 //   quit
 // NAME is an object's name or the end of its path ("Popup/OkButton"); "NAME#2" takes the second match.
 // Between commands it runs frames until the game is idle.
@@ -43,6 +44,8 @@ public static class Program
 		// user battle, matching teams
 
 		// events, Flappy Circus
+		{ "AccumulatedPointsEventTop", new[] { typeof(EventAssetBundleManager) } }, // AccumulatedPointsEventTop.cs:87 takes it from its own object
+		{ "FlightTraining", new[] { typeof(Torrenia.Fc.EffectRoot) } }, // the effects' roots (FlightTrainingView.cs:267), found as a singleton
 
 		// circles
 		{ "CircleLeaderAssign", new[] { typeof(Torrenia.Fc.Thumbnail.ThumbnailSpriteCache) } },
@@ -93,6 +96,10 @@ public static class Program
 		// user battle, matching teams
 
 		// events, Flappy Circus
+		{ "CreatMatchingDailyPlayerNode", "CreatMatchingRaivalNode" }, { "CreatMatchingDailyOtherNode", "CreatMatchingRaivalNode" }, // their rows are CreatMatchingRaivalModels
+		// the event top's popups: PopupManager takes their CreatePopup, then the subclass that the prefab held (PopupManager.cs:147-181)
+		{ "ViewEventRankingView", "CreatePopupRanking" }, { "ViewMatchingEventRankingView", "CreatPopupMatchingRanking" }, { "ViewCircleEventRankingView", "CreatCircleEventRankPopup" },
+		{ "ViewMatchingEventRaivalView", "CreatPopupMatchingRaival" }, { "ViewEventRewardView", "CreatePopupReward" },
 
 		// circles
 	};
@@ -109,13 +116,16 @@ public static class Program
 		{ "CardSaleThumbnailScrollItemView._parentList", 6 }, // rows of 6: CardSaleModel.cs:145
 		{ "CardSalePopupScrollItemView.parentList", 5 }, // rows of 5: CardSalePopupModel.cs:35
 		{ "CardCompositionThumbnailScrollItemView._parentList", 6 }, // rows of 6: CardCompositionModel.cs:104
-		{ "CardCompositionMaterialPopup._parentList", 1 }, // the one card the popup shows
+		{ "CardCompositionMaterialPopup._parentList", 1 }, // the one card it is opened with: CardComposition.cs:253
 		{ "EquipmentThumbnailScrollItemView._parentList", 6 }, // rows of 6: EquipmentModel.cs:104
 		{ "CardDeckScrollItemView._parentList", 6 }, // rows of 6: iMax in CardDeckSelectModel.cs:188
-		{ "CardDeckView._tabImageList", 5 }, { "CardDeckView._tabButton", 5 }, // teams A–E
-		{ "DeckView._thumbnailRoot", 5 }, // five cards a team
-		{ "CardDefenseDeckView._thumbnailList", 5 }, { "CardDefenseDeckView._leaderImage", 5 }, // five cards a team, new Image[5]
-		{ "CardCompositionAnim._thumbnailList", 10 }, // the material limit of the composition
+		{ "CardDeckView._tabImageList", 5 }, { "CardDeckView._tabButton", 5 }, // teams A–E: DECK_MAX_DEFAULT "5", ApplicationDefinitions.cs:692
+		{ "DeckView._thumbnailRoot", 5 }, // five cards a team: the team list's rows (GET_CARD_DECK_LIST), DeckInfo per team
+		{ "CardDefenseDeckView._thumbnailList", 5 }, { "CardDefenseDeckView._leaderImage", 5 }, // five cards a team, new Image[5]: CardDefenseDeckView.cs:51
+		{ "CardCompositionAnim._thumbnailList", 10 }, // the power up's material limit: cardCompositionMaterialLimitCount, Defs.cs:280
+		{ "CardEvolutionView._itemThumbnailList", 1 }, { "CardEvolutionAnim._materialList", 1 }, // an evolution's material_list rows (GET_CARD_EVOLUTION_LIST: one item each)
+		{ "EquipmentStatusView._prefabList", 3 }, // the row prefabs DEFAULT, DESCRIPTION, ENDLINE: prefabNameList, EquipmentStatusView.cs:72
+
 		// account and social
 		{ "MissionScrollItemView.rewardItemRoot", 4 }, { "MissionDetailView.rewardItemRoot", 4 }, // MissionModel.MissionRewardMax: MissionModel.cs:14
 		{ "HelpMultiButtonScrollItemView.parentList", 2 }, // rows of 2: HelpListModel.cs:27
@@ -130,6 +140,11 @@ public static class Program
 		// user battle, matching teams
 
 		// events, Flappy Circus
+		{ "AccumulatedPointsEventButtonManager._buttonList", 8 }, // a button for each ButtonAction (AccumulatedPointsEventButtonManager.cs:13)
+		{ "SoundManager._BGM", 12 }, { "SoundManager._BGMLoop", 12 }, // a clip for each DefsSound.BGM, indexed by it (SoundManager.cs:543); the flight plays its stage's own clip
+		{ "GameEditParams.scoreParams", 11 }, // an entry for each ScoreObject.Type (ScoreObjectManager.cs looks its type up)
+		{ "ResultView.contentRoot", 4 }, // the four result rows (ResultView.cs: distance, bonus, score, high score)
+		{ "ResultContentItemView.titleColors", 2 }, { "ResultContentItemView.spriteNames", 2 }, // one per ResultItemInfoType (ResultContentItemView.cs:43)
 
 		// circles
 		{ "CircleSearchPopup.searchTypeButtons", 6 }, // a policy each: CircleSearchTopModel._searchTypeLabelList, CircleSearchTopModel.cs:31
@@ -155,6 +170,8 @@ public static class Program
 		// user battle, matching teams
 
 		// events, Flappy Circus
+		{ "AccumulatedPointsEventButtonManager._buttonList", "_action" }, // each button's ButtonAction, in the enum's order
+		{ "GameEditParams.scoreParams", "type" }, // each entry's ScoreObject.Type, in the enum's order
 
 		// circles
 	};
@@ -178,6 +195,40 @@ public static class Program
 		// circles
 		// a member row's buttons, shown by role: CircleMembersScrollItemView.cs:101
 		"CircleMembersScrollItemView._expulsButton>_objButtons", "CircleMembersScrollItemView._takeoverButton>_objButtons", "CircleMembersScrollItemView.addPositionButton>_objButtons",
+	};
+
+	/// <summary>Fields that the scene pointed at an object another component above holds: "Class.field" → "Other.field".</summary>
+	static readonly Dictionary<string, string> Shared = new Dictionary<string, string>
+	{
+		// account and social
+
+		// gacha, shop, items, stories
+
+		// quests, bosses, raids
+
+		// user battle, matching teams
+
+		// events, Flappy Circus
+		{ "ObstacleObjectManager.fieldObjectPool", "FlightTrainingField.fieldObjectPool" }, { "ScoreObjectManager.fieldObjectPool", "FlightTrainingField.fieldObjectPool" }, // one pool: FlightTrainingField.cs:58 sets it up for both
+
+		// circles
+	};
+
+	/// <summary>Fields whose object the scene held inactive: a popup that its Open shows (its Awake, and what that starts, waits for it).</summary>
+	static readonly string[] Inactive =
+	{
+		// account and social
+
+		// gacha, shop, items, stories
+
+		// quests, bosses, raids
+
+		// user battle, matching teams
+
+		// events, Flappy Circus
+		"FlappyEventTopView.rankingPopUpView", "FlappyEventTopView.rewardPopUpView", // the dropdown's first value shows the list fetched before the open
+
+		// circles
 	};
 
 	/// <summary>What the GameStartup scene held; each stays loaded across scenes.</summary>
@@ -224,7 +275,7 @@ public static class Program
 			if (root != null) EngineLoop.SceneTable[scene] = root;
 		}
 		// a node prefab holds the class named after it, with or without "Create" (or "Creat") before the name, or the one PrefabClasses names
-		foreach (Type t in typeof(NodeObject).Assembly.GetTypes().Where(t => typeof(NodeObject).IsAssignableFrom(t) && !t.IsAbstract))
+		foreach (Type t in typeof(NodeObject).Assembly.GetTypes().Where(t => (typeof(NodeObject).IsAssignableFrom(t) || PrefabClasses.ContainsValue(t.Name)) && !t.IsAbstract))
 		{
 			string name = Regex.Replace(t.Name, "^Creat(e)?", "");
 			foreach (string prefab in new[] { name, "Create" + name, "Creat" + name }.Concat(PrefabClasses.Where(p => p.Value == t.Name).Select(p => p.Key)))
@@ -233,6 +284,8 @@ public static class Program
 		foreach (var slot in Slots) EngineLoop.SlotTable[slot.Key] = slot.Value;
 		foreach (var index in SlotIndex) EngineLoop.SlotIndexTable[index.Key] = index.Value;
 		EngineLoop.GroupTable.UnionWith(Groups);
+		EngineLoop.InactiveTable.UnionWith(Inactive);
+		foreach (var shared in Shared) EngineLoop.SharedTable[shared.Key] = shared.Value;
 		UnityEngine.SceneManagement.SceneManager.sceneLoaded -= AddSceneExtras;
 		UnityEngine.SceneManagement.SceneManager.sceneLoaded += AddSceneExtras;
 
@@ -313,8 +366,18 @@ public static class Program
 			case "wait":
 				EngineLoop.Run(int.Parse(words[1]));
 				break;
+			case "hold":
+				GameObject held = Find(words[1], go => go.GetComponents<UnityEngine.EventSystems.IPointerDownHandler>().Length > 0, output);
+				if (held != null)
+				{
+					var finger = new UnityEngine.EventSystems.PointerEventData(null);
+					foreach (var handler in held.GetComponents<UnityEngine.EventSystems.IPointerDownHandler>()) handler.OnPointerDown(finger);
+					EngineLoop.Run(int.Parse(words[2]));
+					foreach (var handler in held.GetComponents<UnityEngine.EventSystems.IPointerUpHandler>()) handler.OnPointerUp(finger);
+				}
+				break;
 			default:
-				output.WriteLine("commands: show, tap NAME, call CLASS.METHOD, type NAME TEXT, drag NAME DX, wait N, quit");
+				output.WriteLine("commands: show, tap NAME, call CLASS.METHOD, type NAME TEXT, drag NAME DX, wait N, hold NAME N, quit");
 				break;
 		}
 	}
