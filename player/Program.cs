@@ -6,7 +6,8 @@
 //   show                 the scene, and the active objects that hold a text, a button, an input field or a slider, with their texts
 //   tap NAME             invokes the onClick of the active button on the object NAME
 //   call CLASS.METHOD    invokes a public method of the active component CLASS (as an inspector-wired event)
-//   type NAME TEXT       fills the input field on NAME and ends the edit (or moves the slider on NAME to the value TEXT)
+//   type NAME TEXT       fills the input field on NAME and ends the edit (or moves the slider on NAME to the value TEXT, or
+//                        picks the option numbered TEXT of the dropdown on NAME)
 //   drag NAME DX         draws a finger across the object NAME by DX pixels (negative: to the left): begin drag, drag
 //   wait N               runs N frames
 //   hold NAME N          a finger held on the active object NAME for N frames: pointer down, N frames, pointer up
@@ -195,6 +196,7 @@ public static class Program
 		// circles
 		// a member row's buttons, shown by role: CircleMembersScrollItemView.cs:101
 		"CircleMembersScrollItemView._expulsButton>_objButtons", "CircleMembersScrollItemView._takeoverButton>_objButtons", "CircleMembersScrollItemView.addPositionButton>_objButtons",
+		"CircleEventInfo.lowTabText>lowTextObj", "CircleEventInfo.lowDisplayText>lowTextObj", // the next reward's row, off on the circle tab: CircleEventInfo.cs:71
 	};
 
 	/// <summary>Fields that the scene pointed at an object another component above holds: "Class.field" → "Other.field".</summary>
@@ -336,13 +338,14 @@ public static class Program
 				Find(words[1], go => go.GetComponents<Button>().Length > 0, output)?.GetComponent<Button>().onClick.Invoke();
 				break;
 			case "type":
-				GameObject typed = Find(words[1], go => go.GetComponents<InputField>().Length > 0 || go.GetComponents<Slider>().Length > 0, output);
+				GameObject typed = Find(words[1], go => go.GetComponents<InputField>().Length > 0 || go.GetComponents<Slider>().Length > 0 || go.GetComponents<Dropdown>().Length > 0, output);
 				InputField field = typed?.GetComponents<InputField>().FirstOrDefault();
 				if (field != null)
 				{
 					field.text = words.Length > 2 ? words[2] : "";
 					field.onEndEdit.Invoke(field.text);
 				}
+				else if (typed?.GetComponent<Dropdown>() != null) typed.GetComponent<Dropdown>().value = int.Parse(words[2]);
 				else if (typed != null) typed.GetComponent<Slider>().value = float.Parse(words[2], CultureInfo.InvariantCulture);
 				break;
 			case "call":

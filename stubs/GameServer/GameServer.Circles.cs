@@ -1,9 +1,10 @@
 // The game server's circle answers (shared/DESIGN.md): the search, invitations and applications, building and editing,
-// the members and their roles, the facilities, the board. The circles are kept in the state file's section "circles",
-// first from data/circles.json: each by its id with its fields as guild_info shows them, its members (user id → role,
-// circle points "point", gold invested "money"), the users who applied ("applying") and were invited ("invited"), its
-// facilities' gold ("user_facility") and its board's posts ("bbs"). A user belongs to the circle whose members hold it.
-// A member row is made from the user's record (user_info, last_login, leader_card) and the member entry.
+// the members and their roles, the facilities, the board, the circle event's ranking. The circles are kept in the state
+// file's section "circles", first from data/circles.json: each by its id with its fields as guild_info shows them, its
+// circle event points ("event_point"), its members (user id → role, circle points "point", gold invested "money"), the
+// users who applied ("applying") and were invited ("invited"), its facilities' gold ("user_facility") and its board's
+// posts ("bbs"). A user belongs to the circle whose members hold it. A member row is made from the user's record
+// (user_info, last_login, leader_card) and the member entry.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -178,7 +179,7 @@ public partial class GameServer
 			int gid = Circles().Select(x => int.Parse(x.Key)).DefaultIfEmpty(500).Max() + 1;
 			c = new JObject
 			{
-				["guild_id"] = gid, ["level"] = 1, ["point"] = 0, ["gauge_point"] = 0, ["gauge_point_max"] = 500, ["member_slot"] = 20,
+				["guild_id"] = gid, ["level"] = 1, ["point"] = 0, ["event_point"] = 0, ["gauge_point"] = 0, ["gauge_point_max"] = 500, ["member_slot"] = 20,
 				["members"] = new JObject { [(string)user["id"]] = new JObject { ["role"] = "leader", ["point"] = 0, ["money"] = 0 } },
 				["applying"] = new JsonArray(), ["invited"] = new JsonArray(),
 				["user_facility"] = JsonNode.Parse("[{\"group_id\": 1, \"facility_list\": [{\"facility_id\": 1, \"gold\": 0}, {\"facility_id\": 2, \"gold\": 0}, {\"facility_id\": 3, \"gold\": 0}]}]"),
@@ -334,14 +335,15 @@ public partial class GameServer
 		return answer;
 	}
 
-	/// <summary>The circle event's ranking (ranking_list, CircleEventRankingModel): every circle by its points, the most first.</summary>
+	/// <summary>The circle event's ranking (ranking_list, CircleEventRankingModel): every circle by its event points ("point"), the most first.</summary>
 	JObject GET_CIRCLE_EVENT_RANKING_LIST(JObject answer, Dictionary<string, string> param, JObject user)
 	{
-		List<JObject> ranked = Circles().Select(c => (JObject)c.Value).OrderByDescending(c => (int)c["point"]).ToList();
+		List<JObject> ranked = Circles().Select(c => (JObject)c.Value).OrderByDescending(c => (int)c["event_point"]).ToList();
 		answer["ranking_list"] = new JsonArray(ranked.Select((c, i) =>
 		{
 			JsonNode row = SearchRow(c);
 			row["ranking"] = i + 1;
+			row["point"] = c["event_point"].DeepClone();
 			return row;
 		}).ToArray());
 		return answer;

@@ -2,17 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using TORVATRA.Unity;
-using Torrenia.Fc;
 using Torrenia.Fc.Chat;
 using Torrenia.Fc.Circle;
-using Torrenia.Fc.CircleEvent;
 using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
 // The circle screens from Home, as the server data's user: the leader of ほしのわ (sub leader フレンド, members ミナト and
-// ユウ); ひだまり takes anyone in at once, あかつき invited the user; ソラ is in no circle. By the player's taps.
+// ユウ); ひだまり takes anyone in at once, あかつき invited the user; ソラ is in no circle; the circle event is Home's third
+// event banner. By the player's taps.
 public class CircleTests : PlayerTests
 {
 	public CircleTests()
@@ -257,32 +256,19 @@ public class CircleTests : PlayerTests
 	}
 
 	[Fact]
-	public void TheCircleRankingGoesByPointsAndEachRankRewardTierHasItsRewardsRow()
+	public void TheCircleEventRanksTheCirclesByTheirPointsAndListsTheRewardsOfEachRankTier()
 	{
-		ApiResult result = null;
-		ApiManager.Instance.StartCoroutine(ApiManager.Instance.requestApi(Api.Url.GET_CIRCLE_EVENT_RANKING_LIST, r => result = r, new Dictionary<string, object> { { "id", 1 } }));
-		Program.Settle();
-		var ranking = JsonObject.GetListJsonDicForKey(result._data, DefsJsonKey.AccumulatedPointsEventTop.RANKING_LIST).Select(json =>
-		{
-			var model = new CircleEventRankingModel();
-			model.DeSerialize(json);
-			return model;
-		}).ToList();
-		Assert.Equal(new[] { "あかつき", "ひだまり", "ほしのわ" }, ranking.Select(m => m.CircleName));
-		Assert.Equal(new[] { 1, 2, 3 }, ranking.Select(m => m.CircleRanking));
+		Play("tap 閉じる", "drag _objEventBanner -100", "tap _objEventBanner/_objBannerObjectParent/BannerObject(Clone)", "tap _circleEventInfo/circleButton");
+		Assert.Equal(SceneManager.Scenes.AccumulatedPointsEventTop, Scene());
+		Assert.Equal(new[] { "5400pt", "2位" }, Texts("_circleEventInfo/highDisplayText").Concat(Texts("_circleEventInfo/centerDisplayText")));
+		Assert.False(Active("lowDisplayText"));
 
-		var node = new GameObject("CircleEventRankingNode").AddComponent<CircleEventRankingNode>();
-		var rows = new CircleEventModel().createNodeInfoListCircleEventRank(ranking)._nodeInfoList;
-		node.create(rows.Single()._nodeDataList[2]._data, null);
-		Assert.Equal(new[] { "3位", "1800pt", "Lv2", "ほしのわ" }, node.GetComponentsInChildren<Text>().Select(t => t.text).Take(4));
+		Play("tap _buttonList0/_button", "tap ViewCircleEventRankingView(Clone)/circleButton");
+		Assert.Equal(new[] { "ひだまり", "ほしのわ", "あかつき" }, Texts("CircleEventRankingNode(Clone)/circleNameText"));
+		Assert.Equal(new[] { "6200pt", "5400pt", "3100pt" }, Texts("CircleEventRankingNode(Clone)/circlePointText"));
 
-		var eventModel = new AccumulatedPointsEventModel();
-		eventModel.DeSerialize((Dictionary<string, object>)MiniJSON.Json.Deserialize("{\"circle_event_flg\": 1, \"circle_ranking\": 3, \"circle_event_point\": 1800, \"circle_ranking_reward_list\": ["
-			+ "{\"rank_min\": 1, \"rank_max\": 1, \"reward\": [{\"reward_type\": \"I\", \"reward_name\": \"スタミナドリンク\", \"reward_id\": 301, \"reward_num\": 5}, {\"reward_type\": \"C\", \"reward_id\": 101, \"reward_num\": 1}]},"
-			+ "{\"rank_min\": 2, \"rank_max\": 3, \"reward\": [{\"reward_type\": \"I\", \"reward_name\": \"スタミナドリンク\", \"reward_id\": 301, \"reward_num\": 2}]}]}"));
-		var tiers = eventModel.circleEventModel.creatNodeInfoListCircleRankingRewardPopup(eventModel)._nodeInfoList;
-		Assert.Equal(new[] { 1, 2, 1, 1 }, tiers.Select(t => t._nodeDataList.Count));
-		Assert.Equal(new[] { ItemType.Item, ItemType.Card }, tiers[1]._nodeDataList.Select(d => ((CircleEventRankingRewardModel.RewardInfo)d._data).RewardType));
-		Assert.Equal(3, eventModel.circleEventModel.CircleEventRanking);
+		Play("tap ViewCircleEventRankingView(Clone)/_objFooterButtons/閉じる", "tap _buttonList1/_button", "type _dropdown 2");
+		Assert.Equal(new[] { "1位", "2〜3位" }, Texts("CreateCircleEventRankingRewardHeaderNode(Clone)/_valueText"));
+		Assert.Equal(new[] { "スタミナドリンク×10", "ミナ×1", "スタミナドリンク×5" }, Texts("CreateCircleEventRankingRewardNode(Clone)/_itemName"));
 	}
 }
