@@ -10,7 +10,7 @@ using UnityEngine.UI;
 using Xunit;
 
 // The circle screens from Home, as the server data's user: the leader of ほしのわ (sub leader フレンド, members ミナト and
-// ユウ); ひだまり takes anyone in at once, あかつき invited the user; ソラ is in no circle; the circle event is Home's third
+// ユウ); ひだまり takes anyone in at once, あかつき invited the user; ソラ is in no circle; the circle event is Home's second
 // event banner. By the player's taps.
 public class CircleTests : PlayerTests
 {
@@ -258,7 +258,7 @@ public class CircleTests : PlayerTests
 	[Fact]
 	public void TheCircleEventRanksTheCirclesByTheirPointsAndListsTheRewardsOfEachRankTier()
 	{
-		Play("tap 閉じる", "drag _objEventBanner -100", "tap _objEventBanner/_objBannerObjectParent/BannerObject(Clone)", "tap _circleEventInfo/circleButton");
+		Play("tap 閉じる", "drag _objEventBanner 100", "tap _objEventBanner/_objBannerObjectParent/BannerObject(Clone)", "tap _circleEventInfo/circleButton");
 		Assert.Equal(SceneManager.Scenes.AccumulatedPointsEventTop, Scene());
 		Assert.Equal(new[] { "5400pt", "2位" }, Texts("_circleEventInfo/highDisplayText").Concat(Texts("_circleEventInfo/centerDisplayText")));
 		Assert.False(Active("lowDisplayText"));
