@@ -291,18 +291,19 @@ public partial class GameServer
 		return answer;
 	}
 
-	/// <summary>The user puts cost gold into facility of group in its circle: it leaves the user's money and counts as the
-	/// member's invested gold.</summary>
+	/// <summary>The user puts cost gold into facility of group in its circle: it leaves the user's kept wallet (GameServer.Cards.cs,
+	/// which user_info's money follows) and counts as the member's invested gold.</summary>
 	JObject CIRCLE_INVEST(JObject answer, Dictionary<string, string> param, JObject user)
 	{
-		JObject c = CircleOf(user);
+		JObject c = CircleOf(user), wallet = Cards(user);
 		int cost = int.Parse(param.GetValueOrDefault("cost", "0"));
 		JsonNode facility = c?["user_facility"].AsArray().FirstOrDefault(g => g["group_id"].ToString() == param.GetValueOrDefault("group"))?["facility_list"].AsArray()
 			.FirstOrDefault(f => f["facility_id"].ToString() == param.GetValueOrDefault("facility"));
-		if (facility == null || cost <= 0 || cost > (int)user["user_info"]["money"]) return answer;
+		if (facility == null || cost <= 0 || cost > (int)wallet["money"]) return answer;
 		facility["gold"] = (int)facility["gold"] + cost;
 		c["members"][(string)user["id"]]["money"] = (int)c["members"][(string)user["id"]]["money"] + cost;
-		user["user_info"]["money"] = (int)user["user_info"]["money"] - cost;
+		wallet["money"] = (int)wallet["money"] - cost;
+		Cards(user);
 		Save();
 		return answer;
 	}
