@@ -52,6 +52,7 @@ public static class Program
 		{ "FlightTraining", new[] { typeof(Torrenia.Fc.EffectRoot) } }, // the effects' roots (FlightTrainingView.cs:267), found as a singleton
 
 		// circles
+		{ "CircleLeaderAssign", new[] { typeof(Torrenia.Fc.Thumbnail.ThumbnailSpriteCache) } },
 	};
 
 	/// <summary>Scenes whose root class has another name: the draw animation, the collaboration event's top, the user battle's
@@ -174,6 +175,14 @@ public static class Program
 		{ "ResultContentItemView.titleColors", 2 }, { "ResultContentItemView.spriteNames", 2 }, // one per ResultItemInfoType (ResultContentItemView.cs:43)
 
 		// circles
+		{ "CircleSearchPopup.searchTypeButtons", 6 }, // a policy each: CircleSearchTopModel._searchTypeLabelList, CircleSearchTopModel.cs:31
+		{ "CreateCircleView._policyButtons", 5 }, // SearchType 1..5 (index + 1): CreateCircleView.cs:42, SearchType.cs
+		{ "CircleFacilityGroup._viewList", 3 }, // the loop bound: CircleFacilityGroup.cs:30
+		{ "CircleInvestmentPopUp._consumedPlusButtonList", 3 }, { "CircleInvestmentPopUp._consumedMinusButtonList", 3 }, // ±1000, 10000, 100000: CircleInvestmentPopUp.cs:91
+		{ "SelectPositionPopup.positionButtons", 4 }, // a CirclePositionButtonType each: SelectPositionPopup.cs:39
+		{ "MemberSearchPopup.searchTypeButtons", 3 }, // a MemberInviteType each: MemberSearchPopup.cs:38
+		{ "StampScrollItemView._stamps", 2 }, // two stamps a row: StampScrollItemView.cs:28
+		{ "StampIconListView._iconViewList", 4 }, // groups 1..4: StampIconListView.cs:31
 	};
 
 	/// <summary>Slots that each carried their own serialized value, their index: "Class.field" of the list → the slot's field.</summary>
@@ -195,7 +204,8 @@ public static class Program
 		// circles
 	};
 
-	/// <summary>Fields whose object stood under a group of its own in the scene (the code switches the group: CardBox.cs:198).</summary>
+	/// <summary>Fields whose object stood under a group of its own in the scene (the code switches the group: CardBox.cs:198);
+	/// "Class.field>other": under the object of the class's field other (the code switches that object).</summary>
 	static readonly string[] Groups =
 	{
 		"CardBox._elementButton",
@@ -211,6 +221,9 @@ public static class Program
 		// events, Flappy Circus
 
 		// circles
+		// a member row's buttons, shown by role: CircleMembersScrollItemView.cs:101
+		"CircleMembersScrollItemView._expulsButton>_objButtons", "CircleMembersScrollItemView._takeoverButton>_objButtons", "CircleMembersScrollItemView.addPositionButton>_objButtons",
+		"CircleEventInfo.lowTabText>lowTextObj", "CircleEventInfo.lowDisplayText>lowTextObj", // the next reward's row, off on the circle tab: CircleEventInfo.cs:71
 	};
 
 	/// <summary>Fields that the scene pointed at an object another component above holds: "Class.field" → "Other.field".</summary>

@@ -47,7 +47,7 @@ public class AccountTests : PlayerTests
 	public void HomeShowsBothBannerRowsTheSwipeChangesTheCharacterAndANoticeShowsItsDetail()
 	{
 		BootToHomeAsTheServerUser();
-		Assert.True(Shows("ピックアップガチャ開催中") && Shows("累計ポイントイベント開催中") && Shows("ミナ"));
+		Assert.True(Shows("ピックアップガチャ開催中") && Shows("累計ptイベント開催中！") && Shows("ミナ"));
 
 		Run("drag _controlDrag -100", "tap _button/_target");
 
