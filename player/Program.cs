@@ -94,7 +94,6 @@ public static class Program
 		// quests, bosses, raids
 
 		// user battle, matching teams
-		{ "CheerHistoryNode", "CreateRivalHistoryNode" }, { "CheerRewardNode", "CreateRemunerationNode" },
 
 		// events, Flappy Circus
 		{ "CreatMatchingDailyPlayerNode", "CreatMatchingRaivalNode" }, { "CreatMatchingDailyOtherNode", "CreatMatchingRaivalNode" }, // their rows are CreatMatchingRaivalModels
@@ -156,9 +155,6 @@ public static class Program
 		{ "MatchingBattleDeckView._mainDeckIconList", 5 }, { "AssistDeckView._assistDeckIconList", 5 },
 		{ "AllDeckView._mainDeck", 5 }, { "AllDeckView._assistDeck_1", 5 }, { "AllDeckView._assistDeck_2", 5 }, { "AllDeckView._assistDeck_3", 5 },
 		{ "AllDeckView._assistDeck_4", 5 }, { "AllDeckView._assistDeck_5", 5 },
-		// loop bound 5: BattleAnimationView.cs:71
-		{ "BattleAnimationView.playerImages", 5 }, { "BattleAnimationView.unitSkillImages", 5 }, { "BattleAnimationView.unitSkillNames", 5 },
-		{ "BattleAnimationView.playersAnims", 5 }, { "BattleAnimationView.unitSkillAnims", 5 },
 		{ "UserBattleView.SdList", 5 }, // the team's five cards (deck_info)
 
 		// events, Flappy Circus
@@ -240,6 +236,8 @@ public static class Program
 		// quests, bosses, raids
 
 		// user battle, matching teams
+		// the buttons that go on, which the code shows when there is somewhere to go: the round's result, the counted points
+		"UserBattleAnimBattle._screenButton", "UserBattleRankResultView._screanButton", // UserBattleAnimBattle.cs:403, UserBattleRankResultView.cs:159
 
 		// events, Flappy Circus
 		"FlappyEventTopView.rankingPopUpView", "FlappyEventTopView.rewardPopUpView", // the dropdown's first value shows the list fetched before the open

@@ -6,8 +6,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The matching battle's teams, pushed as the points event's top pushes them: a card of the main team's assist team
-// chosen in its popup, the teams saved, and the screen opened again from what the server kept.
+// The matching battle's teams, from the user battle's banner and the points event's top: a card of the main team's
+// assist team chosen in its popup, the teams saved, and the screen opened again from what the server kept.
 public class MatchingTeamTests : PlayerTests
 {
 	static void Run(params string[] commands)
@@ -27,17 +27,17 @@ public class MatchingTeamTests : PlayerTests
 		return model._matchingDeckList[assistOf.HasValue ? assistOf.Value + 2 : model._mainTeamNumber].Select(p => p._userCardId).ToArray();
 	}
 
-	static void Push()
+	static void Open()
 	{
-		SceneManager.Instance.pushScene(SceneManager.Scenes.MatchingBattleDeck);
-		Program.Settle();
+		Run("call MainMenu.changeSceneUserBattle", "tap BannerClick", "tap _buttonList6/_button");
+		Assert.Equal(SceneManager.Scenes.MatchingBattleDeck, SceneManager.Instance._currentScene);
 	}
 
 	[Fact]
 	public void ACardChosenForAnAssistTeamIsSavedAndReadBack()
 	{
 		BootToHomeAsTheServerUser();
-		Push();
+		Open();
 		Assert.Equal(new[] { 1, 2, 3, 4, 5 }, Team());
 		Assert.Equal(new[] { 0, 0, 0, 0, 0 }, Team(1));
 
@@ -45,10 +45,8 @@ public class MatchingTeamTests : PlayerTests
 		Run("tap _mainDeckIconList1/_button", "tap _assistDeckIconList0/_button");
 		for (int card = 1; SceneManager.Instance._currentScene == SceneManager.Scenes.CardDeckSelectCard; card++)
 			Run("tap _prefab(Clone)/button#" + card);
-		Run("tap _decideButton");
-		SceneManager.Instance.pushScene(SceneManager.Scenes.Home);
-		Program.Settle();
-		Push();
+		Run("tap _decideButton", "call MainMenu.changeSceneHome");
+		Open();
 		Assert.Equal(new[] { 1, 2, 3, 4, 5 }, Team());
 		Assert.Contains(Team(1)[0], new[] { 6, 7, 8 });
 

@@ -86,7 +86,8 @@ public class UserBattleTests : PlayerTests
 		Assert.Contains("ミナ", Texts("_name").Concat(Texts("_cardName")).Concat(Texts("_supportName")));
 	}
 
-	// The top lets the battle start only with the BP its data asks (use_bp 1); below it, the BP item popup opens.
+	// The top lets the battle start only with the BP its data asks (use_bp 1); below it, the BP item popup opens, from which
+	// the paid currency is offered.
 	[Theory]
 	[InlineData(0, SceneManager.Scenes.UserBattle, true)]
 	[InlineData(1, SceneManager.Scenes.UserBattleSelectOpponent, false)]
@@ -99,6 +100,25 @@ public class UserBattleTests : PlayerTests
 
 		Assert.Equal(next, SceneManager.Instance._currentScene);
 		Assert.Equal(popup, Shows("BP回復"));
+		if (popup)
+		{
+			// the paid-currency confirmation, its view made as its siblings'
+			Run("tap _diaButton");
+			Assert.True(Shows("アイテム使用確認"));
+		}
+	}
+
+	// The opponents' list checks the BP again: without, the BP item popup opens, and closing it goes Home.
+	[Fact]
+	public void TheOpponentsWithoutBPOfferTheItemsAndGoHome()
+	{
+		BootToHomeAsTheServerUser();
+		SceneManager.Instance._BattlePoint = 0;
+		SceneManager.Instance.pushScene(SceneManager.Scenes.UserBattleSelectOpponent);
+		Program.Settle();
+		Assert.True(Shows("BP回復"));
+		Run("tap 閉じる");
+		Assert.Equal(SceneManager.Scenes.Home, SceneManager.Instance._currentScene);
 	}
 
 	[Fact]
@@ -108,11 +128,11 @@ public class UserBattleTests : PlayerTests
 		Run("call BattleSelectDeck.onClickBattleStart", "call UserBattleStartCutInManager.onTapButton");
 		for (int round = 0; SceneManager.Instance._currentScene != SceneManager.Scenes.UserBattleAnimResult; round++)
 		{
-			// the round runs to its strategy choice, and after it to its result (the skip button gone)
+			// the round runs to its strategy choice, and after it to its result (the button that goes on shown)
 			Run("tap _playerCardList" + round + "/button", "tap _decisionButton");
 			Assert.True(EngineLoop.RunUntil(() => Texts("_supportCountText").Any(t => t.Length > 0), 3000));
 			Run("tap _selectBuoyTouchButton");
-			Assert.True(EngineLoop.RunUntil(() => !GameObject.Find("_skipButton"), 3000));
+			Assert.True(EngineLoop.RunUntil(() => GameObject.Find("_screenButton"), 3000));
 			var board = new[] { int.Parse(Text("_playerPointText")), int.Parse(Text("_enemyPointText")) };
 			// three buoys, each a point to one side, so a round never ends 00–00
 			Assert.True(board.Sum() >= 3);
