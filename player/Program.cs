@@ -258,6 +258,8 @@ public static class Program
 		// quests, bosses, raids
 
 		// user battle, matching teams
+		// the buttons that go on, which the code shows when there is somewhere to go: the round's result, the counted points
+		"UserBattleAnimBattle._screenButton", "UserBattleRankResultView._screanButton", // UserBattleAnimBattle.cs:403, UserBattleRankResultView.cs:159
 
 		// events, Flappy Circus
 		"FlappyEventTopView.rankingPopUpView", "FlappyEventTopView.rewardPopUpView", "CommunicationTopView.rewardPopUpView",
