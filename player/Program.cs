@@ -129,7 +129,7 @@ public static class Program
 		{ "DeckView._thumbnailRoot", 5 }, // five cards a team: the team list's rows (GET_CARD_DECK_LIST), DeckInfo per team
 		{ "CardDefenseDeckView._thumbnailList", 5 }, { "CardDefenseDeckView._leaderImage", 5 }, // five cards a team, new Image[5]: CardDefenseDeckView.cs:51
 		{ "CardCompositionAnim._thumbnailList", 10 }, // the power up's material limit: cardCompositionMaterialLimitCount, Defs.cs:280
-		{ "CardEvolutionView._itemThumbnailList", 1 }, { "CardEvolutionAnim._materialList", 1 }, // an evolution's material_list rows (GET_CARD_EVOLUTION_LIST: one item each)
+		{ "CardEvolutionView._itemThumbnailList", 1 }, { "CardEvolutionAnim._materialList", 1 }, // an evolution's material_list rows (GET_CARD_EVOLUTION_LIST, GET_USER_EQUIPMENT_EVO_LIST: one item each)
 		{ "EquipmentStatusView._prefabList", 3 }, // the row prefabs DEFAULT, DESCRIPTION, ENDLINE: prefabNameList, EquipmentStatusView.cs:72
 
 		// account and social
@@ -272,6 +272,10 @@ public static class Program
 	/// component of that class on the animator's object or one above it, else the first active one.</summary>
 	static readonly Dictionary<string, string[]> ClipEvents = new Dictionary<string, string[]>
 	{
+		// cards
+		// the team panel's way out (DeckView.OutAnimation sets "Out": DeckView.cs:180-186) ends in DeckView.EndAnimation, which
+		// removes it; the state is the user battle's "Out" too, so its call stands on that line below
+
 		// account and social
 
 		// gacha, shop, items, stories
@@ -290,7 +294,7 @@ public static class Program
 		{ "DogFight_2Point_After_Shortcut", new[] { "AnimationEventController.customEvent:addPoint", "AnimationEventController.customEvent:addPoint" } },
 		{ "DogFight_2Point_Left_To_Buoy", new[] { "AnimationEventController.customEvent:addPoint", "AnimationEventController.customEvent:addPoint" } },
 		{ "DogFight_2Point_Right_To_Buoy", new[] { "AnimationEventController.customEvent:addPoint", "AnimationEventController.customEvent:addPoint" } },
-		{ "Out", new[] { "BattleSelectDeck.EndAnimation" } }, // the team view's way out ends in the next view: BattleSelectDeck.cs:191-211
+		{ "Out", new[] { "BattleSelectDeck.EndAnimation", "DeckView.EndAnimation" } }, // the team view's way out ends in the next view: BattleSelectDeck.cs:191-211 (DeckView: cards)
 		// the rank badge's clip changes the rank, then the cut-in follows: UserBattleRankResultAnimController.cs, UserBattleRankResultView.cs:166-185
 		{ "RankUpAnim", new[] { "UserBattleRankResultAnimController.ChangeSpriteEvent" } },
 		{ "RankDownAnim3", new[] { "UserBattleRankResultAnimController.ChangeSpriteEvent" } },

@@ -1,7 +1,8 @@
-// The card jobs' answers that depend on the request or on what the user did before: the user's cards, gear, teams and
-// wallet as the card box, sale, composition, limit break, evolution, equipping and team formation left them. They are
-// kept per user in the state file's "cards" section, first taken from the data files (GET_USER_CARD_LIST,
-// GET_USER_EQUIPMENT_LIST, GET_CARD_DECK_LIST) and the user's user_info; each answer is that payload with the kept lists.
+// The card jobs' answers that depend on the request or on what the user did before: the user's cards, gear, teams,
+// items and wallet as the card box, sale, composition, limit break, evolution, equipping and team formation left them.
+// They are kept per user in the state file's "cards" section, first taken from the data files (GET_USER_CARD_LIST,
+// GET_USER_EQUIPMENT_LIST, GET_CARD_DECK_LIST, GET_USER_ITEM_LIST) and the user's user_info; each answer is that payload
+// with the kept lists.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -89,12 +90,52 @@ public partial class GameServer
 		return answer;
 	}
 
-	/// <summary>The evolution list: the payload's cards as they are now (an evolved one is gone).</summary>
+	/// <summary>An evolution list's entries as they are now: one evolved (or sold) is gone.</summary>
+	static JsonArray AsKept(JsonNode listed, JsonNode kept, string idKey, string masterKey)
+	{
+		return new JsonArray(listed.AsArray().Select(l => (listed: l, now: Row(kept, idKey, (int)l[idKey])))
+			.Where(e => e.now != null && (int)e.now[masterKey] == (int)e.listed[masterKey]).Select(e => e.now.DeepClone()).ToArray());
+	}
+
 	JObject GET_CARD_EVOLUTION_LIST(JObject answer, Dictionary<string, string> param, JObject user)
 	{
-		JsonNode cards = Cards(user)["user_card_list"];
-		answer["user_card_list"] = new JsonArray(answer["user_card_list"].AsArray().Select(c => Row(cards, "user_card_id", (int)c["user_card_id"]))
-			.Where(c => c != null && (int)c["card_id"] == (int)Row(answer["user_card_list"], "user_card_id", (int)c["user_card_id"])["card_id"]).Select(c => c.DeepClone()).ToArray());
+		answer["user_card_list"] = AsKept(answer["user_card_list"], Cards(user)["user_card_list"], "user_card_id", "card_id");
+		return answer;
+	}
+
+	JObject GET_USER_EQUIPMENT_EVO_LIST(JObject answer, Dictionary<string, string> param, JObject user)
+	{
+		answer["user_equipment_list"] = AsKept(answer["user_equipment_list"], Cards(user)["user_equipment_list"], "user_equipment_id", "equipment_id");
+		return answer;
+	}
+
+	/// <summary>The user's item counts (item id → count), first taken from GET_USER_ITEM_LIST.</summary>
+	JObject Items(JObject state)
+	{
+		return (JObject)(state["items"] ??= new JObject(Payload("GET_USER_ITEM_LIST")["item_list"].AsObject().SelectMany(c => c.Value.AsArray())
+			.Select(i => new KeyValuePair<string, JsonNode>(i["item_id"].ToString(), (int)i["num"]))));
+	}
+
+	void UseItem(JObject state, int itemId, int num)
+	{
+		JObject items = Items(state);
+		items[itemId.ToString()] = (int)items[itemId.ToString()] - num;
+	}
+
+	/// <summary>An evolution uses its material items; the answer lists them (mtrl_item_id_list).</summary>
+	JsonArray UseMaterials(JObject state, JsonNode evolution)
+	{
+		foreach (JsonNode material in evolution["material_list"].AsArray())
+			UseItem(state, (int)material["item_id"], (int)material["num"]);
+		return new JsonArray(evolution["material_list"].AsArray().Select(m => (JsonNode)new JObject { ["item_id"] = (int)m["item_id"] }).ToArray());
+	}
+
+	/// <summary>The item list with the counts the evolutions and the item limit break left.</summary>
+	JObject GET_USER_ITEM_LIST(JObject answer, Dictionary<string, string> param, JObject user)
+	{
+		JObject items = Items(Cards(user));
+		foreach (JsonNode item in answer["item_list"].AsObject().SelectMany(c => c.Value.AsArray()))
+			item["num"] = (int)items[item["item_id"].ToString()];
 		return answer;
 	}
 
@@ -197,12 +238,20 @@ public partial class GameServer
 		return Compose(param, user, true);
 	}
 
-	JObject Compose(Dictionary<string, string> param, JObject user, bool limitBreak)
+	/// <summary>The item limit break ("base", "mtrl" the item): the item is used and raises the count by one.</summary>
+	JObject EXE_USE_ITEM_LIMITBREAK(JObject answer, Dictionary<string, string> param, JObject user)
+	{
+		UseItem(Cards(user), int.Parse(param["mtrl"]), 1);
+		return Compose(new Dictionary<string, string> { ["base"] = param["base"] }, user, true, 1);
+	}
+
+	JObject Compose(Dictionary<string, string> param, JObject user, bool limitBreak, int itemBreaks = 0)
 	{
 		JObject state = Cards(user);
 		JsonNode card = Row(state["user_card_list"], "user_card_id", int.Parse(param["base"]));
 		JsonNode master = CardMaster((int)card["card_id"]);
 		int baseLevel = (int)card["level"], baseLimitBreak = (int)card["limit_break_cnt"], exp = 0, gold = 0;
+		card["limit_break_cnt"] = Math.Min(baseLimitBreak + itemBreaks, Defs.CARD_LIMITBREAK_MAX_COUNT);
 		var materials = new JsonArray();
 		foreach (int id in Ids(param, "mtrl"))
 		{
@@ -238,7 +287,7 @@ public partial class GameServer
 	}
 
 	/// <summary>Evolution ("exe_card_evolution_base_id", "exe_card_evolution_evol_id"): the card becomes the evolution master's
-	/// card at level 1 and its materials are used.</summary>
+	/// card at level 1 and its material items are used.</summary>
 	JObject EXE_CARD_EVOLUTION(JObject answer, Dictionary<string, string> param, JObject user)
 	{
 		JObject state = Cards(user);
@@ -251,13 +300,44 @@ public partial class GameServer
 		card["exp"] = 0;
 		card["limit_break_cnt"] = 0;
 		card["friendship_pt"] = 0;
+		JsonArray materials = UseMaterials(state, evolution);
 		Cards(user);
 		Save();
 		return new JObject
 		{
 			["user_card_list"] = new JObject { ["base_card"] = before, ["evo_card"] = card.DeepClone(), ["friendship_pt"] = 0 },
 			["card_master"] = new JsonArray(CardMaster((int)before["card_id"]).DeepClone(), CardMaster((int)card["card_id"]).DeepClone()),
-			["mtrl_item_id_list"] = new JsonArray(evolution["material_list"].AsArray().Select(m => (JsonNode)new JObject { ["item_id"] = (int)m["item_id"] }).ToArray()),
+			["mtrl_item_id_list"] = materials,
+		};
+	}
+
+	/// <summary>Gear evolution (the base a user_equipment_id): the gear becomes the equipment after it (CardEvolutionModel shows
+	/// the master row whose id is one more) at level 1, its material items are used, and it comes off a card whose rarity
+	/// (to the ten) it now exceeds, as the confirmation warns.</summary>
+	JObject EXE_USER_EQUIPMENT_EVO(JObject answer, Dictionary<string, string> param, JObject user)
+	{
+		JObject state = Cards(user);
+		JsonNode equipment = Row(state["user_equipment_list"], "user_equipment_id", int.Parse(param[Api.AddParamKey.EXE_CARD_EVOLUTION_BASE_ID]));
+		var evolution = Payload("GET_USER_EQUIPMENT_EVO_LIST")["evo_equipment_master"].AsObject()
+			.First(e => (int)e.Value["evo_id"] == int.Parse(param[Api.AddParamKey.EXE_CARD_EVOLUTION_EVOL_ID]));
+		JsonNode before = equipment.DeepClone();
+		equipment["equipment_id"] = int.Parse(evolution.Key) + 1;
+		equipment["level"] = 1;
+		equipment["limit_break_cnt"] = 0;
+		JsonNode card = Row(state["user_card_list"], "user_card_id", (int)equipment["set_user_card_id"]);
+		if (card != null && Math.Ceiling((int)CardMaster((int)card["card_id"])["rarity"] / 10.0) * 10 < (int)EquipmentMaster((int)equipment["equipment_id"])["rarity"])
+		{
+			Unequip(state, (int)card["user_card_id"]);
+			equipment["set_user_card_id"] = 0;
+			equipment["set_user_card_name_level"] = "";
+		}
+		JsonArray materials = UseMaterials(state, evolution.Value);
+		Save();
+		return new JObject
+		{
+			["user_equipment_list"] = new JObject { ["base_equipment"] = before, ["evo_equipment"] = equipment.DeepClone() },
+			["equipment_master"] = new JsonArray(EquipmentMaster((int)before["equipment_id"]).DeepClone(), EquipmentMaster((int)equipment["equipment_id"]).DeepClone()),
+			["mtrl_item_id_list"] = materials,
 		};
 	}
 

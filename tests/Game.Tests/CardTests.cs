@@ -125,6 +125,36 @@ public class CardTests : PlayerTests, IDisposable
 	}
 
 	[Fact]
+	public void GearEvolutionReplacesTheGearAndUsesItsItemsButNotForGearShortOfLimitBreaks()
+	{
+		BootToHomeAsTheServerUser();
+		Run("call MainMenu.changeSceneCard", "call Card.equipmentButtonPush", "tap 進化/_button", "tap itemPrefab(Clone)/_parentList1/_prefab(Clone)/button", // 革の盾 at full limit break
+			"call CardEvolution.onClickConfirmation", "tap _objFooterButtons/OK");
+		Assert.Equal(SceneManager.Scenes.CardEvolutionResult, SceneManager.Instance._currentScene);
+		Assert.Equal("革の盾・改", Text("_nameText"));
+
+		Run("tap _okButton", "tap itemPrefab(Clone)/_parentList0/_prefab(Clone)/button"); // 木の剣, the one left in the list
+
+		Assert.Equal("(必要な限界突破数に達していません)", Text("_objNotReachLevel"));
+		Assert.Equal("<color=#666666>3/1</color>", Text("_itemThumbnailList0/_text")); // two of the five 強化石 used
+	}
+
+	[Fact]
+	public void ALimitBreakItemBreaksACardOfItsKindAndIsUsed()
+	{
+		BootToHomeAsTheServerUser();
+		Run("call MainMenu.changeSceneCard", "tap 限界突破/_button", "tap _changeItemList", "call ItemExecutionButtonView.clickEvent");
+		Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<Text>().Count(t => PathOf(t.transform).StartsWith("CardComposition/_thumbnailScrollView") && t.name == "levelText")); // the Fighter SR cards 1 and 8
+
+		Run("tap itemPrefab(Clone)/_parentList0/_prefab(Clone)/button", "tap _popup/_okButton"); // card 1
+		Assert.Equal("<color=#014BC7FF>1</color><color=#F63699FF> (+1)</color> / 3", Text("_dearLimitBreakCount"));
+
+		Run("tap _okButton");
+
+		Assert.Equal("<color='#F63699'>   1</color>枚", Text("_textPlayerNum"));
+	}
+
+	[Fact]
 	public void EquippingGearConfirmsItsBonusAndCostAndSavesTheSetting()
 	{
 		BootToHomeAsTheServerUser();
@@ -142,7 +172,8 @@ public class CardTests : PlayerTests, IDisposable
 	public void TeamFormationSwitchesTeamsSetsTheMainTeamAndSavesTheDefenseOrderOnLeaving()
 	{
 		BootToHomeAsTheServerUser();
-		Run("call MainMenu.changeSceneCard", "tap チーム編成/_button", "tap _tabButton1", "call DeckView.EndAnimation", "tap _mainteamDecideButtonEx");
+		Run("call MainMenu.changeSceneCard", "tap チーム編成/_button", "tap _tabButton1", "tap _mainteamDecideButtonEx");
+		Assert.Single(UnityEngine.Object.FindObjectsOfType<Torrenia.Fc.CardDeck.DeckView>()); // team A's panel went with its way out
 		Assert.Equal("チームB", Text("_teamNameText"));
 		Assert.Equal("メイン設定中", Text("_mainteamDecideText"));
 
