@@ -11,7 +11,8 @@
 //   wait N               runs N frames
 //   hold NAME N          a finger held on the active object NAME for N frames: pointer down, N frames, pointer up
 //   quit
-// NAME is an object's name or the end of its path ("Popup/OkButton"); "NAME#2" takes the second match.
+// NAME is an object's name or the end of its path ("Popup/OkButton"); "NAME#2" takes the second match ("CLASS#2" the
+// second active component CLASS).
 // Between commands it runs frames until the game is idle.
 using System;
 using System.Collections.Generic;
@@ -133,6 +134,12 @@ public static class Program
 		{ "EventLoginBonusItemManager._weekItemParentList", 2 }, // two rows of seven: EventLoginBonusItemManager.cs:48,89
 
 		// gacha, shop, items, stories
+		{ "ShopButtonListItemView.parentList", 2 }, // rows of two: ShopButtonModel.cs:26
+		{ "ScenarioCharacterScrollItemView._parentList", 3 }, // rows of three: ScenarioCharacterModel.cs:54
+		{ "ExchangeItemNode._materialList", 2 }, { "ExchangeItemInformation._materialList", 2 }, // two materials shown: ExchangeItemNode.cs:112, ExchangeItemInformation.cs:70
+		{ "InsufficientInformation._insufficientItemList", 2 }, { "AfterExchangeInformation._afterExchangeItemList", 2 }, // the same two: InsufficientInformation.cs:52
+		{ "ExchangeInformation._exchangeMaterialInformationList", 2 }, // the two materials an item's list holds at most, as the rows above
+		{ "SelectNumberExchangeItem._onNumberList", 3 }, { "SelectNumberExchangeItem._offNumberList", 3 }, // three digits: SelectNumberExchangeItem.cs:61,79
 
 		// quests, bosses, raids
 
@@ -219,6 +226,24 @@ public static class Program
 		// circles
 	};
 
+	/// <summary>Objects the code finds by the name the scene gave them: "Class.field" → that name (the blank is named after
+	/// its field otherwise).</summary>
+	static readonly Dictionary<string, string> Names = new Dictionary<string, string>
+	{
+		// account and social
+
+		// gacha, shop, items, stories
+		{ "EntryPointCreate._entryPointPrefab", "EntryPoint" }, // the first page dot, which a new count keeps: EntryPointCreate.cs:61,82
+
+		// quests, bosses, raids
+
+		// user battle, matching teams
+
+		// events, Flappy Circus
+
+		// circles
+	};
+
 	/// <summary>What the GameStartup scene held; each stays loaded across scenes.</summary>
 	static readonly Type[] GameStartup =
 	{
@@ -274,6 +299,7 @@ public static class Program
 		EngineLoop.GroupTable.UnionWith(Groups);
 		EngineLoop.InactiveTable.UnionWith(Inactive);
 		foreach (var shared in Shared) EngineLoop.SharedTable[shared.Key] = shared.Value;
+		foreach (var name in Names) EngineLoop.NameTable[name.Key] = name.Value;
 		UnityEngine.SceneManagement.SceneManager.sceneLoaded -= AddSceneExtras;
 		UnityEngine.SceneManagement.SceneManager.sceneLoaded += AddSceneExtras;
 
@@ -335,7 +361,8 @@ public static class Program
 				break;
 			case "call":
 				string[] names = words[1].Split('.');
-				MonoBehaviour target = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().FirstOrDefault(c => c.GetType().Name == names[0]);
+				string[] nth = names[0].Split('#');
+				MonoBehaviour target = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().Where(c => c.GetType().Name == nth[0]).Skip(nth.Length > 1 ? int.Parse(nth[1]) - 1 : 0).FirstOrDefault();
 				MethodInfo method = target?.GetType().GetMethods().FirstOrDefault(m => m.Name == names[1] && m.GetParameters().Length == 0);
 				if (method == null) output.WriteLine("no active " + words[1]);
 				else method.Invoke(target, null);

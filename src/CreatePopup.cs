@@ -118,7 +118,7 @@ public class CreatePopup : MonoBehaviour
 
 	/// <summary>
 	/// Plays the close animation, passes its length to callBack, and once it has played clears the
-	/// body and the buttons and hides the popup.
+	/// body and the buttons and hides the popup (unless it was opened again meanwhile).
 	/// </summary>
 	public virtual void closeAnimetion(UnityAction<float> callBack)
 	{
@@ -131,6 +131,10 @@ public class CreatePopup : MonoBehaviour
 	private IEnumerator close(float length)
 	{
 		yield return new WaitForSeconds(length);
+		if (!_animator.GetCurrentAnimatorStateInfo(0).IsName("CloseAnimation"))
+		{
+			yield break;
+		}
 		_objCreateList.deleteCreateList();
 		deleteButtons();
 		_isOpen = false;

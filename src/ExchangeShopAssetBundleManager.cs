@@ -33,11 +33,11 @@ public class ExchangeShopAssetBundleManager : AssetBundleUseBase
 	}
 
 	/// <summary>
-	/// Null when the bundle holds no sprite for the id.
+	/// Null when the bundle holds no sprite for the id, or is not loaded (as getSprite).
 	/// </summary>
 	public Sprite getExchangeItemSprite(int sendId)
 	{
 		var spriteList = getSpriteList(AssetBundleDataKey.ExchangeShop, fileName, SpriteType.item.ToString());
-		return spriteList.Find(sprite => sprite.name == sendId.ToString());
+		return spriteList?.Find(sprite => sprite.name == sendId.ToString());
 	}
 }

@@ -6,7 +6,8 @@
 // a file under data/resources/ (a scenario table) is served as it is at its path.
 // A payload (or a method's answer) that holds api_status/api_message gives them to the envelope. While the file
 // maintenance.txt lies beside the state file, every request answers api_status 6 (maintenance) with its text.
-// Users: those in data/users.json, plus those it creates (kept in the state file, so a later run knows them).
+// Users: those in data/users.json, plus those it creates (kept in the state file, so a later run knows them); each
+// user's user_info as the jobs left it (wallet, stamina, limits...) is kept there too.
 // Where an answer depends on what the client sent or did before, a method named after the Api.Url name (in a
 // GameServer.<part>.cs file) gets the payload, the request's parameters and the user, and returns the answer;
 // what it changes it keeps in the state file's sections (Kept), so the next answer shows it.
@@ -65,6 +66,8 @@ public partial class GameServer : IDisposable
 		_users = (JsonArray)JsonNode.Parse(File.ReadAllText(Path.Combine(dataDir, "users.json")));
 		_state = stateFile != null && File.Exists(stateFile) ? (JObject)JsonNode.Parse(File.ReadAllText(stateFile)) : new JObject();
 		_createdUsers = (JsonArray)(_state["created"] ??= new JsonArray());
+		foreach (var kept in Kept("users"))
+			if (FindUser(u => (string)u["id"] == kept.Key) is JObject user) user["user_info"] = kept.Value.DeepClone();
 	}
 
 	/// <summary>Listens on a free loopback port; returns the base address.</summary>
@@ -233,6 +236,7 @@ public partial class GameServer : IDisposable
 
 	void Save()
 	{
+		foreach (JsonNode u in _users) Kept("users")[(string)u["id"]] = u["user_info"].DeepClone();
 		if (_stateFile != null) File.WriteAllText(_stateFile, _state.ToJsonString());
 	}
 

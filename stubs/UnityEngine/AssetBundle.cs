@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.AssetBundle and Caching (Unity engine): a bundle is a zip of named files; a TextAsset reads
-// its entry's bytes, an image entry gives a texture or sprite of its size, other asset types are blank placeholders
+// its entry's bytes, an image entry gives a texture or sprite of its size, a ScriptableObject entry holding JSON gets
+// its serialized fields from it (as Unity read the asset's serialized data), other asset types are blank placeholders
 // named after their entry.
 using System;
 using System.Collections.Generic;
@@ -71,7 +72,35 @@ namespace UnityEngine
 				asset.name = assetName;
 			}
 			else asset = EngineLoop.NewAsset(type, assetName);
+			if (asset is ScriptableObject && entries[key].Length > 0 && entries[key][0] == (byte)'{')
+				Fill(asset, System.Text.Json.Nodes.JsonNode.Parse(entries[key]));
 			return assets[(key, type)] = asset;
+		}
+
+		// serialized fields (public or [SerializeField]) by name: numbers, strings, bools, vectors, arrays and lists of them
+		// and of [Serializable] classes
+		static void Fill(object target, System.Text.Json.Nodes.JsonNode json)
+		{
+			for (var t = target.GetType(); t != null && t != typeof(object); t = t.BaseType)
+				foreach (var f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+					if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && json[f.Name] is System.Text.Json.Nodes.JsonNode value)
+						f.SetValue(target, Value(f.FieldType, value));
+		}
+
+		static object Value(Type type, System.Text.Json.Nodes.JsonNode json)
+		{
+			if (type.IsArray || type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+			{
+				Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
+				var items = json.AsArray().Select(n => Value(element, n)).ToArray();
+				var array = Array.CreateInstance(element, items.Length);
+				Array.Copy(items, array, items.Length);
+				return type.IsArray ? array : Activator.CreateInstance(type, array);
+			}
+			if (type.IsPrimitive || type == typeof(string)) return System.Text.Json.JsonSerializer.Deserialize(json, type);
+			object value = Activator.CreateInstance(type);
+			Fill(value, json);
+			return value;
 		}
 		public T[] LoadAssetWithSubAssets<T>(string name) where T : Object
 		{

@@ -14,7 +14,7 @@ public class AccountTests : PlayerTests
 	{
 		public override IEnumerator closeScene(SceneManager.Scenes nextScene)
 		{
-			yield return StartCoroutine(ApiManager.Instance.requestApi(Api.Url.GET_SHOP_BANNER, null));
+			yield return StartCoroutine(ApiManager.Instance.requestApi(Api.Url.DXP, null));
 		}
 	}
 

@@ -33,7 +33,7 @@ public class StartTests : PlayerTests
 	public void PathWithoutPayloadAnswersFatalAndTheClientOpensItsErrorPopup()
 	{
 		ApiResult answer = null;
-		ApiManager.Instance.StartCoroutine(ApiManager.Instance.requestApi(Api.Url.GET_SHOP_BANNER, r => answer = r));
+		ApiManager.Instance.StartCoroutine(ApiManager.Instance.requestApi(Api.Url.DXP, r => answer = r));
 		Program.Settle();
 
 		Assert.Equal(ApiResult.STATUS.FATAL, answer._apiStatus);
