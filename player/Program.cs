@@ -215,6 +215,7 @@ public static class Program
 		// account and social
 
 		// gacha, shop, items, stories
+		"BoardGameGachaView.rewardPopupView", // the rewards of the draw: the dropdown's first value shows them once they are registered
 
 		// quests, bosses, raids
 

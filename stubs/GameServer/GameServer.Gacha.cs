@@ -1,11 +1,11 @@
 // The game server's gacha, shop, item, exchange and story answers (shared/DESIGN.md). What they change is the user's
-// user_info (wallet_free/wallet_pay/wallet, gacha_pt, action_pt, battle_pt, unit_max, equipment_max, deposit_max)
-// and the state file's sections "items" (the user's item counts, first those of data/GET_USER_ITEM_LIST.json and
-// StartItems), "gacha" (draws made, the box's draws, the panel sheet and its open panels, the board position),
-// "exchange" (what each exchange item has left) and "scenario" (the character episodes read), so the next answer
-// shows it. A draw gives the next entries of its gacha's pool, in turn; items drawn or got go into the item counts.
-// A request the user's wallet, points, tickets or materials don't cover is refused (process_status NG with a
-// message), as the client's own checks are.
+// user_info (wallet_free/wallet_pay/wallet, gacha_pt, action_pt, battle_pt, unit_max, equipment_max, deposit_max),
+// its cards and equipment (as the card jobs keep them: GameServer.Cards.cs) and the state file's sections "items" (the
+// user's item counts, first those of data/GET_USER_ITEM_LIST.json and StartItems), "gacha" (draws made, the box's
+// draws, the panel sheet and its open panels, the board position), "exchange" (what each exchange item has left) and
+// "scenario" (the character episodes read), so the next answer shows it. A draw gives the next entries of its gacha's
+// pool, in turn. A request the user's wallet, points, tickets or materials don't cover is refused (process_status NG
+// with a message), as the client's own checks are.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -41,7 +41,7 @@ public partial class GameServer
 		new[] { ("ガチャチケット", "I", 3004, 1), ("強化石×3", "I", 302, 3) },
 	};
 
-	/// <summary>The board game's squares after the start (GridCategory, reward) up to the goal; a draw moves by its dice.</summary>
+	/// <summary>The board game's squares from the start to the goal (GridCategory, reward); a draw moves by the next dice.</summary>
 	static readonly (int category, string type, int id, string name)[] BoardSquares =
 	{
 		(1, "", 0, ""), (2, "", 0, ""), (3, "I", 6, "スタミナドリンク(中)"), (2, "", 0, ""), (4, "C", 102, "リオ"),
@@ -76,7 +76,7 @@ public partial class GameServer
 			var items = new JObject();
 			foreach (var category in (JObject)GachaData("GET_USER_ITEM_LIST")["item_list"])
 				foreach (JsonNode item in category.Value.AsArray())
-					items[(string)item["item_id"].ToString()] = (int)item["num"];
+					items[item["item_id"].ToString()] = (int)item["num"];
 			foreach (var start in StartItems) items[start.Key.ToString()] = start.Value;
 			all[id] = items;
 		}

@@ -107,7 +107,7 @@ public class GachaTests : PlayerTests, IDisposable
 	}
 
 	[Fact]
-	public void BoardDrawMovesOnTheBoardAndItShowsTheSquaresAndTheNextReward()
+	public void BoardDrawMovesOnTheBoardAndItShowsTheSquaresTheRewardGotAndTheNextOne()
 	{
 		Run("call MainMenu.changeSceneGacha", "tap _rightButton", "call GachaExecutionButtonView#3.clickEvent", "tap OK", "tap _objToGachaButton");
 		Assert.Equal(SceneManager.Scenes.BoardGameGachaAnim, SceneManager.Instance._currentScene);
@@ -117,6 +117,7 @@ public class GachaTests : PlayerTests, IDisposable
 		Assert.Equal(SceneManager.Scenes.BoardGameGacha, SceneManager.Instance._currentScene);
 		Assert.Equal("すごろくシート1", Text("sheetTitle"));
 		Assert.Equal("2", Text("nextNum")); // on square 3 after a dice of 2, the card on square 5 is next
+		Assert.True(Shows("3マス目") && Shows("スタミナドリンク(中)")); // the reward got on the way
 		Assert.Equal(8, UnityEngine.Object.FindObjectsOfType<Torrenia.Fc.BoardGameGacha.CreateSquare>().Length);
 	}
 

@@ -1,31 +1,93 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
-// A quest episode's story (scene ScenarioExecution) for a signed-in player, from the server stand-in's scenario table.
-public class ScenarioTests : PlayerTests
+// The stories (ScenarioTop and its character, event and quest menus) for a signed-in player: an episode played through
+// the Utage stand-in to its end, a character's episode recorded read, and each menu's way back.
+public class ScenarioTests : PlayerTests, IDisposable
 {
 	public ScenarioTests()
 	{
 		BootToHomeAsTheServerUser();
+		Run("call MainMenu.changeSceneScenario");
+	}
+
+	// the menus keep the menu and episode chosen in the game's Cache; a test leaves none for the next
+	void IDisposable.Dispose()
+	{
+		Cache.getInstance().clear();
+		Dispose();
+	}
+
+	static void Run(params string[] commands)
+	{
+		foreach (string command in commands)
+		{
+			Program.Command(command, Console.Out);
+			Program.Settle();
+		}
+	}
+
+	static string Text(string name)
+	{
+		return UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.enabled && t.text != "" && PathOf(t.transform).EndsWith("/" + name)).Select(t => t.text).FirstOrDefault() ?? "";
+	}
+
+	static string PathOf(Transform t)
+	{
+		return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+	}
+
+	static void PlayToTheEnd()
+	{
+		Assert.Equal(SceneManager.Scenes.ScenarioExecution, SceneManager.Instance._currentScene);
+		Assert.True(EngineLoop.RunUntil(() => UnityEngine.Object.FindObjectOfType<Utage.AdvEngine>().IsEndScenario, 300));
+		Program.Settle();
+		Run("tap _fadeButton");
 	}
 
 	[Fact]
 	public void QuestEpisodePlaysItsScenarioToTheEndAndTheTapReturnsToTheEpisodes()
 	{
-		foreach (string line in new[] { "call MainMenu.changeSceneScenario", "call ScenarioTop.onClickQuestButton", "tap _selectButton", "tap _selectButton", "tap OK" })
-		{
-			Program.Command(line, Console.Out);
-			Program.Settle();
-		}
-		Assert.Equal(SceneManager.Scenes.ScenarioExecution, SceneManager.Instance._currentScene);
-		Assert.True(EngineLoop.RunUntil(() => UnityEngine.Object.FindObjectOfType<Utage.AdvEngine>().IsEndScenario, 300));
-		Program.Settle();
-
-		Program.Command("tap _fadeButton", Console.Out);
-		Program.Settle();
+		Run("call ScenarioTop.onClickQuestButton", "tap _selectButton", "tap _selectButton", "tap OK");
+		PlayToTheEnd();
 
 		Assert.Equal(SceneManager.Scenes.ScenarioQuestEpisord, SceneManager.Instance._currentScene);
+	}
+
+	[Fact]
+	public void CharacterEpisodePlayedWithAutoIsRecordedReadSoTheCharacterHasNoneUnread()
+	{
+		Run("call ScenarioTop.onClickCharacterButton");
+		Assert.Equal("ミナ", Text("_parentList0/_prefab(Clone)/_name"));
+		Assert.Equal("1", Text("_parentList0/_prefab(Clone)/_unreadText"));
+
+		Run("tap _parentList0/_prefab(Clone)/_button", "tap itemPrefab(Clone)/_button#2", "tap OK", "tap _animationButton", "tap _autoButton/button");
+		Assert.True(GameObject.Find("onImage").activeSelf);
+		PlayToTheEnd();
+		Assert.Equal(SceneManager.Scenes.ScenarioCharacterEpisord, SceneManager.Instance._currentScene);
+
+		Run("tap _objBackButton");
+		Assert.Equal("0", Text("_parentList0/_prefab(Clone)/_unreadText"));
+	}
+
+	// the back button leads from the episodes to their menu, and from the menu to ScenarioTop
+	[Theory]
+	[InlineData("onClickCharacterButton", "_parentList0/_prefab(Clone)/_button", SceneManager.Scenes.ScenarioCharacterEpisord, SceneManager.Scenes.ScenarioCharacter)]
+	[InlineData("onClickEventButton", "_selectButton", SceneManager.Scenes.ScenarioEventEpisord, SceneManager.Scenes.ScenarioEvent)]
+	[InlineData("onClickQuestButton", "_selectButton", SceneManager.Scenes.ScenarioQuestEpisord, SceneManager.Scenes.ScenarioQuest)]
+	public void EachMenuGoesBackToItsMenuAndThenToTheTop(string menu, string row, SceneManager.Scenes episodes, SceneManager.Scenes back)
+	{
+		Run("call ScenarioTop." + menu, "tap " + row);
+		Assert.Equal(episodes, SceneManager.Instance._currentScene);
+
+		Run("tap _objBackButton");
+		Assert.Equal(back, SceneManager.Instance._currentScene);
+
+		Run("tap _objBackButton");
+		Assert.Equal(SceneManager.Scenes.ScenarioTop, SceneManager.Instance._currentScene);
 	}
 }
