@@ -6,7 +6,8 @@
 //   show                 the scene, and the active objects that hold a text, a button, an input field or a slider, with their texts
 //   tap NAME             invokes the onClick of the active button on the object NAME
 //   call CLASS.METHOD    invokes a public method of the active component CLASS (as an inspector-wired event)
-//   type NAME TEXT       fills the input field on NAME and ends the edit (or moves the slider on NAME to the value TEXT)
+//   type NAME TEXT       fills the input field on NAME and ends the edit (or moves the slider on NAME to the value TEXT,
+//                        or picks the option TEXT of the dropdown on NAME)
 //   drag NAME DX         draws a finger across the object NAME by DX pixels (negative: to the left): begin drag, drag
 //   wait N               runs N frames
 //   hold NAME N          a finger held on the active object NAME for N frames: pointer down, N frames, pointer up
@@ -28,12 +29,13 @@ using UnityEngine.UI;
 
 public static class Program
 {
-	/// <summary>Scene objects that the scene file held beside the root (the root's code finds them with GetComponent).</summary>
+	/// <summary>Scene objects that the scene file held beside the root (the root's code finds them with GetComponent; a singleton,
+	/// found by its type, gets an object of its own under the root).</summary>
 	static readonly Dictionary<string, Type[]> SceneExtras = new Dictionary<string, Type[]>
 	{
 		{ "CommonBoot", new[] { typeof(UserCreate) } },
 		{ "TutorialEnd", new[] { typeof(UserCreate) } },
-		{ "QuestAnim", new[] { typeof(QuestAnimPopUpManager), typeof(QuestBgManager), typeof(QuestProductionManager), typeof(QuestItemList), typeof(StageBossManager), typeof(RaidBossManager) } },
+		{ "QuestAnim", new[] { typeof(QuestAnimPopUpManager), typeof(QuestBgManager), typeof(QuestProductionManager), typeof(QuestItemList), typeof(StageBossManager), typeof(RaidBossManager), typeof(QuestSerifManager) } },
 		{ "GachaDetail", new[] { typeof(GachaResources) } },
 
 		// account and social
@@ -41,14 +43,17 @@ public static class Program
 		// gacha, shop, items, stories
 
 		// quests, bosses, raids
+		{ "BossAnim", new[] { typeof(Torrenia.Fc.BossAnim.BossAnimAssetBundle) } },
 
 		// user battle, matching teams
+		{ "UserBattleAnimBattle", new[] { typeof(UserBattleAnimMap) } }, { "UserBattleAnimTop1", new[] { typeof(UserBattleAnimMap) } },
 
 		// events, Flappy Circus
 		{ "AccumulatedPointsEventTop", new[] { typeof(EventAssetBundleManager) } }, // AccumulatedPointsEventTop.cs:87 takes it from its own object
 		{ "FlightTraining", new[] { typeof(Torrenia.Fc.EffectRoot) } }, // the effects' roots (FlightTrainingView.cs:267), found as a singleton
 
 		// circles
+		{ "CircleLeaderAssign", new[] { typeof(Torrenia.Fc.Thumbnail.ThumbnailSpriteCache) } },
 	};
 
 	/// <summary>Scenes whose root class has another name: the draw animation, the collaboration event's top, the user battle's
@@ -70,6 +75,7 @@ public static class Program
 		// gacha, shop, items, stories
 
 		// quests, bosses, raids
+		{ "BossAnim", typeof(Torrenia.Fc.BossAnim.BossAnimScene) }, // of the two roots, the one its callers' caches and next scenes meet: see Start
 
 		// user battle, matching teams
 
@@ -92,6 +98,7 @@ public static class Program
 		// gacha, shop, items, stories
 
 		// quests, bosses, raids
+		{ "CheerHistoryNode", "CreateRivalHistoryNode" }, { "CheerRewardNode", "CreateRemunerationNode" }, // RivalHistory's rows of others' raids
 
 		// user battle, matching teams
 
@@ -142,8 +149,30 @@ public static class Program
 		{ "SelectNumberExchangeItem._onNumberList", 3 }, { "SelectNumberExchangeItem._offNumberList", 3 }, // three digits: SelectNumberExchangeItem.cs:61,79
 
 		// quests, bosses, raids
+		{ "BattleAnimationView.playerImages", 5 }, { "BattleAnimationView.unitSkillImages", 5 }, { "BattleAnimationView.unitSkillNames", 5 }, // the boss fight's
+		{ "BattleAnimationView.playersAnims", 5 }, { "BattleAnimationView.unitSkillAnims", 5 }, // five cards: BattleAnimationView.cs:69, UIView.cs:72
+		{ "ContributePlayerResult._koumokuSprite", 2 }, // the user's own, others': ContributePlayerResult.cs:25/27
+		{ "CreateResultPlayerData._bgSprite", 2 }, { "CreateResultPlayerData._friendButtonSprite", 2 }, // own/others, off/on: CreateResultPlayerData.cs:62/66, 101/105
 
 		// user battle, matching teams
+		{ "BattleHistoryScrollItemView.ranklist", 16 }, { "UserRankScrollItemView.rankList", 16 }, // a badge per rank, 1..maxRank: UserBattleRankResultModel.cs:33
+		// one reward a rank, as the top names it (rank_info's reward_name × reward_num: UserBattleView.cs:91)
+		{ "UserRankScrollItemView.itemNameObject", 1 }, { "UserRankScrollItemView.nameList", 1 }, { "UserRankScrollItemView.amountTextList", 1 },
+		{ "UserBattleSelectDeck._tabList", 5 }, // teams 0..LIST_NUM_MAX (4): UserBattleSelectDeck.cs:168-174
+		{ "BattleSelectDeck._objThumbnailList", 5 }, // five cards a team
+		{ "UserBattleAnimSelectCard._playerCardList", 5 }, { "UserBattleAnimSelectCard._enemyCardList", 5 }, // five cards a side, five rounds: UserBattleAnimModel.cs:80
+		{ "TeamResult._cardList", 5 }, // the team's five cards: TeamResultModel.cs:23
+		{ "UserBattleAnimResult._roundResultInfoList", 5 }, // a panel per round, rounds 1..5: UserBattleAnimResult.cs:171
+		{ "UserBattleAnimView._playerSpriteRenderer", 3 }, { "UserBattleAnimView._enemySpriteRenderer", 3 }, // FaceSpriteCount: UserBattleAnimView.cs:111
+		{ "UserBattleAnimView._scoreSprite", 10 }, // a sprite per digit 0..9: UserBattleAnimView.cs:425
+		{ "BehaviorSelectionManager._selectDogfightPointList", 3 }, { "BehaviorSelectionManager._selectBuoyTouchPointList", 3 }, // [0..2]: BehaviorSelectionManager.cs:214-234
+		{ "BehaviorSelectionButtonAnimation._valueList", 3 }, // three digits: BehaviorSelectionButtonAnimation.cs:105-119
+		{ "EntiretyGameBulletinBoardManager._playerPointList", 3 }, { "EntiretyGameBulletinBoardManager._enemyPointList", 3 }, // first to three wins: UserBattleAnimModel.cs:80
+		// five entries a matching team: the main team's cards, each card's assist team (AssistDeckView.cs:85), all six in the popup
+		{ "MatchingBattleDeckView._mainDeckIconList", 5 }, { "AssistDeckView._assistDeckIconList", 5 },
+		{ "AllDeckView._mainDeck", 5 }, { "AllDeckView._assistDeck_1", 5 }, { "AllDeckView._assistDeck_2", 5 }, { "AllDeckView._assistDeck_3", 5 },
+		{ "AllDeckView._assistDeck_4", 5 }, { "AllDeckView._assistDeck_5", 5 },
+		{ "UserBattleView.SdList", 5 }, // the team's five cards (deck_info)
 
 		// events, Flappy Circus
 		{ "AccumulatedPointsEventButtonManager._buttonList", 8 }, // a button for each ButtonAction (AccumulatedPointsEventButtonManager.cs:13)
@@ -153,6 +182,14 @@ public static class Program
 		{ "ResultContentItemView.titleColors", 2 }, { "ResultContentItemView.spriteNames", 2 }, // one per ResultItemInfoType (ResultContentItemView.cs:43)
 
 		// circles
+		{ "CircleSearchPopup.searchTypeButtons", 6 }, // a policy each: CircleSearchTopModel._searchTypeLabelList, CircleSearchTopModel.cs:31
+		{ "CreateCircleView._policyButtons", 5 }, // SearchType 1..5 (index + 1): CreateCircleView.cs:42, SearchType.cs
+		{ "CircleFacilityGroup._viewList", 3 }, // the loop bound: CircleFacilityGroup.cs:30
+		{ "CircleInvestmentPopUp._consumedPlusButtonList", 3 }, { "CircleInvestmentPopUp._consumedMinusButtonList", 3 }, // ±1000, 10000, 100000: CircleInvestmentPopUp.cs:91
+		{ "SelectPositionPopup.positionButtons", 4 }, // a CirclePositionButtonType each: SelectPositionPopup.cs:39
+		{ "MemberSearchPopup.searchTypeButtons", 3 }, // a MemberInviteType each: MemberSearchPopup.cs:38
+		{ "StampScrollItemView._stamps", 2 }, // two stamps a row: StampScrollItemView.cs:28
+		{ "StampIconListView._iconViewList", 4 }, // groups 1..4: StampIconListView.cs:31
 	};
 
 	/// <summary>Slots that each carried their own serialized value, their index: "Class.field" of the list → the slot's field.</summary>
@@ -174,7 +211,8 @@ public static class Program
 		// circles
 	};
 
-	/// <summary>Fields whose object stood under a group of its own in the scene (the code switches the group: CardBox.cs:198).</summary>
+	/// <summary>Fields whose object stood under a group of its own in the scene (the code switches the group: CardBox.cs:198);
+	/// "Class.field>other": under the object of the class's field other (the code switches that object).</summary>
 	static readonly string[] Groups =
 	{
 		"CardBox._elementButton",
@@ -190,6 +228,9 @@ public static class Program
 		// events, Flappy Circus
 
 		// circles
+		// a member row's buttons, shown by role: CircleMembersScrollItemView.cs:101
+		"CircleMembersScrollItemView._expulsButton>_objButtons", "CircleMembersScrollItemView._takeoverButton>_objButtons", "CircleMembersScrollItemView.addPositionButton>_objButtons",
+		"CircleEventInfo.lowTabText>lowTextObj", "CircleEventInfo.lowDisplayText>lowTextObj", // the next reward's row, off on the circle tab: CircleEventInfo.cs:71
 	};
 
 	/// <summary>Fields that the scene pointed at an object another component above holds: "Class.field" → "Other.field".</summary>
@@ -202,6 +243,11 @@ public static class Program
 		// quests, bosses, raids
 
 		// user battle, matching teams
+		// the phase managers play on the scene's view, the one the battle gives the round's model (UserBattleAnimBattle.cs:157)
+		{ "UserBattleAnimBattleFirstPhase._userBattleAnimView", "UserBattleAnimBattle._userBattleAnimView" },
+		{ "UserBattleAnimBattleSecondPhase._userBattleAnimView", "UserBattleAnimBattle._userBattleAnimView" },
+		{ "UserBattleAnimBattleThirdPhase._userBattleAnimView", "UserBattleAnimBattle._userBattleAnimView" },
+		{ "UserBattleAnimBattleFourthPhase._userBattleAnimView", "UserBattleAnimBattle._userBattleAnimView" },
 
 		// events, Flappy Circus
 		{ "ObstacleObjectManager.fieldObjectPool", "FlightTrainingField.fieldObjectPool" }, { "ScoreObjectManager.fieldObjectPool", "FlightTrainingField.fieldObjectPool" }, // one pool: FlightTrainingField.cs:58 sets it up for both
@@ -220,9 +266,48 @@ public static class Program
 		// quests, bosses, raids
 
 		// user battle, matching teams
+		// the buttons that go on, which the code shows when there is somewhere to go: the round's result, the counted points
+		"UserBattleAnimBattle._screenButton", "UserBattleRankResultView._screanButton", // UserBattleAnimBattle.cs:403, UserBattleRankResultView.cs:159
 
 		// events, Flappy Circus
-		"FlappyEventTopView.rankingPopUpView", "FlappyEventTopView.rewardPopUpView", // the dropdown's first value shows the list fetched before the open
+		"FlappyEventTopView.rankingPopUpView", "FlappyEventTopView.rewardPopUpView", "CommunicationTopView.rewardPopUpView",
+		"CollaborationEventView.rewardPopupView", // the dropdown's first value shows the list fetched before the open
+		"CommunicationQuestView.talkView", "CommunicationQuestView.requireManualPopupView", // shown by their Open, hidden by their Close; their Initialize leaves them be
+
+		// circles
+	};
+
+	/// <summary>What the scenes' animation clips did through their events when they ended: a state played (or a bool set true,
+	/// for the transition it starts) → "Class.method" or "Class.method:argument", one per event. The receiver is the
+	/// component of that class on the animator's object or one above it, else the first active one.</summary>
+	static readonly Dictionary<string, string[]> ClipEvents = new Dictionary<string, string[]>
+	{
+		// account and social
+
+		// gacha, shop, items, stories
+		// a page slid out removes itself (the gacha list's and its recommended cards' pages): MoveLaterallyAnimator.cs:171
+		{ "MoveOutLeft", new[] { "MoveLaterallyAnimator.destroyObj" } }, { "MoveOutRight", new[] { "MoveLaterallyAnimator.destroyObj" } },
+
+		// quests, bosses, raids
+
+		// user battle, matching teams
+		// the round's points come from its clips' events (UserBattleAnimBattle.cs:125-128, 423-441): a buoy touch one
+		// (UserBattleAnimBattleFirstPhase.cs:242-252), a dogfight clip as many as its name says, as the skipped path adds them
+		{ "BuoyTouch", new[] { "AnimationEventController.customEvent:addPointBuoyTouch" } },
+		{ "DogFight_1Point_After_BuoyTouch", new[] { "AnimationEventController.customEvent:addPoint" } },
+		{ "DogFight_1Point_After_Shortcut", new[] { "AnimationEventController.customEvent:addPoint" } },
+		{ "DogFight_1Point_Left_To_Buoy", new[] { "AnimationEventController.customEvent:addPoint" } },
+		{ "DogFight_1Point_Right_To_Buoy", new[] { "AnimationEventController.customEvent:addPoint" } },
+		{ "DogFight_2Point_After_BuoyTouch", new[] { "AnimationEventController.customEvent:addPoint", "AnimationEventController.customEvent:addPoint" } },
+		{ "DogFight_2Point_After_Shortcut", new[] { "AnimationEventController.customEvent:addPoint", "AnimationEventController.customEvent:addPoint" } },
+		{ "DogFight_2Point_Left_To_Buoy", new[] { "AnimationEventController.customEvent:addPoint", "AnimationEventController.customEvent:addPoint" } },
+		{ "DogFight_2Point_Right_To_Buoy", new[] { "AnimationEventController.customEvent:addPoint", "AnimationEventController.customEvent:addPoint" } },
+		{ "Out", new[] { "BattleSelectDeck.EndAnimation" } }, // the team view's way out ends in the next view: BattleSelectDeck.cs:191-211
+		// the rank badge's clip changes the rank, then the cut-in follows: UserBattleRankResultAnimController.cs, UserBattleRankResultView.cs:166-185
+		{ "RankUpAnim", new[] { "UserBattleRankResultAnimController.ChangeSpriteEvent" } },
+		{ "RankDownAnim3", new[] { "UserBattleRankResultAnimController.ChangeSpriteEvent" } },
+
+		// events, Flappy Circus
 
 		// circles
 	};
@@ -284,8 +369,12 @@ public static class Program
 		Type[] types = typeof(SceneManager).Assembly.GetTypes().Where(t => typeof(MonoBehaviourBase).IsAssignableFrom(t)).ToArray();
 		foreach (string scene in Enum.GetNames(typeof(SceneManager.Scenes)))
 		{
-			Type root = types.FirstOrDefault(t => t.Name == scene) ?? types.FirstOrDefault(t => t.Name == scene + "Scene");
-			if (root == null) SceneRoots.TryGetValue(scene, out root);
+			// SceneRoots also picks between two roots of a scene: BossAnim's is Torrenia.Fc.BossAnim.BossAnimScene, which reads
+			// the ids its callers cache (StageBossManager, RaidBossAlternativeView) and caches what QuestResult and RaidResult
+			// read; the global BossAnim (the old engine's BattleGUIMgr) opens nothing and stays built
+			Type root;
+			if (!SceneRoots.TryGetValue(scene, out root))
+				root = types.FirstOrDefault(t => t.Name == scene) ?? types.FirstOrDefault(t => t.Name == scene + "Scene");
 			if (root != null) EngineLoop.SceneTable[scene] = root;
 		}
 		// a node prefab holds the class named after it, with or without "Create" (or "Creat") before the name, or the one PrefabClasses names
@@ -301,20 +390,61 @@ public static class Program
 		EngineLoop.InactiveTable.UnionWith(Inactive);
 		foreach (var shared in Shared) EngineLoop.SharedTable[shared.Key] = shared.Value;
 		foreach (var name in Names) EngineLoop.NameTable[name.Key] = name.Value;
+		Animator.clipEnded = ClipEnded;
 		UnityEngine.SceneManagement.SceneManager.sceneLoaded -= AddSceneExtras;
 		UnityEngine.SceneManagement.SceneManager.sceneLoaded += AddSceneExtras;
 
 		foreach (Type t in GameStartup)
 			UnityEngine.Object.DontDestroyOnLoad(new GameObject(t.Name, t));
+		// the scene wired each footer button _objXButton to MainMenu.changeSceneX (MainMenuFooter.cs:31/40)
+		MainMenu menu = UnityEngine.Object.FindObjectOfType<MainMenu>();
+		MainMenuFooter footer = UnityEngine.Object.FindObjectOfType<MainMenuFooter>();
+		foreach (FieldInfo f in typeof(MainMenuFooter).GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(f => f.FieldType == typeof(Button)))
+		{
+			MethodInfo change = typeof(MainMenu).GetMethod("changeScene" + Regex.Match(f.Name, "^_obj(\\w+)Button$").Groups[1].Value, Type.EmptyTypes);
+			((Button)f.GetValue(footer)).onClick.AddListener(() => change.Invoke(menu, null));
+		}
 		SceneManager.Instance.pushScene(SceneManager.Scenes.Title);
 		return server;
 	}
 
 	static void AddSceneExtras(UnityEngine.SceneManagement.Scene scene, UnityEngine.SceneManagement.LoadSceneMode mode)
 	{
+		GameObject root = GameObject.Find(scene.name);
+		if (root == null) return;
+		// the scene file tagged its root BaseScene (a popup's parent: RaidBossAlternativeView.cs:221)
+		root.tag = "BaseScene";
 		Type[] extras;
 		if (SceneExtras.TryGetValue(scene.name, out extras))
-			foreach (Type t in extras) GameObject.Find(scene.name).AddComponent(t);
+			foreach (Type t in extras)
+			{
+				// a singleton, found by its type, sat on an object of its own (RaidBossManager destroys its own object,
+				// RaidBossManager.cs:239); the others, which the root gets with GetComponent, on the root
+				GameObject own = root;
+				for (Type b = t; b != null && own == root; b = b.BaseType)
+					if (b.IsGenericType && b.GetGenericTypeDefinition() == typeof(SingletonMonoBehaviour<>))
+					{
+						own = new GameObject(t.Name);
+						own.transform.SetParent(root.transform);
+					}
+				own.AddComponent(t);
+			}
+	}
+
+	static void ClipEnded(Animator animator, string state)
+	{
+		string[] calls;
+		if (!ClipEvents.TryGetValue(state, out calls)) return;
+		foreach (string call in calls)
+		{
+			string[] parts = call.Split(':'), names = parts[0].Split('.');
+			Func<MonoBehaviour, bool> named = c => c.GetType().Name == names[0];
+			MonoBehaviour target = null;
+			for (Transform t = animator.transform; t != null && target == null; t = t.parent)
+				target = t.GetComponents<MonoBehaviour>().FirstOrDefault(named);
+			target = target ?? UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().FirstOrDefault(named);
+			target?.GetType().GetMethod(names[1]).Invoke(target, parts.Length > 1 ? new object[] { parts[1] } : null);
+		}
 	}
 
 	/// <summary>Runs frames until no scene is loading and no request is open (a few quiet frames in a row).</summary>
@@ -351,12 +481,19 @@ public static class Program
 				Find(words[1], go => go.GetComponents<Button>().Length > 0, output)?.GetComponent<Button>().onClick.Invoke();
 				break;
 			case "type":
-				GameObject typed = Find(words[1], go => go.GetComponents<InputField>().Length > 0 || go.GetComponents<Slider>().Length > 0, output);
+				GameObject typed = Find(words[1], go => go.GetComponents<InputField>().Length > 0 || go.GetComponents<Slider>().Length > 0 || go.GetComponents<Dropdown>().Length > 0, output);
 				InputField field = typed?.GetComponents<InputField>().FirstOrDefault();
+				Dropdown dropdown = typed?.GetComponents<Dropdown>().FirstOrDefault();
 				if (field != null)
 				{
 					field.text = words.Length > 2 ? words[2] : "";
 					field.onEndEdit.Invoke(field.text);
+				}
+				else if (dropdown != null)
+				{
+					int option = dropdown.options.FindIndex(o => o.text == (words.Length > 2 ? words[2] : ""));
+					if (option < 0) output.WriteLine("no option " + (words.Length > 2 ? words[2] : ""));
+					else dropdown.value = option;
 				}
 				else if (typed != null) typed.GetComponent<Slider>().value = float.Parse(words[2], CultureInfo.InvariantCulture);
 				break;

@@ -94,7 +94,7 @@ public class GachaTests : PlayerTests, IDisposable
 	[Fact]
 	public void PanelDrawsOpenThePanelsWithTheirBonusAndTheResetGoesOnToTheNextSheet()
 	{
-		Run("call MainMenu.changeSceneGacha", "tap _leftButton", "call GachaExecutionButtonView#3.clickEvent", "tap OK", "tap _objToGachaButton");
+		Run("call MainMenu.changeSceneGacha", "tap _leftButton", "call GachaExecutionButtonView#1.clickEvent", "tap OK", "tap _objToGachaButton");
 		Assert.Equal(SceneManager.Scenes.PanelGachaAnim, SceneManager.Instance._currentScene);
 		Assert.Equal("スタミナドリンク(中)×2を獲得しました", Text("_message"));
 
@@ -109,7 +109,7 @@ public class GachaTests : PlayerTests, IDisposable
 	[Fact]
 	public void BoardDrawMovesOnTheBoardAndItShowsTheSquaresTheRewardGotAndTheNextOne()
 	{
-		Run("call MainMenu.changeSceneGacha", "tap _rightButton", "call GachaExecutionButtonView#3.clickEvent", "tap OK", "tap _objToGachaButton");
+		Run("call MainMenu.changeSceneGacha", "tap _rightButton", "call GachaExecutionButtonView#1.clickEvent", "tap OK", "tap _objToGachaButton");
 		Assert.Equal(SceneManager.Scenes.BoardGameGachaAnim, SceneManager.Instance._currentScene);
 
 		Run("tap slotStopButton", "tap touchNextButton", "tap touchBoardTopButton");
