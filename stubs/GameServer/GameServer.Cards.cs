@@ -1,7 +1,8 @@
-// The card jobs' answers that depend on the request or on what the user did before: the user's cards, gear, teams,
-// items and wallet as the card box, sale, composition, limit break, evolution, equipping and team formation left them.
+// The card jobs' answers that depend on the request or on what the user did before: the user's cards, gear, teams
+// and wallet as the card box, sale, composition, limit break, evolution, equipping and team formation left them (the
+// items they use come off the user's item counts, GameServer.Gacha.cs).
 // They are kept per user in the state file's "cards" section, first taken from the data files (GET_USER_CARD_LIST,
-// GET_USER_EQUIPMENT_LIST, GET_CARD_DECK_LIST, GET_USER_ITEM_LIST) and the user's user_info; each answer is that payload
+// GET_USER_EQUIPMENT_LIST, GET_CARD_DECK_LIST) and the user's user_info; each answer is that payload
 // with the kept lists.
 using System;
 using System.Collections.Generic;
@@ -109,34 +110,12 @@ public partial class GameServer
 		return answer;
 	}
 
-	/// <summary>The user's item counts (item id → count), first taken from GET_USER_ITEM_LIST.</summary>
-	JObject Items(JObject state)
-	{
-		return (JObject)(state["items"] ??= new JObject(Payload("GET_USER_ITEM_LIST")["item_list"].AsObject().SelectMany(c => c.Value.AsArray())
-			.Select(i => new KeyValuePair<string, JsonNode>(i["item_id"].ToString(), (int)i["num"]))));
-	}
-
-	void UseItem(JObject state, int itemId, int num)
-	{
-		JObject items = Items(state);
-		items[itemId.ToString()] = (int)items[itemId.ToString()] - num;
-	}
-
 	/// <summary>An evolution uses its material items; the answer lists them (mtrl_item_id_list).</summary>
-	JsonArray UseMaterials(JObject state, JsonNode evolution)
+	JsonArray UseMaterials(JObject user, JsonNode evolution)
 	{
 		foreach (JsonNode material in evolution["material_list"].AsArray())
-			UseItem(state, (int)material["item_id"], (int)material["num"]);
+			AddItem(user, (int)material["item_id"], -(int)material["num"]);
 		return new JsonArray(evolution["material_list"].AsArray().Select(m => (JsonNode)new JObject { ["item_id"] = (int)m["item_id"] }).ToArray());
-	}
-
-	/// <summary>The item list with the counts the evolutions and the item limit break left.</summary>
-	JObject GET_USER_ITEM_LIST(JObject answer, Dictionary<string, string> param, JObject user)
-	{
-		JObject items = Items(Cards(user));
-		foreach (JsonNode item in answer["item_list"].AsObject().SelectMany(c => c.Value.AsArray()))
-			item["num"] = (int)items[item["item_id"].ToString()];
-		return answer;
 	}
 
 	/// <summary>Team formation's save: "teamN" lists "user_card_id-def_order", "active" the main team.</summary>
@@ -241,7 +220,7 @@ public partial class GameServer
 	/// <summary>The item limit break ("base", "mtrl" the item): the item is used and raises the count by one.</summary>
 	JObject EXE_USE_ITEM_LIMITBREAK(JObject answer, Dictionary<string, string> param, JObject user)
 	{
-		UseItem(Cards(user), int.Parse(param["mtrl"]), 1);
+		AddItem(user, int.Parse(param["mtrl"]), -1);
 		return Compose(new Dictionary<string, string> { ["base"] = param["base"] }, user, true, 1);
 	}
 
@@ -300,7 +279,7 @@ public partial class GameServer
 		card["exp"] = 0;
 		card["limit_break_cnt"] = 0;
 		card["friendship_pt"] = 0;
-		JsonArray materials = UseMaterials(state, evolution);
+		JsonArray materials = UseMaterials(user, evolution);
 		Cards(user);
 		Save();
 		return new JObject
@@ -331,7 +310,7 @@ public partial class GameServer
 			equipment["set_user_card_id"] = 0;
 			equipment["set_user_card_name_level"] = "";
 		}
-		JsonArray materials = UseMaterials(state, evolution.Value);
+		JsonArray materials = UseMaterials(user, evolution.Value);
 		Save();
 		return new JObject
 		{
