@@ -75,7 +75,7 @@ public class FlappyTests : PlayerTests
 
 		Assert.True(score > 0);
 		Assert.True(Shows(score + "pt"));
-		JsonNode result = JsonNode.Parse(File.ReadAllText(Path.Combine(Application.persistentDataPath, "server-state.json")))["flappy"]["1000001"]["last_result"];
+		JsonNode result = JsonNode.Parse(File.ReadAllText(Path.Combine(Application.persistentDataPath, "server", "server-state.json")))["flappy"]["1000001"]["last_result"];
 		Assert.Equal(score, (int)result["score"]);
 		Assert.False(string.IsNullOrEmpty(CacheInstance.game_edit_hash));
 		Assert.Equal(CacheInstance.game_edit_hash, (string)result["hash1"]);
