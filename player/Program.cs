@@ -203,6 +203,24 @@ public static class Program
 		// circles
 	};
 
+	/// <summary>Fields whose object the scene held beside the component's own object, not under it: a confirmation that stays
+	/// up while the popup that opened it closes.</summary>
+	static readonly string[] Beside =
+	{
+		// account and social
+
+		// gacha, shop, items, stories
+
+		// quests, bosses, raids
+
+		// user battle, matching teams
+
+		// events, Flappy Circus
+		"PausePopupView.confirmWindow", // the pause popup closes, then opens its retire confirmation (PausePopupView.cs:99)
+
+		// circles
+	};
+
 	/// <summary>Fields whose object the scene held inactive: a popup that its Open shows (its Awake, and what that starts, waits for it).</summary>
 	static readonly string[] Inactive =
 	{
@@ -218,6 +236,7 @@ public static class Program
 		"FlappyEventTopView.rankingPopUpView", "FlappyEventTopView.rewardPopUpView", "CommunicationTopView.rewardPopUpView",
 		"CollaborationEventView.rewardPopupView", // the dropdown's first value shows the list fetched before the open
 		"CommunicationQuestView.talkView", "CommunicationQuestView.requireManualPopupView", // shown by their Open, hidden by their Close; their Initialize leaves them be
+		"PausePopupView.confirmWindow", "ResultButtonView.retryConfirmView", // confirmations: ConfirmWindow.Open shows them, Close hides them
 
 		// circles
 	};
@@ -276,6 +295,7 @@ public static class Program
 		foreach (var index in SlotIndex) EngineLoop.SlotIndexTable[index.Key] = index.Value;
 		EngineLoop.GroupTable.UnionWith(Groups);
 		EngineLoop.InactiveTable.UnionWith(Inactive);
+		EngineLoop.BesideTable.UnionWith(Beside);
 		foreach (var shared in Shared) EngineLoop.SharedTable[shared.Key] = shared.Value;
 		UnityEngine.SceneManagement.SceneManager.sceneLoaded -= AddSceneExtras;
 		UnityEngine.SceneManagement.SceneManager.sceneLoaded += AddSceneExtras;

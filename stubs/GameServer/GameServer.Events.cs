@@ -128,13 +128,13 @@ public partial class GameServer
 	}
 
 	/// <summary>A flight starts: it takes the tickets, opens a game for the chosen card and answers the card, its event
-	/// bonuses and the stage.</summary>
+	/// bonuses and the stage. A flight without the tickets it takes is refused.</summary>
 	JObject FLAPPY_SET_GAME_DATA(JObject answer, Dictionary<string, string> param, JObject user)
 	{
 		JObject state = FlappyState(user);
 		JsonNode cards = EventPayload("FLAPPY_GET_CARD_LIST");
 		JsonNode card = ((JsonArray)cards["user_card_list"]).FirstOrDefault(c => c["user_card_id"].ToString() == param.GetValueOrDefault("user_card_id"));
-		if (card == null) return null;
+		if (card == null || (int)state["ticket_num"] < (int)cards["event"]["use_ticket_num"]) return null;
 		state["ticket_num"] = (int)state["ticket_num"] - (int)cards["event"]["use_ticket_num"];
 		state["games"] = (int)state["games"] + 1;
 		state["game"] = new JObject { ["game_id"] = (int)state["games"], ["card_id"] = (int)card["card_id"] };

@@ -23,10 +23,12 @@ namespace UnityEngine
 		public static HashSet<string> GroupTable = new HashSet<string>();
 		// "Class.field" -> "Other.field": the scene pointed the field at the object that the nearest Other above holds in its field
 		public static Dictionary<string, string> SharedTable = new Dictionary<string, string>();
+		// "Class.field"s whose blank the scene held beside the component's object (under its parent), not under it
+		public static HashSet<string> BesideTable = new HashSet<string>();
 		// "Class.field"s whose blank the scene held inactive (a popup its Open shows: its Awake waits for that)
 		public static HashSet<string> InactiveTable = new HashSet<string>();
 		// how deep unset serialized references get blank objects
-		const int WireDepth = 4;
+		const int WireDepth = 5;
 
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<Transform> roots = new List<Transform>();
@@ -238,7 +240,7 @@ namespace UnityEngine
 					if (value != null && !(value is Array preset && SlotTable.ContainsKey(key) && preset.Cast<object>().All(x => x == null))) continue;
 					if (SharedTable.TryGetValue(key, out var other) && Held(place, other) is object same) { f.SetValue(target, same); continue; }
 					var blank = SlotTable.ContainsKey(key) ? Slots(f.FieldType, key, f.Name, place, depth)
-						: Blank(f.FieldType, f.Name, GroupTable.Contains(key) ? NewChild(place, f.Name + "Group").transform : place, depth, InactiveTable.Contains(key));
+						: Blank(f.FieldType, f.Name, GroupTable.Contains(key) ? NewChild(place, f.Name + "Group").transform : BesideTable.Contains(key) && place.parent != null ? place.parent : place, depth, InactiveTable.Contains(key));
 					if (blank != null) f.SetValue(target, blank);
 				}
 		}
@@ -246,7 +248,7 @@ namespace UnityEngine
 		static string Key(object target, FieldInfo f)
 		{
 			string own = target.GetType().Name + "." + f.Name;
-			return SlotTable.ContainsKey(own) || GroupTable.Contains(own) || InactiveTable.Contains(own) || SharedTable.ContainsKey(own) ? own : f.DeclaringType.Name + "." + f.Name;
+			return SlotTable.ContainsKey(own) || GroupTable.Contains(own) || InactiveTable.Contains(own) || SharedTable.ContainsKey(own) || BesideTable.Contains(own) ? own : f.DeclaringType.Name + "." + f.Name;
 		}
 
 		// what the nearest component of class "Other" above place holds in its field "field" ("Other.field")

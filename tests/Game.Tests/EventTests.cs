@@ -163,6 +163,28 @@ public class EventTests : PlayerTests
 		Assert.Equal(FeverType.Fever, model.FeverState);
 	}
 
+	[Fact]
+	public void ATalkWithManualsNeedsAsManyAsItUsesAndAsksForMoreOtherwise()
+	{
+		BootToHomeAsTheServerUser();
+		CommunicationQuestModel model = QuestModel(new List<TrainingResultInfo>());
+		int asked = 0;
+		model.OnRequireManualAsObservable().Subscribe(_ => asked++);
+		Await(model.FetchQuestData());
+		Await(model.Training(TrainingType.PhysicalFitness));
+		Await(model.Training(TrainingType.ClassroomLearning)); // the second training opens a talk
+		Assert.NotNull(model.CommunicationId);
+		Assert.Equal(3, model.UserStatusInfo.EventItem);
+		Assert.True(model.ConfirmationManualNum(3));
+
+		Await(model.Communication(TalkType.Manual));
+		Assert.Null(model.CommunicationId);
+		Assert.Equal(2, model.UserStatusInfo.EventItem);
+		Assert.Equal(0, asked);
+		Assert.False(model.ConfirmationManualNum(3));
+		Assert.Equal(1, asked);
+	}
+
 	[Theory]
 	[InlineData(new[] { false }, FeverType.Default)]
 	[InlineData(new[] { true }, FeverType.Start)]

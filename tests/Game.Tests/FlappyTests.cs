@@ -35,13 +35,11 @@ public class FlappyTests : PlayerTests
 		Assert.Equal(SceneManager.Scenes.FlappyEventTop, SceneManager.Instance._currentScene);
 	}
 
-	// Starts a flight with the first unit; its model, in the how-to (no obstacles nor coins yet).
+	// Starts a flight with the first unit; its model, in the how-to the first flight shows (no obstacles nor coins yet).
 	static FlightTrainingModel Fly()
 	{
 		Do("tap startButton", "tap preparTrainingView/startButton");
-		var model = Field<FlightTrainingModel>(UnityEngine.Object.FindObjectOfType<FlightTrainingScene>(), "model");
-		Assert.Equal(GameStatus.Tutorial, model.CurrentStatus);
-		return model;
+		return Field<FlightTrainingModel>(UnityEngine.Object.FindObjectOfType<FlightTrainingScene>(), "model");
 	}
 
 	[Fact]
@@ -86,10 +84,28 @@ public class FlappyTests : PlayerTests
 	}
 
 	[Fact]
+	public void EachFlightTakesATicketAndWithoutOneTheStartIsOff()
+	{
+		ToFlappyTop();
+		for (int tickets = 3; tickets > 0; tickets--)
+		{
+			Assert.True(Shows(tickets + "枚"));
+			Assert.True(UnityEngine.Object.FindObjectsOfType<Button>().Single(b => b.name == "startButton").interactable);
+			FlightTrainingModel model = Fly();
+			if (tickets == 3) Do("tap howToPopupView/closeButton");
+			Assert.True(EngineLoop.RunUntil(() => model.CurrentStatus == GameStatus.InGame, 300));
+			Do("tap pauseButton", "tap retireButton", "tap agreeButton");
+		}
+		Assert.True(Shows("0枚"));
+		Assert.False(UnityEngine.Object.FindObjectsOfType<Button>().Single(b => b.name == "startButton").interactable);
+	}
+
+	[Fact]
 	public void ACoinThePlayerTouchesAddsItsScoreAndGaugeOnce()
 	{
 		ToFlappyTop();
 		FlightTrainingModel model = Fly();
+		Assert.Equal(GameStatus.Tutorial, model.CurrentStatus);
 		var field = UnityEngine.Object.FindObjectOfType<FlightTrainingField>();
 		var pool = Field<FieldObjectPool>(field, "fieldObjectPool");
 		int score = model.ScoreValue;
