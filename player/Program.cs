@@ -7,7 +7,7 @@
 //   tap NAME             invokes the onClick of the active button on the object NAME
 //   call CLASS.METHOD    invokes a public method of the active component CLASS (as an inspector-wired event)
 //   type NAME TEXT       fills the input field on NAME and ends the edit (or moves the slider on NAME to the value TEXT,
-//                        or picks the option TEXT of the dropdown on NAME)
+//                        or picks the option TEXT, or the option of that number, of the dropdown on NAME)
 //   drag NAME DX         draws a finger across the object NAME by DX pixels (negative: to the left): begin drag, drag
 //   wait N               runs N frames
 //   hold NAME N          a finger held on the active object NAME for N frames: pointer down, N frames, pointer up
@@ -523,6 +523,7 @@ public static class Program
 				else if (dropdown != null)
 				{
 					int option = dropdown.options.FindIndex(o => o.text == (words.Length > 2 ? words[2] : ""));
+					if (option < 0 && words.Length > 2 && int.TryParse(words[2], out int number) && number < dropdown.options.Count) option = number;
 					if (option < 0) output.WriteLine("no option " + (words.Length > 2 ? words[2] : ""));
 					else dropdown.value = option;
 				}

@@ -22,6 +22,7 @@ public class CreatPopupMatchingRaival : CreatePopup
 		_noneText.text = "通信中";
 		SingletonMonoBehaviour<Loading>.Instance._getApiLoading.startLoading();
 		yield return null;
+		_objCreateList.deleteCreateList();
 		base.setViewNodeList(info, false);
 		SingletonMonoBehaviour<Loading>.Instance._getApiLoading.endLoading();
 

@@ -115,8 +115,9 @@ public class CreatePopup : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Plays the close animation, passes its length to callBack, and once it has played clears the
-	/// body and the buttons and hides the popup (unless it was opened again meanwhile).
+	/// Plays the close animation, passes its length to callBack, and once it has played hides the
+	/// popup (unless it was opened again meanwhile); the body and the buttons stay for a reopen
+	/// (PopupManager.openAnimetion()), and the next open with a list replaces them.
 	/// </summary>
 	public virtual void closeAnimetion(UnityAction<float> callBack)
 	{
@@ -133,8 +134,6 @@ public class CreatePopup : MonoBehaviour
 		{
 			yield break;
 		}
-		_objCreateList.deleteCreateList();
-		deleteButtons();
 		_isOpen = false;
 		setContentActive(false);
 	}

@@ -132,6 +132,7 @@ namespace Torrenia.Fc.CircleEvent {
             // is built.
             SingletonMonoBehaviour<Loading>.Instance._getApiLoading.startLoading();
             yield return null;
+            _objCreateList.deleteCreateList();
             setViewNodeList(info, false);
 
             SingletonMonoBehaviour<Loading>.Instance._getApiLoading.endLoading();
