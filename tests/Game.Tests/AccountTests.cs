@@ -18,15 +18,6 @@ public class AccountTests : PlayerTests
 		}
 	}
 
-	static void Run(params string[] commands)
-	{
-		foreach (string command in commands)
-		{
-			Program.Command(command, Console.Out);
-			Program.Settle();
-		}
-	}
-
 	[Fact]
 	public void TitleFromTheErrorPopupOfAClosingSceneGetsThroughThePushQueuedBehindIt()
 	{

@@ -9,36 +9,8 @@ using Xunit;
 
 // The card jobs behind the card menu and the album, as a player taps them from Home as the server data's user
 // (cards 1-5 in every team, 6-8 free; card 1 is ミナ Lv.10, card 4 サキ at full limit break), and the rules they rest on.
-public class CardTests : PlayerTests, IDisposable
+public class CardTests : PlayerTests
 {
-	// the card screens keep their choices (card type, process type, the edited team) in the game's Cache for the next
-	// visit; a test leaves none for the next test's phone
-	void IDisposable.Dispose()
-	{
-		Cache.getInstance().clear();
-		Dispose();
-	}
-
-	static void Run(params string[] commands)
-	{
-		foreach (string command in commands)
-		{
-			Program.Command(command, Console.Out);
-			Program.Settle();
-		}
-	}
-
-	// the text that the newest active object whose path ends so shows (as show prints it)
-	static string Text(string name)
-	{
-		return UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.enabled && t.text != "" && PathOf(t.transform).EndsWith("/" + name)).Select(t => t.text).LastOrDefault() ?? "";
-	}
-
-	static string PathOf(UnityEngine.Transform t)
-	{
-		return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
-	}
-
 	const string Row2 = "itemPrefab(Clone)/_parentList{0}/_prefab(Clone)/button#2";
 
 	[Fact]

@@ -19,24 +19,10 @@ public class CircleTests : PlayerTests
 		BootToHomeAsTheServerUser();
 	}
 
-	static void Play(params string[] lines)
-	{
-		foreach (string line in lines)
-		{
-			Program.Command(line, Console.Out);
-			Program.Settle();
-		}
-	}
-
 	// the texts of the active objects whose path ends so
 	static string[] Texts(string path)
 	{
 		return UnityEngine.Object.FindObjectsOfType<Text>().Where(t => PathOf(t.transform).EndsWith("/" + path)).Select(t => t.text).ToArray();
-	}
-
-	static string PathOf(Transform t)
-	{
-		return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
 	}
 
 	// the names on the rows of a scroll view
@@ -63,7 +49,7 @@ public class CircleTests : PlayerTests
 	// the leader disbands ほしのわ and comes back to the circle button: the search top
 	static void DisbandAndOpenTheSearch()
 	{
-		Play("call MainMenu.changeSceneCircle", "tap _menuButton", "tap _dissolutionButtondeItem", "tap _confirmationDissolutionPopUp/_decisionButton",
+		Run("call MainMenu.changeSceneCircle", "tap _menuButton", "tap _dissolutionButtondeItem", "tap _confirmationDissolutionPopUp/_decisionButton",
 			"tap _confirmationExecutionPopup/_decisionButton", "call MainMenu.changeSceneCircle");
 	}
 
@@ -73,13 +59,13 @@ public class CircleTests : PlayerTests
 		DisbandAndOpenTheSearch();
 		Assert.Equal(SceneManager.Scenes.CircleSearchTop, Scene());
 		Assert.Equal(new[] { "ひだまり", "あかつき" }, Rows("_searchCircleScrollView"));
-		Play("tap _informationButton#2");
+		Run("tap _informationButton#2");
 		Assert.Equal(new[] { "アオイ" }, Texts("_circleInformationPopUp/leaderNameText"));
 
-		Play("type _circleIdSearch 501", "tap _circleSearchButton");
+		Run("type _circleIdSearch 501", "tap _circleSearchButton");
 		Assert.Equal(new[] { "ひだまり" }, Texts("_nameText"));
 
-		Play("tap _confirmationCirclePopUp/_decideButton", "tap _confirmationExecutionPopup/_decisionButton");
+		Run("tap _confirmationCirclePopUp/_decideButton", "tap _confirmationExecutionPopup/_decisionButton");
 		Assert.Equal(SceneManager.Scenes.CircleHome, Scene());
 		Assert.Equal(new[] { "ひだまり" }, Texts("_informationView/_name"));
 		Assert.Equal(new[] { "2 / 20" }, Texts("_memberCount"));
@@ -89,24 +75,24 @@ public class CircleTests : PlayerTests
 	public void AnEmptyNameIsRefusedByTheModerationAndANamedCircleIsBuiltWithTheUserAsItsLeader()
 	{
 		DisbandAndOpenTheSearch();
-		Play("tap _createCircleButton", "type _messageInput 初心者歓迎", "tap _createButton");
+		Run("tap _createCircleButton", "type _messageInput 初心者歓迎", "tap _createButton");
 		Assert.Equal(SceneManager.Scenes.CircleSearchTop, Scene());
 
-		Play("type _circleNameInput こもれび", "tap _createButton");
+		Run("type _circleNameInput こもれび", "tap _createButton");
 		Assert.Equal(SceneManager.Scenes.CircleHome, Scene());
 		Assert.Equal(new[] { "こもれび" }, Texts("_informationView/_name"));
-		Play("tap _menuButton");
+		Run("tap _menuButton");
 		Assert.True(Active("_dissolutionButtondeItem"));
 	}
 
 	[Fact]
 	public void TheLeaderEditsTheCircleAndItsHomeShowsTheNewName()
 	{
-		Play("call MainMenu.changeSceneCircle", "tap _menuButton");
+		Run("call MainMenu.changeSceneCircle", "tap _menuButton");
 		Assert.True(Active("_changeInformationButton") && Active("_dissolutionButtondeItem") && Active("authorityTransferButton"));
 		Assert.False(Active("_withdrawalButton"));
 
-		Play("tap _changeInformationButton", "type _circleNameInput ほしのわ二号", "tap _createButton", "tap _objBackButton/_objBackButton");
+		Run("tap _changeInformationButton", "type _circleNameInput ほしのわ二号", "tap _createButton", "tap _objBackButton/_objBackButton");
 		Assert.Equal(SceneManager.Scenes.CircleHome, Scene());
 		Assert.Equal(new[] { "ほしのわ二号" }, Texts("_informationView/_name"));
 	}
@@ -114,22 +100,22 @@ public class CircleTests : PlayerTests
 	[Fact]
 	public void BackOnTheHomeOfADisbandedCircleThePlayerIsToldAndSentHome()
 	{
-		Play("call MainMenu.changeSceneCircle", "tap _menuButton", "tap _dissolutionButtondeItem", "tap _confirmationDissolutionPopUp/_decisionButton");
-		Play("tap _objBackButton/_objBackButton");
+		Run("call MainMenu.changeSceneCircle", "tap _menuButton", "tap _dissolutionButtondeItem", "tap _confirmationDissolutionPopUp/_decisionButton");
+		Run("tap _objBackButton/_objBackButton");
 		Assert.Equal(SceneManager.Scenes.CircleHome, Scene());
 		Assert.Equal(new[] { "サークルが解散されたか\nサークルから除名されました\nホームに移動します" }, Texts("_confirmationExecutionPopup/_text"));
 
-		Play("tap _confirmationExecutionPopup/_decisionButton");
+		Run("tap _confirmationExecutionPopup/_decisionButton");
 		Assert.Equal(SceneManager.Scenes.Home, Scene());
 	}
 
 	[Fact]
 	public void AMemberGivenTheSubLeadersRoleMovesUpTheMemberList()
 	{
-		Play("call MainMenu.changeSceneCircle", "tap _menuButton", "tap _memberButton");
+		Run("call MainMenu.changeSceneCircle", "tap _menuButton", "tap _memberButton");
 		Assert.Equal(new[] { "サンプル", "フレンド", "ミナト", "ユウ" }, Rows("_circleMembersScrollView"));
 
-		Play("tap addPositionButton#3", "tap positionButtons1", "tap confirmationPositionPopup/decisionButton");
+		Run("tap addPositionButton#3", "tap positionButtons1", "tap confirmationPositionPopup/decisionButton");
 		Assert.Equal(new[] { "サンプル", "フレンド", "ユウ", "ミナト" }, Rows("_circleMembersScrollView"));
 		Assert.Equal(new[] { "リーダー", "サブリーダー", "サブリーダー", "メンバー" }, Texts("positionText"));
 	}
@@ -137,9 +123,9 @@ public class CircleTests : PlayerTests
 	[Fact]
 	public void FullPositionsAndTheMembersOwnOneCannotBeChosen()
 	{
-		Play("call MainMenu.changeSceneCircle", "tap _menuButton", "tap _memberButton");
-		Play("tap addPositionButton#3", "tap positionButtons1", "tap confirmationPositionPopup/decisionButton", "tap confirmationPositionPopup/closeButton");
-		Play("tap addPositionButton#3");
+		Run("call MainMenu.changeSceneCircle", "tap _menuButton", "tap _memberButton");
+		Run("tap addPositionButton#3", "tap positionButtons1", "tap confirmationPositionPopup/decisionButton", "tap confirmationPositionPopup/closeButton");
+		Run("tap addPositionButton#3");
 		Assert.Equal(new[] { "ミナト" }, Texts("selectPositionPopup/userName"));
 		Assert.Equal(new[] { false, false, true, true }, Enumerable.Range(0, 4).Select(i => Find<ButtonEx>("positionButtons" + i).interactable));
 	}
@@ -147,50 +133,50 @@ public class CircleTests : PlayerTests
 	[Fact]
 	public void AfterHandingOverTheLeadTheFormerLeaderManagesNoMemberAndMayLeave()
 	{
-		Play("call MainMenu.changeSceneCircle", "tap _menuButton", "tap authorityTransferButton");
+		Run("call MainMenu.changeSceneCircle", "tap _menuButton", "tap authorityTransferButton");
 		Assert.Equal(3, UnityEngine.Object.FindObjectsOfType<ButtonEx>().Count(b => b.name == "_takeoverButton"));
 
-		Play("tap _takeoverButton", "tap confirmationUserPopup/_decisionButton", "tap confirmationExecutionPopup/_decisionButton");
+		Run("tap _takeoverButton", "tap confirmationUserPopup/_decisionButton", "tap confirmationExecutionPopup/_decisionButton");
 		Assert.Equal(SceneManager.Scenes.CircleMenu, Scene());
 		Assert.True(Active("_withdrawalButton"));
 		Assert.False(Active("_changeInformationButton") || Active("_dissolutionButtondeItem") || Active("authorityTransferButton"));
 
-		Play("tap _memberButton");
+		Run("tap _memberButton");
 		Assert.Equal(new[] { "リーダー", "メンバー", "メンバー", "メンバー" }, Texts("positionText"));
 		Assert.False(Active("_objButtons"));
 		Assert.False(Find<ButtonEx>("_inviteButton").interactable);
 
-		Play("tap _objBackButton/_objBackButton", "tap _withdrawalButton", "tap _confirmationWithdrawalPopUp/_decideButton", "tap _confirmationExecutionPopup/_decisionButton");
+		Run("tap _objBackButton/_objBackButton", "tap _withdrawalButton", "tap _confirmationWithdrawalPopUp/_decideButton", "tap _confirmationExecutionPopup/_decisionButton");
 		Assert.Equal(SceneManager.Scenes.Home, Scene());
-		Play("call MainMenu.changeSceneCircle");
+		Run("call MainMenu.changeSceneCircle");
 		Assert.Equal(new[] { "ほしのわ", "ひだまり", "あかつき" }, Rows("_searchCircleScrollView"));
 	}
 
 	[Fact]
 	public void AnExpelledMemberCanBeInvitedAgainAndTheInviteListGoesByAttack()
 	{
-		Play("call MainMenu.changeSceneCircle", "tap _menuButton", "tap _memberButton");
-		Play("tap _expulsButton#3", "tap _confirmationUserPopUp/_decisionButton");
+		Run("call MainMenu.changeSceneCircle", "tap _menuButton", "tap _memberButton");
+		Run("tap _expulsButton#3", "tap _confirmationUserPopUp/_decisionButton");
 		Assert.Equal(new[] { "サンプル", "フレンド", "ミナト" }, Rows("_circleMembersScrollView"));
 
-		Play("tap _inviteButton");
+		Run("tap _inviteButton");
 		Assert.Equal(new[] { "ソラ", "ユウ" }, Rows("_notAffiliationMembersScrollView"));
 
-		Play("tap _inviteButton#3", "tap _confirmationUserPopUp/_decisionButton", "tap _invitedButton");
+		Run("tap _inviteButton#3", "tap _confirmationUserPopUp/_decisionButton", "tap _invitedButton");
 		Assert.Equal(new[] { "ユウ" }, Rows("_notAffiliationMembersScrollView"));
 	}
 
 	[Fact]
 	public void InvestedGoldRaisesTheFacilitysLevelAndLeavesTheWallet()
 	{
-		Play("call MainMenu.changeSceneCircle", "tap _menuButton", "tap _facilityInformationButton");
+		Run("call MainMenu.changeSceneCircle", "tap _menuButton", "tap _facilityInformationButton");
 		Assert.Equal(new[] { "Lv2", "Lv1", "Lv1" }, Texts("_circleFacilityGroup/_viewList0/_level").Concat(Texts("_viewList1/_level")).Concat(Texts("_viewList2/_level")));
 
-		Play("tap _viewList2/_button", "tap _consumedPlusButtonList1", "tap _consumedPlusButtonList0");
+		Run("tap _viewList2/_button", "tap _consumedPlusButtonList1", "tap _consumedPlusButtonList0");
 		Assert.Equal(new[] { "あと9000" }, Texts("_nextExperience"));
 		Assert.Equal(new[] { "25000 > 14000" }, Texts("_consumptionDifferenceGold"));
 
-		Play("tap _decideButton");
+		Run("tap _decideButton");
 		Assert.Equal(new[] { "Lv2", "Lv1", "Lv2" }, Texts("_circleFacilityGroup/_viewList0/_level").Concat(Texts("_viewList1/_level")).Concat(Texts("_viewList2/_level")));
 		Assert.Equal(new[] { "オールラウンダーの防御力+2%" }, Texts("_viewList2/_explanation"));
 		Assert.Equal(new[] { "14,000" }, Texts("_objMoney"));
@@ -201,7 +187,7 @@ public class CircleTests : PlayerTests
 	[InlineData("_consumedMinusButtonList0", "0")] // nothing below 0
 	public void ThePlannedGoldStaysBetweenNothingAndTheWallet(string button, string planned)
 	{
-		Play("call MainMenu.changeSceneCircle", "tap _menuButton", "tap _facilityInformationButton", "tap _viewList2/_button", "tap " + button);
+		Run("call MainMenu.changeSceneCircle", "tap _menuButton", "tap _facilityInformationButton", "tap _viewList2/_button", "tap " + button);
 		Assert.Equal(new[] { planned }, Texts("_consumedGold"));
 	}
 
@@ -222,18 +208,18 @@ public class CircleTests : PlayerTests
 	[Fact]
 	public void APostIsModeratedThenKeptAndShowsOnTheBoardAndTheHome()
 	{
-		Play("call MainMenu.changeSceneCircle", "tap toBulletinBoardButton");
+		Run("call MainMenu.changeSceneCircle", "tap toBulletinBoardButton");
 		Assert.Equal(new[] { "よろしくお願いします" }, Texts("itemPrefab(Clone)/_objMessage"));
 		Assert.False(Find<ButtonEx>("button").interactable);
 
-		Play("type inputField 今夜集まりましょう");
+		Run("type inputField 今夜集まりましょう");
 		Assert.True(Find<ButtonEx>("button").interactable);
-		Play("tap _chatFunctionInputMessage/button");
+		Run("tap _chatFunctionInputMessage/button");
 		Assert.Equal(new[] { "よろしくお願いします", "今夜集まりましょう" }, Texts("itemPrefab(Clone)/_objMessage"));
 		string textId = UnityEngine.Object.FindObjectOfType<TorvatraCorrespondence>().torvatraModel.ChatTextId;
 		Assert.Equal("今夜集まりましょう", RestApiHelper.Request.GetInspection(textId).Wait().GetFirstEntry().data);
 
-		Play("tap _iconViewList0", "tap _stamps1/_button", "tap _objBackButton/_objBackButton");
+		Run("tap _iconViewList0", "tap _stamps1/_button", "tap _objBackButton/_objBackButton");
 		Assert.Equal(SceneManager.Scenes.CircleHome, Scene());
 		Assert.Equal(new[] { "サンプル" }, Texts("nameText"));
 		Assert.False(Active("messageText"));
@@ -258,16 +244,16 @@ public class CircleTests : PlayerTests
 	[Fact]
 	public void TheCircleEventRanksTheCirclesByTheirPointsAndListsTheRewardsOfEachRankTier()
 	{
-		Play("tap 閉じる", "drag _objEventBanner 100", "tap _objEventBanner/_objBannerObjectParent/BannerObject(Clone)", "tap _circleEventInfo/circleButton");
+		Run("tap 閉じる", "drag _objEventBanner 100", "tap _objEventBanner/_objBannerObjectParent/BannerObject(Clone)", "tap _circleEventInfo/circleButton");
 		Assert.Equal(SceneManager.Scenes.AccumulatedPointsEventTop, Scene());
 		Assert.Equal(new[] { "5400pt", "2位" }, Texts("_circleEventInfo/highDisplayText").Concat(Texts("_circleEventInfo/centerDisplayText")));
 		Assert.False(Active("lowDisplayText"));
 
-		Play("tap _buttonList0/_button", "tap ViewCircleEventRankingView(Clone)/circleButton");
+		Run("tap _buttonList0/_button", "tap ViewCircleEventRankingView(Clone)/circleButton");
 		Assert.Equal(new[] { "ひだまり", "ほしのわ", "あかつき" }, Texts("CircleEventRankingNode(Clone)/circleNameText"));
 		Assert.Equal(new[] { "6200pt", "5400pt", "3100pt" }, Texts("CircleEventRankingNode(Clone)/circlePointText"));
 
-		Play("tap ViewCircleEventRankingView(Clone)/_objFooterButtons/閉じる", "tap _buttonList1/_button", "type _dropdown サークルランキング報酬");
+		Run("tap ViewCircleEventRankingView(Clone)/_objFooterButtons/閉じる", "tap _buttonList1/_button", "type _dropdown サークルランキング報酬");
 		Assert.Equal(new[] { "1位", "2〜3位" }, Texts("CreateCircleEventRankingRewardHeaderNode(Clone)/_valueText"));
 		Assert.Equal(new[] { "スタミナドリンク×10", "ミナ×1", "スタミナドリンク×5" }, Texts("CreateCircleEventRankingRewardNode(Clone)/_itemName"));
 	}

@@ -12,28 +12,14 @@ using Xunit;
 // communication event (its top from the quest screen's event tab, and its quest), the collaboration event.
 public class EventTests : PlayerTests
 {
-	static void Do(params string[] commands)
-	{
-		foreach (string command in commands)
-		{
-			Program.Command(command, Console.Out);
-			Program.Settle();
-		}
-	}
-
 	static string[] Texts(string under)
 	{
-		return UnityEngine.Object.FindObjectsOfType<Text>().Where(t => Path(t.gameObject).Contains(under) && t.text != null).Select(t => t.text).ToArray();
+		return UnityEngine.Object.FindObjectsOfType<Text>().Where(t => PathOf(t.transform).Contains(under) && t.text != null).Select(t => t.text).ToArray();
 	}
 
 	static bool Active(string name)
 	{
-		return UnityEngine.Object.FindObjectsOfType<GameObject>().Any(go => Path(go).EndsWith("/" + name));
-	}
-
-	static string Path(GameObject go)
-	{
-		return go.transform.parent == null ? go.name : Path(go.transform.parent.gameObject) + "/" + go.name;
+		return UnityEngine.Object.FindObjectsOfType<GameObject>().Any(go => PathOf(go.transform).EndsWith("/" + name));
 	}
 
 	[Fact]
@@ -44,7 +30,7 @@ public class EventTests : PlayerTests
 		Program.Settle();
 		Assert.True(Shows("12/01 15:00～12/31 23:59"));
 
-		Do("tap rewardButton");
+		Run("tap rewardButton");
 		Assert.Contains("メダル5枚", Texts("rewardPopupView"));
 		Assert.Contains("スタミナドリンク×2", Texts("rewardPopupView"));
 	}
@@ -53,20 +39,20 @@ public class EventTests : PlayerTests
 	public void PointsEventTopFromThePvpBannerShowsRanksRankingsRivalAndTheFlappyButton()
 	{
 		BootToHomeAsTheServerUser();
-		Do("call MainMenu.changeSceneUserBattle", "tap BannerClick");
+		Run("call MainMenu.changeSceneUserBattle", "tap BannerClick");
 		Assert.Equal(SceneManager.Scenes.AccumulatedPointsEventTop, SceneManager.Instance._currentScene);
 		Assert.True(Shows("25位"));
 		Assert.True(Shows("300pt"));
 
-		Do("tap _buttonList0/_button");
+		Run("tap _buttonList0/_button");
 		Assert.Contains("ミオ", Texts("_objRankingPopUp"));
-		Do("tap _totalRankingButton", "type _dropdown 24位～26位");
+		Run("tap _totalRankingButton", "type _dropdown 24位～26位");
 		Assert.Equal(new[] { "24位", "25位", "26位" }, Texts("_objCreateList/EventRankingView").Where(t => t.EndsWith("位")));
 		Assert.Contains("25位", Texts("EventRankingPlayerNode"));
 
-		Do("tap 閉じる", "tap _buttonList5/_button");
+		Run("tap 閉じる", "tap _buttonList5/_button");
 		Assert.Contains("ランク外", Texts("_objRaivalPopup"));
-		Do("tap 閉じる", "tap _buttonList7/_button");
+		Run("tap 閉じる", "tap _buttonList7/_button");
 		Assert.Equal(SceneManager.Scenes.FlappyEventTop, SceneManager.Instance._currentScene);
 	}
 
@@ -80,10 +66,10 @@ public class EventTests : PlayerTests
 		Assert.True(Active("_buttonList7/_button"));
 		Assert.False(Active("_buttonList6/_button"));
 
-		Do("tap _circleEventInfo/circleButton");
+		Run("tap _circleEventInfo/circleButton");
 		Assert.True(Shows("5400pt"));
 		Assert.True(Shows("2位"));
-		Do("tap _buttonList0/_button", "tap ViewCircleEventRankingView(Clone)/circleButton");
+		Run("tap _buttonList0/_button", "tap ViewCircleEventRankingView(Clone)/circleButton");
 		Assert.Contains("あかつき", Texts("_objRankingPopUp"));
 	}
 
@@ -106,19 +92,19 @@ public class EventTests : PlayerTests
 	public void CommunicationTopFromTheQuestTabLeadsToTrainingTalkAndDropsWhosePointsTheTopShows()
 	{
 		BootToHomeAsTheServerUser();
-		Do("call MainMenu.changeSceneQuest", "tap _changeSceneEventTop");
+		Run("call MainMenu.changeSceneQuest", "tap _changeSceneEventTop");
 		Assert.Equal(SceneManager.Scenes.CommunicationTop, SceneManager.Instance._currentScene);
 		Assert.True(Shows("Lv.1/5"));
 		Assert.True(Shows("300 pt"));
 
-		Do("tap startButton", "tap physicalFitnessButton");
+		Run("tap startButton", "tap physicalFitnessButton");
 		Assert.True(Shows("ユイ"));
-		Do("tap talkButton", "tap talkButton", "wait 100");
+		Run("tap talkButton", "tap talkButton", "wait 100");
 		Assert.NotNull(GameObject.Find("physicalFitnessButton"));
 		Assert.Contains("1", Texts("dropItemsView"));
 		Assert.True(Shows("38 / 60") || Shows("35 / 60"));
 
-		Do("tap eventTopButton");
+		Run("tap eventTopButton");
 		Assert.True(Shows("60 pt"));
 		Assert.True(Shows("240 pt"));
 	}

@@ -14,15 +14,6 @@ using Xunit;
 // banner): the event top, a flight from the unit choice to the result, and the flight model's rules.
 public class FlappyTests : PlayerTests
 {
-	static void Do(params string[] commands)
-	{
-		foreach (string command in commands)
-		{
-			Program.Command(command, Console.Out);
-			Program.Settle();
-		}
-	}
-
 	static T Field<T>(object owner, string name)
 	{
 		return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
@@ -31,14 +22,14 @@ public class FlappyTests : PlayerTests
 	static void ToFlappyTop()
 	{
 		BootToHomeAsTheServerUser();
-		Do("call MainMenu.changeSceneUserBattle", "tap BannerClick", "tap _buttonList7/_button");
+		Run("call MainMenu.changeSceneUserBattle", "tap BannerClick", "tap _buttonList7/_button");
 		Assert.Equal(SceneManager.Scenes.FlappyEventTop, SceneManager.Instance._currentScene);
 	}
 
 	// Starts a flight with the first unit; its model, in the how-to the first flight shows (no obstacles nor coins yet).
 	static FlightTrainingModel Fly()
 	{
-		Do("tap startButton", "tap preparTrainingView/startButton");
+		Run("tap startButton", "tap preparTrainingView/startButton");
 		return Field<FlightTrainingModel>(UnityEngine.Object.FindObjectOfType<FlightTrainingScene>(), "model");
 	}
 
@@ -51,9 +42,9 @@ public class FlappyTests : PlayerTests
 		Assert.True(Shows("3枚"));
 		Assert.True(Shows("12/01 15:00～12/31 23:59"));
 
-		Do("tap rankingButton");
+		Run("tap rankingButton");
 		Assert.True(Shows("サンプル"));
-		Do("tap rewardButton");
+		Run("tap rewardButton");
 		Assert.True(Shows("ハイスコア 100pt"));
 	}
 
@@ -64,10 +55,10 @@ public class FlappyTests : PlayerTests
 		FlightTrainingModel model = Fly();
 		int score = 0;
 		model.OnUpdateScoreValueAsObservable().Subscribe(x => score = x);
-		Do("tap howToPopupView/closeButton");
+		Run("tap howToPopupView/closeButton");
 		Assert.True(EngineLoop.RunUntil(() => model.CurrentStatus == GameStatus.InGame, 300));
 		for (int i = 0; i < 3; i++)
-			Do("hold ascentButton 6", "wait 20");
+			Run("hold ascentButton 6", "wait 20");
 		Assert.True(EngineLoop.RunUntil(() => SceneManager.Instance._currentScene == SceneManager.Scenes.ResultTraining, 2000));
 		Program.Settle();
 
@@ -78,7 +69,7 @@ public class FlappyTests : PlayerTests
 		Assert.False(string.IsNullOrEmpty(CacheInstance.game_edit_hash));
 		Assert.Equal(CacheInstance.game_edit_hash, (string)result["hash1"]);
 
-		Do("tap finishButton");
+		Run("tap finishButton");
 		Assert.True(Shows("2枚"));
 		Assert.True(Shows($"{score:#,0} pt"));
 	}
@@ -92,9 +83,9 @@ public class FlappyTests : PlayerTests
 			Assert.True(Shows(tickets + "枚"));
 			Assert.True(UnityEngine.Object.FindObjectsOfType<Button>().Single(b => b.name == "startButton").interactable);
 			FlightTrainingModel model = Fly();
-			if (tickets == 3) Do("tap howToPopupView/closeButton");
+			if (tickets == 3) Run("tap howToPopupView/closeButton");
 			Assert.True(EngineLoop.RunUntil(() => model.CurrentStatus == GameStatus.InGame, 300));
-			Do("tap pauseButton", "tap retireButton", "tap agreeButton");
+			Run("tap pauseButton", "tap retireButton", "tap agreeButton");
 		}
 		Assert.True(Shows("0枚"));
 		Assert.False(UnityEngine.Object.FindObjectsOfType<Button>().Single(b => b.name == "startButton").interactable);

@@ -10,16 +10,7 @@ public class FriendsTests : PlayerTests
 	public FriendsTests()
 	{
 		BootToHomeAsTheServerUser();
-		Play("call Home.changeSceneFriend");
-	}
-
-	static void Play(params string[] lines)
-	{
-		foreach (string line in lines)
-		{
-			Program.Command(line, Console.Out);
-			Program.Settle();
-		}
+		Run("call Home.changeSceneFriend");
 	}
 
 	// the names on the rows of the list shown
@@ -37,17 +28,17 @@ public class FriendsTests : PlayerTests
 	[Fact]
 	public void ApprovedPlayerJoinsTheFriendsAndADeletedFriendLeavesTheListTheRestStays()
 	{
-		Play("tap FriendButton(Clone)/_button/_target#3", "tap _approvalButton", "tap OK");
+		Run("tap FriendButton(Clone)/_button/_target#3", "tap _approvalButton", "tap OK");
 		Assert.Empty(Rows());
 
-		Play("tap _objBackButton/_objBackButton", "tap FriendButton(Clone)/_button/_target#1");
+		Run("tap _objBackButton/_objBackButton", "tap FriendButton(Clone)/_button/_target#1");
 		Assert.Equal(new[] { "フレンド", "ユウ" }, Rows());
 
-		Play("tap _deleteButton#2", "tap OK", "tap 閉じる");
+		Run("tap _deleteButton#2", "tap OK", "tap 閉じる");
 		Assert.Equal(new[] { "フレンド" }, Rows());
 		Assert.True(Shows("1/30"));
 
-		Play("tap _objBackButton/_objBackButton");
+		Run("tap _objBackButton/_objBackButton");
 		Assert.Equal(SceneManager.Scenes.Friend, SceneManager.Instance._currentScene);
 	}
 
@@ -57,27 +48,27 @@ public class FriendsTests : PlayerTests
 	public void WaitingPlayerBecomesAFriendOnlyWhenApproved(string decision, string[] friends)
 	{
 		Assert.Contains("1", Badges());
-		Play("tap FriendButton(Clone)/_button/_target#3");
+		Run("tap FriendButton(Clone)/_button/_target#3");
 		Assert.Equal(new[] { "ユウ" }, Rows());
 
-		Play("tap " + decision, "tap OK");
+		Run("tap " + decision, "tap OK");
 		Assert.Empty(Rows());
 
-		Play("tap _objBackButton/_objBackButton");
+		Run("tap _objBackButton/_objBackButton");
 		Assert.DoesNotContain("1", Badges());
 
-		Play("tap FriendButton(Clone)/_button/_target#1");
+		Run("tap FriendButton(Clone)/_button/_target#1");
 		Assert.Equal(friends, Rows());
 	}
 
 	[Fact]
 	public void FoundPlayerIsAppliedToAndATakenBackApplicationLeavesTheApplyingList()
 	{
-		Play("tap FriendButton(Clone)/_button/_target#4", "type _searchField 1000005", "call UserSearch.startSearch", "tap OK");
-		Play("tap _objBackButton/_objBackButton", "tap FriendButton(Clone)/_button/_target#2");
+		Run("tap FriendButton(Clone)/_button/_target#4", "type _searchField 1000005", "call UserSearch.startSearch", "tap OK");
+		Run("tap _objBackButton/_objBackButton", "tap FriendButton(Clone)/_button/_target#2");
 		Assert.Equal(new[] { "ミナト", "レン" }, Rows());
 
-		Play("tap _canselButton", "tap OK");
+		Run("tap _canselButton", "tap OK");
 		Assert.Equal(new[] { "レン" }, Rows());
 	}
 
@@ -87,10 +78,10 @@ public class FriendsTests : PlayerTests
 	[InlineData("", "IDがありません")]
 	public void SearchAsksToApplyOnlyToAPlayerWithTheId(string id, string message)
 	{
-		Play("tap FriendButton(Clone)/_button/_target#4");
+		Run("tap FriendButton(Clone)/_button/_target#4");
 		Assert.True(Shows("1000001"));
 
-		Play("type _searchField " + id, "call UserSearch.startSearch");
+		Run("type _searchField " + id, "call UserSearch.startSearch");
 		Assert.True(Shows(message));
 		Assert.Equal(id == "1000005", UnityEngine.Object.FindObjectsOfType<Button>().Any(b => b.name == "OK"));
 	}

@@ -12,37 +12,11 @@ using Xunit;
 // The gacha (scene GachaDetail) for a signed-in player, as taps lead from Home: each kind's draw to its result and back
 // to the list, the box and panel resets, the board game, the detail popup and the open list; and the rules they rest on.
 // The server data's user holds 150 stones (120 free, 30 paid), 300 friend points and one ticket.
-public class GachaTests : PlayerTests, IDisposable
+public class GachaTests : PlayerTests
 {
 	public GachaTests()
 	{
 		BootToHomeAsTheServerUser();
-	}
-
-	// the gacha keeps the group drawn and the draw in the game's Cache for the way back; a test leaves none for the next
-	void IDisposable.Dispose()
-	{
-		Cache.getInstance().clear();
-		Dispose();
-	}
-
-	static void Run(params string[] commands)
-	{
-		foreach (string command in commands)
-		{
-			Program.Command(command, Console.Out);
-			Program.Settle();
-		}
-	}
-
-	static string Text(string name)
-	{
-		return UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.enabled && t.text != "" && PathOf(t.transform).EndsWith("/" + name)).Select(t => t.text).LastOrDefault() ?? "";
-	}
-
-	static string PathOf(Transform t)
-	{
-		return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
 	}
 
 	[Fact]

@@ -16,25 +16,6 @@ public class ItemTests : PlayerTests
 		Run("call MainMenu.changeSceneMenu", "tap LeftIconButton01(Clone)/_button/_target#2");
 	}
 
-	static void Run(params string[] commands)
-	{
-		foreach (string command in commands)
-		{
-			Program.Command(command, Console.Out);
-			Program.Settle();
-		}
-	}
-
-	static string Text(string name)
-	{
-		return UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.enabled && t.text != "" && PathOf(t.transform).EndsWith("/" + name)).Select(t => t.text).LastOrDefault() ?? "";
-	}
-
-	static string PathOf(Transform t)
-	{
-		return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
-	}
-
 	static Button[] UseButtons()
 	{
 		return UnityEngine.Object.FindObjectsOfType<ItemExecutionButtonView>().Select(v => v.GetComponentInChildren<Button>()).ToArray();

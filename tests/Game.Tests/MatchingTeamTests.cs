@@ -10,15 +10,6 @@ using Xunit;
 // assist team chosen in its popup, the teams saved, and the screen opened again from what the server kept.
 public class MatchingTeamTests : PlayerTests
 {
-	static void Run(params string[] commands)
-	{
-		foreach (string command in commands)
-		{
-			Program.Command(command, Console.Out);
-			Program.Settle();
-		}
-	}
-
 	// the user cards of a team: the main team, or the assist team of main card n (the team at index n + 2)
 	static int[] Team(int? assistOf = null)
 	{

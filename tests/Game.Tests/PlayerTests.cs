@@ -24,9 +24,32 @@ public abstract class PlayerTests : IDisposable
 
 	public void Dispose()
 	{
+		// the screens keep choices (card type, menu, the draw, the edited team) in the game's Cache: none for the next phone
+		Cache.getInstance().clear();
 		EngineLoop.Reset();
 		_server.Dispose();
 		Directory.Delete(_folder, true);
+	}
+
+	// the player's commands, each followed by frames until the game is idle
+	protected static void Run(params string[] commands)
+	{
+		foreach (string command in commands)
+		{
+			Program.Command(command, Console.Out);
+			Program.Settle();
+		}
+	}
+
+	// the text that the newest active object whose path ends so shows (as show prints it)
+	protected static string Text(string name)
+	{
+		return UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.enabled && t.text != "" && PathOf(t.transform).EndsWith("/" + name)).Select(t => t.text).LastOrDefault() ?? "";
+	}
+
+	protected static string PathOf(Transform t)
+	{
+		return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
 	}
 
 	protected static bool Shows(string text)

@@ -14,15 +14,6 @@ public class QuestTests : PlayerTests
 		BootToHomeAsTheServerUser();
 	}
 
-	static void Play(params string[] lines)
-	{
-		foreach (string line in lines)
-		{
-			Program.Command(line, Console.Out);
-			Program.Settle();
-		}
-	}
-
 	static string[] Texts(string name)
 	{
 		return UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.name == name && t.gameObject.activeInHierarchy).Select(t => t.text).ToArray();
@@ -35,38 +26,38 @@ public class QuestTests : PlayerTests
 	// stage 2-1's first step brings the raid boss; its panel is the one the clip's event shows
 	static void MeetTheRaidBoss()
 	{
-		Play("tap _objQuestButton", "tap " + Chapter + "#2", "tap " + Stage, "tap _production1Button", "wait 60", "call RaidBossManager.setActiveRaidBossAlternative");
+		Run("tap _objQuestButton", "tap " + Chapter + "#2", "tap " + Stage, "tap _production1Button", "wait 60", "call RaidBossManager.setActiveRaidBossAlternative");
 	}
 
 	static void Fight(string attack)
 	{
-		Play("tap " + attack, "wait 300", "tap touchJudgement", "tap touchMoveScene");
+		Run("tap " + attack, "wait 300", "tap touchJudgement", "tap touchMoveScene");
 	}
 
 	[Fact]
 	public void QuestIsChosenOnEveryTabAfterTheRivalTab()
 	{
-		Play("tap _objQuestButton", "tap _rivalButton");
+		Run("tap _objQuestButton", "tap _rivalButton");
 		Assert.Equal(new[] { "救援要請" }, Texts("_objTitleName"));
 
-		Play("tap _specialQuestButton", "tap _eventChapterScrollView/content/itemPrefab(Clone)/_button");
+		Run("tap _specialQuestButton", "tap _eventChapterScrollView/content/itemPrefab(Clone)/_button");
 		Assert.Contains("週末クエスト", Texts("_objQuestName"));
 
-		Play("tap _normalQuestButton", "tap " + Chapter);
+		Run("tap _normalQuestButton", "tap " + Chapter);
 		Assert.Equal(new[] { "街道", "森の入口" }, Texts("_QuestName"));
 	}
 
 	[Fact]
 	public void StageIsPlayedStepByStepThenWholeToItsBoss()
 	{
-		Play("tap _objQuestButton", "tap " + Chapter, "tap " + Stage, "tap _production1Button", "wait 100");
+		Run("tap _objQuestButton", "tap " + Chapter, "tap " + Stage, "tap _production1Button", "wait 100");
 		Assert.Equal("50/100", Texts("_degreeText").Single());
 		Assert.Equal("35/60", Texts("_staminaText").Single());
 
-		Play("tap _production2Button", "wait 100");
+		Run("tap _production2Button", "wait 100");
 		Assert.True(Shows("次のクエストへ"));
 
-		Play("tap 次のクエストへ", "tap _productionFullButton", "wait 300");
+		Run("tap 次のクエストへ", "tap _productionFullButton", "wait 300");
 		Assert.Equal("18/60", Texts("_staminaObject").Single());
 		Assert.Equal(new[] { "森の主" }, Texts("_stageBossName"));
 		Assert.Equal(new[] { "450" }, Texts("_hpText"));
@@ -75,12 +66,12 @@ public class QuestTests : PlayerTests
 	[Fact]
 	public void StageBossFallsToTheTeamAndQuestResultShowsTheReward()
 	{
-		Play("tap _objQuestButton", "tap " + Chapter, "tap " + Stage + "#2", "tap _productionFullButton", "wait 300", "call StageBossManager.changeScene", "wait 300", "tap touchJudgement", "tap touchMoveScene");
+		Run("tap _objQuestButton", "tap " + Chapter, "tap " + Stage + "#2", "tap _productionFullButton", "wait 300", "call StageBossManager.changeScene", "wait 300", "tap touchJudgement", "tap touchMoveScene");
 		Assert.Equal(SceneManager.Scenes.QuestResult, Scene);
 		Assert.Equal(new[] { "50" }, Texts("_getExp"));
 		Assert.Equal(new[] { "500" }, Texts("_gold"));
 
-		Play("tap _okButton", "tap _okButton", "tap " + Chapter, "tap " + Stage + "#2");
+		Run("tap _okButton", "tap _okButton", "tap " + Chapter, "tap " + Stage + "#2");
 		Assert.Equal(SceneManager.Scenes.QuestAnim, Scene);
 		Assert.DoesNotContain("森の主", Texts("_stageBossName"));
 	}
@@ -106,10 +97,10 @@ public class QuestTests : PlayerTests
 	{
 		MeetTheRaidBoss();
 		Fight("firstAttackButton");
-		Play("tap questListButton", "tap _changeRivalHistry");
+		Run("tap questListButton", "tap _changeRivalHistry");
 		Assert.Equal(new[] { "討伐中" }, Texts("_objResultMessage"));
 
-		Play("call CreateRivalHistoryNode.clickEvent");
+		Run("call CreateRivalHistoryNode.clickEvent");
 		Assert.Equal(SceneManager.Scenes.TacticalSituation, Scene);
 		Assert.Equal(new[] { "霧の魔獣に480のダメージ" }, Texts("_log_message"));
 	}
@@ -118,10 +109,10 @@ public class QuestTests : PlayerTests
 	public void NoStaminaOpensTheRecoveryPopupInsteadOfThePlay()
 	{
 		MeetTheRaidBoss();
-		Play("tap questContinueButton");
+		Run("tap questContinueButton");
 		Assert.True(Shows("スタミナを回復しますか？"));
 
-		Play("tap 閉じる", "tap " + Chapter + "#2", "tap " + Stage);
+		Run("tap 閉じる", "tap " + Chapter + "#2", "tap " + Stage);
 		Assert.Equal(SceneManager.Scenes.Quest, Scene);
 		Assert.True(Shows("スタミナを回復しますか？"));
 	}
@@ -132,9 +123,9 @@ public class QuestTests : PlayerTests
 	[InlineData(24, SceneManager.Scenes.Quest)]
 	public void StageNeedsItsStamina(int stamina, SceneManager.Scenes next)
 	{
-		Play("tap _objQuestButton", "tap " + Chapter + "#2");
+		Run("tap _objQuestButton", "tap " + Chapter + "#2");
 		SceneManager.Instance._ActionPoint = stamina;
-		Play("tap " + Stage);
+		Run("tap " + Stage);
 		Assert.Equal(next, Scene);
 		Assert.Equal(next == SceneManager.Scenes.Quest, Shows("スタミナを回復しますか？"));
 	}
@@ -146,7 +137,7 @@ public class QuestTests : PlayerTests
 	public void RaidCountdownRunsWithTheFrames(string text)
 	{
 		MeetTheRaidBoss();
-		if (text == "_limitTime") Play("tap questListButton");
+		if (text == "_limitTime") Run("tap questListButton");
 		TimeSpan before = TimeSpan.Parse(Texts(text).Single());
 		Program.Command("wait 90", Console.Out);
 		double passed = (before - TimeSpan.Parse(Texts(text).Single())).TotalSeconds;
@@ -164,10 +155,10 @@ public class QuestTests : PlayerTests
 		{
 			MeetTheRaidBoss();
 			if (fights > 0) Fight("firstAttackButton");
-			Play("tap " + (fights > 0 ? "secondAttackButton" : "firstAttackButton"));
+			Run("tap " + (fights > 0 ? "secondAttackButton" : "firstAttackButton"));
 		}
 		else
-			Play("tap _objQuestButton", "tap " + Chapter, "tap " + Stage + "#2", "tap _productionFullButton", "wait 300", "call StageBossManager.changeScene");
+			Run("tap _objQuestButton", "tap " + Chapter, "tap " + Stage + "#2", "tap _productionFullButton", "wait 300", "call StageBossManager.changeScene");
 		Assert.Equal(SceneManager.Scenes.BossAnim, Scene);
 		Assert.Equal(new[] { name }, Texts("enemyName"));
 		Assert.Equal(new[] { hp }, Texts("enemyHp"));

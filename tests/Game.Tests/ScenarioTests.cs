@@ -7,7 +7,7 @@ using Xunit;
 
 // The stories (ScenarioTop and its character, event and quest menus) for a signed-in player: an episode played through
 // the Utage stand-in to its end, a character's episode recorded read, and each menu's way back.
-public class ScenarioTests : PlayerTests, IDisposable
+public class ScenarioTests : PlayerTests
 {
 	public ScenarioTests()
 	{
@@ -15,30 +15,9 @@ public class ScenarioTests : PlayerTests, IDisposable
 		Run("call MainMenu.changeSceneScenario");
 	}
 
-	// the menus keep the menu and episode chosen in the game's Cache; a test leaves none for the next
-	void IDisposable.Dispose()
-	{
-		Cache.getInstance().clear();
-		Dispose();
-	}
-
-	static void Run(params string[] commands)
-	{
-		foreach (string command in commands)
-		{
-			Program.Command(command, Console.Out);
-			Program.Settle();
-		}
-	}
-
-	static string Text(string name)
+	new static string Text(string name)
 	{
 		return UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.enabled && t.text != "" && PathOf(t.transform).EndsWith("/" + name)).Select(t => t.text).FirstOrDefault() ?? "";
-	}
-
-	static string PathOf(Transform t)
-	{
-		return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
 	}
 
 	static void PlayToTheEnd()

@@ -16,25 +16,6 @@ public class ShopTests : PlayerTests
 		Run("call MainMenuHeader.changeSceneShop");
 	}
 
-	static void Run(params string[] commands)
-	{
-		foreach (string command in commands)
-		{
-			Program.Command(command, Console.Out);
-			Program.Settle();
-		}
-	}
-
-	static string Text(string name)
-	{
-		return UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.enabled && t.text != "" && PathOf(t.transform).EndsWith("/" + name)).Select(t => t.text).LastOrDefault() ?? "";
-	}
-
-	static string PathOf(Transform t)
-	{
-		return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
-	}
-
 	// the shop's buttons, in its order: 5 card limit, 6 equipment limit, 3 the item exchange, 10 stamina recovery
 	static string ShopButton(int n)
 	{

@@ -11,15 +11,6 @@ public class SocialScreensTests : PlayerTests
 		BootToHomeAsTheServerUser();
 	}
 
-	static void Play(params string[] lines)
-	{
-		foreach (string line in lines)
-		{
-			Program.Command(line, Console.Out);
-			Program.Settle();
-		}
-	}
-
 	static string[] Texts(string name)
 	{
 		return UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.name == name).Select(t => t.text).ToArray();
@@ -28,12 +19,12 @@ public class SocialScreensTests : PlayerTests
 	[Fact]
 	public void ChangedNameAndSelfIntroductionShowOnTheProfileAndAgainOnTheNextVisit()
 	{
-		Play("call MainMenu.changeSceneMenu", "tap _button/_target#4");
+		Run("call MainMenu.changeSceneMenu", "tap _button/_target#4");
 		Assert.Equal(new[] { "サンプル" }, Texts("_objName"));
 
-		Play("call Profile.openChangeNamePopup", "type _objInputField Hana", "tap 変更する");
-		Play("call Profile.openChangeSelfIntroduction", "type _objInputField 毎日遊んでいます", "tap 変更する");
-		Play("tap _objBackButton/_objBackButton", "tap _button/_target#4");
+		Run("call Profile.openChangeNamePopup", "type _objInputField Hana", "tap 変更する");
+		Run("call Profile.openChangeSelfIntroduction", "type _objInputField 毎日遊んでいます", "tap 変更する");
+		Run("tap _objBackButton/_objBackButton", "tap _button/_target#4");
 
 		Assert.Equal(new[] { "Hana" }, Texts("_objName"));
 		Assert.Equal(new[] { "毎日遊んでいます" }, Texts("_objSelfIntroduction1"));
@@ -43,19 +34,19 @@ public class SocialScreensTests : PlayerTests
 	[Fact]
 	public void ReceivedPresentsLeaveTheListForTheHistory()
 	{
-		Play("call Home.changeScenePresent");
+		Run("call Home.changeScenePresent");
 		Assert.Equal(new[] { "スタミナドリンク", "サキ" }, Texts("_title"));
 
-		Play("tap _receiveButton");
+		Run("tap _receiveButton");
 		Assert.True(Shows("「スタミナドリンク」×2を受け取りました"));
 
-		Play("tap OK");
+		Run("tap OK");
 		Assert.Equal(new[] { "サキ" }, Texts("_title"));
 
-		Play("call Present.bulkReceivingPresent");
+		Run("call Present.bulkReceivingPresent");
 		Assert.Empty(Texts("_title"));
 
-		Play("call Present.getPresentHistoryListApi");
+		Run("call Present.getPresentHistoryListApi");
 		Assert.Equal(new[] { "サキ", "スタミナドリンク", "木の剣" }, Texts("_title"));
 		Assert.All(Texts("_receiveButtonText"), t => Assert.Equal("受け取り済", t));
 	}
@@ -63,24 +54,24 @@ public class SocialScreensTests : PlayerTests
 	[Fact]
 	public void ReceiptIsKeptForTheNextVisit()
 	{
-		Play("call Home.changeScenePresent", "tap _receiveButton#2", "tap OK", "call MainMenu.changeSceneHome", "call Home.changeScenePresent");
+		Run("call Home.changeScenePresent", "tap _receiveButton#2", "tap OK", "call MainMenu.changeSceneHome", "call Home.changeScenePresent");
 		Assert.Equal(new[] { "スタミナドリンク" }, Texts("_title"));
 
-		Play("call Present.getPresentHistoryListApi");
+		Run("call Present.getPresentHistoryListApi");
 		Assert.Equal(new[] { "サキ", "木の剣" }, Texts("_title"));
 	}
 
 	[Fact]
 	public void ReceivedMissionRewardsClearTheirMissions()
 	{
-		Play("call Home.changeSceneMission");
+		Run("call Home.changeSceneMission");
 		Assert.Equal(3, Texts("buttonText").Count(t => t == "受け取り"));
 
-		Play("tap acceptButton");
+		Run("tap acceptButton");
 		Assert.True(Shows("ミッションの報酬を受け取りました"));
 		Assert.Equal(2, Texts("buttonText").Count(t => t == "受け取り"));
 
-		Play("tap OK", "tap receiveAllButton", "tap OK");
+		Run("tap OK", "tap receiveAllButton", "tap OK");
 		Assert.Equal(0, Texts("buttonText").Count(t => t == "受け取り"));
 		Assert.Equal(new[] { "1/3" }, Texts("progressText"));
 	}
@@ -88,14 +79,14 @@ public class SocialScreensTests : PlayerTests
 	[Fact]
 	public void HelpShowsACategorysEntriesAndAnEntrysDetail()
 	{
-		Play("call MainMenu.changeSceneMenu", "tap _button/_target#6");
+		Run("call MainMenu.changeSceneMenu", "tap _button/_target#6");
 		Assert.Equal(new[] { "ゲームの遊び方", "フレンド" }, Texts("buttonNameText").Take(2));
 		Assert.Equal(new[] { "ホーム", "クエスト" }, Texts("buttonNameText").Skip(2));
 
-		Play("tap titleHelpScrollView/content/itemPrefab(Clone)/button#2");
+		Run("tap titleHelpScrollView/content/itemPrefab(Clone)/button#2");
 		Assert.Equal(new[] { "フレンド申請", "フレンド解除" }, Texts("buttonNameText").Skip(2));
 
-		Play("tap parentList1/prefab(Clone)/button");
+		Run("tap parentList1/prefab(Clone)/button");
 		Assert.True(Shows("フレンドリストの解除ボタンで解除できます"));
 	}
 }

@@ -6,15 +6,6 @@ using Xunit;
 // scenario of the scene and leader, then the scene after it) and the check the tutorial's end makes.
 public class TutorialTests : PlayerTests
 {
-	static void Play(params string[] lines)
-	{
-		foreach (string line in lines)
-		{
-			Program.Command(line, Console.Out);
-			Program.Settle();
-		}
-	}
-
 	static SceneManager.Scenes Scene()
 	{
 		return SceneManager.Instance._currentScene;
@@ -26,38 +17,38 @@ public class TutorialTests : PlayerTests
 	[Fact]
 	public void NewPhoneGoesThroughTheTutorialToHome()
 	{
-		Play("call Title.changeScene");
-		Play(Story);
+		Run("call Title.changeScene");
+		Run(Story);
 		Assert.Equal(SceneManager.Scenes.TutorialLeaderSelect, Scene());
 		Assert.True(Shows("いっしょにがんばろうね！"));
 
-		Play("tap _buttonOk", "tap OK");
-		Play(Story);
+		Run("tap _buttonOk", "tap OK");
+		Run(Story);
 		Assert.Equal(SceneManager.Scenes.GachaResult, Scene());
 
-		Play("tap _objToGachaButton");
-		Play(Story);
-		Play("call TutorialMonoBehaviourBase.onClickNext", "tap UserBattleSupportNode(Clone)/_button", "call UserBattleSelectDeck.changeNextScene",
+		Run("tap _objToGachaButton");
+		Run(Story);
+		Run("call TutorialMonoBehaviourBase.onClickNext", "tap UserBattleSupportNode(Clone)/_button", "call UserBattleSelectDeck.changeNextScene",
 			"call UserBattleStartCutInManager.onClickSkip", "tap OK", "tap _button", "tap _okButton", "tap _okButton");
-		Play(Story);
-		Play("call TutorialCardCompositionExplain.onClickNext");
-		Play(Story);
-		Play("call CardEvolution.onClickConfirmation", "tap OK");
+		Run(Story);
+		Run("call TutorialCardCompositionExplain.onClickNext");
+		Run(Story);
+		Run("call CardEvolution.onClickConfirmation", "tap OK");
 		Assert.Equal(SceneManager.Scenes.CardEvolutionResult, Scene());
 		Assert.True(Shows("ミナ・覚醒"));
 
-		Play("tap _okButton", "call TutorialMonoBehaviourBase.onClickNext");
+		Run("tap _okButton", "call TutorialMonoBehaviourBase.onClickNext");
 		Assert.True(Shows("ミナ"));
-		Play("tap _prefab(Clone)/_button");
-		Play(Story);
+		Run("tap _prefab(Clone)/_button");
+		Run(Story);
 		Assert.Equal(SceneManager.Scenes.TutorialEnd, Scene());
 
-		Play("type TutorialEnd ハナ", "call TutorialEnd.onClickOpenConfirmationPopup", "tap OK", "tap _skipButton");
+		Run("type TutorialEnd ハナ", "call TutorialEnd.onClickOpenConfirmationPopup", "tap OK", "tap _skipButton");
 		Assert.Equal(SceneManager.Scenes.Home, Scene());
 		Assert.True(SceneManager.Instance._isTutorialClear);
 
 		// the end took the tutorial's TutorialManager away; a screen's own shows its explanation
-		Play("call MainMenu.changeSceneCard");
+		Run("call MainMenu.changeSceneCard");
 		Assert.Equal(SceneManager.Scenes.Card, Scene());
 		Assert.True(Shows("1/7"));
 	}
@@ -69,7 +60,7 @@ public class TutorialTests : PlayerTests
 	[InlineData(2, SceneManager.Scenes.ScenarioCharacter, "14", SceneManager.Scenes.TutorialEnd)]
 	public void AStepPlaysTheScenarioOfItsSceneAndLeaderThenTheSceneAfterIt(int leader, SceneManager.Scenes step, string scenario, SceneManager.Scenes after)
 	{
-		Play("call Title.changeScene");
+		Run("call Title.changeScene");
 		TutorialManager.Instance.setLeaderSelectCharaId(leader);
 		SceneManager.Instance.pushScene(step);
 		Program.Settle();
@@ -79,7 +70,7 @@ public class TutorialTests : PlayerTests
 		Assert.Equal(SceneManager.Scenes.ScenarioExecution, Scene());
 		Assert.Equal(scenario, TutorialManager.Instance._scenarioCount);
 
-		Play(Story);
+		Run(Story);
 		Assert.Equal(after, Scene());
 	}
 
@@ -89,13 +80,13 @@ public class TutorialTests : PlayerTests
 	[InlineData(0, false)] // none chosen
 	public void TheTutorialEndsOnTheServerOnlyWithALeaderItOffered(int leader, bool ends)
 	{
-		Play("call Title.changeScene");
-		Play(Story); // the leader select offers leaders 1..3
+		Run("call Title.changeScene");
+		Run(Story); // the leader select offers leaders 1..3
 		TutorialCache.Instance.setLeaderSelectCharaIdCache(leader);
 		SceneManager.Instance.pushScene(SceneManager.Scenes.TutorialEnd);
 		Program.Settle();
 
-		Play("type TutorialEnd ハナ", "call TutorialEnd.onClickOpenConfirmationPopup", "tap OK");
+		Run("type TutorialEnd ハナ", "call TutorialEnd.onClickOpenConfirmationPopup", "tap OK");
 		Assert.Equal(!ends, Shows("情報が正しくありません"));
 		Assert.Equal(ends, SceneManager.Instance._isTutorialClear);
 		Assert.Equal(ends, Scene() != SceneManager.Scenes.TutorialEnd);

@@ -11,21 +11,12 @@ using Xunit;
 // they rest on: the BP check, a round's score and the rank change.
 public class UserBattleTests : PlayerTests
 {
-	static void Run(params string[] commands)
-	{
-		foreach (string command in commands)
-		{
-			Program.Command(command, Console.Out);
-			Program.Settle();
-		}
-	}
-
 	static string[] Texts(string name)
 	{
 		return UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.name == name && t.enabled).Select(t => t.text).ToArray();
 	}
 
-	static string Text(string name)
+	new static string Text(string name)
 	{
 		return Texts(name).Single();
 	}

@@ -13,29 +13,15 @@ public class VerifyTests : PlayerTests
 		BootToHomeAsTheServerUser();
 	}
 
-	static void Play(params string[] lines)
-	{
-		foreach (string line in lines)
-		{
-			Program.Command(line, Console.Out);
-			Program.Settle();
-		}
-	}
-
 	static string[] Texts(string path)
 	{
 		return UnityEngine.Object.FindObjectsOfType<Text>().Where(t => PathOf(t.transform).EndsWith(path)).Select(t => t.text).ToArray();
 	}
 
-	static string PathOf(UnityEngine.Transform t)
-	{
-		return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
-	}
-
 	[Fact]
 	public void CancelOnThePaidStonesBringsBackTheRecoveryConfirmationWithItsText()
 	{
-		Play("call MainMenuHeader.changeSceneShop", "tap prefab(Clone)/button#10", "tap _diaButton", "tap キャンセル");
+		Run("call MainMenuHeader.changeSceneShop", "tap prefab(Clone)/button#10", "tap _diaButton", "tap キャンセル");
 
 		Assert.Equal(new[] { "虹ダイヤまたはアイテムを使用して", "スタミナを回復しますか？" }, Texts("_objPopupItemConfirmation/ViewItemConfirmation(Clone)/_objCreateList/PopupTextView(Clone)/Text(Clone)"));
 		Assert.True(Shows("閉じる"));
@@ -44,7 +30,7 @@ public class VerifyTests : PlayerTests
 	[Fact]
 	public void TheCircleEventRankingsCircleTabShowsTheCirclesOnly()
 	{
-		Play("tap 閉じる", "drag _objEventBanner 100", "tap _objEventBanner/_objBannerObjectParent/BannerObject(Clone)",
+		Run("tap 閉じる", "drag _objEventBanner 100", "tap _objEventBanner/_objBannerObjectParent/BannerObject(Clone)",
 			"tap _buttonList0/_button", "tap ViewCircleEventRankingView(Clone)/circleButton");
 
 		Assert.Empty(Texts("EventRankingOtherNode(Clone)/_nameText"));
