@@ -117,7 +117,8 @@ public class UserBattleTests : PlayerTests
 	{
 		ChooseOpponentSupporterAndTeam();
 		Run("call BattleSelectDeck.onClickBattleStart", "call UserBattleStartCutInManager.onTapButton");
-		for (int round = 0; SceneManager.Instance._currentScene != SceneManager.Scenes.UserBattleAnimResult; round++)
+		int round = 0;
+		for (; SceneManager.Instance._currentScene != SceneManager.Scenes.UserBattleAnimResult; round++)
 		{
 			// the round runs to its strategy choice, and after it to its result (the button that goes on shown)
 			Run("tap _playerCardList" + round + "/button", "tap _decisionButton");
@@ -130,7 +131,8 @@ public class UserBattleTests : PlayerTests
 			Run("tap _screenButton", "wait 10");
 		}
 		int[] won = VictoryPoints();
-		Assert.True(won.Max() == 3 || won.Sum() == 5);
+		// first to three wins, else five rounds (a drawn round is no side's win)
+		Assert.True(won.Max() == 3 || round == 5);
 
 		ThroughTheResultToTheRankResult();
 		Assert.Equal(190 + 5 * (won[0] - won[1]) + "pt", Text("_rankPointText"));
