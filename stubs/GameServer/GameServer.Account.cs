@@ -42,8 +42,7 @@ public partial class GameServer
 		if (!Enum.IsDefined(typeof(Defs.SecretCommandId), id)) return null;
 		if (id != (int)Defs.SecretCommandId.NAVI_SETTING)
 		{
-			JObject kept = Kept("secret_command");
-			((JsonArray)(kept[(string)user["id"]] ??= new JsonArray())).Add(id);
+			KeptFor("secret_command", user, () => new JsonArray()).Add(id);
 			Save();
 		}
 		return new JObject();

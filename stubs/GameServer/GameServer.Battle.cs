@@ -8,40 +8,31 @@
 // highest of GET_RANK_REWARD_LIST whose need_pt they reach. A battle's start spends use_bp of the user's battle_pt.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
 using JObject = System.Text.Json.Nodes.JsonObject;
 
 public partial class GameServer
 {
-	JsonNode BattleData(string name)
-	{
-		return JsonNode.Parse(File.ReadAllText(Path.Combine(_dataDir, name + ".json")).Replace("{server}", Address));
-	}
-
 	/// <summary>The user's kept battle state, first from the data's top (rank) and result (counts).</summary>
 	JObject Battle(JObject user)
 	{
-		JObject all = Kept("battle");
-		string id = (string)user["id"];
-		if (all[id] == null)
+		return KeptFor("battle", user, () =>
 		{
-			JsonNode rank = BattleData("GET_USER_BATTLE_INFO")["rank_info"];
-			JsonNode counts = BattleData("GET_USER_BATTLE_RESULT")["user_battle_info"];
-			all[id] = new JObject
+			JsonNode rank = Payload("GET_USER_BATTLE_INFO")["rank_info"];
+			JsonNode counts = Payload("GET_USER_BATTLE_RESULT")["user_battle_info"];
+			return new JObject
 			{
 				["rank_id"] = (int)rank["rank_id"], ["rank_pt"] = (int)rank["rank_pt"],
 				["win_cnt"] = (int)counts["win_cnt"], ["lose_cnt"] = (int)counts["lose_cnt"],
 				["next_id"] = 1, ["history"] = new JsonArray(),
 			};
-		}
-		return (JObject)all[id];
+		});
 	}
 
 	JsonArray RankList()
 	{
-		return BattleData("GET_RANK_REWARD_LIST")["rank_list"].AsArray();
+		return Payload("GET_RANK_REWARD_LIST")["rank_list"].AsArray();
 	}
 
 	/// <summary>The points a rank needs; past the last rank 0 (the client reads 0 as the top rank).</summary>
@@ -68,10 +59,10 @@ public partial class GameServer
 	/// <summary>The master rows of the cards named and of their characters.</summary>
 	void AddMasters(JObject answer, IEnumerable<int> cardIds)
 	{
-		var cards = BattleData("GET_ALL_CARDMASTER")["card_master"].AsArray().Where(c => cardIds.Contains((int)c["card_id"])).ToList();
+		var cards = Payload("GET_ALL_CARDMASTER")["card_master"].AsArray().Where(c => cardIds.Contains((int)c["card_id"])).ToList();
 		var charas = cards.Select(c => (int)c["character_id"]).ToList();
 		answer["card_master"] = new JsonArray(cards.Select(c => c.DeepClone()).ToArray());
-		answer["chara_master"] = new JsonArray(BattleData("GET_ALL_CHARAMASTER")["chara_master"].AsArray().Where(c => charas.Contains((int)c["character_id"])).Select(c => c.DeepClone()).ToArray());
+		answer["chara_master"] = new JsonArray(Payload("GET_ALL_CHARAMASTER")["chara_master"].AsArray().Where(c => charas.Contains((int)c["character_id"])).Select(c => c.DeepClone()).ToArray());
 	}
 
 	JObject GET_USER_BATTLE_INFO(JObject answer, Dictionary<string, string> param, JObject user)
@@ -98,7 +89,7 @@ public partial class GameServer
 		{
 			["ranking"] = (int)board["ranking"], ["nickname"] = (string)info["nickname"], ["level"] = (int)info["level"],
 			["rank"] = (int)Battle(user)["rank_id"], ["point"] = (int)board["point"],
-			["leader_card"] = new JObject { ["card_id"] = (int)BattleData("GET_USER_BATTLE_INFO")["deck_info"][0]["card_id"] },
+			["leader_card"] = new JObject { ["card_id"] = (int)Payload("GET_USER_BATTLE_INFO")["deck_info"][0]["card_id"] },
 		});
 		return new JObject
 		{
@@ -136,7 +127,7 @@ public partial class GameServer
 			["deck"] = int.Parse(param.GetValueOrDefault(Api.AddParamKey.EXE_READY_USER_BATTLE_DECK, "1")),
 		};
 		JsonNode info = user["user_info"];
-		info["battle_pt"] = Math.Max(0, (int)info["battle_pt"] - (int)BattleData("GET_USER_BATTLE_LIST")["use_bp"]);
+		info["battle_pt"] = Math.Max(0, (int)info["battle_pt"] - (int)Payload("GET_USER_BATTLE_LIST")["use_bp"]);
 		Save();
 		answer["user_battle_id"] = id;
 		return answer;
@@ -144,13 +135,13 @@ public partial class GameServer
 
 	JsonNode Opponent(JObject battle)
 	{
-		JsonNode decks = BattleData("GET_USER_BATTLE_DECK_INFO");
+		JsonNode decks = Payload("GET_USER_BATTLE_DECK_INFO");
 		return decks[(string)battle["omid"]] ?? decks.AsObject().First().Value;
 	}
 
 	JsonNode Supporter(JObject battle)
 	{
-		JsonNode list = BattleData("GET_USER_SUPPORTER_LIST");
+		JsonNode list = Payload("GET_USER_SUPPORTER_LIST");
 		return list["friend_list"].AsArray().Concat(list["supporter_list"].AsArray()).FirstOrDefault(s => s["mid"].ToString() == (string)battle["smid"]);
 	}
 
@@ -256,10 +247,7 @@ public partial class GameServer
 	/// <summary>The user's matching teams (main, then the assist teams) as last saved, first from the data.</summary>
 	JObject Matching(JObject user, JObject answer)
 	{
-		JObject all = Kept("matching");
-		string id = (string)user["id"];
-		all[id] ??= new JObject { ["active_team_no"] = answer["active_team_no"].DeepClone(), ["team_list"] = answer["team_list"].DeepClone() };
-		return (JObject)all[id];
+		return KeptFor("matching", user, () => new JObject { ["active_team_no"] = answer["active_team_no"].DeepClone(), ["team_list"] = answer["team_list"].DeepClone() });
 	}
 
 	JObject GET_MATCHING_BATTLE_CARD_DECK_LIST(JObject answer, Dictionary<string, string> param, JObject user)
@@ -273,7 +261,7 @@ public partial class GameServer
 	/// <summary>active: the main team; teamN: the team's cards as "userCardId-order" (order from 0) joined by "_".</summary>
 	JObject EXE_SET_MATCHING_BATTLE_CARD_DECK(JObject answer, Dictionary<string, string> param, JObject user)
 	{
-		JObject kept = Matching(user, (JObject)BattleData("GET_MATCHING_BATTLE_CARD_DECK_LIST"));
+		JObject kept = Matching(user, (JObject)Payload("GET_MATCHING_BATTLE_CARD_DECK_LIST"));
 		kept["active_team_no"] = int.Parse(param.GetValueOrDefault(DefsJsonKey.DeckModel.ParamApi.DECK_ACTIVE_NUMBER, "1"));
 		var teams = (JObject)kept["team_list"];
 		foreach (var team in param.Where(p => p.Key.StartsWith("team")))
@@ -287,11 +275,11 @@ public partial class GameServer
 	/// n + 2, as MatchingBattleDeckModel.cs:214 counts); an empty place is character 0.</summary>
 	JObject GET_MATCHING_DECK_SD_CHARA_DATA_LIST(JObject answer, Dictionary<string, string> param, JObject user)
 	{
-		JObject kept = Matching(user, (JObject)BattleData("GET_MATCHING_BATTLE_CARD_DECK_LIST"));
+		JObject kept = Matching(user, (JObject)Payload("GET_MATCHING_BATTLE_CARD_DECK_LIST"));
 		var teams = ((JObject)kept["team_list"]).Select(t => t.Value.AsArray()).ToList();
 		int main = (int)kept["active_team_no"] - 1;
 		JsonArray userCards = Cards(user)["user_card_list"].AsArray();
-		JsonArray cards = BattleData("GET_ALL_CARDMASTER")["card_master"].AsArray(), charas = BattleData("GET_ALL_CHARAMASTER")["chara_master"].AsArray();
+		JsonArray cards = Payload("GET_ALL_CARDMASTER")["card_master"].AsArray(), charas = Payload("GET_ALL_CHARAMASTER")["chara_master"].AsArray();
 		Func<JsonArray, JsonArray> characters = team => new JsonArray(team.OrderBy(c => (int)c["def_order"]).Select(c =>
 		{
 			JsonNode card = userCards.FirstOrDefault(u => (int)u["user_card_id"] == (int)c["user_card_id"]);

@@ -6,27 +6,19 @@
 // with the kept lists.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
 using JObject = System.Text.Json.Nodes.JsonObject;
 
 public partial class GameServer
 {
-	JObject Payload(string name)
-	{
-		return (JObject)JsonNode.Parse(File.ReadAllText(Path.Combine(_dataDir, name + ".json")));
-	}
-
 	/// <summary>The user's kept card state; user_info's wallet and counts follow it.</summary>
 	JObject Cards(JObject user)
 	{
-		JObject all = Kept("cards");
-		string id = (string)user["id"];
-		if (all[id] == null)
+		JObject state = KeptFor("cards", user, () =>
 		{
 			JObject deck = Payload("GET_CARD_DECK_LIST");
-			all[id] = new JObject
+			return new JObject
 			{
 				["user_card_list"] = Payload("GET_USER_CARD_LIST")["user_card_list"].DeepClone(),
 				["user_equipment_list"] = Payload("GET_USER_EQUIPMENT_LIST")["user_equipment_list"].DeepClone(),
@@ -34,8 +26,7 @@ public partial class GameServer
 				["active_team_no"] = deck["active_team_no"].DeepClone(),
 				["money"] = user["user_info"]["money"].DeepClone(),
 			};
-		}
-		JObject state = (JObject)all[id];
+		});
 		// a card in a team is in use (use_flg), as the box and the sale read it
 		var inTeams = new HashSet<int>(((JObject)state["team_list"]).SelectMany(t => t.Value.AsArray()).Select(c => (int)c["user_card_id"]));
 		foreach (JsonNode card in state["user_card_list"].AsArray())

@@ -7,7 +7,6 @@
 // (user_info, last_login, leader_card) and the member entry.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text.Json.Nodes;
@@ -24,7 +23,7 @@ public partial class GameServer
 
 	JObject Circles()
 	{
-		return (JObject)(_state["circles"] ??= JsonNode.Parse(File.ReadAllText(Path.Combine(_dataDir, "circles.json"))));
+		return (JObject)(_state["circles"] ??= Payload("circles"));
 	}
 
 	JObject CircleById(string gid)

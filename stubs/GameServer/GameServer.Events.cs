@@ -1,7 +1,6 @@
 // The events' and Flappy Circus' answers that depend on the request or on what the user did before (shared/DESIGN.md).
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
 using JObject = System.Text.Json.Nodes.JsonObject;
@@ -18,7 +17,7 @@ public partial class GameServer
 	/// and the ranges to choose from, each for that event.</summary>
 	JObject GET_EVENT_RANKING_LIST(JObject answer, Dictionary<string, string> param, JObject user)
 	{
-		JObject info = GET_EVENT_INFO(EventPayload("GET_EVENT_INFO"), param, user);
+		JObject info = GET_EVENT_INFO(Payload("GET_EVENT_INFO"), param, user);
 		if (info == null) return null;
 		answer["ranking"] = info["ranking"]?.DeepClone();
 		answer["ranking_list"] = Ranked((JsonArray)answer["ranking_list"], "ranking", param);
@@ -36,12 +35,6 @@ public partial class GameServer
 		return answer;
 	}
 
-	/// <summary>The payload of another path, as that path's answer starts from it.</summary>
-	JObject EventPayload(string name)
-	{
-		return (JObject)JsonNode.Parse(File.ReadAllText(Path.Combine(_dataDir, name + ".json")).Replace("{server}", Address));
-	}
-
 	/// <summary>The rows of a ranking whose rank lies in the range ofs/lim asks for (all of them without one).</summary>
 	static JsonArray Ranked(JsonArray rows, string rankKey, Dictionary<string, string> param)
 	{
@@ -56,14 +49,11 @@ public partial class GameServer
 	/// <summary>The user's Flappy Circus state: tickets, scores, the open flight and the last result's parameter hashes.</summary>
 	JObject FlappyState(JObject user)
 	{
-		string id = (string)user["id"];
-		JObject kept = Kept("flappy");
-		if (kept[id] == null)
+		return KeptFor("flappy", user, () =>
 		{
-			JsonNode start = EventPayload("FLAPPY_GET_EVENT_DATA")["event"];
-			kept[id] = new JObject { ["ticket_num"] = (int)start["ticket_num"], ["total_score"] = (int)start["total_score"], ["hiscore"] = (int)start["hiscore"], ["games"] = 0 };
-		}
-		return (JObject)kept[id];
+			JsonNode start = Payload("FLAPPY_GET_EVENT_DATA")["event"];
+			return new JObject { ["ticket_num"] = (int)start["ticket_num"], ["total_score"] = (int)start["total_score"], ["hiscore"] = (int)start["hiscore"], ["games"] = 0 };
+		});
 	}
 
 	/// <summary>The rank of a score among the event's players (1 + those above it) and the score of the rank just above (0 at the top).</summary>
@@ -96,7 +86,7 @@ public partial class GameServer
 	JObject FLAPPY_GET_RANKING_DATA(JObject answer, Dictionary<string, string> param, JObject user)
 	{
 		JObject state = FlappyState(user);
-		JsonArray players = (JsonArray)EventPayload("FLAPPY_GET_EVENT_DATA")["players"];
+		JsonArray players = (JsonArray)Payload("FLAPPY_GET_EVENT_DATA")["players"];
 		var all = players.Select(p => (JObject)p.DeepClone()).ToList();
 		all.Add(new JObject { ["card_id"] = 101, ["nickname"] = (string)user["user_info"]["nickname"], ["level"] = (int)user["user_info"]["level"],
 			["total_score"] = (int)state["total_score"], ["hiscore"] = (int)state["hiscore"] });
@@ -132,7 +122,7 @@ public partial class GameServer
 	JObject FLAPPY_SET_GAME_DATA(JObject answer, Dictionary<string, string> param, JObject user)
 	{
 		JObject state = FlappyState(user);
-		JsonNode cards = EventPayload("FLAPPY_GET_CARD_LIST");
+		JsonNode cards = Payload("FLAPPY_GET_CARD_LIST");
 		JsonNode card = ((JsonArray)cards["user_card_list"]).FirstOrDefault(c => c["user_card_id"].ToString() == param.GetValueOrDefault("user_card_id"));
 		if (card == null || (int)state["ticket_num"] < (int)cards["event"]["use_ticket_num"]) return null;
 		state["ticket_num"] = (int)state["ticket_num"] - (int)cards["event"]["use_ticket_num"];
@@ -157,8 +147,8 @@ public partial class GameServer
 		if (game == null || param.GetValueOrDefault("game_id") != ((int)game["game_id"]).ToString()
 			|| string.IsNullOrEmpty(param.GetValueOrDefault("hash1")) || string.IsNullOrEmpty(param.GetValueOrDefault("hash2")))
 			return null;
-		JsonNode cards = EventPayload("FLAPPY_GET_CARD_LIST");
-		JsonArray scoreVal = (JsonArray)EventPayload("FLAPPY_SET_GAME_DATA")["event"]["score_val"];
+		JsonNode cards = Payload("FLAPPY_GET_CARD_LIST");
+		JsonArray scoreVal = (JsonArray)Payload("FLAPPY_SET_GAME_DATA")["event"]["score_val"];
 		int score = 0;
 		for (int i = 0; i < scoreVal.Count; i++)
 			score += int.Parse(param.GetValueOrDefault("coin" + (i + 1), "0")) * (int)scoreVal[i];
@@ -171,10 +161,10 @@ public partial class GameServer
 		state["last_result"] = new JObject { ["game_id"] = (int)game["game_id"], ["score"] = score, ["hash1"] = param["hash1"], ["hash2"] = param["hash2"] };
 		Save();
 
-		JsonNode rewards = EventPayload("FLAPPY_GET_REWARD_DATA")["event"];
+		JsonNode rewards = Payload("FLAPPY_GET_REWARD_DATA")["event"];
 		var reached = ((JsonArray)rewards["hi_score_reward_list"]).Where(r => oldHigh < (int)r["score"] && (int)r["score"] <= (int)state["hiscore"])
 			.Concat(((JsonArray)rewards["total_reward_list"]).Where(r => oldTotal < (int)r["score"] && (int)r["score"] <= (int)state["total_score"]));
-		JsonArray players = (JsonArray)EventPayload("FLAPPY_GET_EVENT_DATA")["players"];
+		JsonArray players = (JsonArray)Payload("FLAPPY_GET_EVENT_DATA")["players"];
 		JsonNode e = answer["event"];
 		e["distance"] = (int)double.Parse(param.GetValueOrDefault("distance", "0"), System.Globalization.CultureInfo.InvariantCulture);
 		e["score"] = score;
@@ -195,18 +185,14 @@ public partial class GameServer
 	/// <summary>The user's communication event state.</summary>
 	JObject CommState(JObject user)
 	{
-		string id = (string)user["id"];
-		JObject kept = Kept("communication");
-		if (kept[id] == null)
-			kept[id] = new JObject { ["exp"] = 0, ["score"] = 0, ["trainings"] = 0, ["comm_id"] = 0, ["fever_until"] = "",
-				["event_item"] = (int)EventPayload("COMM_EXEC_QUEST")["event_item"], ["action_pt"] = (int)user["user_info"]["action_pt"] };
-		return (JObject)kept[id];
+		return KeptFor("communication", user, () => new JObject { ["exp"] = 0, ["score"] = 0, ["trainings"] = 0, ["comm_id"] = 0, ["fever_until"] = "",
+			["event_item"] = (int)Payload("COMM_EXEC_QUEST")["event_item"], ["action_pt"] = (int)user["user_info"]["action_pt"] });
 	}
 
 	/// <summary>The level the exp reaches (levels: the exp each level starts at), its base and the next level's exp.</summary>
 	JObject CommData(JObject state)
 	{
-		int[] levels = ((JsonArray)EventPayload("COMM_GET_EVENT_DATA")["levels"]).Select(l => (int)l).ToArray();
+		int[] levels = ((JsonArray)Payload("COMM_GET_EVENT_DATA")["levels"]).Select(l => (int)l).ToArray();
 		int exp = (int)state["exp"];
 		int level = levels.Count(l => l <= exp);
 		return new JObject { ["comm_level"] = level, ["comm_exp"] = exp, ["base_comm_exp"] = levels[level - 1], ["next_comm_exp"] = level < levels.Length ? levels[level] : levels[level - 1] };

@@ -8,7 +8,6 @@
 // with a message), as the client's own checks are.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
 using JObject = System.Text.Json.Nodes.JsonObject;
@@ -49,38 +48,23 @@ public partial class GameServer
 	};
 	static readonly int[] BoardDice = { 2, 3, 1 };
 
-	JObject GachaData(string name)
-	{
-		return (JObject)JsonNode.Parse(File.ReadAllText(Path.Combine(_dataDir, name + ".json")).Replace("{server}", Address));
-	}
-
 	static JObject Refused(string message)
 	{
 		return new JObject { [DefsJsonKey.Api.PROCESS_STATUS] = 1, [DefsJsonKey.Api.PROCESS_MESSAGE] = message }; // ApiResult.PROCESS_STATUS.NG
 	}
 
-	/// <summary>The user's section of a kept state section (made on first use).</summary>
-	JObject KeptFor(string section, JObject user)
-	{
-		JObject all = Kept(section);
-		return (JObject)(all[(string)user["id"]] ??= new JObject());
-	}
-
 	/// <summary>The user's item counts (item id → count).</summary>
 	JObject ShopItems(JObject user)
 	{
-		JObject all = Kept("items");
-		string id = (string)user["id"];
-		if (all[id] == null)
+		return KeptFor("items", user, () =>
 		{
 			var items = new JObject();
-			foreach (var category in (JObject)GachaData("GET_USER_ITEM_LIST")["item_list"])
+			foreach (var category in (JObject)Payload("GET_USER_ITEM_LIST")["item_list"])
 				foreach (JsonNode item in category.Value.AsArray())
 					items[item["item_id"].ToString()] = (int)item["num"];
 			foreach (var start in StartItems) items[start.Key.ToString()] = start.Value;
-			all[id] = items;
-		}
-		return (JObject)all[id];
+			return items;
+		});
 	}
 
 	int ItemCount(JObject user, int itemId)
@@ -198,7 +182,7 @@ public partial class GameServer
 	{
 		int group = int.Parse(param[Api.AddParamKey.EXE_GACHA_GROUP_ID]);
 		string gachaId = param[Api.AddParamKey.EXE_GACHA_ID];
-		JsonNode gacha = GachaData("GET_GACHA_DETAIL_LIST")["gacha_list"].AsArray().FirstOrDefault(g => (int)g["gacha_group_id"] == group);
+		JsonNode gacha = Payload("GET_GACHA_DETAIL_LIST")["gacha_list"].AsArray().FirstOrDefault(g => (int)g["gacha_group_id"] == group);
 		JsonNode detail = gacha?["gacha_info"]["detail_list"][gachaId];
 		if (detail == null) return Refused("このガチャは終了しました");
 		int count = (int)detail["gacha_cnt"], price = (int)detail["unit_price"] * count;
@@ -242,9 +226,9 @@ public partial class GameServer
 		answer["after_gacha_pt"] = (int)info["gacha_pt"];
 		answer["opne_panel_id"] = 0;
 		answer["card_list"] = cards;
-		answer["card_master"] = GachaData("GET_ALL_CARDMASTER")["card_master"].DeepClone();
-		answer["chara_master"] = GachaData("GET_ALL_CHARAMASTER")["chara_master"].DeepClone();
-		answer["equipment_master"] = GachaData("GET_ALL_EQUIPMENT")["equipment_master"].DeepClone();
+		answer["card_master"] = Payload("GET_ALL_CARDMASTER")["card_master"].DeepClone();
+		answer["chara_master"] = Payload("GET_ALL_CHARAMASTER")["chara_master"].DeepClone();
+		answer["equipment_master"] = Payload("GET_ALL_EQUIPMENT")["equipment_master"].DeepClone();
 		if (group == PanelGroup) OpenPanel(user, kept, answer);
 		if (group == BoardGroup) MoveOnBoard(user, kept, answer);
 		Save();
@@ -453,7 +437,7 @@ public partial class GameServer
 	{
 		string id = param.GetValueOrDefault("id");
 		int num = int.Parse(param.GetValueOrDefault("num", "0"));
-		JsonNode item = GachaData("GET_EXCHANGE_LIST")["exchange_list"].AsArray().FirstOrDefault(i => i["id"].ToString() == id);
+		JsonNode item = Payload("GET_EXCHANGE_LIST")["exchange_list"].AsArray().FirstOrDefault(i => i["id"].ToString() == id);
 		if (item == null) return Refused("交換できません");
 		JObject left = KeptFor("exchange", user);
 		int limit = (int?)left[id] ?? (int)item["limit_count"];
@@ -478,10 +462,10 @@ public partial class GameServer
 	JsonArray CharacterEpisodes(JObject user, string characterId)
 	{
 		JObject read = KeptFor("scenario", user);
-		JsonNode chara = ((JObject)GachaData("GET_SCENARIO_CHARA_LIST")["character_list"]).SelectMany(c => c.Value.AsArray())
+		JsonNode chara = ((JObject)Payload("GET_SCENARIO_CHARA_LIST")["character_list"]).SelectMany(c => c.Value.AsArray())
 			.FirstOrDefault(c => c["character_id"].ToString() == characterId);
 		var episodes = new JsonArray();
-		foreach (JsonNode episode in GachaData("GET_SCENARIO_SELECT_LIST")["scenario_title_list"].AsArray())
+		foreach (JsonNode episode in Payload("GET_SCENARIO_SELECT_LIST")["scenario_title_list"].AsArray())
 			if (chara != null && (int)episode["card_id"] == (int)chara["default_card_id"])
 			{
 				JsonNode e = episode.DeepClone();

@@ -21,10 +21,7 @@ public partial class GameServer
 
 	JObject Quests(JObject user)
 	{
-		JObject all = Kept("quests");
-		string id = (string)user["id"];
-		all[id] ??= new JObject { ["degree"] = new JObject(), ["cleared"] = new JsonArray(), ["plays"] = new JObject(), ["bosses"] = new JObject(), ["beaten"] = new JsonArray(), ["next"] = 70001 };
-		return (JObject)all[id];
+		return KeptFor("quests", user, () => new JObject { ["degree"] = new JObject(), ["cleared"] = new JsonArray(), ["plays"] = new JObject(), ["bosses"] = new JObject(), ["beaten"] = new JsonArray(), ["next"] = 70001 });
 	}
 
 	int NextId(JObject state)

@@ -16,10 +16,7 @@ public partial class GameServer
 	/// <summary>The user's friends and the users it applied to, as kept (first from its record).</summary>
 	JObject Relations(JObject user)
 	{
-		JObject kept = Kept("friends");
-		string id = (string)user["id"];
-		kept[id] ??= new JObject { ["friends"] = user["friends"]?.DeepClone() ?? new JsonArray(), ["applied"] = user["applied"]?.DeepClone() ?? new JsonArray() };
-		return (JObject)kept[id];
+		return KeptFor("friends", user, () => new JObject { ["friends"] = user["friends"]?.DeepClone() ?? new JsonArray(), ["applied"] = user["applied"]?.DeepClone() ?? new JsonArray() });
 	}
 
 	/// <summary>Those who applied to the user and wait for its answer.</summary>
@@ -205,8 +202,7 @@ public partial class GameServer
 	/// <summary>The presents the user received, newest first, as its history shows them.</summary>
 	JsonArray Received(JObject user)
 	{
-		JObject kept = Kept("presents");
-		return (JsonArray)(kept[(string)user["id"]] ??= new JsonArray());
+		return KeptFor("presents", user, () => new JsonArray());
 	}
 
 	JObject GET_PRESENT_LIST(JObject answer, Dictionary<string, string> param, JObject user)
@@ -245,8 +241,7 @@ public partial class GameServer
 	/// <summary>The ids of the missions whose reward the user received.</summary>
 	JsonArray Rewarded(JObject user)
 	{
-		JObject kept = Kept("missions");
-		return (JsonArray)(kept[(string)user["id"]] ??= new JsonArray());
+		return KeptFor("missions", user, () => new JsonArray());
 	}
 
 	/// <summary>A mission whose reward was received is cleared (MissionInfo.MissionStatus: 0 in progress, 1 to receive, 2 cleared).</summary>

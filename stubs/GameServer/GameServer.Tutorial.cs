@@ -15,10 +15,7 @@ public partial class GameServer
 	/// <summary>What the user did in the tutorial, as kept.</summary>
 	JObject TutorialOf(JObject user)
 	{
-		JObject kept = Kept("tutorial");
-		string id = (string)user["id"];
-		kept[id] ??= new JObject { ["simple"] = new JsonArray() };
-		return (JObject)kept[id];
+		return KeptFor("tutorial", user, () => new JObject { ["simple"] = new JsonArray() });
 	}
 
 	JObject REG_SIMPLE_TUTORIAL(JObject answer, Dictionary<string, string> param, JObject user)

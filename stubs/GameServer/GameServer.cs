@@ -196,7 +196,7 @@ public partial class GameServer : IDisposable
 			{
 				["id"] = id.ToString(),
 				["key"] = Guid.NewGuid().ToString("N"),
-				["user_info"] = JsonNode.Parse(File.ReadAllText(Path.Combine(_dataDir, "new_user.json"))),
+				["user_info"] = Payload("new_user"),
 			};
 			user["user_info"]["user_id"] = id;
 			user["user_info"]["mid"] = id;
@@ -233,6 +233,24 @@ public partial class GameServer : IDisposable
 	JObject Kept(string section)
 	{
 		return (JObject)(_state[section] ??= new JObject());
+	}
+
+	/// <summary>The user's entry in a kept state section, made by first on first use.</summary>
+	T KeptFor<T>(string section, JObject user, Func<T> first) where T : JsonNode
+	{
+		return (T)(Kept(section)[(string)user["id"]] ??= first());
+	}
+
+	/// <summary>The user's entry in a kept state section (an empty one on first use).</summary>
+	JObject KeptFor(string section, JObject user)
+	{
+		return KeptFor(section, user, () => new JObject());
+	}
+
+	/// <summary>The payload of a path (or another data file), as that path's answer starts from it.</summary>
+	JObject Payload(string name)
+	{
+		return (JObject)JsonNode.Parse(File.ReadAllText(Path.Combine(_dataDir, name + ".json")).Replace("{server}", Address));
 	}
 
 	void Save()
