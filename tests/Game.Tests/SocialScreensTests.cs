@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine.UI;
 using Xunit;
 
-// The profile, presents, missions and help from Home, as the server data's user, by the player's taps.
+// The profile, presents, missions, help and support from Home, as the server data's user, by the player's taps.
 public class SocialScreensTests : PlayerTests
 {
 	public SocialScreensTests()
@@ -88,5 +88,29 @@ public class SocialScreensTests : PlayerTests
 
 		Run("tap parentList1/prefab(Clone)/button");
 		Assert.True(Shows("フレンドリストの解除ボタンで解除できます"));
+	}
+
+	[Fact]
+	public void SupportShowsTheQuestionsAndEachTappedQuestionsAnswer()
+	{
+		Run("call MainMenu.changeSceneMenu", "tap _button/_target#5");
+		Assert.Equal(new[] { "データを引き継ぐには？", "スタミナはいつ回復しますか？", "フレンドを増やすには？" }, Texts("_buttonText"));
+
+		Run("call CreateWidthLongButton#2.clickEvent");
+		Assert.Equal(new[] { "スタミナは時間とともに回復します" }, Texts("Text(Clone)"));
+
+		Run("tap 閉じる", "call CreateWidthLongButton#1.clickEvent");
+		Assert.Equal(new[] { "タイトル画面のデータ引き継ぎからIDと引", "き継ぎコードを入力してください" }, Texts("Text(Clone)"));
+
+		Run("tap 閉じる", "tap _objBackButton/_objBackButton");
+		Assert.Equal(SceneManager.Scenes.Menu, SceneManager.Instance._currentScene);
+	}
+
+	[Fact]
+	public void AQuestionNotInTheFaqTableOpensNoAnswer()
+	{
+		var faq = new FaqManager();
+		Assert.NotEmpty(faq.createNodeInfoListDetail("スタミナはいつ回復しますか？")._nodeInfoList);
+		Assert.Empty(faq.createNodeInfoListDetail("ガチャの確率は？")._nodeInfoList);
 	}
 }
