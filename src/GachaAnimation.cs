@@ -86,6 +86,12 @@ public class GachaAnimation : MonoBehaviourBase
 
     public override IEnumerator openAnimation()
     {
+        // 引いた分だけ演出モデルを作る
+        foreach (Dictionary<string, object> item in JsonObject.GetListJsonDicForKey((Dictionary<string, object>)Cache.getInstance().get(DefsCache.ApiResultData.GACHA_RESULT), DefsJsonKey.GachaResult.UNIT_LIST)) {
+            GachaEmitModel model = GachaEmitModel.CreateInstance(JsonObject.GetStringForKey(item, DefsJsonKey.GachaResult.GACHA_TYPE));
+            model.DeSerialize(item);
+            _modelList.Add(model);
+        }
         // Started rather than yielded, so openAnimation finishes at once while the reveal keeps
         // running on this behaviour.
         StartCoroutine(startGachaAnimation());

@@ -20,18 +20,19 @@ public partial class GameServer
 	/// <summary>The exchange shop's medal (item id).</summary>
 	const int ExchangeMedal = 401;
 
-	/// <summary>What each gacha group gives, in turn ("C" card, "E" equipment, "I" item; id).</summary>
+	/// <summary>What each gacha group gives, in turn ("C" card, "E" equipment; id): GachaAnimation reveals each as a card or gear.</summary>
 	static readonly Dictionary<int, (string type, int id)[]> GachaPools = new Dictionary<int, (string, int)[]>
 	{
-		{ 1, new[] { ("C", 101), ("C", 102), ("E", 201), ("C", 103), ("I", 302) } },
-		{ 2, new[] { ("C", 103), ("I", 6), ("E", 202), ("I", 302) } },
+		{ 1, new[] { ("C", 101), ("C", 102), ("E", 201), ("C", 103) } },
+		{ 2, new[] { ("C", 103), ("C", 102), ("E", 202), ("C", 101) } },
 		{ 3, new[] { ("C", 101), ("E", 202) } },
-		{ 4, new[] { ("C", 102), ("I", 6), ("E", 201) } }, // the box: each entry once until the box is reset
+		{ 4, new[] { ("C", 102), ("C", 103), ("E", 201) } }, // the box: each entry once until the box is reset
 		{ 5, new[] { ("C", 101), ("C", 103) } },
 		{ 6, new[] { ("C", 102), ("E", 202) } },
 	};
 
 	const int BoxGroup = 4, PanelGroup = 5, BoardGroup = 6;
+	const string BoardId = "1"; // the board gacha's sugoroku_id in data/GET_GACHA_DETAIL_LIST.json
 
 	/// <summary>The panel gacha's sheets: each panel's reward.</summary>
 	static readonly (string title, string type, int id, int num)[][] PanelSheets =
@@ -300,9 +301,11 @@ public partial class GameServer
 		};
 	}
 
-	/// <summary>The board: each square (got when passed), where the user stands, and the next reward ahead.</summary>
+	/// <summary>The board asked for (the gacha list's sugoroku_id; another id is refused): each square (got when passed), where
+	/// the user stands, and the next reward ahead.</summary>
 	JObject GET_SUGOROKU_INFO(JObject answer, Dictionary<string, string> param, JObject user)
 	{
+		if (param.GetValueOrDefault("sugoroku_id") != BoardId) return Refused("このすごろくは終了しました");
 		JObject kept = KeptFor("gacha", user);
 		int position = (int?)kept["board_position"] ?? 0;
 		var grid = new JsonArray();

@@ -22,7 +22,7 @@ public class GachaTests : PlayerTests
 	[Fact]
 	public void RareDrawShowsItsCardAndTheListAfterItHasTheStonesTaken()
 	{
-		Run("call MainMenu.changeSceneGacha", "tap _rareGachaTab", "call GachaExecutionButtonView#1.clickEvent", "tap OK");
+		Run("call MainMenu.changeSceneGacha", "tap _rareGachaTab", "call GachaExecutionButtonView#1.clickEvent", "tap OK", "call GachaAnimation.onClickSkipButton");
 		Assert.Equal(SceneManager.Scenes.GachaResult, SceneManager.Instance._currentScene);
 		Assert.Equal("100", Text("_objPaidItems"));
 
@@ -36,6 +36,25 @@ public class GachaTests : PlayerTests
 		Assert.Equal("70個", Text("_useItemText2"));
 	}
 
+	// a ten-draw's reveal: after the book, each drawn card's (or gear's) profile at its master's rarity, a touch each, then the result
+	[Fact]
+	public void TenDrawRevealsEachDrawnProfileInTurnBeforeTheResult()
+	{
+		Run("call MainMenu.changeSceneGacha", "tap _rareGachaTab", "call GachaExecutionButtonView#2.clickEvent", "tap OK", "call GachaAnimation.touch");
+		var reveal = UnityEngine.Object.FindObjectOfType<GachaAnimation>();
+		var profiles = new List<string>();
+		for (int i = 0; i < 10; i++)
+		{
+			Assert.Equal(SceneManager.Scenes.GachaExecution, SceneManager.Instance._currentScene);
+			string rarity = new[] { "N", "R", "SR", "SSR" }.First(r => reveal.GetComponentInChildren<Animator>().GetCurrentAnimatorStateInfo(0).IsName("CharaProfileOpen_" + r));
+			profiles.Add(rarity + (reveal.GetComponentsInChildren<Image>().First(image => image.name == "_equipImg").enabled ? " gear" : ""));
+			Run("call GachaAnimation.touch");
+		}
+		Assert.Equal(new[] { "SR", "R", "N gear", "N", "SR", "R", "N gear", "N", "SR", "R" }, profiles); // 101, 102, gear 201, 103, ...
+		Assert.Equal(SceneManager.Scenes.GachaResult, SceneManager.Instance._currentScene);
+		Assert.Equal("50", Text("_objPaidItems"));
+	}
+
 	// friend points, tickets: a draw within what the user holds, then one beyond it tells which is short
 	[Theory]
 	[InlineData("_friendGachaTab", "300", "200", 2, "フレンドptが不足しています")]
@@ -45,7 +64,7 @@ public class GachaTests : PlayerTests
 		Run("call MainMenu.changeSceneGacha", "tap " + tab);
 		Assert.Equal(before, Text("_useItemText2"));
 
-		Run("call GachaExecutionButtonView#1.clickEvent", "tap OK", "tap _objToGachaButton");
+		Run("call GachaExecutionButtonView#1.clickEvent", "tap OK", "call GachaAnimation.onClickSkipButton", "tap _objToGachaButton");
 		Assert.Equal(after, Text("_useItemText2"));
 
 		Run("call GachaExecutionButtonView#" + second + ".clickEvent");
@@ -58,7 +77,7 @@ public class GachaTests : PlayerTests
 		Run("call MainMenu.changeSceneGacha"); // the event tab opens first, on the box
 		Assert.Equal("残り 3/3", Text("_explanationText"));
 
-		Run("call GachaExecutionButtonView#1.clickEvent", "tap OK", "tap _objToGachaButton");
+		Run("call GachaExecutionButtonView#1.clickEvent", "tap OK", "call GachaAnimation.onClickSkipButton", "tap _objToGachaButton");
 		Assert.Equal("残り 2/3", Text("_explanationText"));
 
 		Run("call GachaExecutionButtonView#2.clickEvent", "tap OK");
@@ -68,11 +87,11 @@ public class GachaTests : PlayerTests
 	[Fact]
 	public void PanelDrawsOpenThePanelsWithTheirBonusAndTheResetGoesOnToTheNextSheet()
 	{
-		Run("call MainMenu.changeSceneGacha", "tap _leftButton", "call GachaExecutionButtonView#1.clickEvent", "tap OK", "tap _objToGachaButton");
+		Run("call MainMenu.changeSceneGacha", "tap _leftButton", "call GachaExecutionButtonView#1.clickEvent", "tap OK", "call GachaAnimation.onClickSkipButton", "tap _objToGachaButton");
 		Assert.Equal(SceneManager.Scenes.PanelGachaAnim, SceneManager.Instance._currentScene);
 		Assert.Equal("スタミナドリンク(中)×2を獲得しました", Text("_message"));
 
-		Run("tap OK", "call GachaExecutionButtonView#1.clickEvent", "tap OK", "tap _objToGachaButton");
+		Run("tap OK", "call GachaExecutionButtonView#1.clickEvent", "tap OK", "call GachaAnimation.onClickSkipButton", "tap _objToGachaButton");
 		Assert.Equal("BPドリンク(中)を獲得しました", Text("_message"));
 
 		Run("tap OK", "tap _panelResetButton", "tap OK");
@@ -83,7 +102,7 @@ public class GachaTests : PlayerTests
 	[Fact]
 	public void BoardDrawMovesOnTheBoardAndItShowsTheSquaresTheRewardGotAndTheNextOne()
 	{
-		Run("call MainMenu.changeSceneGacha", "tap _rightButton", "call GachaExecutionButtonView#1.clickEvent", "tap OK", "tap _objToGachaButton");
+		Run("call MainMenu.changeSceneGacha", "tap _rightButton", "call GachaExecutionButtonView#1.clickEvent", "tap OK", "call GachaAnimation.onClickSkipButton", "tap _objToGachaButton");
 		Assert.Equal(SceneManager.Scenes.BoardGameGachaAnim, SceneManager.Instance._currentScene);
 
 		Run("tap slotStopButton", "tap touchNextButton", "tap touchBoardTopButton");
@@ -107,7 +126,7 @@ public class GachaTests : PlayerTests
 	[Fact]
 	public void OpenListLeadsToTheGachaOfTheBannerTapped()
 	{
-		Run("call MainMenu.changeSceneGacha", "call GachaExecutionButtonView#1.clickEvent", "tap OK", "call GachaResult.changeSceneGacha");
+		Run("call MainMenu.changeSceneGacha", "call GachaExecutionButtonView#1.clickEvent", "tap OK", "call GachaAnimation.onClickSkipButton", "call GachaResult.changeSceneGacha");
 		Assert.Equal(SceneManager.Scenes.Gacha, SceneManager.Instance._currentScene);
 
 		Run("call CreateGachaBannerButton#2.clickEvent");
@@ -120,7 +139,7 @@ public class GachaTests : PlayerTests
 	[Fact]
 	public void ResultShowsEachDrawnEntryAsTheKindItsTypeNames()
 	{
-		Run("call MainMenu.changeSceneGacha", "tap _rareGachaTab", "call GachaExecutionButtonView#1.clickEvent", "tap OK");
+		Run("call MainMenu.changeSceneGacha", "tap _rareGachaTab", "call GachaExecutionButtonView#1.clickEvent", "tap OK", "call GachaAnimation.onClickSkipButton");
 		var result = (Dictionary<string, object>)Cache.getInstance().get("ApiResultData_GACHA_RESULT"); // DefsCache.ApiResultData.GACHA_RESULT
 		result["card_list"] = new List<object>
 		{

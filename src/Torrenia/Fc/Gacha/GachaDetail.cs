@@ -726,6 +726,7 @@ namespace Torrenia.Fc.Gacha
 			if (response != null) {
 				var info = new SugorokuGachaResultInfo (response);
 				Cache.getInstance ().set (DefsCache.BoardGame.SUGOROKU_RESULT, info);
+				Cache.getInstance ().set (DefsCache.BoardGame.SUGOROKU_ID, _gachaInfoModel._sugorokuId);
 			}
 		}
 
