@@ -76,6 +76,9 @@ public static class Program
 		{ "TutorialUserBattleExplain", typeof(TutorialMonoBehaviourBase) },
 		{ "TutorialScenarioExplain", typeof(TutorialMonoBehaviourBase) },
 
+		// cards
+		{ "CardCompositionMaterial", typeof(Torrenia.Fc.CardCompositionMaterial.CardCompositionMaterialScene) }, // of its two roots, the one for cards and gear that the Torrenia CardComposition caches for; the global CardCompositionMaterial (cards only) stays built
+
 		// account and social
 
 		// gacha, shop, items, stories
@@ -129,7 +132,8 @@ public static class Program
 		{ "CardSaleThumbnailScrollItemView._parentList", 6 }, // rows of 6: CardSaleModel.cs:145
 		{ "CardSalePopupScrollItemView.parentList", 5 }, // rows of 5: CardSalePopupModel.cs:35
 		{ "CardCompositionThumbnailScrollItemView._parentList", 6 }, // rows of 6: CardCompositionModel.cs:104
-		{ "CardCompositionMaterialPopup._parentList", 1 }, // the one card it is opened with: CardComposition.cs:253
+		{ "CardCompositionMaterialPopup._parentList", 10 }, // the materials it shows, at most the power up's limit: cardCompositionMaterialLimitCount, Defs.cs:280 (CardComposition.cs:253 opens it with one)
+		{ "CardCompositionMaterialThumbnailScrollItemView._parentList", 4 }, // rows of 4: CardCompositionMaterialModel.cs:129
 		{ "EquipmentThumbnailScrollItemView._parentList", 6 }, // rows of 6: EquipmentModel.cs:104
 		{ "CardDeckScrollItemView._parentList", 6 }, // rows of 6: iMax in CardDeckSelectModel.cs:188
 		{ "CardDeckView._tabImageList", 5 }, { "CardDeckView._tabButton", 5 }, // teams A–E: DECK_MAX_DEFAULT "5", ApplicationDefinitions.cs:692
@@ -222,6 +226,7 @@ public static class Program
 	static readonly string[] Groups =
 	{
 		"CardBox._elementButton",
+		"CardEvolutionView._notEnoughText>_objNotReachMaterial", // the shortage text, shown with its row (CardEvolutionView.cs:152, 336)
 
 		// account and social
 
@@ -283,6 +288,10 @@ public static class Program
 	/// <summary>Fields whose object the scene held inactive: a popup that its Open shows (its Awake, and what that starts, waits for it).</summary>
 	static readonly string[] Inactive =
 	{
+		// cards
+		// the gear screens' empty text (CardBox.cs:160, CardSale.cs:62, CardComposition.cs:92): their scroll views show one only when the list is empty
+		"CardBox._emptyText", "CardSale._emptyText", "CardComposition._emptyText",
+
 		// account and social
 
 		// gacha, shop, items, stories

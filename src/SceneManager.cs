@@ -206,7 +206,7 @@ public class SceneManager : SingletonMonoBehaviour<SceneManager>
 		CardBox = Scenes.Card,
 		CardBook = Scenes.Menu,
 
-		Equipment = Scenes.EquipmentTop,
+		Equipment = Scenes.Card,
 
 		Gacha = Scenes.Home,
 		GachaAnim = Scenes.None,

@@ -60,7 +60,9 @@ namespace Api
 		public static readonly string EXE_USER_BATTLE_READY = "/api/exe_user_battle_ready?";
 		public static readonly string EXE_USER_BATTLE_RESULT = "/api/exe_user_battle_result?";
 		public static readonly string EXE_USER_CARD_LOCK = "/api/exe_user_card_lock?";
+		public static readonly string EXE_USER_EQUIPMENT_COMPOSITION = "/api/exe_user_equipment_composition?";
 		public static readonly string EXE_USER_EQUIPMENT_EVO = "/api/exe_user_equipment_evo?";
+		public static readonly string EXE_USER_EQUIPMENT_LIMIT_BREAK = "/api/exe_user_equipment_limit_break?";
 		public static readonly string EXE_USER_EQUIPMENT_LOCK = "/api/exe_user_equipment_lock?";
 		public static readonly string EXE_USER_EQUIPMENT_SALE = "/api/exe_user_equipment_sale?";
 		public static readonly string EXE_USER_EQUIPMENT_SETTING = "/api/exe_user_equipment_setting?";

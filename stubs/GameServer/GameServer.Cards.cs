@@ -185,11 +185,11 @@ public partial class GameServer
 		return new JObject { ["money"] = (int)state["money"] };
 	}
 
-	/// <summary>The level a total exp reaches on the card's level table, at most the max level of its rarity and limit break
-	/// (as UserCardManager.calcLevelByExp and CardLevel.getCardMaxLevel on the client).</summary>
-	int LevelOf(JsonNode card, JsonNode master)
+	/// <summary>The level a total exp reaches on the card's (or gear's) level table, at most the max level of its rarity and limit
+	/// break (as UserCardManager.calcLevelByExp and CardLevel.getCardMaxLevel on the client).</summary>
+	int LevelOf(JsonNode card, JsonNode master, bool gear = false)
 	{
-		List<int> table = Payload("GET_CARD_LEVEL_UP_MASTER")["level_up_master"][master["level_up_type"].ToString()].AsObject().Select(l => (int)l.Value).ToList();
+		List<int> table = Payload(gear ? "GET_LEVEL_UP_EQUIPMENT_MASTER" : "GET_CARD_LEVEL_UP_MASTER")["level_up_master"][master["level_up_type"].ToString()].AsObject().Select(l => (int)l.Value).ToList();
 		int level = table.Count(exp => exp <= (int)card["exp"]);
 		return Math.Min(Math.Max(level, 1), CardLevel.getCardMaxLevel((int)master["rarity"], (int)card["limit_break_cnt"]));
 	}
@@ -208,6 +208,17 @@ public partial class GameServer
 		return Compose(param, user, true);
 	}
 
+	/// <summary>Gear power up and limit break: as the card's, with the user's gear (its exp from 0 where a row has none).</summary>
+	JObject EXE_USER_EQUIPMENT_COMPOSITION(JObject answer, Dictionary<string, string> param, JObject user)
+	{
+		return Compose(param, user, false, 0, true);
+	}
+
+	JObject EXE_USER_EQUIPMENT_LIMIT_BREAK(JObject answer, Dictionary<string, string> param, JObject user)
+	{
+		return Compose(param, user, true, 0, true);
+	}
+
 	/// <summary>The item limit break ("base", "mtrl" the item): the item is used and raises the count by one.</summary>
 	JObject EXE_USE_ITEM_LIMITBREAK(JObject answer, Dictionary<string, string> param, JObject user)
 	{
@@ -215,45 +226,52 @@ public partial class GameServer
 		return Compose(new Dictionary<string, string> { ["base"] = param["base"] }, user, true, 1);
 	}
 
-	JObject Compose(Dictionary<string, string> param, JObject user, bool limitBreak, int itemBreaks = 0)
+	JObject Compose(Dictionary<string, string> param, JObject user, bool limitBreak, int itemBreaks = 0, bool gear = false)
 	{
 		JObject state = Cards(user);
-		JsonNode card = Row(state["user_card_list"], "user_card_id", int.Parse(param["base"]));
-		JsonNode master = CardMaster((int)card["card_id"]);
+		string list = gear ? "user_equipment_list" : "user_card_list", userKey = gear ? "user_equipment_id" : "user_card_id", key = gear ? "equipment_id" : "card_id";
+		JsonNode card = Row(state[list], userKey, int.Parse(param["base"]));
+		JsonNode master = gear ? EquipmentMaster((int)card[key]) : CardMaster((int)card[key]);
 		int baseLevel = (int)card["level"], baseLimitBreak = (int)card["limit_break_cnt"], exp = 0, gold = 0;
 		card["limit_break_cnt"] = Math.Min(baseLimitBreak + itemBreaks, Defs.CARD_LIMITBREAK_MAX_COUNT);
 		var materials = new JsonArray();
 		foreach (int id in Ids(param, "mtrl"))
 		{
-			JsonNode material = Row(state["user_card_list"], "user_card_id", id);
-			JsonNode materialMaster = CardMaster((int)material["card_id"]);
-			materials.Add((int)material["card_id"]);
-			if (limitBreak && (int)material["card_id"] == (int)card["card_id"])
+			JsonNode material = Row(state[list], userKey, id);
+			JsonNode materialMaster = gear ? EquipmentMaster((int)material[key]) : CardMaster((int)material[key]);
+			materials.Add((int)material[key]);
+			if (limitBreak && (int)material[key] == (int)card[key])
 				card["limit_break_cnt"] = Math.Min((int)card["limit_break_cnt"] + 1, Defs.CARD_LIMITBREAK_MAX_COUNT);
 			exp += (int)Math.Round((int)materialMaster["comp_base_exp"] * (int)material["level"] * ((int)materialMaster["element"] == (int)master["element"] ? 1.5 : 1.0));
 			gold += baseLevel * 100;
-			state["user_card_list"].AsArray().Remove(material);
+			state[list].AsArray().Remove(material);
 		}
-		card["exp"] = (int)card["exp"] + exp;
-		card["level"] = LevelOf(card, master);
+		card["exp"] = ((int?)card["exp"] ?? 0) + exp;
+		card["level"] = LevelOf(card, master, gear);
 		state["money"] = (int)state["money"] - gold;
 		Cards(user);
 		Save();
-		return new JObject
+		// the card's answer, or the gear's under the same names with "equipment" for "card"
+		string kind = gear ? "equipment" : "card";
+		var result = new JObject
 		{
-			["user_card_detail"] = card.DeepClone(),
-			["card_master"] = new JsonArray(master.DeepClone()),
-			["mtrl_card_id_list"] = materials,
+			["user_" + kind + "_detail"] = card.DeepClone(),
+			[kind + "_master"] = new JsonArray(master.DeepClone()),
+			["mtrl_" + kind + "_id_list"] = materials,
 			["comp_result"] = 1,
 			["get_exp"] = exp,
-			["base_card_level"] = baseLevel,
-			["after_card_level"] = (int)card["level"],
-			["base_skill_level"] = (int)card["card_skill_level"],
-			["after_skill_level"] = (int)card["card_skill_level"],
+			["base_" + kind + "_level"] = baseLevel,
+			["after_" + kind + "_level"] = (int)card["level"],
 			["base_limit_break_cnt"] = baseLimitBreak,
 			["after_limit_break_cnt"] = (int)card["limit_break_cnt"],
 			["money"] = (int)state["money"],
 		};
+		if (!gear)
+		{
+			result["base_skill_level"] = (int)card["card_skill_level"];
+			result["after_skill_level"] = (int)card["card_skill_level"];
+		}
+		return result;
 	}
 
 	/// <summary>Evolution ("exe_card_evolution_base_id", "exe_card_evolution_evol_id"): the card becomes the evolution master's
@@ -345,6 +363,12 @@ public partial class GameServer
 			["user_equipment_detail"] = new JsonArray(equipment.DeepClone()),
 			["equipment_master"] = new JsonArray(EquipmentMaster((int)equipment["equipment_id"]).DeepClone()),
 		};
+	}
+
+	/// <summary>The card a gear is on (the gear list's detail of an equipped gear).</summary>
+	JObject GET_USER_CARD_DETAIL(JObject answer, Dictionary<string, string> param, JObject user)
+	{
+		return new JObject { ["user_card_detail"] = Row(Cards(user)["user_card_list"], "user_card_id", int.Parse(param["user_card_id"])).DeepClone() };
 	}
 
 	JObject GET_BOOK_EQUIPMENT_DETAIL(JObject answer, Dictionary<string, string> param, JObject user)

@@ -8,10 +8,17 @@ using UnityEngine.UI;
 using Xunit;
 
 // The card jobs behind the card menu and the album, as a player taps them from Home as the server data's user
-// (cards 1-5 in every team, 6-8 free; card 1 is ミナ Lv.10, card 4 サキ at full limit break), and the rules they rest on.
+// (cards 1-5 in every team, 6-8 free; card 1 is ミナ Lv.10, card 4 サキ at full limit break; gear 11, 13, 15 木の剣, 12 and 14
+// 革の盾), and the rules they rest on.
 public class CardTests : PlayerTests
 {
 	const string Row2 = "itemPrefab(Clone)/_parentList{0}/_prefab(Clone)/button#2";
+	const string Material = "itemPrefab(Clone)/_parentList{0}/_thumbnailPrefab(Clone)/button"; // the material list's first row (#2 the second)
+
+	static string[] MaterialLevels()
+	{
+		return UnityEngine.Object.FindObjectsOfType<Text>().Where(t => PathOf(t.transform).StartsWith("CardCompositionMaterial/_thumbnailScrollView") && t.name == "levelText").Select(t => t.text).ToArray();
+	}
 
 	[Fact]
 	public void CardBoxMovesAFreeCardToStorageAndBackButNotACardInATeam()
@@ -55,19 +62,16 @@ public class CardTests : PlayerTests
 	}
 
 	[Fact]
-	public void PowerUpWithTwoMaterialsComputesExpAndGoldAndRaisesTheLevel()
+	public void PowerUpWithTwoMaterialsRaisesTheLevelAndSpendsTheGold()
 	{
 		BootToHomeAsTheServerUser();
-		Run("call MainMenu.changeSceneCard", "tap 強化合成/_button", "tap " + string.Format(Row2, 1), // card 1
-			"tap _objButton#5", "tap _objButton#6"); // card 6 (サキ Lv.10, 50 exp a level) and card 7 (リオ Lv.5, 80)
-		Assert.Equal("900", Text("_compoBaseCardParamView/_textGetExp"));
-		Assert.Equal("2000", Text("_compoBaseCardParamView/_textUseGold")); // level 10 × 100 a material
-		Assert.Equal("0 / 30", Text("_compoBaseCardParamView/_textCardCompoLimit")); // SR's rising count
-
-		Run("call CardCompositionMaterial.openConfirmation", "tap _objFooterButtons/OK");
+		Run("call MainMenu.changeSceneCard", "tap 強化合成/_button", "tap " + string.Format(Row2, 1), // card 1 (ミナ Lv.10)
+			"tap " + string.Format(Material, 1) + "#2", "tap " + string.Format(Material, 2) + "#2", // card 7 (リオ Lv.5, 80 exp a level) and card 6 (サキ Lv.10, 50)
+			"call CardCompositionMaterialScene.openConfirmation", "tap _popup/_okButton");
 
 		Assert.Equal(SceneManager.Scenes.CardCompositionResult, SceneManager.Instance._currentScene);
-		Assert.Equal("11", Text("_levelText"));
+		Assert.Equal("11", Text("_levelText")); // 2700 + 400 + 500 exp
+		Assert.Equal("23,000", Text("_objMoney")); // level 10 × 100 a material
 	}
 
 	[Fact]
@@ -75,10 +79,50 @@ public class CardTests : PlayerTests
 	{
 		BootToHomeAsTheServerUser();
 		Run("call MainMenu.changeSceneCard", "tap 限界突破/_button", "tap " + string.Format(Row2, 0), // card 1
-			"tap _objNormalCardCreateNodeList/ThumbnailView(Clone)/ThumbnailCompositionMaterialNode(Clone)/_objButton", // card 8, the same card
-			"call CardCompositionMaterial.openConfirmation", "tap _objFooterButtons/OK");
+			"tap " + string.Format(Material, 0), // card 8, the same card and the only one offered
+			"call CardCompositionMaterialScene.openConfirmation", "tap _popup/_okButton");
 
 		Assert.Equal("10 / <color=#014BC7FF>70</color>", Text("_levelMaxLevel")); // SR: 60, 70 after one break
+	}
+
+	[Fact]
+	public void GearPowerUpWithTwoGearRaisesItsLevelSpendsTheGoldAndUsesThemUp()
+	{
+		BootToHomeAsTheServerUser();
+		Run("call MainMenu.changeSceneCard", "call Card.equipmentButtonPush", "tap 強化合成/_button", "tap itemPrefab(Clone)/_parentList0/_prefab(Clone)/button", // 木の剣 Lv.1
+			"tap " + string.Format(Material, 1), "tap " + string.Format(Material, 2), // 革の盾 Lv.1 (20 exp) and 木の剣 Lv.2 (20 × 2, half again for the element)
+			"call CardCompositionMaterialScene.openConfirmation", "tap _popup/_okButton");
+		Assert.Equal("木の剣", Text("_nameText"));
+		Assert.Equal("2", Text("_levelText")); // 80 exp
+		Assert.Equal("24,800", Text("_objMoney")); // level 1 × 100 a material
+
+		Run("tap _okButton");
+
+		Assert.Equal(new[] { "Lv.1", "Lv.3" }, MaterialLevels()); // of the four other gear, two are left
+	}
+
+	[Fact]
+	public void GearLimitBreakWithTheSameGearRaisesItsMaxLevel()
+	{
+		BootToHomeAsTheServerUser();
+		Run("call MainMenu.changeSceneCard", "call Card.equipmentButtonPush", "tap 限界突破/_button", "tap itemPrefab(Clone)/_parentList1/_prefab(Clone)/button", // 木の剣 Lv.2
+			"tap " + string.Format(Material, 0), "call CardCompositionMaterialScene.openConfirmation", "tap _popup/_okButton"); // another 木の剣
+
+		Assert.Equal("<color=#014BC7FF>1</color><color=#F63699FF> (+1)</color> / 3", Text("_dearLimitBreakCount"));
+		Assert.Equal("2 / <color=#014BC7FF>25</color>", Text("_levelMaxLevel")); // N: 20, 25 after one break
+	}
+
+	[Fact]
+	public void TheDetailOfAnEquippedGearNamesItsCard()
+	{
+		BootToHomeAsTheServerUser();
+		Run("call MainMenu.changeSceneCard", "call Card.equipmentButtonPush", "tap 装備/_button", "tap " + string.Format(Row2, 1), // card 1
+			"tap itemPrefab(Clone)/_parentList0/_prefab(Clone)/button", "call Equipment.onClickEquippedButton", "tap _popup/_okButton", // 木の剣
+			"tap _objBackButton/_objBackButton", "call Card.equipmentButtonPush", "tap グラシュ一覧/_button");
+
+		Run("tap _equipmentThumbnailScrollView/content/itemPrefab(Clone)/_parentList0/_prefab(Clone)/button");
+
+		Assert.Equal("ミナ", Text("_equippedCardName"));
 	}
 
 	[Fact]
@@ -141,6 +185,18 @@ public class CardTests : PlayerTests
 	}
 
 	[Fact]
+	public void TheEquipScreensBackOnASecondVisitGoesToTheCardMenu()
+	{
+		BootToHomeAsTheServerUser();
+		Run("call MainMenu.changeSceneCard", "call Card.equipmentButtonPush", "tap 装備/_button", "tap " + string.Format(Row2, 1),
+			"tap itemPrefab(Clone)/_parentList0/_prefab(Clone)/button", "call Equipment.onClickEquippedButton", "tap _popup/_okButton", "tap " + string.Format(Row2, 1));
+
+		Run("tap _objBackButton/_objBackButton");
+
+		Assert.Equal(SceneManager.Scenes.Card, SceneManager.Instance._currentScene);
+	}
+
+	[Fact]
 	public void TeamFormationSwitchesTeamsSetsTheMainTeamAndSavesTheDefenseOrderOnLeaving()
 	{
 		BootToHomeAsTheServerUser();
@@ -183,17 +239,24 @@ public class CardTests : PlayerTests
 		Assert.Equal("28 / 50", Text("_costNumText"));
 	}
 
-	[Theory]
-	[InlineData("_objButton#7", "150")] // ミナ Lv.1 on ミナ: 100 exp, half as much again for the same element
-	[InlineData("_objButton#6", "400")] // リオ Lv.5: 80 a level
-	[InlineData("_objButton#4", "0")] // リオ Lv.1 in the teams: not a material
-	public void PowerUpExpIsTheMaterialsBaseExpTimesItsLevelWithTheElementBonus(string material, string exp)
+	[Fact]
+	public void GearPowerUpOffersTheOtherGearAndNotTheCards()
 	{
 		BootToHomeAsTheServerUser();
-		Run("call MainMenu.changeSceneCard", "tap 強化合成/_button", "tap " + string.Format(Row2, 1), "tap " + material);
+		Run("call MainMenu.changeSceneCard", "call Card.equipmentButtonPush", "tap 強化合成/_button", "tap itemPrefab(Clone)/_parentList0/_prefab(Clone)/button"); // 木の剣 Lv.1
 
-		Assert.Equal(exp, Text("_compoBaseCardParamView/_textGetExp"));
-		Assert.Equal(exp == "0" ? "0" : "1000", Text("_compoBaseCardParamView/_textUseGold"));
+		Assert.Equal(new[] { "Lv.1", "Lv.1", "Lv.2", "Lv.3" }, MaterialLevels()); // gear 13, 14, 15, 12; the cards would be seven
+	}
+
+	[Fact]
+	public void PowerUpTakesNoCardInATeam()
+	{
+		BootToHomeAsTheServerUser();
+		Run("call MainMenu.changeSceneCard", "tap 強化合成/_button", "tap " + string.Format(Row2, 1), // card 1
+			"tap " + string.Format(Material, 0) + "#2", "tap " + string.Format(Material, 1) + "#2", // card 2 (リオ Lv.5, in the teams) and card 7
+			"call CardCompositionMaterialScene.openConfirmation", "tap _popup/_okButton");
+
+		Assert.Equal("24,000", Text("_objMoney")); // one material's 1000
 	}
 
 	[Theory]
