@@ -360,6 +360,16 @@ public static class Program
 		// circles
 	};
 
+	/// <summary>The data assets (ScriptableObjects) the scenes held: class → the values the asset set, as JSON, one asset a class.</summary>
+	static readonly Dictionary<string, string> Assets = new Dictionary<string, string>
+	{
+		// events, Flappy Circus
+		// a hit takes 150 to 200 HP (GameEditParams.cs:12-16, PlayerModel.cs:456-461); the card's cost (4 to 10) and stats (about 100
+		// to 500) change its flight by the tooltips' ratios (PlayerEditParams.cs:59-75), the flight and the unit choice alike
+		{ "GameEditParams", """{ "damageValue": 150, "damageRange": 50 }""" },
+		{ "PlayerEditParams", """{ "statusRatio": { "cost": 40, "attack": 0.0002, "defense": 0.01, "speed": 0.005, "technic": 0.005, "evade": 0.0002 } }""" },
+	};
+
 	/// <summary>What the GameStartup scene held; each stays loaded across scenes.</summary>
 	static readonly Type[] GameStartup =
 	{
@@ -421,6 +431,7 @@ public static class Program
 		EngineLoop.BesideTable.UnionWith(Beside);
 		foreach (var shared in Shared) EngineLoop.SharedTable[shared.Key] = shared.Value;
 		foreach (var name in Names) EngineLoop.NameTable[name.Key] = name.Value;
+		foreach (var asset in Assets) EngineLoop.AssetTable[asset.Key] = asset.Value;
 		Animator.clipEnded = ClipEnded;
 		UnityEngine.SceneManagement.SceneManager.sceneLoaded -= AddSceneExtras;
 		UnityEngine.SceneManagement.SceneManager.sceneLoaded += AddSceneExtras;

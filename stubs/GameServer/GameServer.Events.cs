@@ -180,13 +180,13 @@ public partial class GameServer
 	}
 
 	// ---- Communication event: the user's communication exp (and level), event points, trainings, manuals (event items),
-	// stamina, the open talk and the fever's end are kept per user ("communication").
+	// the open talk and the fever's end are kept per user ("communication"); a training spends the user's own stamina.
 
 	/// <summary>The user's communication event state.</summary>
 	JObject CommState(JObject user)
 	{
 		return KeptFor("communication", user, () => new JObject { ["exp"] = 0, ["score"] = 0, ["trainings"] = 0, ["comm_id"] = 0, ["fever_until"] = "",
-			["event_item"] = (int)Payload("COMM_EXEC_QUEST")["event_item"], ["action_pt"] = (int)user["user_info"]["action_pt"] });
+			["event_item"] = (int)Payload("COMM_EXEC_QUEST")["event_item"] });
 	}
 
 	/// <summary>The level the exp reaches (levels: the exp each level starts at), its base and the next level's exp.</summary>
@@ -210,7 +210,6 @@ public partial class GameServer
 		bool fever = CommFever(state);
 		data["fever"] = new JObject { ["is_fever"] = fever, ["limit_time"] = fever ? (string)state["fever_until"] : "" };
 		JObject status = (JObject)user["user_info"].DeepClone();
-		status["action_pt"] = (int)state["action_pt"];
 		status["event_item"] = (int)state["event_item"];
 		data["user_status"] = status;
 		data["comm_data"] = CommData(state);
@@ -252,11 +251,11 @@ public partial class GameServer
 		JsonNode data = answer["data"];
 		JsonNode result = data["quest_result"];
 		int use = (int)result["use_action_pt"];
-		JsonNode menu = param.ContainsKey("menu_id") ? answer["menus"][param["menu_id"]] : null;
-		if (menu != null && (int)state["action_pt"] >= use)
+		JsonNode menu = param.ContainsKey("menu_id") ? answer["menus"][param["menu_id"]] : null, info = user["user_info"];
+		if (menu != null && (int)info["action_pt"] >= use)
 		{
 			int rate = CommFever(state) ? 2 : 1;
-			state["action_pt"] = (int)state["action_pt"] - use;
+			info["action_pt"] = (int)info["action_pt"] - use;
 			state["trainings"] = (int)state["trainings"] + 1;
 			state["score"] = (int)state["score"] + (int)menu["score"] * rate;
 			state["exp"] = (int)state["exp"] + (int)menu["comm_pt"] * rate;

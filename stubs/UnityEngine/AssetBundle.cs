@@ -79,7 +79,7 @@ namespace UnityEngine
 
 		// serialized fields (public or [SerializeField]) by name: numbers, strings, bools, vectors, arrays and lists of them
 		// and of [Serializable] classes
-		static void Fill(object target, System.Text.Json.Nodes.JsonNode json)
+		internal static void Fill(object target, System.Text.Json.Nodes.JsonNode json)
 		{
 			for (var t = target.GetType(); t != null && t != typeof(object); t = t.BaseType)
 				foreach (var f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))

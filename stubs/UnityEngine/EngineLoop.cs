@@ -30,6 +30,8 @@ namespace UnityEngine
 		public static HashSet<string> InactiveTable = new HashSet<string>();
 		// "Class.field" -> the name the scene gave that field's object, where the code finds it by name (filled by the player)
 		public static Dictionary<string, string> NameTable = new Dictionary<string, string>();
+		// data asset class -> the serialized values (JSON) of the asset the scene files held, set as a bundle's entry sets them (filled by the player)
+		public static Dictionary<string, string> AssetTable = new Dictionary<string, string>();
 		// how deep unset serialized references get blank objects
 		const int WireDepth = 6;
 
@@ -331,6 +333,7 @@ namespace UnityEngine
 			{
 				var so = ScriptableObject.CreateInstance(ft);
 				so.name = name;
+				if (AssetTable.TryGetValue(ft.Name, out var json)) AssetBundle.Fill(so, System.Text.Json.Nodes.JsonNode.Parse(json));
 				Wire(so, place, depth + 1);
 				return so;
 			}

@@ -97,7 +97,7 @@ public class EventTests : PlayerTests
 		Assert.True(Shows("Lv.1/5"));
 		Assert.True(Shows("300 pt"));
 
-		Run("tap startButton", "tap physicalFitnessButton");
+		Run("tap startButton", "tap physicalFitnessButton", "wait 10");
 		Assert.True(Shows("ユイ"));
 		Run("tap talkButton", "tap talkButton", "wait 100");
 		Assert.NotNull(GameObject.Find("physicalFitnessButton"));
@@ -107,6 +107,18 @@ public class EventTests : PlayerTests
 		Run("tap eventTopButton");
 		Assert.True(Shows("60 pt"));
 		Assert.True(Shows("240 pt"));
+	}
+
+	[Fact]
+	public void ATrainingSpendsTheUsersStaminaWhichTheNextLoginShows()
+	{
+		BootToHomeAsTheServerUser();
+		Run("call MainMenu.changeSceneQuest", "tap _changeSceneEventTop", "tap startButton", "tap physicalFitnessButton");
+		SceneManager.Instance.pushScene(SceneManager.Scenes.Title);
+		Program.Settle();
+		Run("call Title.changeScene");
+
+		Assert.Equal("35/60", Text("_objStaminaValue"));
 	}
 
 	static CommunicationQuestModel QuestModel(List<TrainingResultInfo> results)

@@ -91,6 +91,39 @@ public class FlappyTests : PlayerTests
 		Assert.False(UnityEngine.Object.FindObjectsOfType<Button>().Single(b => b.name == "startButton").interactable);
 	}
 
+	// A pillar put in the player's way (the stage's own pillars stand beyond the blank scene's 1×1 flight area): the hit
+	// takes what the scene's GameEditParams says.
+	[Fact]
+	public void APillarThePlayerFliesIntoTakesHealth()
+	{
+		ToFlappyTop();
+		FlightTrainingModel model = Fly();
+		Run("tap howToPopupView/closeButton");
+		Assert.True(EngineLoop.RunUntil(() => model.CurrentStatus == GameStatus.InGame, 300));
+		string full = Text("hpValue");
+		var field = UnityEngine.Object.FindObjectOfType<FlightTrainingField>();
+		PillarsObstacle pillars = Field<FieldObjectPool>(field, "fieldObjectPool").PillarsObstacles.Get(field.gameObject);
+		pillars.SetCrevice(0f);
+		pillars.transform.position = field.PlayerManager.PlayerUnit.transform.position + new Vector3(0f, 0.5f, 0f);
+		EngineLoop.Step();
+		EngineLoop.Step();
+
+		Assert.NotEqual(full, Text("hpValue"));
+	}
+
+	// A card without a skill, once the how-to has been seen: the start effect plays while the stage is set up, and the
+	// flight goes on.
+	[Fact]
+	public void AFlightWithACardWithoutASkillFliesPastItsStart()
+	{
+		ToFlappyTop();
+		FlightTrainingView.Prefs.showHowToPlay = false;
+		Run("tap startButton", "tap thumbnailPrefab(Clone)/button#3", "tap preparTrainingView/startButton", "wait 60");
+
+		Assert.Equal(SceneManager.Scenes.FlightTraining, SceneManager.Instance._currentScene);
+		Assert.NotEqual("0 m", Text("distanceText"));
+	}
+
 	[Fact]
 	public void ACoinThePlayerTouchesAddsItsScoreAndGaugeOnce()
 	{

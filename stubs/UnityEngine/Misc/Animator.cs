@@ -1,7 +1,8 @@
-// Stand-in for Unity's UnityEngine animation types: nothing is animated; a state that is played
-// counts as finished at once (normalizedTime 1), so the code waiting on it goes on, and the
-// parameters set are kept; a finished slide Move<From>To<Place> rests at Stop<Place>.
+// Stand-in for Unity's UnityEngine animation types: nothing is drawn; a state that is played runs
+// over a clip's time (ClipSeconds, on the scaled clock), its normalizedTime going from 0 to 1 and
+// on, and the parameters set are kept; a played slide Move<From>To<Place> rests at Stop<Place>.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -13,9 +14,10 @@ namespace UnityEngine
 	public struct AnimatorStateInfo
 	{
 		internal string name;
+		internal float time;
 
-		public float normalizedTime => 1f;
-		public float length => 0f;
+		public float normalizedTime => time / Animator.ClipSeconds;
+		public float length => Animator.ClipSeconds;
 
 		public bool IsName(string name) => this.name == name || "Base Layer." + this.name == name;
 	}
@@ -24,16 +26,23 @@ namespace UnityEngine
 	{
 		readonly Dictionary<string, int> integers = new Dictionary<string, int>();
 		readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-		// the controller's entry state, which the game's animators name "Default"
+		// a clip's time (the clips are in no asset here): six frames, within the frames the player runs after a command
+		internal const float ClipSeconds = 0.2f;
+		// the controller's entry state, which the game's animators name "Default", played from the animator's start
 		string state = "Default";
+		float entered = Time.time;
 
 		// a scene's animator held its controller (a blank one, until the code gives another)
 		public RuntimeAnimatorController runtimeAnimatorController { get; set; } = new RuntimeAnimatorController();
 
-		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { name = Rest(state) };
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+		{
+			float time = Time.time - entered;
+			return new AnimatorStateInfo { name = time >= ClipSeconds ? Rest(state) : state, time = time };
+		}
 
-		// A slide Move<From>To<Place> has played at once, and its controller went on to rest at Stop<Place> (the quest
-		// lists' MoveLeftToCenter rests at StopCenter).
+		// A slide Move<From>To<Place> that has played went on to rest at Stop<Place> (the quest lists' MoveLeftToCenter
+		// rests at StopCenter).
 		static string Rest(string name)
 		{
 			var slide = System.Text.RegularExpressions.Regex.Match(name, "^Move\\w+To([A-Z]\\w*)$");
@@ -47,22 +56,22 @@ namespace UnityEngine
 		public void CrossFade(string stateName, float normalizedTransitionDuration, int layer) { Enter(stateName); }
 
 		public void SetTrigger(string name) { }
-		public void SetBool(string name, bool value) { bools[name] = value; if (value) ended.Add(name); }
+		public void SetBool(string name, bool value) { bools[name] = value; if (value) ended.Add((name, Time.time + ClipSeconds)); }
 		public void SetInteger(string name, int value) { integers[name] = value; }
 		public int GetInteger(string name) => integers.TryGetValue(name, out var value) ? value : 0;
 
 		// The events of a played state's clip (or of the transition a bool set true starts): the player names what each
-		// calls, as the clip's events did. The clip ends at once, so they come at the end of that frame (LateUpdate).
+		// calls, as the clip's events did. They come at the end of the frame in which the clip's time has played (LateUpdate).
 		public static System.Action<Animator, string> clipEnded;
-		readonly List<string> ended = new List<string>();
+		readonly List<(string name, float end)> ended = new List<(string, float)>();
 
-		void Enter(string stateName) { state = stateName; ended.Add(stateName); }
+		void Enter(string stateName) { state = stateName; entered = Time.time; ended.Add((stateName, entered + ClipSeconds)); }
 
 		void LateUpdate()
 		{
-			var names = ended.ToArray();
-			ended.Clear();
-			foreach (var name in names) clipEnded?.Invoke(this, name);
+			var names = ended.Where(e => e.end <= Time.time + 1e-4f).ToArray();
+			ended.RemoveAll(names.Contains);
+			foreach (var e in names) clipEnded?.Invoke(this, e.name);
 		}
 	}
 
