@@ -40,7 +40,7 @@ public class GachaTests : PlayerTests
 	[Fact]
 	public void TenDrawRevealsEachDrawnProfileInTurnBeforeTheResult()
 	{
-		Run("call MainMenu.changeSceneGacha", "tap _rareGachaTab", "call GachaExecutionButtonView#2.clickEvent", "tap OK", "call GachaAnimation.touch");
+		Run("call MainMenu.changeSceneGacha", "tap _rareGachaTab", "call GachaExecutionButtonView#2.clickEvent", "tap OK", "call GachaAnimation.touch", "wait 10");
 		var reveal = UnityEngine.Object.FindObjectOfType<GachaAnimation>();
 		var profiles = new List<string>();
 		for (int i = 0; i < 10; i++)
@@ -48,7 +48,7 @@ public class GachaTests : PlayerTests
 			Assert.Equal(SceneManager.Scenes.GachaExecution, SceneManager.Instance._currentScene);
 			string rarity = new[] { "N", "R", "SR", "SSR" }.First(r => reveal.GetComponentInChildren<Animator>().GetCurrentAnimatorStateInfo(0).IsName("CharaProfileOpen_" + r));
 			profiles.Add(rarity + (reveal.GetComponentsInChildren<Image>().First(image => image.name == "_equipImg").enabled ? " gear" : ""));
-			Run("call GachaAnimation.touch");
+			Run("call GachaAnimation.touch", "wait 10");
 		}
 		Assert.Equal(new[] { "SR", "R", "N gear", "N", "SR", "R", "N gear", "N", "SR", "R" }, profiles); // 101, 102, gear 201, 103, ...
 		Assert.Equal(SceneManager.Scenes.GachaResult, SceneManager.Instance._currentScene);
