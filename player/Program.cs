@@ -371,7 +371,8 @@ public static class Program
 	{
 		// a HOME that does not exist yet is a new phone's: its folder is made, not left to the working directory
 		string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile, Environment.SpecialFolderOption.DoNotVerify), ".cardgame");
-		using (Start(folder))
+		// the stand-in listens where Defs.SERVER points (GAME_SERVER, else loopback 8080): a URL saved in an earlier run still reaches it
+		using (Start(folder, Defs.SERVER))
 		{
 			TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
 			Settle();
@@ -388,12 +389,12 @@ public static class Program
 		return 0;
 	}
 
-	/// <summary>Starts the server, sets the paths and the scene table, builds GameStartup and pushes Title.</summary>
-	public static GameServer Start(string folder)
+	/// <summary>Starts the server (at the address given, else on a free port), sets the paths and the scene table, builds GameStartup and pushes Title.</summary>
+	public static GameServer Start(string folder, string address = null)
 	{
 		Directory.CreateDirectory(Path.Combine(folder, "server"));
 		var server = new GameServer(Path.Combine(AppContext.BaseDirectory, "data"), Path.Combine(folder, "server", "server-state.json"));
-		Defs.SERVER = server.Start();
+		Defs.SERVER = server.Start(address);
 		Application.persistentDataPath = folder;
 
 		Type[] types = typeof(SceneManager).Assembly.GetTypes().Where(t => typeof(MonoBehaviourBase).IsAssignableFrom(t)).ToArray();

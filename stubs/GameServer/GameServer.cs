@@ -71,14 +71,14 @@ public partial class GameServer : IDisposable
 			if (FindUser(u => (string)u["id"] == kept.Key) is JObject user) user["user_info"] = kept.Value.DeepClone();
 	}
 
-	/// <summary>Listens on a free loopback port; returns the base address.</summary>
-	public string Start()
+	/// <summary>Listens on the given base address (a phone's runs reach the server at the same one), else on a free loopback port; returns the base address.</summary>
+	public string Start(string address = null)
 	{
 		var probe = new TcpListener(IPAddress.Loopback, 0);
 		probe.Start();
 		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
 		probe.Stop();
-		Address = "http://127.0.0.1:" + port;
+		Address = address ?? "http://127.0.0.1:" + port;
 		_listener.Prefixes.Add(Address + "/");
 		_listener.Start();
 		_thread = new Thread(Serve) { IsBackground = true };

@@ -11,7 +11,7 @@ using Xunit;
 public abstract class PlayerTests : IDisposable
 {
 	readonly string _folder = Path.Combine(Path.GetTempPath(), "player-tests-" + Guid.NewGuid().ToString("N"));
-	readonly GameServer _server;
+	GameServer _server;
 
 	protected PlayerTests()
 	{
@@ -29,6 +29,17 @@ public abstract class PlayerTests : IDisposable
 		EngineLoop.Reset();
 		_server.Dispose();
 		Directory.Delete(_folder, true);
+	}
+
+	// the same phone's next run: the player's start again in the same folder, the server at the same address (as GAME_SERVER keeps it)
+	protected void StartAgain()
+	{
+		Cache.getInstance().clear();
+		CacheMasterDataManager._CacheMasterDataList = null;
+		EngineLoop.Reset();
+		_server.Dispose();
+		_server = Program.Start(_folder, Defs.SERVER);
+		Program.Settle();
 	}
 
 	// the player's commands, each followed by frames until the game is idle

@@ -153,6 +153,30 @@ public class UserBattleTests : PlayerTests
 		Assert.Equal("サキ使い", Texts("userName").First());
 	}
 
+	// A battle left in its second round (the player quit) is offered again in the phone's next run (中断試合): OK sends the
+	// saved play data's URL to the same server and the battle goes on from that round to the rank result.
+	[Fact]
+	public void ABattleLeftInItsSecondRoundGoesOnInTheNextRun()
+	{
+		Func<int, string[]> round = card => new[] { "tap _playerCardList" + card + "/button", "tap _decisionButton", "wait 600", "tap _selectBuoyTouchButton", "wait 600", "tap _screenButton", "wait 10" };
+		ChooseOpponentSupporterAndTeam();
+		Run("call BattleSelectDeck.onClickBattleStart", "call UserBattleStartCutInManager.onTapButton");
+		Run(round(0));
+
+		StartAgain();
+		Run("call Title.changeScene");
+		Assert.True(Shows("中断試合"));
+		Run("tap OK");
+		Assert.Equal("サキ使い", Text("_enemyNameText"));
+		Run("call UserBattleStartCutInManager.onTapButton");
+		for (int card = 1; SceneManager.Instance._currentScene != SceneManager.Scenes.UserBattleAnimResult && card < 5; card++)
+			Run(round(card));
+		int[] won = VictoryPoints();
+
+		ThroughTheResultToTheRankResult();
+		Assert.Equal(190 + 5 * (won[0] - won[1]) + "pt", Text("_rankPointText"));
+	}
+
 	// A round's result from its points, seen from each side.
 	[Theory]
 	[InlineData(3, 1, UserBattleAnimCardModel.VictoryState.WIN, UserBattleAnimCardModel.VictoryState.LOSE)]
