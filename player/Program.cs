@@ -1,5 +1,5 @@
-// The start: does the Unity player's part (shared/DESIGN.md) and no more. It starts the game server stand-in on
-// loopback and points Defs.SERVER at it, keeps the phone's data in a folder under the user's home (the server's state in
+// The start: does the Unity player's part (shared/DESIGN.md) and no more. It starts the game server stand-in at
+// Defs.SERVER's address (GAME_SERVER, else loopback 8080), keeps the phone's data in a folder under the user's home (the server's state in
 // its subfolder server/, where Title's delete cache does not reach; a file maintenance.txt there puts the server in
 // maintenance), fills the scene table, builds the GameStartup scene's persistent objects, pushes Title and runs
 // frames. As the phone's screen and finger it reads lines (standard input, or the file given as argument):
