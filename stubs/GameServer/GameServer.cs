@@ -222,11 +222,22 @@ public partial class GameServer : IDisposable
 		if (file != null && File.Exists(file))
 		{
 			string text = File.ReadAllText(file).Replace("{server}", Address);
-			text = text.Replace("\"$user\"", user == null ? "null" : user["user_info"].ToJsonString());
+			text = text.Replace("\"$user\"", user == null ? "null" : Counted(user["user_info"]).ToJsonString());
 			answer = (JObject)JsonNode.Parse(text);
 		}
 		MethodInfo handler = name == null ? null : GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic);
 		return handler == null ? answer : (JObject)handler.Invoke(this, new object[] { answer, param, user });
+	}
+
+	/// <summary>The user_info as answered: the kept stamina and BP stand as counted now (the stand-in recovers none over time),
+	/// so the header's countdown starts from the answer, not from a fixed past time.</summary>
+	static JsonNode Counted(JsonNode info)
+	{
+		JsonNode answered = info.DeepClone();
+		string now = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+		foreach (string key in new[] { "action_time", "battle_time" })
+			if (answered[key] != null) answered[key] = now;
+		return answered;
 	}
 
 	/// <summary>A section of the kept state (made on first use); Save writes it.</summary>
