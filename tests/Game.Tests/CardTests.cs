@@ -105,11 +105,23 @@ public class CardTests : PlayerTests
 	public void GearLimitBreakWithTheSameGearRaisesItsMaxLevel()
 	{
 		BootToHomeAsTheServerUser();
-		Run("call MainMenu.changeSceneCard", "call Card.equipmentButtonPush", "tap 限界突破/_button", "tap itemPrefab(Clone)/_parentList1/_prefab(Clone)/button", // 木の剣 Lv.2
+		Run("call MainMenu.changeSceneCard", "call Card.equipmentButtonPush", "tap 限界突破/_button", "tap itemPrefab(Clone)/_parentList4/_prefab(Clone)/button", // 木の剣 Lv.2
 			"tap " + string.Format(Material, 0), "call CardCompositionMaterialScene.openConfirmation", "tap _popup/_okButton"); // another 木の剣
 
 		Assert.Equal("<color=#014BC7FF>1</color><color=#F63699FF> (+1)</color> / 3", Text("_dearLimitBreakCount"));
 		Assert.Equal("2 / <color=#014BC7FF>25</color>", Text("_levelMaxLevel")); // N: 20, 25 after one break
+	}
+
+	[Fact]
+	public void GearAtItsLimitBreakCapIsNeitherABaseNorAMaterial()
+	{
+		BootToHomeAsTheServerUser();
+		Run("call MainMenu.changeSceneCard", "call Card.equipmentButtonPush", "tap 限界突破/_button", "tap itemPrefab(Clone)/_parentList0/_prefab(Clone)/button"); // 革の盾 Lv.3 at 3/3
+		Assert.Equal(SceneManager.Scenes.CardComposition, SceneManager.Instance._currentScene);
+
+		Run("tap itemPrefab(Clone)/_parentList1/_prefab(Clone)/button"); // the other 革の盾, at 0/3
+
+		Assert.Empty(MaterialLevels()); // its only like is the one at the cap
 	}
 
 	[Fact]
