@@ -227,12 +227,14 @@ public static class Program
 	{
 		"CardBox._elementButton",
 		"CardEvolutionView._notEnoughText>_objNotReachMaterial", // the shortage text, shown with its row (CardEvolutionView.cs:152, 336)
+		"EquipmentStatusView._equippedCardName>_objEquippedCardView", // the card a gear is on, hidden with its frame for a gear on none (EquipmentStatusView.cs:455-466)
 
 		// account and social
 
 		// gacha, shop, items, stories
 
 		// quests, bosses, raids
+		"QuestAnim.Header>_questHeader", // the header's gauges, hidden at the open and for a raid, shown by SetHeaderInfo (QuestAnim.cs:138, 728, 1140)
 
 		// user battle, matching teams
 
@@ -308,6 +310,7 @@ public static class Program
 		"CollaborationEventView.rewardPopupView", // the dropdown's first value shows the list fetched before the open
 		"CommunicationQuestView.talkView", "CommunicationQuestView.requireManualPopupView", // shown by their Open, hidden by their Close; their Initialize leaves them be
 		"PausePopupView.confirmWindow", "ResultButtonView.retryConfirmView", // confirmations: ConfirmWindow.Open shows them, Close hides them
+		"AccumulatedPointsEventTop._objHowTo", // how to play: openHowToManager shows it, its close hides it (HowToManager.cs:41-66)
 
 		// circles
 	};

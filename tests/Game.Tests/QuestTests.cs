@@ -58,7 +58,7 @@ public class QuestTests : PlayerTests
 		Assert.True(Shows("次のクエストへ"));
 
 		Run("tap 次のクエストへ", "tap _productionFullButton", "wait 300");
-		Assert.Equal("18/60", Texts("_staminaObject").Single());
+		Assert.Equal("18/60", Texts("_objStaminaValue").Single()); // the quest's header hides at the clear (QuestAnim.cs:786); the menu's header reads the user's
 		Assert.Equal(new[] { "森の主" }, Texts("_stageBossName"));
 		Assert.Equal(new[] { "450" }, Texts("_hpText"));
 	}
