@@ -374,9 +374,10 @@ public static class Program
 	{
 		// events, Flappy Circus
 		// a hit takes 150 to 200 HP (GameEditParams.cs:12-16, PlayerModel.cs:456-461); the card's cost (4 to 10) and stats (about 100
-		// to 500) change its flight by the tooltips' ratios (PlayerEditParams.cs:59-75), the flight and the unit choice alike
+		// to 500) change its flight by the tooltips' ratios (PlayerEditParams.cs:59-75), the flight and the unit choice alike; its
+		// hit circle (0.04, PlayerEditParams.cs:41) and the stage data's crevice (0.15 to 0.25) are in the blank 1×1 area's units
 		{ "GameEditParams", """{ "damageValue": 150, "damageRange": 50 }""" },
-		{ "PlayerEditParams", """{ "statusRatio": { "cost": 40, "attack": 0.0002, "defense": 0.01, "speed": 0.005, "technic": 0.005, "evade": 0.0002 } }""" },
+		{ "PlayerEditParams", """{ "hit_radius": 0.04, "statusRatio": { "cost": 40, "attack": 0.0002, "defense": 0.01, "speed": 0.005, "technic": 0.005, "evade": 0.0002 } }""" },
 	};
 
 	/// <summary>What the GameStartup scene held; each stays loaded across scenes.</summary>

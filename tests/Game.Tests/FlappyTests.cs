@@ -91,24 +91,18 @@ public class FlappyTests : PlayerTests
 		Assert.False(UnityEngine.Object.FindObjectsOfType<Button>().Single(b => b.name == "startButton").interactable);
 	}
 
-	// A pillar put in the player's way (the stage's own pillars stand beyond the blank scene's 1×1 flight area): the hit
-	// takes what the scene's GameEditParams says.
+	// A flight that doesn't climb falls onto the first pillar's lower half (the stage data's crevice and the scene's hit
+	// circle in the units of the blank 1×1 flight area): the hit takes what the scene's GameEditParams says.
 	[Fact]
-	public void APillarThePlayerFliesIntoTakesHealth()
+	public void AFlightThatDoesNotClimbMeetsAPillarAndLosesHealth()
 	{
 		ToFlappyTop();
-		FlightTrainingModel model = Fly();
+		Fly();
 		Run("tap howToPopupView/closeButton");
-		Assert.True(EngineLoop.RunUntil(() => model.CurrentStatus == GameStatus.InGame, 300));
-		string full = Text("hpValue");
-		var field = UnityEngine.Object.FindObjectOfType<FlightTrainingField>();
-		PillarsObstacle pillars = Field<FieldObjectPool>(field, "fieldObjectPool").PillarsObstacles.Get(field.gameObject);
-		pillars.SetCrevice(0f);
-		pillars.transform.position = field.PlayerManager.PlayerUnit.transform.position + new Vector3(0f, 0.5f, 0f);
-		EngineLoop.Step();
-		EngineLoop.Step();
+		int full = int.Parse(Text("hpValue").Split('/')[0]);
+		Run("wait 30");
 
-		Assert.NotEqual(full, Text("hpValue"));
+		Assert.InRange(full - int.Parse(Text("hpValue").Split('/')[0]), 150, 200);
 	}
 
 	// A card without a skill, once the how-to has been seen: the start effect plays while the stage is set up, and the
