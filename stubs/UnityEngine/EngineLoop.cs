@@ -236,31 +236,26 @@ namespace UnityEngine
 			if (depth >= WireDepth && target.GetType().Assembly != typeof(Object).Assembly) return;
 			// the engine's own classes: only their [SerializeField] references (ScrollRect's content, Dropdown's template...)
 			for (var t = target.GetType(); t != null && t != typeof(object); t = t.BaseType)
-				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				// the object that a "Class.field>other" entry puts a field under is wired first, where the class declares it later
+				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).OrderBy(f => !GroupTable.Any(g => g.EndsWith(">" + f.Name))))
 				{
 					if (!Serialized(f) || t.Assembly == typeof(Object).Assembly && !f.IsDefined(typeof(SerializeField))) continue;
-					WireField(target, f, place, depth);
+					string key = Key(target, f);
+					var value = f.GetValue(target);
+					// a listed array that the class presets with nulls gets its slots too
+					if (value != null && !(value is Array preset && SlotTable.ContainsKey(key) && preset.Cast<object>().All(x => x == null))) continue;
+					if (SharedTable.TryGetValue(key, out var other) && Held(place, other) is object same) { f.SetValue(target, same); continue; }
+					var blank = SlotTable.ContainsKey(key) ? Slots(f.FieldType, key, f.Name, place, depth)
+						: Blank(f.FieldType, NameTable.TryGetValue(key, out var name) ? name : f.Name, GroupTable.Contains(key) ? NewChild(place, f.Name + "Group").transform : BesideTable.Contains(key) && place.parent != null ? place.parent : Under(target, key) ?? place, depth, InactiveTable.Contains(key));
+					if (blank != null) f.SetValue(target, blank);
 				}
 		}
 
-		static void WireField(object target, FieldInfo f, Transform place, int depth)
-		{
-			string key = Key(target, f);
-			var value = f.GetValue(target);
-			// a listed array that the class presets with nulls gets its slots too
-			if (value != null && !(value is Array preset && SlotTable.ContainsKey(key) && preset.Cast<object>().All(x => x == null))) return;
-			if (SharedTable.TryGetValue(key, out var other) && Held(place, other) is object same) { f.SetValue(target, same); return; }
-			var blank = SlotTable.ContainsKey(key) ? Slots(f.FieldType, key, f.Name, place, depth)
-				: Blank(f.FieldType, NameTable.TryGetValue(key, out var name) ? name : f.Name, GroupTable.Contains(key) ? NewChild(place, f.Name + "Group").transform : BesideTable.Contains(key) && place.parent != null ? place.parent : Under(target, key, place, depth) ?? place, depth, InactiveTable.Contains(key));
-			if (blank != null) f.SetValue(target, blank);
-		}
-
-		// the object of the field that a "Class.field>other" entry names, wired first where the class declares it later
-		static Transform Under(object target, string key, Transform place, int depth)
+		// the object of the field that a "Class.field>other" entry names, where it is wired already
+		static Transform Under(object target, string key)
 		{
 			string other = GroupTable.Where(g => g.StartsWith(key + ">")).Select(g => g.Substring(key.Length + 1)).FirstOrDefault();
 			var field = other == null ? null : target.GetType().GetField(other, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			if (field != null && field.GetValue(target) == null) WireField(target, field, place, depth);
 			return (field?.GetValue(target) as GameObject)?.transform;
 		}
 
