@@ -228,6 +228,7 @@ public static class Program
 		"CardBox._elementButton",
 		"CardEvolutionView._notEnoughText>_objNotReachMaterial", // the shortage text, shown with its row (CardEvolutionView.cs:152, 336)
 		"EquipmentStatusView._equippedCardName>_objEquippedCardView", // the card a gear is on, hidden with its frame for a gear on none (EquipmentStatusView.cs:455-466)
+		"EquipmentStatusView._thumbnail>_objEquippedCardView", // that card's thumbnail, hidden with the same frame (EquipmentStatusView.cs:455-466)
 
 		// account and social
 

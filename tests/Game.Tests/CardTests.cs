@@ -125,7 +125,7 @@ public class CardTests : PlayerTests
 	}
 
 	[Fact]
-	public void TheDetailOfAnEquippedGearNamesItsCard()
+	public void TheDetailOfAnEquippedGearNamesItsCardAndTheNextGearOnNoneShowsNoCard()
 	{
 		BootToHomeAsTheServerUser();
 		Run("call MainMenu.changeSceneCard", "call Card.equipmentButtonPush", "tap 装備/_button", "tap " + string.Format(Row2, 1), // card 1
@@ -135,6 +135,10 @@ public class CardTests : PlayerTests
 		Run("tap _equipmentThumbnailScrollView/content/itemPrefab(Clone)/_parentList0/_prefab(Clone)/button");
 
 		Assert.Equal("ミナ", Text("_equippedCardName"));
+
+		Run("tap _popUp/_closeButton", "tap _equipmentThumbnailScrollView/content/itemPrefab(Clone)/_parentList4/_prefab(Clone)/button"); // 革の盾
+
+		Assert.Equal("", Text("_thumbnail/otherExpansionController/levelText")); // not ミナ's Lv.10
 	}
 
 	[Fact]
