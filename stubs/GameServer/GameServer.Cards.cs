@@ -311,6 +311,7 @@ public partial class GameServer
 		JsonNode before = equipment.DeepClone();
 		equipment["equipment_id"] = int.Parse(evolution.Key) + 1;
 		equipment["level"] = 1;
+		equipment["exp"] = 0;
 		equipment["limit_break_cnt"] = 0;
 		JsonNode card = Row(state["user_card_list"], "user_card_id", (int)equipment["set_user_card_id"]);
 		if (card != null && Math.Ceiling((int)CardMaster((int)card["card_id"])["rarity"] / 10.0) * 10 < (int)EquipmentMaster((int)equipment["equipment_id"])["rarity"])

@@ -157,7 +157,7 @@ public class CardTests : PlayerTests
 	}
 
 	[Fact]
-	public void GearEvolutionReplacesTheGearAndUsesItsItemsButNotForGearShortOfLimitBreaks()
+	public void GearEvolutionReplacesTheGearAtNoExpAndUsesItsItemsButNotForGearShortOfLimitBreaks()
 	{
 		BootToHomeAsTheServerUser();
 		Run("call MainMenu.changeSceneCard", "call Card.equipmentButtonPush", "tap 進化/_button", "tap itemPrefab(Clone)/_parentList1/_prefab(Clone)/button", // 革の盾 at full limit break
@@ -169,6 +169,11 @@ public class CardTests : PlayerTests
 
 		Assert.Equal("(必要な限界突破数に達していません)", Text("_objNotReachLevel"));
 		Assert.Equal("<color=#666666>3/1</color>", Text("_itemThumbnailList0/_text")); // two of the five 強化石 used
+
+		Run("tap _objBackButton/_objBackButton", "call Card.equipmentButtonPush", "tap 強化合成/_button", "tap itemPrefab(Clone)/_parentList4/_prefab(Clone)/button", // 革の盾・改
+			"tap " + string.Format(Material, 0), "call CardCompositionMaterialScene.openConfirmation", "tap _popup/_okButton"); // 木の剣 Lv.1 (20 exp)
+		Assert.Equal("革の盾・改", Text("_nameText"));
+		Assert.Equal("1", Text("_levelText")); // 20 exp from none, not from 革の盾's 200
 	}
 
 	[Fact]
