@@ -446,6 +446,9 @@ public class QuestAnim : MonoBehaviourBase
 				yield return StartCoroutine(Torrenia.Fc.CommonObject.Instance._ItemAssetBundleManager.load(AssetBundleUseBase.AssetBundleDataKey.Item, itemIdList, true));
 
 				yield return this.StartCoroutine(this.ExecutionQuestResultAPI());
+				// The header starts from the user info the result call fetched, with the queued costs added back.
+				this._userInfoModel = UserInfoCache.getCacheUserInfoModel();
+				this.SetHeaderInfo();
 
 				yield return this.StartCoroutine(this.initPlayData());
 			}

@@ -63,6 +63,23 @@ public class QuestTests : PlayerTests
 		Assert.Equal(new[] { "450" }, Texts("_hpText"));
 	}
 
+	// A stage play stopped while its step loads (QuestAnim keeps the play data's URL until the result) is offered again in
+	// the phone's next run (中断クエスト): OK resumes it in QuestAnim, whose header reads the stamina held before the step.
+	[Fact]
+	public void AStagePlayStoppedWhileItsStepLoadsGoesOnInTheNextRunWithItsStamina()
+	{
+		Run("tap _objQuestButton", "tap " + Chapter, "tap " + Stage);
+		Program.Command("tap _production1Button", Console.Out);
+		for (int frame = 0; frame < 5000 && !UnityEngine.PlayerPrefs.HasKey(Defs.PLAYER_PREFS_KEY.USER_QUEST_ANIM_USER_QUEST_ID.ToString()); frame++)
+			Program.Settle(1);
+
+		StartAgain();
+		Run("call Title.changeScene");
+		Assert.True(Shows("中断クエスト"));
+		Run("tap OK");
+		Assert.Equal("40/60", Texts("_staminaText").Single());
+	}
+
 	[Fact]
 	public void StageBossFallsToTheTeamAndQuestResultShowsTheReward()
 	{
