@@ -234,7 +234,11 @@ public static class Program
 		// gacha, shop, items, stories
 
 		// quests, bosses, raids
-		"QuestAnim.Header>_questHeader", // the header's gauges, hidden at the open and for a raid, shown by SetHeaderInfo (QuestAnim.cs:138, 728, 1140)
+		"QuestAnim.Header>_questHeader", // the header's gauges, hidden at the open and for a raid, shown by SetHeaderInfo (QuestAnim.cs:138, 731, 1143)
+		// each gauge's slider and text, which the step's animation finds in the gauge's object (QuestAnim.cs:930-975)
+		"QuestAnimHeader._gaugeStamina>_staminaObject", "QuestAnimHeader._staminaText>_staminaObject",
+		"QuestAnimHeader._gaugeExp>_expObject", "QuestAnimHeader._expText>_expObject",
+		"QuestAnimHeader._gaugeDegree>_degreeObject", "QuestAnimHeader._degreeText>_degreeObject",
 
 		// user battle, matching teams
 
