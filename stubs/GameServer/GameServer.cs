@@ -267,7 +267,9 @@ public partial class GameServer : IDisposable
 	void Save()
 	{
 		foreach (JsonNode u in _users) Kept("users")[(string)u["id"]] = u["user_info"].DeepClone();
-		if (_stateFile != null) File.WriteAllText(_stateFile, _state.ToJsonString());
+		if (_stateFile == null) return;
+		File.WriteAllText(_stateFile + ".tmp", _state.ToJsonString());
+		File.Move(_stateFile + ".tmp", _stateFile, true);
 	}
 
 	/// <summary>data1/data2 (DefsJsonKey.CreateUser): the user's id and key, each after four characters, encrypted (Title cuts the four off).</summary>

@@ -37,7 +37,8 @@ namespace UnityEngine
 		public static void Save()
 		{
 			Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
-			File.WriteAllText(FilePath, JsonSerializer.Serialize(Values));
+			File.WriteAllText(FilePath + ".tmp", JsonSerializer.Serialize(Values));
+			File.Move(FilePath + ".tmp", FilePath, true);
 		}
 	}
 }
