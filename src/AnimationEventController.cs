@@ -125,8 +125,8 @@ public class AnimationEventController : MonoBehaviour
             animationEvent.stringParameter = JsonObject.GetStringForKey(eventDic, "stringParam");
             string time = JsonObject.GetStringForKey(eventDic, "time");
             // "end" places the event at the clip's last moment. Any other value goes through
-            // float.Parse with the current culture and throws if it is not numeric.
-            animationEvent.time = (time == "end") ? clip.length : float.Parse(time);
+            // float.Parse with the invariant culture and throws if it is not numeric.
+            animationEvent.time = (time == "end") ? clip.length : float.Parse(time, System.Globalization.CultureInfo.InvariantCulture);
 
             clip.AddEvent(animationEvent);
         }
