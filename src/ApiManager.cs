@@ -72,6 +72,11 @@ public class ApiManager : SingletonMonoBehaviour<ApiManager> {
 	public string _historyUrl { get; private set; }
 
     /// <summary>
+    /// 直前のPOST本文（GET時はnull）
+    /// </summary>
+    private string _historyPost;
+
+    /// <summary>
     /// 強制アップデート時のストアURL
     /// </summary>
     private string _appStoreUrl = string.Empty;
@@ -230,7 +235,7 @@ public class ApiManager : SingletonMonoBehaviour<ApiManager> {
     {
         // An empty api with isRetry set makes request reuse _historyUrl, and the stored callback
         // receives the new result.
-        _requestCoroutine = StartCoroutine(request(string.Empty, _accessCallback, null, true));
+        _requestCoroutine = StartCoroutine(request(string.Empty, _accessCallback, null, true, _historyPost != null));
     }
 
 
@@ -336,7 +341,7 @@ public class ApiManager : SingletonMonoBehaviour<ApiManager> {
 
                 retString = retString + ApiManager.PARAMETER_PART_SYMBOL + kvp.Key;
                 // Remove(0, 1) drops the leading underscore from the joined values.
-                retString = retString + ApiManager.PARAMETER_KEY_SYMBOL + listItems.Remove(0, 1);
+                retString = retString + ApiManager.PARAMETER_KEY_SYMBOL + (listItems.Length > 0 ? listItems.Remove(0, 1) : listItems);
             }
         }
 
@@ -407,10 +412,10 @@ public class ApiManager : SingletonMonoBehaviour<ApiManager> {
         ApiResult apiResult = new ApiResult();
         ServerWWW serverWWW = new ServerWWW();
 
-        // Retries start from the last built address with an empty body, because the branches below
-        // run only on first sends.
+        // Retries start from the last built address and, for posts, the last body, because the
+        // branches below run only on first sends.
         var url = _historyUrl;
-        var post = string.Empty;
+        var post = isRetry && isPost ? _historyPost : string.Empty;
 
         if (!isPost)
         {
@@ -420,6 +425,7 @@ public class ApiManager : SingletonMonoBehaviour<ApiManager> {
                 // and sent as it is, with no parameters or transaction id.
                 url = api.IndexOf(Defs.SERVER_ACCESS_KEY) != -1 ? api : throwRequestUrl(api, getAddParamString(param,api), createAddTransactionIdParamStr());
                 _historyUrl = url;
+                _historyPost = null;
             }
         }
         else
@@ -430,6 +436,7 @@ public class ApiManager : SingletonMonoBehaviour<ApiManager> {
                 // "&" from the parameter or transaction id part.
                 url = Defs.SERVER + api;
                 post = getAddParamString(param, api) + createAddTransactionIdParamStr();
+                _historyPost = post;
                 _historyUrl = url;
             }
         }
