@@ -156,9 +156,9 @@ public class ApiResult
 	/// public isProcessMessage は ProcessMessageに表示するデータがあったらTrueを返す
 	/// </summary>
 	public bool isProcessMessage(){
-		// Throws when _processMessage is null, which is the case after a RETRY or a failure before
+		// Returns false when _processMessage is null, which is the case after a RETRY or a failure before
 		// it was read.
-		return 0 < _processMessage.Length ? true : false;
+		return _processMessage != null && 0 < _processMessage.Length ? true : false;
 	}
 
 	/// <summary>
