@@ -87,10 +87,11 @@ public class CreatePresentInformationButton : NodeObject
 
 
     /// <summary>
-    /// The list is only appended to; it keeps callbacks across repeated create calls on the same
-    /// instance.
+    /// The list is cleared and refilled on each create call on the same instance.
     /// </summary>
     private List<UnityEngine.Events.UnityAction<System.Object>> _actionList = new List<UnityEngine.Events.UnityAction<System.Object>>();
+
+    private Color? _receiveButtonTextColor;
 
 
 
@@ -159,6 +160,10 @@ public class CreatePresentInformationButton : NodeObject
     private void setButtonEvent( List<UnityEngine.Events.UnityAction<System.Object>> actionList )
     {
         Sprite[] sprs = Resources.LoadAll<Sprite>( DefsClient.AtlasPaths.COMMON_PATH );
+        _actionList.Clear();
+        if( _receiveButtonTextColor == null ){
+            _receiveButtonTextColor = _receiveButtonText.color;
+        }
         // Status 1 is the only state that gets the blue button, the pink limit colour and a click
         // handler; any other status, including 0 when the key is absent, renders the row as
         // already received.
@@ -170,6 +175,8 @@ public class CreatePresentInformationButton : NodeObject
             _limitTime.color = new Color( 246f/255f , 54f/255f , 153f/255f , 1f );
 
             _receiveButtonText.text = "受け取る";
+            _receiveButtonText.color = _receiveButtonTextColor.Value;
+            _limitText.enabled = true;
             _receiveButton.interactable = true;
             if( _model._actionNameList != null ){
                 foreach( var action in _model._actionNameList ){
