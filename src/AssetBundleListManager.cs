@@ -32,7 +32,7 @@ public class AssetBundleListManager
 		// A key already holding a live bundle is kept; a null bundle is never stored.
 		if( !isAssetBundle( key ) && assetBundle != null )
 		{
-			_assetBundleList.Add( key, assetBundle );
+			_assetBundleList[key] = assetBundle;
 		}
 	}
 
@@ -41,7 +41,7 @@ public class AssetBundleListManager
 	/// </summary>
 	public static void releaseAssetBundle( string key, AssetBundle assetBundle, bool unloadAllLoadedObjects = false )
 	{
-		if( !isAssetBundle( key ) && assetBundle != null )
+		if( assetBundle != null )
 		{
 			assetBundle.Unload( unloadAllLoadedObjects );
 			_assetBundleList.Remove( key );
