@@ -22,9 +22,11 @@ public class AssetBundleManager
 
 			yield return www;
 
+			WWW download = www;
 			// On error the callback receives null instead of a bundle.
 			www = ( !isWWWError( www ) ) ? www : null;
 			wwwCallback ( www, callback );
+			download.Dispose();
 		}
 		// The extra yield adds one frame before the coroutine ends, whichever branch ran.
 		yield return null;
