@@ -174,6 +174,10 @@ public class AssetBundleUseBase : MonoBehaviour{
 		{
 			yield return null;
 		}
+		if (loadingAssetBundlesError.Any(x => x == url))
+		{
+			yield break;
+		}
 
 		AssetBundle bundle = AssetBundleListManager.getAssetBundle(key);
 		if (bundle == null) {
