@@ -221,12 +221,14 @@ public class BehaviorSelectionManager : MonoBehaviour {
 			_selectDogfightPointList[0].sprite = System.Array.Find(spriteList, sprite => sprite.name.Equals("point_1"));
 			_selectDogfightPointList[1].sprite = System.Array.Find(spriteList, sprite => sprite.name.Equals("point_question_2"));
 			_selectDogfightPointList[2].sprite = System.Array.Find(spriteList, sprite => sprite.name.Equals("point_question_3"));
+			_selectDogfightPointList[2].enabled = true;
 			break;
 		case UserBattleAnimState.StrategyPhaseFly:
 			if(model._isFrontPlayer == UserBattleFlyingCircusModel.PlayerType.USER){
 				_selectDogfightPointList[0].sprite = System.Array.Find(spriteList, sprite => sprite.name.Equals("point_1"));
 				_selectDogfightPointList[1].sprite = System.Array.Find(spriteList, sprite => sprite.name.Equals("point_question_2"));
 				_selectDogfightPointList[2].sprite = System.Array.Find(spriteList, sprite => sprite.name.Equals("point_question_3"));
+				_selectDogfightPointList[2].enabled = true;
 			}else{
 				_selectDogfightPointList[0].sprite = System.Array.Find(spriteList, sprite => sprite.name.Equals("point_1"));
 				_selectDogfightPointList[1].sprite = System.Array.Find(spriteList, sprite => sprite.name.Equals("point_question_2"));
