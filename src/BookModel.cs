@@ -60,7 +60,7 @@ public class BookModelManager : Model {
         this._charaMaserList = new List<CharaMasterModel>();
         // The direct cast throws if the value is not exactly a dictionary of dictionaries; the
         // dictionary indexer throws if the key is absent.
-        foreach(object charaMaster in ((Dictionary<string, Dictionary<string, object>>) item[DefsJsonKey.Card.MASTER]).Values) {
+        foreach(object charaMaster in ((Dictionary<string, Dictionary<string, object>>) item["chara_master"]).Values) {
             CharaMasterModel model = new CharaMasterModel();
             model.DeSerialize((Dictionary<string, object>)charaMaster);
             this._charaMaserList.Add(model);
@@ -68,9 +68,9 @@ public class BookModelManager : Model {
 
         //カードマスターデータを初期化
         this._cardMasterList = new List<CardMasterModel>();
-        // The card list is read from the "chara_master" key, while the character list above comes
-        // from DefsJsonKey.Card.MASTER.
-        foreach(object cardMaster in ((Dictionary<string, Dictionary<string, object>>) item["chara_master"]).Values) {
+        // The card list is read from DefsJsonKey.Card.MASTER, while the character list above comes
+        // from the "chara_master" key.
+        foreach(object cardMaster in ((Dictionary<string, Dictionary<string, object>>) item[DefsJsonKey.Card.MASTER]).Values) {
             CardMasterModel model = new CardMasterModel();
             model.DeSerialize((Dictionary<string, object>)cardMaster);
             this._cardMasterList.Add(model);
