@@ -48,6 +48,10 @@ public class BundleSample : MonoBehaviour {
 			bundle = result;
 		}));
 
+        if (bundle == null) {
+            yield break;
+        }
+
         foreach( var str in bundle.GetAllAssetNames()){
             Lg.d(str);
         }
