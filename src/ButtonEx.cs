@@ -105,7 +105,7 @@ public class ButtonEx : Button{
 	{
 		if (_isPress && _delegateLongPressEnd != null) {
 			// 前回押した日時から何ミリ秒
-			int time = (System.DateTime.Now - _pressTime.Value).Milliseconds;
+			int time = (int)(System.DateTime.Now - _pressTime.Value).TotalMilliseconds;
 
 			// 200ms以上の差がある場合
 			if (time > _longPressTime) {
