@@ -20,6 +20,27 @@ public class BypassButtonEvent : MonoBehaviour, IPointerDownHandler, IPointerUpH
 	/// </summary>
 	public static Coroutine _coroutine = null ;
 	private bool _isUsing = false;
+	private static int _runningCount = 0;
+	private int _ownRunning = 0;
+
+	private void OnDestroy()
+	{
+		if (_ownRunning > 0)
+		{
+			ReleaseLock(_ownRunning);
+			_ownRunning = 0;
+		}
+	}
+
+	private static void ReleaseLock(int count)
+	{
+		_runningCount -= count;
+		if (_runningCount <= 0)
+		{
+			_runningCount = 0;
+			_coroutine = null;
+		}
+	}
 
 	/// <summary>
 	/// Reapplies interactable every frame. The target's own setting is overwritten whenever nothing
@@ -120,9 +141,16 @@ public class BypassButtonEvent : MonoBehaviour, IPointerDownHandler, IPointerUpH
 	/// </summary>
 	public IEnumerator buttonStartCoroutine(IEnumerator coroutine)
 	{
-		_coroutine = StartCoroutine(coroutine);
-		yield return _coroutine;
-	    _coroutine = null;
+		Coroutine started = StartCoroutine(coroutine);
+		_coroutine = started;
+		_runningCount++;
+		_ownRunning++;
+		yield return started;
+		if (_ownRunning > 0)
+		{
+			_ownRunning--;
+			ReleaseLock(1);
+		}
 	}
 
 }
