@@ -76,11 +76,16 @@ public class CardAssetBundleManager : AssetBundleUseBase
                 Loading.Instance._getApiLoading.startLoading();
             }
             // All bundles download in parallel; the indicator ends only after WhenAll completes,
-            // and an error in any stream propagates out of this coroutine before endLoading runs.
-            yield return loadInternal(key, idList).ToYieldInstruction();
+            // and an error in any stream propagates out of this coroutine after endLoading runs.
+            var instruction = loadInternal(key, idList).ToYieldInstruction(false);
+            yield return instruction;
             if (showLoading)
             {
                 Loading.Instance._getApiLoading.endLoading();
+            }
+            if (instruction.HasError)
+            {
+                throw instruction.Error;
             }
         }
         yield return null;

@@ -81,6 +81,11 @@ namespace UniRx
 			return new ObservableYieldInstruction<T>(source, true);
 		}
 
+		public static ObservableYieldInstruction<T> ToYieldInstruction<T>(this IObservable<T> source, bool throwOnError)
+		{
+			return new ObservableYieldInstruction<T>(source, throwOnError);
+		}
+
 		/// <summary>Starts a coroutine on the player loop that ends when the source completes.</summary>
 		public static Coroutine StartAsCoroutine<T>(this IObservable<T> source)
 		{
