@@ -114,7 +114,7 @@ public class CardCompositionAnim : MonoBehaviourBase
                 var master = CacheMasterDataManager.getEquipmentMasterByPrimaryKey(equipmentId);
                 AssetBundleCache.setCache(AssetBundleUseBase.AssetBundleDataKey.EquipmentDetail, JsonObject.GetStringForKey(master, DefsJsonKey.Equipment.ASSET_URL).ToString());
                 yield return StartCoroutine(CommonObject.Instance._EquipAssetBundleManager.load(AssetBundleUseBase.AssetBundleDataKey.EquipmentDetail, equipmentId, true));
-                _baseChara.setSprite(EquipmentAssetBundleManager.getCardDetailSprite(equipmentId));
+                _baseEquipment.setSprite(EquipmentAssetBundleManager.getCardDetailSprite(equipmentId));
             }
         }
 
