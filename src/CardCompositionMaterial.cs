@@ -397,6 +397,11 @@ public class CardCompositionMaterial : MonoBehaviourBase
 					return true;
 				});
 			}
+			else
+			{
+				_objPopup.closeAnimetion();
+				yield break;
+			}
 			
 			CacheMasterDataManager.setCardRelatedMasterDataList( callback._data );
 			Cache.getInstance().set( DefsCache.ApiResultData.CARD_COMPOSITION_RESULT , callback._data );
@@ -427,7 +432,7 @@ public class CardCompositionMaterial : MonoBehaviourBase
 		Dictionary<string, object> json = new Dictionary<string, object>
 		{
 			{ DefsJsonKey.Thumbnail.USER_CARD_LIST, _compoBaseCardUserCardModel.Serialize() },
-			{ DefsJsonKey.Thumbnail.ThumbnailMaster.CARD_MASTER, _compoBaseCardModel.Serialize() }
+			{ DefsJsonKey.Thumbnail.ThumbnailMaster.CARD_MASTER, CacheMasterDataManager.getCardMasterByPrimaryKey( _compoBaseCardUserCardModel._card_id ) }
 		};
 
 		CreateThumbnailNodeModel ctnModel = new CreateThumbnailNodeModel();
@@ -618,7 +623,7 @@ public class CardCompositionMaterial : MonoBehaviourBase
 		                                                 exeComposition));
 
 		PopupButtonModelList confirmationPopupModel = new PopupButtonModelList();
-		if( _compoProcessType == Defs.CompoProcessType.PowerUp )
+		if( _compoProcessType != Defs.CompoProcessType.LimitBreak )
 		{
 			confirmationPopupModel.setModel ("confirmation" ,
 			                                 "確認" ,
