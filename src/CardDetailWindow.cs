@@ -175,6 +175,7 @@ public class CardDetailWindow : MonoBehaviour {
 			{ DefsJsonKey.Skill.MASTER,    JsonObject.GetListJsonDicForKey( callback._data, DefsJsonKey.Skill.MASTER ) },
 		};
 		
+		if( _isUse ) { yield break; }
 		_model = new UserCardDetailModel();
 		_model.DeSerialize( json );
 		_selectInfo = info;
@@ -295,6 +296,9 @@ public class CardDetailWindow : MonoBehaviour {
 		if( rarity == 90 ) {
 			_equipmentBottomButton.interactable	= false;
 			_equipmentBottomButton.enabled		= false;
+		} else {
+			_equipmentBottomButton.interactable	= true;
+			_equipmentBottomButton.enabled		= true;
 		}
 	}
 	
@@ -395,6 +399,7 @@ public class CardDetailWindow : MonoBehaviour {
 				if( _model._useUserEquipmentId > 0 ) { //装備中のカード
 					
 					_equippedInfo = new ThumbnailBaseInfo();
+					_equipmentLimitBreakImage.enabled = true;
 					yield return StartCoroutine( getEquipmentDetailFromNode() );
 
 				} else { //装備していない場合は非表示
@@ -422,9 +427,10 @@ public class CardDetailWindow : MonoBehaviour {
 				
 				var sprites = Resources.LoadAll<Sprite>( DefsClient.AtlasPaths.COMMON_PATH );
 				
-				// The rock image is only ever disabled here, never re-enabled, so a later open
-				// with the lock function on still finds it hidden.
+				// The rock image is shown with the matching key sprite when the lock function is
+				// on, and hidden otherwise.
 				if( isLockFunction ) {
+					_rockButtonImage.enabled = true;
 					
 					if( _lockFlg ) {
 						
