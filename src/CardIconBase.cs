@@ -137,7 +137,13 @@ public class CardIconBase : NodeObject
 	{
 		if(CompoBaseCardView._toggleFlg && _toggle.isOn)
 		{
-			_toggle.isOn	= false;
+			foreach(CardIconBase icon in FindObjectsOfType<CardIconBase>())
+			{
+				if(icon._toggle != null)
+				{
+					icon._toggle.isOn	= false;
+				}
+			}
 			CompoBaseCardView._toggleCount	= 0;
 			CompoBaseCardView._toggleFlg	= false;
 		}
