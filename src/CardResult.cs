@@ -81,7 +81,7 @@ public class CardResult : MonoBehaviour
         if (isSkip)
         {
             baseValue = _model._dearDegreeValue;
-            _dearDegreeSlider.value = ((float)baseValue / (float)_model._dearDegreeMax);
+            _dearDegreeSlider.value = _model._dearDegreeMax == 0 ? 1.0f : ((float)baseValue / (float)_model._dearDegreeMax);
             if (_dearDegreeMaxText != null)
             {
                 if (baseValue == _model._dearDegreeMax)
@@ -104,7 +104,7 @@ public class CardResult : MonoBehaviour
         {
             baseValue++;
             yield return null;
-            _dearDegreeSlider.value = ((float)baseValue / (float)_model._dearDegreeMax);
+            _dearDegreeSlider.value = _model._dearDegreeMax == 0 ? 1.0f : ((float)baseValue / (float)_model._dearDegreeMax);
             if (_dearDegreeMaxText != null)
             {
                 if (baseValue == _model._dearDegreeMax)
@@ -131,7 +131,7 @@ public class CardResult : MonoBehaviour
     /// </summary>
     public IEnumerator startSkipAnimation(UnityAction<bool> action)
     {
-        _dearDegreeSlider.value = ((float)_model._dearDegreeValue / (float)_model._dearDegreeMax);
+        _dearDegreeSlider.value = _model._dearDegreeMax == 0 ? 1.0f : ((float)_model._dearDegreeValue / (float)_model._dearDegreeMax);
         if (_dearDegreeMaxText != null)
         {
             if (_model._dearDegreeValue == _model._dearDegreeMax)
