@@ -264,9 +264,14 @@ public class CardResultWindowModelCharacter : CardResultWindowModel
 				_baseSpeedMax 				= cardMasterData.SpeedMax;
 				_evoLevelUpType 		= cardMasterData.LevelupType;
 				
-				// Only the evolved rarity is set in this branch. It is used for the after max
-				// level and the level cap.
+				// The evolved rarity is used for the after max level and the level cap. The base
+				// rarity is taken from the base card's master for the before max level.
 				_evoRarity 			= cardMasterData.Rarity;
+				Torrenia.Fc.Master.CardMasterData baseCardMasterData = Torrenia.Fc.Master.CardMaster.GetMasterByCardId(baseCardId);
+				if( baseCardMasterData != null )
+				{
+					_baseRarity 		= baseCardMasterData.Rarity;
+				}
 				
 				_baseEvadeTrend 				= cardMasterData.EvadeTrend;
 				_baseEvadeDef 				= cardMasterData.EvadeDef;
@@ -309,7 +314,7 @@ public class CardResultWindowModelCharacter : CardResultWindowModel
 				_baseTechniqueTrend 			= cardMasterData.TechniqueTrend;
 				_baseTechniqueDef 				= cardMasterData.TechniqueDef;
 				_baseTechniqueMax 				= cardMasterData.TechniqueMax;
-				// The level-up type, rarity and character id are set only in this branch.
+				// The level-up type and character id are set only in this branch.
 				_baseLevelUpType 		= cardMasterData.LevelupType;
 				
 				_baseRarity 			= cardMasterData.Rarity;
