@@ -26,8 +26,7 @@ public class CardResultWindowModelEquipment : CardResultWindowModel {
 		// Both ids come from setUserDate, so it must run first; _evoCardId stays 0 outside
 		// EVOLUTION, which makes setCardMasterDate read the base equipment's master row.
 		setCardMasterDate( _baseCardId, _evoCardId );
-		// Uses _baseCardSkillId, which only the base-card branch of setCardMasterDate sets, so
-		// this call must come after it.
+		// Uses _baseCardSkillId, which setCardMasterDate sets, so this call must come after it.
 		setSkillMasterDate();
 
 		//装備のレベル系はカードと扱いが違う
@@ -214,12 +213,18 @@ public class CardResultWindowModelEquipment : CardResultWindowModel {
 		// A nonzero evolved id means an evolution result, and the name and stats shown are those
 		// of the evolved item.
 		if ( evoCardId != 0 ) {
-			// This branch sets no HP, recovery or base skill values, so those fields keep whatever
-			// they held before, and _baseRarity is not set here either, while DeSerialize still
-			// reads it for _baseMaxLevel.
+			// _baseRarity comes from the base item's master row, since DeSerialize reads it for
+			// _baseMaxLevel.
+			Dictionary<string, object> baseCardMasterDic = CacheMasterDataManager.getEquipmentMasterByPrimaryKey( baseCardId );
+			if ( baseCardMasterDic != null ) {
+				_baseRarity = JsonObject.GetIntegerForKey( baseCardMasterDic, DefsJsonKey.Card.RARITY );
+			}
 			Dictionary<string, object> evoCardMasterDic = CacheMasterDataManager.getEquipmentMasterByPrimaryKey( evoCardId );
 			if ( evoCardMasterDic != null ) {
 				_cardName = JsonObject.GetStringForKey( evoCardMasterDic, DefsJsonKey.Card.NAME );
+				_baseHpTrend = JsonObject.GetIntegerForKey( evoCardMasterDic, DefsJsonKey.Card.HP_TREND );
+				_baseHpDef = JsonObject.GetIntegerForKey( evoCardMasterDic, DefsJsonKey.Card.HP_DEF );
+				_baseHpMax = JsonObject.GetIntegerForKey( evoCardMasterDic, DefsJsonKey.Card.HP_MAX );
 				
 				_baseAttackTrend = JsonObject.GetIntegerForKey( evoCardMasterDic, DefsJsonKey.Card.ATTACK_TREND );
 				_baseAttackDef = JsonObject.GetIntegerForKey( evoCardMasterDic, DefsJsonKey.Card.ATTACK_DEF );
@@ -239,6 +244,11 @@ public class CardResultWindowModelEquipment : CardResultWindowModel {
 				_baseTechniqueTrend = JsonObject.GetIntegerForKey( evoCardMasterDic, DefsJsonKey.Card.TECHNIQUE_TREND );
 				_baseTechniqueDef = JsonObject.GetIntegerForKey( evoCardMasterDic, DefsJsonKey.Card.TECHNIQUE_DEF );
 				_baseTechniqueMax = JsonObject.GetIntegerForKey( evoCardMasterDic, DefsJsonKey.Card.TECHNIQUE_MAX );
+				
+				_baseRecoveryTrend = JsonObject.GetIntegerForKey( evoCardMasterDic, DefsJsonKey.Card.RECOVERY_TREND );
+				_baseRecoveryDef = JsonObject.GetIntegerForKey( evoCardMasterDic, DefsJsonKey.Card.RECOVERY_DEF );
+				_baseRecoveryMax = JsonObject.GetIntegerForKey( evoCardMasterDic, DefsJsonKey.Card.RECOVERY_MAX );
+				_baseCardSkillId = JsonObject.GetIntegerForKey( evoCardMasterDic, DefsJsonKey.Card.CARD_SKILL_ID );
 				
 				// In the evolution branch these write the evo-prefixed fields, while _cost is
 				// shared by both branches.
@@ -285,8 +295,7 @@ public class CardResultWindowModelEquipment : CardResultWindowModel {
 				_baseRarity = JsonObject.GetIntegerForKey( cardMasterDic, DefsJsonKey.Card.RARITY );
 				_baseCharacterId = JsonObject.GetIntegerForKey( cardMasterDic, DefsJsonKey.Card.CHARACTER_ID );
 
-				// The skill id is read only here, so in an evolution result the skill lookup uses
-				// whatever _baseCardSkillId already holds.
+				// In an evolution result the skill id is read from the evolved item's row instead.
 				_baseCardSkillId = JsonObject.GetIntegerForKey( cardMasterDic, DefsJsonKey.Card.CARD_SKILL_ID );
 				_baselimitMax = JsonObject.GetIntegerForKey( cardMasterDic, DefsJsonKey.Card.LIMIT_MAX_CNT );
 				_baseDear = JsonObject.GetIntegerForKey( cardMasterDic, DefsJsonKey.Card.FRIENDSHIP_MAX_POINT );
