@@ -154,6 +154,11 @@ public class CardSale : MonoBehaviourBase
 			callback = apiResult;
 		}, param));
 		
+		if (callback._apiStatus != ApiResult.STATUS.OK) {
+			updateParams ();
+			yield break;
+		}
+		
 		//所持お金
 		SingletonMonoBehaviour<SceneManager>.Instance._MoneyPoint = JsonObject.GetIntegerForKey (callback._data, "money");
 		List<Dictionary<string, object>> result = new List<Dictionary<string, object>> ();
