@@ -74,12 +74,13 @@ public class CardStatusView : MonoBehaviour {
 		if( _cardSkill != null ) {
 			_unitSkillName.text = JsonObject.GetStringForKey( _cardSkill, DefsJsonKey.Skill.NAME );
 			_unitSkillLevel.text = "Lv." + model._skillLevel.ToString();
+			_unitSkillLevel.enabled = true;
 			_unitSkillEffect.text = JsonObject.GetStringForKey( _cardSkill, DefsJsonKey.Skill.EXPLANATION );
 		} else {
 			_unitSkillName.text = DefsStr.Skill.NONE_SKILL_NAME;
 			_unitSkillEffect.text = DefsStr.Skill.NONE_SKILL_EXPLANATION;
-			// The skill level label is only ever hidden, never re-enabled here, so it stays hidden
-			// for later cards that do have a skill.
+			// The skill level label is hidden for cards without a skill and shown again for cards
+			// that have one.
 			_unitSkillLevel.enabled = false;
 		}
 	}
