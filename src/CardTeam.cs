@@ -137,6 +137,12 @@ public class CardTeam : Model
             //コスト集計
             _costTotal += model._cardMasterModel._cost - _deckList[_selectMemberNum]._cost;
         }
+        else
+        {
+            _attackTotal -= _deckList[_selectMemberNum]._attack;
+            _speedTotal -= _deckList[_selectMemberNum]._speed;
+            _costTotal -= _deckList[_selectMemberNum]._cost;
+        }
 
         //モデルにセットする
         _deckList[_selectMemberNum] = deck;
