@@ -116,7 +116,7 @@ public class CardTeamList : Model
 
         // The maximum is fixed at "5" whatever the length of _teamList.
         intermediate.Add("max", "5");
-        intermediate.Add("active", _selectTeamNum.ToString());
+        intermediate.Add("active", _activeteamNumber.ToString());
         int _key = 1;
 
         //チーム名
