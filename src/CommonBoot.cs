@@ -158,6 +158,7 @@ public class CommonBoot : MonoBehaviourBase
 				// to finish loading is kept.
 				void cb(AssetBundle result)
 				{
+					if (textBundle != null && textBundle != result) { textBundle.Unload(false); }
 					textBundle = result;
 				}
 				// These text loads are started and not awaited; the fixed wait below is what gives
@@ -169,6 +170,7 @@ public class CommonBoot : MonoBehaviourBase
 			{
 				void cb(AssetBundle result)
 				{
+					if (tipsBundle != null && tipsBundle != result) { tipsBundle.Unload(false); }
 					tipsBundle = result;
 				}
 				StartCoroutine(AssetBundleManager.loadAssetBundleBootText(url, cb));
@@ -178,6 +180,7 @@ public class CommonBoot : MonoBehaviourBase
 			{
 				void cb(AssetBundle result)
 				{
+					if (tutorialTipsBundle != null && tutorialTipsBundle != result) { tutorialTipsBundle.Unload(false); }
 					tutorialTipsBundle = result;
 				}
 				StartCoroutine(AssetBundleManager.loadAssetBundleBootText(url, cb));
@@ -228,8 +231,7 @@ public class CommonBoot : MonoBehaviourBase
             // five seconds leaves its bundle variable null.
             yield return new WaitForSeconds(5f);
             yield return StartCoroutine(SingletonMonoBehaviour<Loading>.Instance._getBootLoading.endLoading());
-            // Only textBundle is checked here; tipsBundle and tutorialTipsBundle are used and
-            // unloaded unchecked.
+            // Each bundle is used and unloaded only when it has loaded.
             if (textBundle != null)
             {
                 foreach (var item in Enum.GetValues(typeof(Defs.AssetBundleCsvName)))
@@ -241,14 +243,14 @@ public class CommonBoot : MonoBehaviourBase
                 {
                     AssetBundleManager.setCacheText((Defs.AssetBundleTextName)item, textBundle);
                 }
-                AssetBundleManager.setCacheText(Defs.AssetBundleCsvName.tips, tipsBundle);
-                AssetBundleManager.setCacheText(Defs.AssetBundleCsvName.tutorial_tips, tutorialTipsBundle);
-                tipsBundle.Unload(false);
-                tutorialTipsBundle.Unload(false);
+                if (tipsBundle != null) { AssetBundleManager.setCacheText(Defs.AssetBundleCsvName.tips, tipsBundle); }
+                if (tutorialTipsBundle != null) { AssetBundleManager.setCacheText(Defs.AssetBundleCsvName.tutorial_tips, tutorialTipsBundle); }
                 // The bundles are unloaded with false only after their text has been copied into
                 // the cache.
                 textBundle.Unload(false);
             }
+            if (tipsBundle != null) { tipsBundle.Unload(false); }
+            if (tutorialTipsBundle != null) { tutorialTipsBundle.Unload(false); }
         }
 
 		// ここでAPIで取得したチュートリアルのステップによって、
@@ -497,6 +499,7 @@ public class CommonBoot : MonoBehaviourBase
 					{
 						this._objPopup.closeAnimetion();
 						this._isPopup = false;
+						PlayerPrefs.DeleteKey(Defs.PLAYER_PREFS_KEY.USER_BATTLE_RESULT.ToString());
 					}
 				)
 			},
