@@ -48,8 +48,7 @@ public class CreatPopupMatchingRanking : CreatePopup
 
     /// <summary>
     /// The non-interactable button marks the ranking currently on screen, so this picks which list
-    /// to draw. Listeners are added, not replaced, so calling this again on the same popup stacks
-    /// extra click handlers.
+    /// to draw. The click handlers added by a previous call are replaced, so each button keeps one.
     /// </summary>
     public void setViewNodeListFromMatchingRanking(NodeInfoList dailyInfo, NodeInfoList totalInfo, List<DailyRankRangeListModel> dailyModelList, List<RankingRangeListModel> totalModelList, UnityAction<int> dailyAction, UnityAction<int> totalAction)
     {
@@ -64,11 +63,13 @@ public class CreatPopupMatchingRanking : CreatePopup
             setTotalRankData(totalInfo, totalModelList, totalAction);
         }
 
+        _dailyRankingButton.Button.onClick.RemoveAllListeners();
         _dailyRankingButton.Button.onClick.AddListener(() =>
         {
             OnClickDailyRankingButton(dailyInfo, dailyModelList, dailyAction);
         });
 
+        _totalRankingButton.Button.onClick.RemoveAllListeners();
         _totalRankingButton.Button.onClick.AddListener(() =>
         {
             OnClickTotalRankingButton(totalInfo, totalModelList, totalAction);
