@@ -163,6 +163,7 @@ public class CreateFriendListNode : NodeObject
 	{
 		// With no name list, nothing is bound, but the button still gets the dispatcher, so a tap
 		// calls no actions.
+		actionList.Clear();
 		if (actionNameList != null)
 		{
 			// アクション群を探す
