@@ -29,7 +29,7 @@ public class CreateItemThumbnail : NodeObject
             {
 				// 満たしていないなら色をつける
 				_textComparison.text = !itemThumblModel._isNotEnough ?
-				itemThumblModel._strPlayerNum + " / "  + itemThumblModel._strMaxNum :
+				itemThumblModel._playerNum.ToString().PadLeft(4) + " / "  + itemThumblModel._strMaxNum :
 				"<color=#F63699>" + itemThumblModel._strPlayerNum + "</color>" + " / " + itemThumblModel._strMaxNum ;
                 _gameObjComparison.SetActive(true);
             }
