@@ -36,6 +36,8 @@ public class CreateNoticeDetailButton : NodeObject
 
         _category = model._category;
 
+        _actionList.Clear();
+
         //モデルのキー情報から、リスト上のユニットアクションを取得する
         if (model._actionNameList != null)
         {
