@@ -23,6 +23,8 @@ public class CreateNoticeDetailImageButton : NodeObject
     List<UnityAction<object>> _actionList = new List<UnityAction<object>>();
     private GridLayoutGroup parentgrid;
     private GameObject parent;
+    //このノードの画像に必要なセルサイズ
+    private Vector2 _cellSize;
     //横の余白
     private static int padding_x = 20;
     //縦の余白
@@ -66,13 +68,23 @@ public class CreateNoticeDetailImageButton : NodeObject
         //画像の取得
         Lg.d(model._ImageUrl);
         // Cells become the sized image plus 20 on each axis, so a 300x150 result gives 320x170.
-        // cellSize is shared by the grid, so the last node created sets it for all cells.
+        // cellSize is shared by the grid, so it is set to the largest size among the created nodes.
         Sprite image = ResourceManager.getSprite(model._ImageUrl);
 
         //取得
         CreateNoticeImageSpecificSize sizemodel = new CreateNoticeImageSpecificSize(model._Type, model._Length, image);
         //横のサイズで一番大きいもの+余白 縦のサイズで一番大きいもの+余白
-        parentgrid.cellSize = new Vector2(sizemodel.width + padding_x, sizemodel.height + padding_y);
+        _cellSize = new Vector2(sizemodel.width + padding_x, sizemodel.height + padding_y);
+        Vector2 cellSize = _cellSize;
+        foreach (Transform child in parent.transform)
+        {
+            CreateNoticeDetailImageButton sibling = child.GetComponent<CreateNoticeDetailImageButton>();
+            if (sibling != null)
+            {
+                cellSize = Vector2.Max(cellSize, sibling._cellSize);
+            }
+        }
+        parentgrid.cellSize = cellSize;
         //画像のセット
         _button.image.sprite = image;
 
