@@ -43,6 +43,7 @@ public class CreateOpponentInformationViewNode : NodeObject
 
         ThumbnailBaseInfo baseInfo = new ThumbnailBaseInfo();
         // Only the first card is used, as the leader. An empty list leaves baseInfo with no card.
+        if (model._cardList != null)
         foreach (var cardInfo in model._cardList)
         {
             baseInfo.setUserCardInformation(cardInfo);
