@@ -26,8 +26,8 @@ public class CreateText : NodeObject
         // not allow that.
         gameObject.AddComponent<Text>();
         gameObject.GetComponent<Text>().font = Resources.Load(DefsClient.FontPaths.FOT_RODINNTLGPRO_DB) as Font;
-        // The font size is always the default; the model's _fontSize is not applied.
-        gameObject.GetComponent<Text>().fontSize = Defs.DEFAULT_FONT_SIZE;
+        // The font size comes from the model's _fontSize.
+        gameObject.GetComponent<Text>().fontSize = model._fontSize;
         gameObject.GetComponent<Text>().color = Defs.DEFAULT_FONT_COLOR;
         gameObject.GetComponent<Text>().alignment = model._alignment;
         gameObject.GetComponent<Text>().text = model._text;
