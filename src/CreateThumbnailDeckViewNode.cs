@@ -49,6 +49,7 @@ public class CreateThumbnailDeckViewNode : CreateThumbnailNode
 			_limitBreak.gameObject.SetActive (false);
 		} else {
 			_thumbnail.sprite = CardAssetBundleManager.getCardThumbnailSprite(_model.getThumbnailId (ThumbnailId.CardId));
+			_limitBreak.gameObject.SetActive (true);
 			//背景画像
 			changeFrame ();
 		}
