@@ -263,9 +263,12 @@ public class CreateThumbnailNode : NodeObject
                         _model.getThumbnailStatus(ThumbnailStatus.Element) == 10 || 
                         _model.getThumbnailStatus(ThumbnailStatus.Element) == 0)
         {
-            // The mark is only disabled, never re-enabled, so a reused node stays hidden once one
-            // of these elements has been shown.
+            // The mark is disabled for these elements and enabled again for any other card.
             _limitBreak.enabled = false;
+        }
+        else
+        {
+            _limitBreak.enabled = true;
         }
     }
 
