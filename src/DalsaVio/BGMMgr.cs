@@ -85,6 +85,7 @@ namespace DalsaVio
         public void setIsMute(bool mute)
         {
             isMute = mute;
+            _mainAudio.mute = mute;
         }
 
     }

@@ -13,6 +13,7 @@ namespace UnityEngine
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1f;
 		public bool loop { get; set; }
+		public bool mute { get; set; }
 		public bool isPlaying => playing && loop;
 
 		public void Play() { playing = true; }
