@@ -141,8 +141,8 @@ namespace DalsaVio
         //非同期でhtmlにアクセスする
         public IEnumerator accessUrl(string url)
         {
-            // Loads play data from a given URL; the status is only logged, and setup continues
-            // whatever the status is.
+            // Loads play data from a given URL; the status is logged, and setup stops unless the
+            // request succeeded.
             ApiResult apiResult = new ApiResult();
             var www = new ServerWWW();
             yield return StartCoroutine(www.Access(url, string.Empty));
@@ -150,6 +150,10 @@ namespace DalsaVio
             Lg.d("[URL] : " + url);
             Lg.d("[API_STATUS] : " + apiResult._apiStatus);
             Lg.d("[JSON] :" + apiResult._json);
+            if (!apiResult._isSuccess || apiResult._processStatus != ApiResult.PROCESS_STATUS.OK)
+            {
+                yield break;
+            }
 
             _getUserBattleDataModel = new GetUserBattlePlayDataModel();
             _getUserBattleDataModel.DeSerialize( apiResult._data );
