@@ -34,16 +34,16 @@ namespace DalsaVio
                         switch (conditionDetail) {
                             case ConditionDetailType.More:
                                 // The active card is chosen by the player's battle deck index, and
-                                // its HP is compared with max HP times conditionValue. The
+                                // its HP is compared with conditionValue percent of max HP. The
                                 // comparison is inclusive, so an exactly equal HP satisfies both
                                 // More and Less.
-                                if (SelfDeck[SingletonMonoBehaviour<UserBattleMgr>.Instance._battlePlayerDeckNum]._apply_hp >= (SelfDeck[SingletonMonoBehaviour<UserBattleMgr>.Instance._battlePlayerDeckNum]._max_hp * (float)conditionValue)) {
+                                if (SelfDeck[SingletonMonoBehaviour<UserBattleMgr>.Instance._battlePlayerDeckNum]._apply_hp >= (SelfDeck[SingletonMonoBehaviour<UserBattleMgr>.Instance._battlePlayerDeckNum]._max_hp * ((float)conditionValue / 100f))) {
                                     return true;
                                 }
                                 // A failed comparison breaks out to the shared false return below.
                                 break;
                             case ConditionDetailType.Less:
-                                if (SelfDeck[SingletonMonoBehaviour<UserBattleMgr>.Instance._battlePlayerDeckNum]._apply_hp <= (SelfDeck[SingletonMonoBehaviour<UserBattleMgr>.Instance._battlePlayerDeckNum]._max_hp * (float)conditionValue)) {
+                                if (SelfDeck[SingletonMonoBehaviour<UserBattleMgr>.Instance._battlePlayerDeckNum]._apply_hp <= (SelfDeck[SingletonMonoBehaviour<UserBattleMgr>.Instance._battlePlayerDeckNum]._max_hp * ((float)conditionValue / 100f))) {
                                     return true;
                                 }
                                 break;
