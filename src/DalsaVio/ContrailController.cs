@@ -17,6 +17,8 @@ namespace DalsaVio {
 		float _tweenDuration;
 		//tweenアニメーション時のスケール
 		Vector3 _tweenScale;
+		//実行中のtweenコルーチン
+		Coroutine _tweenCoroutine;
 
 
 		//trail platformのゲームobject
@@ -68,7 +70,8 @@ namespace DalsaVio {
 		public void tweenToDefault( float duration ) {
 			_tweenDuration = duration;
 			_tweenScale = _defaultScale;
-			StartCoroutine( coroutineTweenScale( ) );
+			if( _tweenCoroutine != null ) StopCoroutine( _tweenCoroutine );
+			_tweenCoroutine = StartCoroutine( coroutineTweenScale( ) );
 		}
 
 		/// <summary>
@@ -79,7 +82,8 @@ namespace DalsaVio {
 		public void tweenToTargetScale( Vector3 scale, float duration ) {
 			_tweenDuration = duration;
 			_tweenScale = scale;
-			StartCoroutine( coroutineTweenScale( ) );
+			if( _tweenCoroutine != null ) StopCoroutine( _tweenCoroutine );
+			_tweenCoroutine = StartCoroutine( coroutineTweenScale( ) );
 		}
 
 		/// <summary>
@@ -102,6 +106,7 @@ namespace DalsaVio {
 				setScale( s );
 				yield return new WaitForEndOfFrame( );
 			}
+			setScale( _tweenScale );
 		}
 
 
