@@ -40,11 +40,11 @@ namespace DalsaVio
 		{
 			if (this.fadeInCallBack != null)
 			{
-				// The callback is cleared after it runs, so a repeated completion does not run it
+				// The callback is cleared before it runs, so a repeated completion does not run it
 				// twice.
-				this.fadeInCallBack();
-
+				Action callBack = this.fadeInCallBack;
 				this.fadeInCallBack = null;
+				callBack();
 			}
 		}
 
