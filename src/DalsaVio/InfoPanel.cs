@@ -59,6 +59,7 @@ namespace DalsaVio
             // starts with it hidden.
             base.OnOpen();
             skipButtonActive(false);
+            _skipBtn.interactable = true;
             // Both battle lists are rebuilt on every open, so setCardData must run after OnOpen or
             // it would append to the previous battle's cards.
             _playerCardList = new List<CardInfo>();
