@@ -13,7 +13,7 @@ public class DebugFPS : MonoBehaviour {
 	void Start()
 	{
 		frameCount = 0;
-		prevTime = 0.0f;
+		prevTime = Time.realtimeSinceStartup;
 	}
 
 	/// <summary>
