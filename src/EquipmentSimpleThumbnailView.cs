@@ -62,6 +62,7 @@ public class EquipmentSimpleThumbnailView : MonoBehaviour
             // Both the count and Defs.CARD_LIMITBREAK_MAX_COUNT are passed to the sprite manager,
             // which chooses the sprite from them.
             limitBreakObj.sprite = manager.getLimitBreakSprite(limitBreakCount, Defs.CARD_LIMITBREAK_MAX_COUNT);
+            limitBreakObj.gameObject.SetActive(true);
         }
     }
 }
