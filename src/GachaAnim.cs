@@ -59,6 +59,7 @@ public class GachaAnim :  MonoBehaviourBase
 			}
 
 			_textureList.Add( ww.texture );
+			ww.Dispose();
 		}		
 
 		yield return true;
@@ -93,7 +94,7 @@ public class GachaAnim :  MonoBehaviourBase
 		// When the last one ends, the scene moves to the result screen.
 		foreach( Texture2D tex in _textureList )
 		{
-			_material[0].SetTexture( 0, tex );
+			_material[0].mainTexture = tex;
 			_root.AnimationPlay( 0, 1, 0, 1f, Script_SpriteStudio_Root.PlayStyle.NORMAL, string.Empty, int.MinValue, string.Empty, int.MaxValue);
 
 			while( _root.AnimationCheckPlay() )
