@@ -47,6 +47,10 @@ public class GachaDetail : MonoBehaviourBase
 
 		yield return coroutine;
 
+		if (callback == null || !callback._isSuccess || callback._processStatus != ApiResult.PROCESS_STATUS.OK) {
+			yield break;
+		}
+
 		_gachaDetailListModel.DeSerialize (callback._data);
 		_categoryUserPointModel.DeSerialize (_gachaDetailListModel._categoryUserPoint);
 
@@ -120,6 +124,10 @@ public class GachaDetail : MonoBehaviourBase
 	#region RecommendInfo
 	private GachaRecommendInfoModel getRecommendModleByObject(object obj) {
 		var recommendModel = new GachaRecommendInfoModel ();
+		if (obj == null) {
+			recommendModel.DeSerialize (new Dictionary<string, object> ());
+			return recommendModel;
+		}
 		if (obj.GetType ().ToString () == typeof(GachaPattern1View).FullName) {
 			var gachaPattern1View = obj as GachaPattern1View;
 			recommendModel.DeSerialize (gachaPattern1View._model._recommendInfoJsonObj);
