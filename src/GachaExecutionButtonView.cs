@@ -238,9 +238,9 @@ public class GachaExecutionButtonView : MonoBehaviour
             if(model._isBox && item.Method.Name == "onClickBoxResetConfirmationOpenPopup")
             {
                 _action = item;
-                // The continue stops a box button's reset handler from being replaced by the
+                // The break stops a box button's reset handler from being replaced by the
                 // normal confirmation handler later in the list.
-                continue;
+                break;
             }
 
             if(item.Method.Name == "onClickConfirmationOpenPopup"){
