@@ -72,7 +72,7 @@ public class Home : MonoBehaviourBase
             // and right taps cycle.
             if (value < 0 || value > _charaSpriteList.Count - 1)
             {
-                value = (value >= 0) ? 0 : _charaSpriteList.Count - 1;
+                value = (value >= 0 || _charaSpriteList.Count == 0) ? 0 : _charaSpriteList.Count - 1;
             }
             this._NowSelectChara = value;
         }
@@ -279,8 +279,8 @@ public class Home : MonoBehaviourBase
     }
 
     /// <summary>
-    /// Rebuilds sprites from any banner bytes already held. Adding to _bannerSpriteList throws if a
-    /// key is already there.
+    /// Rebuilds sprites from any banner bytes already held. A key already in _bannerSpriteList has
+    /// its sprite replaced.
     /// </summary>
     private IEnumerator initializeBannerList()
     {
@@ -291,7 +291,7 @@ public class Home : MonoBehaviourBase
                 Texture2D texture = new Texture2D(1334, 750);
                 texture.LoadImage(pair.Value);
 
-                this._bannerSpriteList.Add(pair.Key, Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), Vector2.zero));
+                this._bannerSpriteList[pair.Key] = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), Vector2.zero);
             }
         }
 
@@ -698,6 +698,11 @@ public class Home : MonoBehaviourBase
                 }
             }
 
+            if (nodeInfo != null)
+            {
+                result1._nodeInfoList.Add(nodeInfo);
+            }
+
             // The popup resolves action names against this list, so the names used in the node
             // models must match these methods.
             result1._actionList.Add(openNoticePopup);
@@ -706,6 +711,10 @@ public class Home : MonoBehaviourBase
             result1._actionList.Add(changeScenePopupTextButton);
 
             StartCoroutine(_objPopup.openAnimetion(PopupKey.Notice.ToString(), result1, true));
+        }
+        else
+        {
+            _objPopup.setTouchProtection(false);
         }
     }
 
