@@ -19,7 +19,7 @@ public class HomeCharaControlDrag : MonoBehaviour, IBeginDragHandler, IDragHandl
 
 	private float _startPositionX;
 	private bool _isExecDelegate;
-	private bool _isDragAction = true;
+	private bool _isDragAction = false;
 	private int _charaCount;
 
 	public void OnBeginDrag(PointerEventData eventData){
