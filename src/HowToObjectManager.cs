@@ -32,7 +32,11 @@ public class HowToObjectManager : MonoBehaviour {
 		}
 
 		_pageViewsManager.Create(_howToImageList.Count);
-		// If no sprite was found, the list is empty and indexing it at _nowPageCount 0 throws.
+		// If no sprite was found, the list is empty and no image is made.
+		if(_howToImageList.Count == 0)
+		{
+			return;
+		}
 		createImage(true, true);
 		_pageViewsManager.changePage(0);
 	}
@@ -40,8 +44,11 @@ public class HowToObjectManager : MonoBehaviour {
 	public void clear()
 	{
 		_nowPageCount = 0;
-		_howToImage.clear();
-		Destroy(_howToImage.gameObject);
+		if(_howToImage != null)
+		{
+			_howToImage.clear();
+			Destroy(_howToImage.gameObject);
+		}
 		_howToImageList.Clear();
 		_pageViewsManager.clear();
 	}
@@ -52,7 +59,7 @@ public class HowToObjectManager : MonoBehaviour {
 	/// </summary>
 	public void leftButtonAction()
 	{
-		if(_howToImage.isPlayAnimation())
+		if(_howToImage == null || _howToImage.isPlayAnimation())
 		{
 			return;
 		}
@@ -72,7 +79,7 @@ public class HowToObjectManager : MonoBehaviour {
 	/// </summary>
 	public void rightButtonAction()
 	{
-		if(_howToImage.isPlayAnimation())
+		if(_howToImage == null || _howToImage.isPlayAnimation())
 		{
 			return;
 		}
