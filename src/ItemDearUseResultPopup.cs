@@ -156,7 +156,9 @@ public class ItemDearUseResultPopup : MonoBehaviour
             Coroutine callback = null;
             // The rect is fixed at 750 by 750, so the downloaded texture must be at least that
             // size.
-            dearDegreeMaxAnimStart(Sprite.Create(www.texture, new Rect(0, 0, 750, 750), new Vector2(0.5f, 0.5f)), _model._dearMaxSelif, _model._cardMasterModel._card_id, result =>
+            var texture = www.texture;
+            var sprite = Sprite.Create(texture, new Rect(0, 0, 750, 750), new Vector2(0.5f, 0.5f));
+            dearDegreeMaxAnimStart(sprite, _model._dearMaxSelif, _model._cardMasterModel._card_id, result =>
             {
                 callback = result;
             });
@@ -165,6 +167,9 @@ public class ItemDearUseResultPopup : MonoBehaviour
             yield return callback;
             UnityEngine.Object.Destroy(effectToThumbnail);
             UnityEngine.Object.Destroy(effectToScreen);
+            UnityEngine.Object.Destroy(sprite);
+            UnityEngine.Object.Destroy(texture);
+            www.Dispose();
         }
         // Only after this may the OK button leave the screen; before it, taps just request a skip.
         _isAnimEnd = true;
