@@ -87,8 +87,14 @@ public class LoginBonusAnim : MonoBehaviourBase {
 		yield return StartCoroutine (waitAnimation ());
 		yield return StartCoroutine (_normalLoginBonusManager.startGetStampAnimation ());
 		yield return new WaitForSeconds (1f);
-		openPopup (_normalLoginBonusInfo._dialogList, false);
-		yield return StartCoroutine (waitAnimation ());
+		if (_normalLoginBonusInfo._dialogList._GetLoginBonus != null) {
+			openPopup (_normalLoginBonusInfo._dialogList, false);
+			yield return StartCoroutine (waitAnimation ());
+		}
+		if (_normalLoginBonusInfo._dialogList._GetTotalLoginBonus != null) {
+			openPopup (_normalLoginBonusInfo._dialogList, true);
+			yield return StartCoroutine (waitAnimation ());
+		}
 		yield return new WaitForSeconds (1f);
 		yield return StartCoroutine (_normalLoginBonusManager.startNextStampAnimation (_normalLoginBonusInfo));
 		yield return StartCoroutine (waitAnimation ());
@@ -106,8 +112,14 @@ public class LoginBonusAnim : MonoBehaviourBase {
 			eventLoginBonusPanel.activeOn ();
 			yield return StartCoroutine (_loginBonusFeadManager.startFeadOutAnimation ());
 			yield return StartCoroutine (eventLoginBonusPanel.startAnimation ());
-			openPopup (tmp._dialogList, false);
-			yield return StartCoroutine (waitAnimation ());
+			if (tmp._dialogList._GetLoginBonus != null) {
+				openPopup (tmp._dialogList, false);
+				yield return StartCoroutine (waitAnimation ());
+			}
+			if (tmp._dialogList._GetTotalLoginBonus != null) {
+				openPopup (tmp._dialogList, true);
+				yield return StartCoroutine (waitAnimation ());
+			}
 		}
 
 	}
