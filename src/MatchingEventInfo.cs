@@ -115,7 +115,7 @@ public class MatchingEventInfo : MonoBehaviour
 		if(model._openFlg != AccumulatedPointsEventModel.EventState.InAggregate)
 		{
 			_matchingDailyPoint.text = model._matchingEventModel._dailyPoint.ToString() + "pt";
-				_matchingDailyRanking.text = model._matchingEventModel._dailyRank.ToString() + "位";
+			_matchingDailyRanking.text = model._matchingEventModel._dailyRank > 0 ? model._matchingEventModel._dailyRank.ToString() + "位" : "---";
 			_matchingTotalWinPoint.text = model._matchingEventModel._totalWinPoint.ToString() + "点";
 		}
 		else
