@@ -355,25 +355,25 @@ namespace Modules.Mesh
             Vector4 uv;
             if (hFlip)
             {
-                uv.x = 0f;
-                uv.z = 1f;
-            }
-            else
-            {
                 uv.x = 1f;
                 uv.z = 0f;
             }
-            if (vFlip)
-            {
-                uv.y = 0f;
-                uv.w = 1f;
-            }
             else
+            {
+                uv.x = 0f;
+                uv.z = 1f;
+            }
+            if (vFlip)
             {
                 uv.y = 1f;
                 uv.w = 0f;
             }
-            var rect = new Vector4(CalcScale(-(width * 0.5f)), CalcScale(-(height * 0.5f)), CalcScale(width), CalcScale(height));
+            else
+            {
+                uv.y = 0f;
+                uv.w = 1f;
+            }
+            var rect = new Vector4(CalcScale(-(width * 0.5f)), CalcScale(-(height * 0.5f)), CalcScale(width * 0.5f), CalcScale(height * 0.5f));
             float x = CalcScale(-(width * 0.5f));
             float y = CalcScale(-(height * 0.5f));
             float uX = uv.x;
