@@ -209,8 +209,8 @@ namespace Modules.Mesh
         }
 
         /// <summary>
-        /// Does nothing without a filter. Outside play mode each call assigns a new empty mesh; in
-        /// play mode the filter's own mesh instance is cleared and reused.
+        /// Does nothing without a filter. Outside play mode a mesh created here on first use is
+        /// assigned and reused; in play mode the filter's own mesh instance is cleared and reused.
         /// </summary>
         protected void MeshClear()
         {
@@ -220,7 +220,10 @@ namespace Modules.Mesh
             }
             if (!Application.isPlaying)
             {
-                mesh = new UnityEngine.Mesh();
+                if (mesh == null)
+                {
+                    mesh = new UnityEngine.Mesh();
+                }
                 meshFilter.mesh = mesh;
             }
             else
