@@ -22,13 +22,13 @@ namespace Modules.Mesh
 
         public float u0;
 
-        public float v1;
+        public float v1 = 1f;
 
         public Color color = Color.white;
 
         public float u1 = 1f;
 
-        public float v0 = 1f;
+        public float v0;
 
         public ManagedMeshInfo2D()
         {
