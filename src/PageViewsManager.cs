@@ -66,6 +66,7 @@ public class PageViewsManager : MonoBehaviour
 		// Starts a fresh list without destroying earlier dots, so call clear before creating the
 		// strip again.
 		_entryPointList = new List<Image>();
+		_oldBannerSelect = 0;
 		for(int i = 0; listCount > i; i++) {
 			Create();
 		}
