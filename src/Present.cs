@@ -21,6 +21,8 @@ public class Present : MonoBehaviourBase
 	[SerializeField] private CardAssetBundleManager _cardAssetBundleManager;
 	[SerializeField] private Text _isNotText;
 
+	private int _listRequestNo;//!< 最新のリスト取得要求の番号
+
 	/// <summary>開始処理</summary>
 	public override IEnumerator openScene()
 	{
@@ -113,6 +115,7 @@ public class Present : MonoBehaviourBase
 	//未受け取りのアイテムのリスト
 	private IEnumerator presentListApi()
 	{
+		int requestNo = ++_listRequestNo;
 		List<string> tmpActionList = new List<string> ();
 		tmpActionList.Add ("receiveButtonApi");//一括受け取りが完了したイベントが発生するように
 
@@ -122,6 +125,8 @@ public class Present : MonoBehaviourBase
 			{
 				resultAccessCheck = result;
 			}));
+
+		if (requestNo != _listRequestNo) yield break;
 
 		List<object> presentList = (List<object>)resultAccessCheck._data["present_list"];
 
@@ -149,6 +154,8 @@ public class Present : MonoBehaviourBase
 
 
 		yield return StartCoroutine(_cardAssetBundleManager.loadByPresent(AssetBundleUseBase.AssetBundleDataKey.CardThumbnail, m_tmpPrfabInfo));
+
+		if (requestNo != _listRequestNo) yield break;
 
 		m_listInfo._nodeInfoList.Add(m_tmpPrfabInfo);
 		m_listInfo._actionList.Add (receiveButtonApi);
@@ -163,6 +170,7 @@ public class Present : MonoBehaviourBase
 	//アイテム受け取り済みのアイテムのリスト
 	private IEnumerator presentHistoryListApi()
 	{
+		int requestNo = ++_listRequestNo;
 		List<string> tmpActionList = new List<string> ();
 		tmpActionList.Add ("receiveButtonApi");//一括受け取りが完了したイベントが発生するように
 
@@ -172,6 +180,8 @@ public class Present : MonoBehaviourBase
 			{
 				resultAccessCheck = result;
 			}));
+
+		if (requestNo != _listRequestNo) yield break;
 
 		List<object> presentList = (List<object>)resultAccessCheck._data["present_list"];
 
@@ -197,6 +207,8 @@ public class Present : MonoBehaviourBase
 		}
 
 		yield return StartCoroutine(_cardAssetBundleManager.loadByPresent(AssetBundleUseBase.AssetBundleDataKey.CardThumbnail, m_tmpPrfabInfo));
+
+		if (requestNo != _listRequestNo) yield break;
 
 		m_listInfo._nodeInfoList.Add(m_tmpPrfabInfo);
 		m_listInfo._actionList.Add (receiveButtonApi);
