@@ -264,7 +264,7 @@ public class Purchase : MonoBehaviourBase
         }
         _objNavigation.animetionInSide(true);
         _objSlideItem.GetComponent<SlideItem>().animetionInSide();
-        yield return new WaitForSeconds(_objSlideItem.GetComponent<SlideItem>().animetionOutSide());
+        yield return null;
     }
 
     /// <summary>
