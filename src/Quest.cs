@@ -508,8 +508,8 @@ public class Quest : MonoBehaviourBase {
 		_isNotRivalTextObj.SetActive (!isJsonList (R_jsonList));
 		if (!_isNotRivalTextObj.activeSelf) {
 			// レイドバトルを発見された回数分回す
+			_isNotTextFlg = true;
 			foreach (var raidData in R_jsonList) {
-				_isNotTextFlg = false;
 				System.DateTime endRaid = System.DateTime.Parse (JsonObject.GetStringForKey (raidData, "end_raid_time"));
 				System.DateTime nowTime = System.DateTime.Parse (result._serverTime.ToString ());
 
@@ -518,7 +518,8 @@ public class Quest : MonoBehaviourBase {
 				int h = TS.Hours;
 				int m = TS.Minutes;
 
-				if (h > 0 || m > 0) {
+				if (TS.Ticks > 0) {
+					_isNotTextFlg = false;
 					// Dictionari型として受け取る
 					var saveData = raidData as Dictionary<string, object>;
 
@@ -552,6 +553,7 @@ public class Quest : MonoBehaviourBase {
 					createNodeInfo._nodeDataList.Add (nodeInfoData);
 				}
 			}
+			_isNotRivalTextObj.SetActive (_isNotTextFlg);
 			// リストアップに追加
 			createQuestNodeList._nodeInfoList.Add( createNodeInfo ) ;
 			// アクションを
