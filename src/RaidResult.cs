@@ -37,6 +37,10 @@ public class RaidResult : MonoBehaviourBase
                 }, param));
         }
 
+        if (callback == null) {
+            yield break;
+        }
+
         CacheMasterDataManager.setCardRelatedMasterDataList(callback._data);
         
         // カードアイコンアセット取得
