@@ -67,7 +67,10 @@ public class RankingPopup : MonoBehaviour
 		AnimatorStateInfo state = _animator.GetCurrentAnimatorStateInfo(0);
 		// カメラが奥に行く
 		if (state.IsName("AnimationOpen"))
+		{
 			_animator.CrossFade("AnimationClose", 0.0f);
+			_animator.Update(0.0f);
+		}
 
 		// The state length read here sets how long touch input stays blocked.
 		AnimatorStateInfo stateInfo = _animator.GetCurrentAnimatorStateInfo(0);

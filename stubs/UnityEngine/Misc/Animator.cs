@@ -55,6 +55,9 @@ namespace UnityEngine
 		public void CrossFade(string stateName, float normalizedTransitionDuration) { Enter(stateName); }
 		public void CrossFade(string stateName, float normalizedTransitionDuration, int layer) { Enter(stateName); }
 
+		// Here a state is entered as soon as it is played or cross-faded, so there is nothing left for Update to apply.
+		public void Update(float deltaTime) { }
+
 		public void SetTrigger(string name) { }
 		public void SetBool(string name, bool value) { bools[name] = value; if (value) ended.Add((name, Time.time + ClipSeconds)); }
 		public void SetInteger(string name, int value) { integers[name] = value; }
