@@ -41,7 +41,7 @@ public class RecommendedGamesScript : MonoBehaviour
                 GameObject.Find(label2).GetComponent<Text>().text = games[1].title;
             }
         }
-        );
+        ).AddTo(this);
     }
 
     public void MenuRecommended1()
