@@ -47,9 +47,8 @@ public class ResourceDownlodListManager {
 		// The first texture stored under a URL is kept. A later one is ignored unless the stored
 		// one has become null or been destroyed.
 		if (!isTexture2D (url) && texture != null) {
-			// If a destroyed entry is still under the key, Add throws because the key already
-			// exists.
-			_resourceDownlodleTexture2DList.Add (url, texture);
+			// A destroyed entry still under the key is replaced.
+			_resourceDownlodleTexture2DList[url] = texture;
 		}
 	}
 
@@ -76,7 +75,7 @@ public class ResourceDownlodListManager {
 	public static void setSprite(string url, Sprite sprite) {
 		// Same rule as setTexture2D: the first sprite stored is kept.
 		if (!isSprite (url) && sprite != null) {
-			_resourceDownlodleSpriteList.Add (url, sprite);
+			_resourceDownlodleSpriteList[url] = sprite;
 		}
 	}
 
