@@ -243,7 +243,7 @@ public class ResourceManager
 
 		yield return www;
 
-		byte[] data = www.bytes;
+		byte[] data = www.error != null ? null : www.bytes;
 		callBack (data, key);
 		// The loading indicator is finished only after the callback returns, so an exception in
 		// the callback leaves it running.
