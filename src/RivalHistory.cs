@@ -67,10 +67,10 @@ public class RivalHistory : MonoBehaviourBase {
 	public override IEnumerator openScene() {
 		// Records HISTORY as the transition type in the shared cache before either tab is built.
 		Cache.getInstance().set(DefsCache.SelectQuest.TRANSITION_TYPE, BattleResultWindow.TransitionType.HISTORY);
-		// Any value under this key, including 0, selects the reward tab; only a missing key opens
-		// the history tab, and createBattleHistory removes the key when it runs.
+		// Only 1 under this key selects the reward tab; 0 or a missing key opens the history tab,
+		// and createBattleHistory removes the key when it runs.
 		object objFlg = Cache.getInstance().get(DefsCache.RivalHistory.IS_REMUNERATION);
-		if (objFlg != null) {
+		if (objFlg != null && (int)objFlg == (int)DefsRivalBattle.Remuneration.Remuneration) {
 			remunerationListButton();
 		} else {
 			battleHistoryListButoon();
@@ -160,7 +160,7 @@ public class RivalHistory : MonoBehaviourBase {
 	/// 戦況報告履歴ボタン
 	/// </summary>
 	public void battleHistoryListButoon() {
-		// Any non-null value means the reward tab opens on reopen; createBattleHistory removes the
+		// 0 makes the history tab open on reopen; createBattleHistory removes the
 		// key again when it runs.
 		Cache.getInstance().set(DefsCache.RivalHistory.IS_REMUNERATION, 0);
 		_isNotRemunerationTextObj.SetActive(false);
