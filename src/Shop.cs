@@ -623,7 +623,7 @@ public class Shop : MonoBehaviourBase {
 		// The cached wallet and dorm limit are advanced for the next preview. The displayed values
 		// come from the response.
 		this.userWallet -= Defs.ITEM_CARD_LIMITUP_USE_NUM;
-		this._depositMax += Defs.ITEM_CARD_LIMITUP_COUNT;
+		this._depositMax += Defs.ITEM_BOX_LIMITUP_COUNT;
 
 		int afterWalletCount 		= JsonObject.GetIntegerForKey( apirResult._data , DefsJsonKey.ItemExeCardLimitUp.AFTER_WALLET );
 		int afterDepositMax		 	= JsonObject.GetIntegerForKey( apirResult._data , DefsJsonKey.CardBox.AFTER_DEPOSIT_MAX);
