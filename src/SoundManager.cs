@@ -118,12 +118,12 @@ public class SoundManager:SingletonMonoBehaviour<SoundManager> {
     }
 
     /// <summary>
-    /// Any time the BGM source is idle while not in loop mode, this switches to the loop clip at
-    /// _bgmIndex, including after stopBGM or pauseBGM.
+    /// Any time the BGM source is idle while not in loop mode and the BGM switch is on, this
+    /// switches to the loop clip at _bgmIndex, including after stopBGM.
     /// </summary>
     void Update() {
         //switches to the loop bgm once the current clip has ended
-        if(_BGMsource.isPlaying == false && _isBgmLoop == false)
+        if(_BGMsource.isPlaying == false && _isBgmLoop == false && PlayerPrefs.GetInt(playerPrefsBGMswitch) == 1)
         {
             replaceBGMLoop();
         }
@@ -200,8 +200,9 @@ public class SoundManager:SingletonMonoBehaviour<SoundManager> {
     /// Changes the BGM.
     /// </summary>
     public void playBGM (int index, DefsSound.BGM bgmIndex) {
-        if (!isBgmIndex (_BGM))
+        if (0 > index || _BGM.Length <= index)
             return;
+        _bgmIndex = index;
 
         if (_BGM [index] == null) {
             var load = Resources.Load<AudioClip> ("Sound/Scene/BGM/" + bgmIndex.ToString ().ToLower ());
@@ -519,7 +520,7 @@ public class SoundManager:SingletonMonoBehaviour<SoundManager> {
     }
 
     /// <summary>
-    /// _bgmIndex must be set before playBGM, whose bounds check and later loop switch both read it.
+    /// _bgmIndex is also set by playBGM, and the later loop switch reads it.
     /// </summary>
     public void changeBGM(int index, DefsSound.BGM bgmIndex) {
         _bgmIndex = index;
