@@ -34,7 +34,7 @@ namespace TORVATRA.Unity.Api
             });
 
             // REST APIはHTTPSで実装されているが、サンドボックス環境では証明書が信頼されていないため
-            // 通信できるように証明書チェックを行わないようにする
+            // 通信できるようにREST APIのホストに限り証明書チェックを行わないようにする
             if (SdkPlugin.settings.IsSandbox())
             {
                 ServicePointManager.ServerCertificateValidationCallback = delegate (
@@ -44,7 +44,7 @@ namespace TORVATRA.Unity.Api
                     SslPolicyErrors sslPolicyErrors
                 )
                 {
-                    return true; // OK
+                    return sslPolicyErrors == SslPolicyErrors.None || (sender is HttpWebRequest && ((HttpWebRequest)sender).RequestUri.Host == SdkPlugin.socialApiPath.host);
                 };
             }
 
