@@ -36,12 +36,12 @@ namespace TORVATRA.Unity.Api
         {
             if (value is string)
             {
-                return DateTime.ParseExact((string)value, this.FormatString, null);
+                return DateTime.ParseExact((string)value, this.FormatString, CultureInfo.InvariantCulture);
             }
             if (value is DateTime)
             {
                 DateTime dt = (DateTime)value;
-                return dt.ToString(this.FormatString);
+                return dt.ToString(this.FormatString, CultureInfo.InvariantCulture);
             }
             if (value is DateTime?)
             {
@@ -61,7 +61,7 @@ namespace TORVATRA.Unity.Api
             {
                 return value;
             }
-            if (destinationType == value.GetType())
+            if (destinationType == value.GetType() || Nullable.GetUnderlyingType(destinationType) == value.GetType())
             {
                 return value;
             }
