@@ -17,7 +17,7 @@ namespace TORVATRA.Unity.Api
                 // SignedRequestが正常なものじゃないとrenewGadgetTokenが返る
                 // 10分の間にもう一度正常な署名でリクエストすると、responseにreGenerateが返ってくるが
                 // responseのheaderもBodyRequestにheaderを振るのは面倒なためこちらで対応する
-                if (ErrorMessage.IndexOf("INVALID_GADGET_TOKEN") > 0)
+                if (ErrorMessage.IndexOf("INVALID_GADGET_TOKEN") >= 0)
                 {
                     Data = "INVALID_GADGET_TOKEN セキュリティトークンが不正です";
                 }
