@@ -123,7 +123,7 @@ namespace TORVATRA.Unity.Api
             // Only POST and PUT send a JSON body; every other method, DELETE included, sends
             // Parameters as query string values.
             bool isPost = Method == "POST" || Method == "PUT";
-            byte[] payload = isPost ? Encoding.UTF8.GetBytes(GetJson()) : null;
+            byte[] payload = isPost ? Encoding.UTF8.GetBytes(GetJson() ?? "{}") : null;
             Dictionary<string, string> additionalParameters = null;
             // The requestor id is copied only when the Api holds it, so it is the one extra OAuth
             // parameter ever passed on.
@@ -192,7 +192,7 @@ namespace TORVATRA.Unity.Api
             BuildEndpoint(uriBuilder);
 
             bool isPost = Method == "POST" || Method == "PUT";
-            byte[] payload = isPost ? Encoding.UTF8.GetBytes(GetJson()) : null;
+            byte[] payload = isPost ? Encoding.UTF8.GetBytes(GetJson() ?? "{}") : null;
             Dictionary<string, string> additionalParameters = null;
             if (Api.AdditionalParameters.ContainsKey("xoauth_requestor_id"))
             {
