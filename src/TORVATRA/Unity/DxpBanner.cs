@@ -198,10 +198,17 @@ namespace TORVATRA.Unity
 
         static IEnumerator DownloadImage(IObserver<Texture2D> observer, string url)
         {
-            var www = new WWW(url);
-            yield return www;
-            observer.OnNext(www.textureNonReadable);
-            observer.OnCompleted();
+            using (var www = new WWW(url))
+            {
+                yield return www;
+                if (!String.IsNullOrEmpty(www.error))
+                {
+                    observer.OnError(new Exception(www.error));
+                    yield break;
+                }
+                observer.OnNext(www.textureNonReadable);
+                observer.OnCompleted();
+            }
         }
 
         /// <summary>
