@@ -339,8 +339,8 @@ public struct ThumbnailData
     int calculationAttack = CreateThumbnailNodeController.calculationRisingParam(tmpAttack, Defs.ADD_ATTACK_RISING_VALUE, _statusList[ enumToInt( ThumbnailStatus.AddAttackCount )]);
     int calculationSpeed = CreateThumbnailNodeController.calculationRisingParam(tmpSpeed, Defs.ADD_SPEED_RISING_VALUE, _statusList[ enumToInt( ThumbnailStatus.AddSpeedCount )]);
     int calculationDefence = CreateThumbnailNodeController.calculationRisingParam(tmpDefense, Defs.ADD_DEFENSE_RISING_VALUE, _statusList[ enumToInt( ThumbnailStatus.AddDefenseCount )]);
-    int calculationTechnique = CreateThumbnailNodeController.calculationRisingParam(tmpTechnique, Defs.ADD_TECHNIQUE_RISING_VALUE, _statusList[ enumToInt( ThumbnailStatus.AddTechniqueCount )]);
-    int calculationEvade = CreateThumbnailNodeController.calculationRisingParam(tmpEvade, Defs.ADD_EVADE_RISING_VALUE, _statusList[ enumToInt( ThumbnailStatus.AddEvadeCount )]);
+    int calculationTechnique = CreateThumbnailNodeController.calculationRisingParam(tmpTechnique, Defs.ADD_TECHNIQUE_RISING_VALUE, Mathf.Max (0, _statusList[ enumToInt( ThumbnailStatus.AddTechniqueCount )]));
+    int calculationEvade = CreateThumbnailNodeController.calculationRisingParam(tmpEvade, Defs.ADD_EVADE_RISING_VALUE, Mathf.Max (0, _statusList[ enumToInt( ThumbnailStatus.AddEvadeCount )]));
 
     _statusList [enumToInt (ThumbnailStatus.CalculationHp)] = calculationHp;
     _statusList [enumToInt (ThumbnailStatus.CalculationAttack)] = calculationAttack;
@@ -414,8 +414,8 @@ public struct ThumbnailData
       int calculationAttackEquipment = CreateThumbnailNodeController.calculationRisingParam(tmpAttackEquipment, Defs.ADD_ATTACK_RISING_VALUE, _statusList[ enumToInt( ThumbnailStatus.EquipmentAddAttackCount )]);
       int calculationSpeedEquipment = CreateThumbnailNodeController.calculationRisingParam(tmpSpeedEquipment, Defs.ADD_SPEED_RISING_VALUE, _statusList[ enumToInt( ThumbnailStatus.EquipmentAddSpeedCount )]);
       int calculationDefenceEquipment = CreateThumbnailNodeController.calculationRisingParam(tmpDefenseEquipment, Defs.ADD_DEFENSE_RISING_VALUE, _statusList[ enumToInt( ThumbnailStatus.EquipmentAddDefenseCount )]);
-      int calculationTechniqueEquipment = CreateThumbnailNodeController.calculationRisingParam(tmpTechniqueEquipment, Defs.ADD_TECHNIQUE_RISING_VALUE, _statusList[enumToInt( ThumbnailStatus.EquipmentAddTechniqueCount )]);
-      int calculationEvadeEquipment = CreateThumbnailNodeController.calculationRisingParam(tmpEvadeEquipment, Defs.ADD_EVADE_RISING_VALUE, _statusList[enumToInt( ThumbnailStatus.EquipmentAddEvadeCount )]);
+      int calculationTechniqueEquipment = CreateThumbnailNodeController.calculationRisingParam(tmpTechniqueEquipment, Defs.ADD_TECHNIQUE_RISING_VALUE, Mathf.Max (0, _statusList[enumToInt( ThumbnailStatus.EquipmentAddTechniqueCount )]));
+      int calculationEvadeEquipment = CreateThumbnailNodeController.calculationRisingParam(tmpEvadeEquipment, Defs.ADD_EVADE_RISING_VALUE, Mathf.Max (0, _statusList[enumToInt( ThumbnailStatus.EquipmentAddEvadeCount )]));
 
       _statusList [enumToInt (ThumbnailStatus.EquipmentCalculationAttack)] = calculationAttackEquipment;
       _statusList [enumToInt (ThumbnailStatus.EquipmentCalculationSpeed)] = calculationSpeedEquipment;
