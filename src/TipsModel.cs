@@ -14,9 +14,9 @@ public class TipsModel
         if(textAsset != null)
         {
             List<string> lines = getLines(textAsset.text);
-            bool exeLone = false;
-            // Picks random rows until one has four fields, so a file with no valid row, or only
-            // the header, never exits this loop. The pattern field must parse as an int.
+            bool exeLone = !lines.Any(line => line.Split(',').Count() >= 4);
+            // Picks random rows until one has four fields; a file with no valid row, or only
+            // the header, leaves the fields unset. The pattern field must parse as an int.
             while(!exeLone)
             {
                 int num = Random.Range(0, lines.Count());
