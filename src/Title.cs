@@ -107,7 +107,11 @@ public class Title : MonoBehaviourBase
 		yield return www;
 
 		// The downloaded texture is used whole, with its pivot at the centre of the image.
-		_titleBackGroundImage.sprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0.5f, 0.5f));
+		if (string.IsNullOrEmpty(www.error))
+		{
+			_titleBackGroundImage.sprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0.5f, 0.5f));
+		}
+		www.Dispose();
 
 		yield return null;
 	}
