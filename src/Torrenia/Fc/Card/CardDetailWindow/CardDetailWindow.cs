@@ -73,12 +73,12 @@ namespace Torrenia.Fc.Card.CardDetailWindow
         private bool _isLockingProcess = false;
         private bool _isLockFunction;
         /// <summary>
-        /// Carries over from the previous card when the new card has no user card, because SetData
-        /// only reassigns it when _UserCard is set.
+        /// SetData resets it to false when the new card has no user card, and reads it from the
+        /// card otherwise.
         /// </summary>
         private bool _lockFlg;
         /// <summary>
-        /// Also left over from the previous card unless SetData reassigns it. Rarity GRASHU forces
+        /// SetData resets it to false when the new card has no user card. Rarity GRASHU forces
         /// it to true.
         /// </summary>
         private bool _isDeposit;
@@ -227,6 +227,8 @@ namespace Torrenia.Fc.Card.CardDetailWindow
         private IEnumerator SetData()
         {
             _SetProtectionEnabled = true;
+            _lockFlg = false;
+            _isDeposit = false;
             if (_cardInfo._Card._UserCard != null)
             {
                 _lockFlg = _cardInfo._Card._CardVariableData._keyLockFlg;
@@ -399,6 +401,10 @@ namespace Torrenia.Fc.Card.CardDetailWindow
 
         private IEnumerator SetLock()
         {
+            if (_cardInfo._Card._UserCard == null)
+            {
+                yield break;
+            }
             _isLockingProcess = true;
 
             Dictionary<string, object> param = new Dictionary<string, object>()
