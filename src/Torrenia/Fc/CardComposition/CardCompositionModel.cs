@@ -207,6 +207,7 @@ public class CardCompositionModel : Torrenia.Fc.Sort.CardSortModel
 					return _thumbnailInfoList.Where((arg) =>
 						!ElementInfo.isOtherCardElement((int)arg._Card._CardMaster.Element)
 						&&!(arg._Card._CardMaster.LimitMaxCount < 1)
+						&&!(arg._Card._UserCard._LimitBreakCount >= arg._Card._CardMaster.LimitMaxCount)
 					).ToList();
 				}
 				else
