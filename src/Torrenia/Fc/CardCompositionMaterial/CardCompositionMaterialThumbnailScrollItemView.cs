@@ -89,10 +89,11 @@ namespace Torrenia.Fc.CardCompositionMaterial
                     }
                     else
                     {
-                        // An empty selection list leaves this thumbnail's shading as it was and
-                        // moves on to the next entry.
+                        // An empty selection list leaves this thumbnail unshaded and moves on to
+                        // the next entry.
                         if (1 > _selectListInfo.Count)
                         {
+                            _thumbnailViewList[index].OtherExpansionController.ChangeShadow(false);
                             continue;
                         }
                         // With a non-empty selection, a card is shaded unless its user card id
@@ -126,6 +127,7 @@ namespace Torrenia.Fc.CardCompositionMaterial
                     {
                         if (1 > _selectListInfo.Count)
                         {
+                            _thumbnailViewList[index].OtherExpansionController.ChangeShadow(false);
                             continue;
                         }
                         _thumbnailViewList[index].OtherExpansionController.ChangeShadow(true);
