@@ -89,9 +89,9 @@ public class CardDeckInfo {
 	}
 	
 	public bool isNotComparison(CardDeckInfo info){
-		// Compares the _userCardId field, which the constructor never sets, so only the deck order
-		// and defense order tell two infos apart. Returns true when all three fields match.
-		if(info._userCardId == _userCardId 
+		// Compares the live card id, the deck order and the defense order.
+		// Returns true when all three fields match.
+		if(info._UserCardId == _UserCardId 
 		   && info._deckOrderNumber == _deckOrderNumber
 		   && info._defenseOrderNumber == _defenseOrderNumber){
 			return true;
