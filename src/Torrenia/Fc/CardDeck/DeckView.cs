@@ -152,8 +152,9 @@ public class DeckView : MonoBehaviour {
 				_leaderSkillEffect1.text = stringList[0];
 				_leaderSkillEffect2.text = stringList[1];
 			} else {
-				// On this path line 2 keeps its earlier text.
+				// On this path line 2 is cleared.
 				_leaderSkillEffect1.text = skillMaster.GetStringForKey(DefsJsonKey.Skill.EXPLANATION);
+				_leaderSkillEffect2.text = string.Empty;
 			}
 		}else {
 			_leaderSkillName.text = DefsStr.Skill.NONE_SKILL_NAME;
