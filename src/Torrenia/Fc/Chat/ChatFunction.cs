@@ -62,13 +62,14 @@ namespace Torrenia.Fc.Chat
         }
 
         /// <summary>
-        /// Ignored while an animation is playing. The scene push starts in the same frame as the
+        /// Ignored once a close has started. The scene push starts in the same frame as the
         /// close animation and does not wait for it to finish.
         /// </summary>
         public void closeChatFunction()
         {
             if (_isAnimation == false)
             {
+                _isAnimation = true;
                 StartCoroutine(close());
                 // A back scene stored in the cache wins over the default back navigation, and it
                 // is removed once used so it only applies once.
