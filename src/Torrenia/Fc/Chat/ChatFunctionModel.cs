@@ -119,7 +119,7 @@ namespace Torrenia.Fc.Chat
             Torrenia.Fc.Circle.CircleInformation circleInfo = Torrenia.Fc.Circle.CircleInformationCache.getCacheCircleInformation();
             // Line breaks are turned into <br> before sending, and the readers turn them back into
             // line breaks. This also overwrites _sendMessage.
-            string tmpStr = _sendMessage = _sendMessage.Replace("\r", "<br>").Replace("\n", "<br>");
+            string tmpStr = _sendMessage = _sendMessage.Replace("\r\n", "<br>").Replace("\r", "<br>").Replace("\n", "<br>");
 
             Dictionary<string, object> textDataParam = new Dictionary<string, object>()
             {
