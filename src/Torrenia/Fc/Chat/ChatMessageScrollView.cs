@@ -52,7 +52,8 @@ namespace Torrenia.Fc.Chat
 						CenterToItem(Contents.Length);
 					}
 				}
-			});
+			})
+				.AddTo (this);
 
 			// メッセージなし用テキスト表示の調整
 			_emptyContentsText.gameObject.gameObject.SetActive (Contents.IsEmpty ());
