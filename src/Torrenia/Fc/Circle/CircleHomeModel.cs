@@ -186,11 +186,11 @@ public class CircleHomeModel
     /// </summary>
     public void chanegFacilityGroupView(int selectGroupCount)
     {
-        _selectGroupId = selectGroupCount;
+        _selectGroupId = _facilityGroupInformations[selectGroupCount]._GroupId;
         // 画面更新イベント通知.
         if (_onUpdateFacilityGroupView != null)
         {
-            _onUpdateFacilityGroupView.OnNext(_facilityGroupInformations[_selectGroupId]);
+            _onUpdateFacilityGroupView.OnNext(_facilityGroupInformations[selectGroupCount]);
         }
     }
 
