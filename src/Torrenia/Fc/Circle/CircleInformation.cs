@@ -21,8 +21,7 @@ public class CircleInformation
     private int _leaderMid;
 
     /// <summary>
-    /// Deserialize adds to this list without clearing it, so reusing an instance duplicates the sub
-    /// leaders.
+    /// Deserialize clears this list and then adds the sub leaders again.
     /// </summary>
     private List<int> subLeaderMidList = new List<int>();
 
@@ -119,13 +118,17 @@ public class CircleInformation
     }
 
     /// <summary>
-    /// The ratio used for the slider, e.g. 30 / 120 = 0.25. When _maxGaugePoint is 0, float
-    /// division gives NaN or Infinity instead of throwing.
+    /// The ratio used for the slider, e.g. 30 / 120 = 0.25. When _maxGaugePoint is 0, the ratio
+    /// is 0.
     /// </summary>
     public float _Gauge
     {
         get
         {
+            if (_maxGaugePoint == 0)
+            {
+                return 0f;
+            }
             return (float)_gaugePoint / (float)_maxGaugePoint;
         }
     }
@@ -225,6 +228,7 @@ public class CircleInformation
             _leaderMid = JsonObject.GetIntegerForKey(circleInfo, DefsJsonKey.Circle.CircleInfo.CIRCLE_LEADER_MID);
             // Up to two sub leaders; a zero value means the slot is empty and is left out.
             var keys = new string[] { "sub_leader_1", "sub_leader_2" };
+            subLeaderMidList.Clear();
             foreach (var tmpKey in keys)
             {
                 var tmp = JsonObject.GetIntegerForKey(circleInfo, tmpKey);
