@@ -80,6 +80,10 @@ namespace Torrenia.Fc.Circle
 
             _decideButton.onClick.AddListener(() =>
 			{
+				if(isPlayAnimation())
+				{
+					return;
+				}
 				StartCoroutine(close());
 				// The close animation starts first, then the investment is started from the gold
 				// selected so far.
