@@ -84,8 +84,9 @@ namespace Torrenia.Fc.Circle
 			SingletonMonoBehaviour<SceneManager>.Instance._ObjMainMenu.slideIn(true, true);
 
 			// If openScene stopped early, thumbnailSpriteCache was never assigned and this call
-			// would be made on null.
-			thumbnailSpriteCache.clear();
+			// is skipped.
+			if (thumbnailSpriteCache != null)
+				thumbnailSpriteCache.clear();
 		}
 
 		public override IEnumerator openAnimation()
