@@ -102,7 +102,10 @@ namespace Torrenia.Fc.Circle
 				 SceneManager.Instance._ObjMainMenu.slideIn(true, true);
                  
 			 	 //ここでサムネキャッシュ削除
-			 	 _thumbnailSpriteCache.clear();
+			 	 if (_thumbnailSpriteCache != null)
+			 	 {
+			 	 	 _thumbnailSpriteCache.clear();
+			 	 }
 			 }
 	
 			 public override IEnumerator openAnimation()
