@@ -45,7 +45,8 @@ namespace Torrenia.Fc.Circle
 					_emptyContentsText.gameObject.SetActive(Contents.IsEmpty());
 					// This starts the content update without waiting for it to finish.
 					UpdateContents().ToYieldInstruction();
-				});
+				})
+				.AddTo(this);
 			
 			_emptyContentsText.gameObject.SetActive(Contents.IsEmpty());
 			
