@@ -56,10 +56,9 @@ namespace Torrenia.Fc.Circle
 			});
 
 			_circleSearchButton.onClick.AddListener (() => {
-				// An empty field is ignored, but non-numeric or out-of-range text makes int.Parse
-				// throw.
-				if (!string.IsNullOrEmpty (_circleIdSearch.text)) {
-					var circleId = int.Parse(_circleIdSearch.text);
+				// An empty, non-numeric or out-of-range entry is ignored.
+				int circleId;
+				if (!string.IsNullOrEmpty (_circleIdSearch.text) && int.TryParse (_circleIdSearch.text, out circleId)) {
 					var circleObservable =	_model.searchCiecleApiToId(circleId);
 					// The returned instruction is not yielded, so nothing waits here; the search
 					// only runs if the observable itself starts work.
