@@ -444,9 +444,8 @@ namespace Torrenia.Fc.Circle
 			}
 
 			_isShowCircleList = SearchCircleInfo.CircleInfoStatus.Recruitment;
-			// Uses the backing field directly, so this throws if _CircleSearchPopupModel was never
-			// read first.
-			_circleSearchPopupModel.changeSearchType(type);
+			// Goes through the lazy property, so the popup model is created if it does not exist yet.
+			_CircleSearchPopupModel.changeSearchType(type);
 			
 			if (_onChangeShowType != null)
 			{
