@@ -23,6 +23,7 @@ namespace Torrenia.Fc.Circle
 
 		private CircleMenuModel _model;
 		private Animator _animator;
+		private bool _isDischargeRequested;
 
 		/// <summary>
 		/// 初期化メソッド
@@ -44,6 +45,10 @@ namespace Torrenia.Fc.Circle
 		private void setButtonActions()
 		{
 			_decideButton.onClick.AddListener (() => {
+				if (_isDischargeRequested) {
+					return;
+				}
+				_isDischargeRequested = true;
 				// The discharge request and the close animation start in the same frame, and the
 				// close does not wait for the request's result.
 				var observable = _model.ExeDischarge();
@@ -68,6 +73,7 @@ namespace Torrenia.Fc.Circle
 		public void open()
 		{
 			if (!isPlayAnimation ()) {
+				_isDischargeRequested = false;
 				_popupCamera.gameObject.SetActive (true);
 				_animator.CrossFade ("OpenAnimation", 0.0f);
 				StartCoroutine (waitPlayAnimation ());
