@@ -87,9 +87,10 @@ namespace Torrenia.Fc.Circle
 			var current = _animator.GetCurrentAnimatorStateInfo (0);
 			if (current.IsName("AnimationOpen")) {
 				_animator.CrossFade ("AnimationClose", 0);
+				_animator.Update (0);
 			}
-			// Read right after CrossFade with zero duration, so this may still report the state
-			// from before the switch, and its length sets how long touch protection lasts.
+			// Read after the animator has applied the switch, so this reports the current state,
+			// and its length sets how long touch protection lasts.
 			var next = _animator.GetCurrentAnimatorStateInfo (0);
 			StartCoroutine(closeCameraAnimetion(next.length));
 		}
