@@ -48,6 +48,8 @@ namespace Torrenia.Fc.CollaborationEvent
 
 		private bool cached = false;
 
+		private IDisposable updateContentsDisposable = null;
+
 		private List<RewardTitleView> titleViews = null;
 		private global::Modules.ObjectPool.InstancePool<RewardTitleView> titleCache = null;
         private List<CollaborationRewardItemView> itemViews = null;
@@ -75,7 +77,12 @@ namespace Torrenia.Fc.CollaborationEvent
 				.Subscribe(x => 
 				{
 					//  変更した選択議項目に応じて表示を変更する
-					Observable.FromCoroutine(() => UpdateContents(x))
+					if (updateContentsDisposable != null)
+					{
+						updateContentsDisposable.Dispose();
+					}
+
+					updateContentsDisposable = Observable.FromCoroutine(() => UpdateContents(x))
 						.Subscribe()
 						.AddTo(this);
 				})
@@ -188,10 +195,10 @@ namespace Torrenia.Fc.CollaborationEvent
 				foreach (CollaboEventRewardListModel item in info.reward_list)
 				{
 				    var itemView = itemCache.Get(parent);
+				    itemViews.Add(itemView);
                     // Items load one after another; each waits for its thumbnail before the next
                     // is taken from the pool.
                     yield return itemView.SetRewardItem(item.reward_name, item.img).ToYieldInstruction();
-				    itemViews.Add(itemView);
 				}
 			}
 
