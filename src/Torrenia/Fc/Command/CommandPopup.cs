@@ -99,6 +99,11 @@ namespace Torrenia.Fc.Command
         /// 入力ができるか
         /// </summary>
         private bool IsAccepted = true;
+
+        /// <summary>
+        /// Counts closings, so a result that arrives after a close is not shown.
+        /// </summary>
+        private int closeCount = 0;
         /// <summary>
         /// 初期化
         /// </summary>
@@ -196,6 +201,7 @@ namespace Torrenia.Fc.Command
         {
             if (this.IsAccepted)
             {
+                this.IsAccepted = false;
                 StartCoroutine(CheckCommand());
             }
         }
@@ -244,6 +250,7 @@ namespace Torrenia.Fc.Command
                  { DefsJsonKey.SecretCommand.COMMAND_ID, data.CommandId },
             };
 
+            var startCloseCount = this.closeCount;
             // 呼び出された時、成功のパラメータを送る
             yield return SingletonMonoBehaviour<ApiManager>.Instance.requestApi(Api.Url.SECRET_COMMAND_EXE, null, param);
             // 成功のリザルト
@@ -251,6 +258,11 @@ namespace Torrenia.Fc.Command
 
             // 入力状態を不可能に
             data.IsInputFlag = true;
+            if (startCloseCount != this.closeCount)
+            {
+                this.SetNaviVoice(data);
+                yield break;
+            }
             // After data is marked used, this locks input and the next line starts the success
             // spawner.
             this.IsAccepted = false;
@@ -331,6 +343,7 @@ namespace Torrenia.Fc.Command
         /// </summary>
         private IEnumerator CloseCommandPopup()
         {
+            this.closeCount++;
             // Close is cross-faded only from the open state; the wait below then runs in either
             // case.
             var currentState = this.animator.GetCurrentAnimatorStateInfo(0);
