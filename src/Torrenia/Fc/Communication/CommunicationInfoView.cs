@@ -158,7 +158,9 @@ namespace Torrenia.Fc.Communication {
 		}
 
 		private IEnumerator ExecuteAfterTraining(TrainingResultInfo resultInfo) {
-			levelText.text = this.communicationInfo.Level.ToString();
+			if (!this.communicationInfo.IsLevelup) {
+				levelText.text = this.communicationInfo.Level.ToString();
+			}
 
 			// The pop-up appears only when experience rose, e.g. 40 to 55 shows "+15".
 			if (this.prevExp.HasValue && this.prevExp.Value < this.communicationInfo.Exp)
