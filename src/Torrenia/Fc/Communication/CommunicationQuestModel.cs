@@ -197,6 +197,12 @@ namespace Torrenia.Fc.Communication
 			return ExecCommunication(talkType)
 				.Do(resultInfo =>
 				{
+					// A null result (no talk open, or no data in the answer) leaves the views as they are.
+					if (resultInfo == null)
+					{
+						return;
+					}
+
 					BuildAfterCommunicationActions(resultInfo);
 
 					if (onAfterCommunication != null)
