@@ -211,7 +211,7 @@ namespace Torrenia.Fc.Communication {
 
                     if (onUpdateRankingData != null) onUpdateRankingData.OnNext(Unit.Default);
                 })
-                .SelectMany(_ => FetchRankingAssetBundles(RankingInfos.Select(x => x.CardId).ToList()).ToObservable())
+                .SelectMany(_ => FetchRankingAssetBundles((RankingInfos ?? new RankingInfo[0]).Select(x => x.CardId).ToList()).ToObservable())
                 .AsUnitObservable();
         }
         IEnumerator FetchRankingAssetBundles(List<int> cardIds) {
@@ -247,8 +247,8 @@ namespace Torrenia.Fc.Communication {
                     // fire after rewards load.
                     if (onUpdateRankingData != null) onUpdateRankingData.OnNext(Unit.Default);
                 })
-                .SelectMany(_ => FetchRewardAssetBundles(AchieveRewardInfos.SelectMany(x => x.Rewards).ToArray()).ToObservable())
-                .SelectMany(_ => FetchRewardAssetBundles(RankingRewardInfos.SelectMany(x => x.Rewards).ToArray()).ToObservable())
+                .SelectMany(_ => FetchRewardAssetBundles((AchieveRewardInfos ?? new RewardGroupInfo[0]).SelectMany(x => x.Rewards).ToArray()).ToObservable())
+                .SelectMany(_ => FetchRewardAssetBundles((RankingRewardInfos ?? new RewardGroupInfo[0]).SelectMany(x => x.Rewards).ToArray()).ToObservable())
                 .AsUnitObservable();
         }
 
