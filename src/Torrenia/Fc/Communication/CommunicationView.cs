@@ -29,10 +29,11 @@ namespace Torrenia.Fc.Communication
         [SerializeField] private GameObject titleTextParticles;
         
         /// <summary>
-        /// Holds the last sprite name passed to LoadCharacter, so asking for the same name again
-        /// returns at once without reloading.
+        /// Holds the last sprite name passed to LoadCharacter (cleared if that load fails), so
+        /// asking for the same name again returns at once without reloading.
         /// </summary>
         private string characterSpriteName;
+        private int characterLoadId;
         /// <summary>
         /// True from the start of a character load until its sprite is applied; the
         /// after-communication sequence waits on it, and the next-view handler skips while it is
@@ -361,14 +362,28 @@ namespace Torrenia.Fc.Communication
                 return Observable.ReturnUnit();
             }
             characterSpriteName = spriteName;
+            var loadId = ++characterLoadId;
             var assetUrl = model.CharacterAssetUrl;
             isLoadCharacter = true;
-            return AssetBundleLoader.Load<Sprite>(assetUrl, characterSpriteName, true).Do(x =>
+            return AssetBundleLoader.Load<Sprite>(assetUrl, spriteName, true).Do(x =>
             {
-                character.sprite = x;
+                if (loadId == characterLoadId)
+                {
+                    character.sprite = x;
+                }
             }).Do(_ =>
             {
-                isLoadCharacter = false;
+                if (loadId == characterLoadId)
+                {
+                    isLoadCharacter = false;
+                }
+            }).DoOnError(_ =>
+            {
+                if (loadId == characterLoadId)
+                {
+                    isLoadCharacter = false;
+                    characterSpriteName = null;
+                }
             }).AsUnitObservable();
         }
     }
