@@ -63,7 +63,7 @@ namespace Torrenia.Fc.ExchangeShop
             closeButton.SetActive(true);
             mask.SetActive(true);
 
-            yield return LoadAssetRecommendImage().ToYieldInstruction();
+            yield return LoadAssetRecommendImage().ToYieldInstruction(false);
             mask.SetActive(false);
 
             // ロード画面終了
