@@ -18,9 +18,9 @@ namespace Torrenia.Fc.FlappyCircus
         }
 
         /// <summary>
-        /// Lookup is done with First on the first key strictly greater than the cost, which means
-        /// each letter names the band below its key. For example, a cost of 11 gives "C", and a
-        /// cost of 25 or more has no greater key, so First throws.
+        /// Lookup takes the greatest key not above the cost, which means each letter names the
+        /// band starting at its key. For example, a cost of 11 gives "D+", and a cost of 25 or
+        /// more gives "S+".
         /// </summary>
         private readonly Dictionary<int, string> CostTextTable = new Dictionary<int, string>
         {
@@ -123,7 +123,7 @@ namespace Torrenia.Fc.FlappyCircus
                     var master = CardMaster.GetMasterByCardId(CardData.CardId);
                     // Health shows a grade derived from the master cost, while the other stats are
                     // graded from the raw card values, not the scaled ones.
-                    text = CostTextTable.First(x => master.Cost < x.Key).Value; 
+                    text = CostTextTable.OrderBy(x => x.Key).Last(x => master.Cost >= x.Key).Value; 
                     break;
                 case StatusType.Accelerate:
                     text = CreateThumbnailNodeController.getParamAlphabet(CardData.Attack);
