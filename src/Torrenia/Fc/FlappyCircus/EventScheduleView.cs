@@ -38,11 +38,11 @@ namespace Torrenia.Fc.FlappyCircus
             {
                 // Dashes are turned into slashes so that "2024-05-01 10:00:00" and "2024/05/01
                 // 10:00:00" both match the one pattern; any other format throws FormatException.
-                startTime = DateTime.ParseExact(model.StartDate.Replace("-","/"), "yyyy/MM/dd HH:mm:ss", null);
+                startTime = DateTime.ParseExact(model.StartDate.Replace("-","/"), "yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
             }
             if (!string.IsNullOrEmpty(model.EndDate))
             {
-                endTime = DateTime.ParseExact(model.EndDate.Replace("-","/"), "yyyy/MM/dd HH:mm:ss", null);
+                endTime = DateTime.ParseExact(model.EndDate.Replace("-","/"), "yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
             }
             // The year is dropped, so an event that spans a year boundary shows only its months
             // and days.
