@@ -136,12 +136,12 @@ namespace Torrenia.Fc.FlappyCircus
 		{
 			var assetUrl = this.model.StageAssetBundleUrl;
 			// The background loads first, then the BGM from the same bundle. The bundle is
-			// released only after the BGM has started.
+			// released once loading ends, whether it succeeds or fails.
 			return AssetBundleLoader.Load<Sprite>( assetUrl, "background", false )
 				.Do( x => this.view.SetBackground( x ) )
 				.SelectMany( _ => AssetBundleLoader.Load<AudioClip>( assetUrl, "BGM", false ) )
 				.Do( x => SoundManager.Instance.playBGM( x, true ) )
-				.Do( x => AssetBundleLoader.Release( assetUrl, false ) )
+				.Finally( () => AssetBundleLoader.Release( assetUrl, false ) )
 				.AsUnitObservable();
 		}
 
