@@ -1,4 +1,4 @@
-// Stand-in for UniRx's Disposable and CompositeDisposable, forwarding to System.Reactive.Disposables.
+// Stand-in for UniRx's Disposable, CompositeDisposable and SerialDisposable, forwarding to System.Reactive.Disposables.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -31,5 +31,13 @@ namespace UniRx
 		public void Dispose() { inner.Dispose(); }
 		public IEnumerator<IDisposable> GetEnumerator() { return inner.GetEnumerator(); }
 		IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
+	}
+
+	public sealed class SerialDisposable : IDisposable
+	{
+		readonly Rx.SerialDisposable inner = new Rx.SerialDisposable();
+
+		public IDisposable Disposable { get { return inner.Disposable; } set { inner.Disposable = value; } }
+		public void Dispose() { inner.Dispose(); }
 	}
 }

@@ -15,15 +15,17 @@ namespace Torrenia.Fc.FlappyCircus
 		[SerializeField] global::Modules.Effect.EffectController effectController;
 		Sprite fullBodySprite;
 		PreparTrainingModel model;
+		readonly SerialDisposable illustrationUpdate = new SerialDisposable();
 
 		public void Initialize(PreparTrainingModel model)
 		{
 			this.model = model;
+			illustrationUpdate.AddTo(this);
 			model.OnSelectionCharacterObservable()
 				.Subscribe(x =>
 				{
-					// Each selection starts its own update and waits until a sprite is registered.
-					Observable.FromCoroutine(() => this.UpdateIllustration()).Subscribe().AddTo(this);
+					// Each selection replaces any running update and waits until a sprite is registered.
+					illustrationUpdate.Disposable = Observable.FromCoroutine(() => this.UpdateIllustration()).Subscribe();
 				})
 				.AddTo(this);
 			this.fullBodyImage.sprite = null;
@@ -39,6 +41,8 @@ namespace Torrenia.Fc.FlappyCircus
 					yield return null;
 				}
 				this.fullBodyImage.sprite = fullBodySprite;
+				// Cleared so the next selection waits for its own sprite and does not reuse this one.
+				fullBodySprite = null;
 			}
 			else
 			{
@@ -48,10 +52,9 @@ namespace Torrenia.Fc.FlappyCircus
 					yield return null;
 				}
 				this.fullBodyImage.sprite = fullBodySprite;
+				fullBodySprite = null;
 				yield return effectController.Play("SlideIn").ToYieldInstruction();
 			}
-			// Cleared so the next selection waits for its own sprite and does not reuse this one.
-			fullBodySprite = null;
 		}
 
 		public void RegisterSprite(Sprite sprite)
