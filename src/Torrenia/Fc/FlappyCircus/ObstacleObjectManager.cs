@@ -87,12 +87,16 @@ namespace Torrenia.Fc.FlappyCircus
         /// </summary>
         public void UpdateManager()
         {
-            // While no obstacle is in use, the obstacle model is not updated either.
-            if (this.obstacles == null || this.obstacles.IsEmpty())
+            // The obstacle model is updated even while no obstacle is in use, so it can request pillars.
+            if (this.obstacles == null)
             {
                 return;
             }
             this.model.Obstacle.Update();
+            if (this.obstacles.IsEmpty())
+            {
+                return;
+            }
             // Copy used because an update may move a pillar out of the area and release it during
             // the loop.
             foreach (var obstacle in this.obstacles.ToArray())
@@ -103,12 +107,15 @@ namespace Torrenia.Fc.FlappyCircus
             {
                 var playerPosition = this.model.Player.Position;
                 // In bonus time the player is steered to the nearest pillar ahead; FindMin's
-                // result on an empty set is not handled here when every pillar is behind the
+                // result on an empty set is skipped here when every pillar is behind the
                 // player.
                 var target = this.obstacles
                     .Where(x => playerPosition.x < x.gameObject.transform.position.x)
                     .FindMin(x => x.gameObject.transform.position.x - playerPosition.x);
-                this.model.Player.SetTargetPosition(target.transform.position);
+                if (target != null)
+                {
+                    this.model.Player.SetTargetPosition(target.transform.position);
+                }
             }
         }
 
