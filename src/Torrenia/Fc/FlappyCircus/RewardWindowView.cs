@@ -51,6 +51,7 @@ namespace Torrenia.Fc.FlappyCircus
                 // IsOpend lets the close button be ignored while the window is not open.
                 if (this.IsOpend)
                 {
+                    this.IsOpend = false;
                     this.Close().Subscribe().AddTo(this);
                 }
             }).AddTo(this);
