@@ -153,12 +153,12 @@ namespace Torrenia.Fc.FlappyCircus
 
 			var dist1 = Vector3.Distance( beginPosition, next );
 			var dist2 = Vector3.Distance( targetPosition, beginPosition );
-			// The dot product equals dist1 * dist2 only when the step points straight at the
-			// target. Together with dist1 <= dist2, that means the step does not pass the target,
-			// and arrival is reported without moving.
+			// When the step would reach or pass the target, the object is placed on the target
+			// and arrival is reported.
 			var dot = (next.x - beginPosition.x) * (targetPosition.x - beginPosition.x) + (next.y - beginPosition.y) * (targetPosition.y - beginPosition.y);
-			if ( dist1 <= dist2 && dot == dist1 * dist2 )
+			if ( dist2 <= dist1 )
 			{
+				transform.position = targetPosition;
 				return true;
 			}
 			else
