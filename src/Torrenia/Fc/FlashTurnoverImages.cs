@@ -57,12 +57,12 @@ namespace Torrenia.Fc
 
             // With fewer than two enabled images there is nothing to alternate.
             if (maxCount < 2) return;
-            // Index is bounded by maxCount, the enabled count, so with disabled images in between
-            // the later ones can be missed.
+            // Index is bounded by the array length, so disabled images in between are stepped
+            // over.
             if (images[imagesCount].enabled == false)
             {
                 ++imagesCount;
-                if (imagesCount >= maxCount)
+                if (imagesCount >= images.Length)
                 {
                     imagesCount = 0;
                 }
@@ -86,7 +86,7 @@ namespace Torrenia.Fc
                 time = 0f;
                 normalize *= -1f;
                 ++imagesCount;
-                if (imagesCount >= maxCount)
+                if (imagesCount >= images.Length)
                 {
                     imagesCount = 0;
                 }
