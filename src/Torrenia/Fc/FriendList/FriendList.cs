@@ -209,7 +209,7 @@ namespace Torrenia.Fc.FriendList
 
 			_friendScrollView.changeFlg ( );
 
-			while ( _objSlideItem._isPlayAnimation )
+			while ( _objSlideItemList._isPlayAnimation )
 			{
 				yield return null;
 			}
