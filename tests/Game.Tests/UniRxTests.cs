@@ -40,13 +40,13 @@ public class UniRxTests
 		gauge.SetRange(0f, 100f);
 		gauge.SetValue(0f);
 		bool done = false;
-		// 30/60 per step, two steps a frame: the first at once, then one more each frame.
+		// 30/60 per step, one step a frame: the first at once, then one more each frame.
 		gauge.SetValue(30f).Subscribe(_ => done = true);
 
 		EngineLoop.Run(15);
-		Assert.Equal(16f, gauge.CurrentValue);
+		Assert.Equal(8f, gauge.CurrentValue);
 
-		EngineLoop.Run(15);
+		EngineLoop.Run(45);
 		Assert.False(done);
 
 		EngineLoop.Run(1);

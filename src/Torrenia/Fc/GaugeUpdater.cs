@@ -97,9 +97,6 @@ namespace Torrenia.Fc
 
             while (loop)
             {
-                // Together with the branch below, each frame moves twice the step, so the target
-                // is reached in about half of updateFrame frames.
-                this.CurrentValue = this.CurrentValue + (!plus ? -frameUpdateValue : frameUpdateValue);
                 if (plus)
                 {
                     this.CurrentValue = this.CurrentValue + frameUpdateValue;
@@ -157,7 +154,6 @@ namespace Torrenia.Fc
 
             while (loop)
             {
-                this.CurrentValue = this.CurrentValue + (!plus ? -frameUpdateValue : frameUpdateValue);
                 if (plus)
                 {
                     this.CurrentValue = this.CurrentValue + frameUpdateValue;
