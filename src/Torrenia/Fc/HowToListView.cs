@@ -50,7 +50,7 @@ namespace Torrenia.Fc
         {
             foreach (var manualName in manualNames)
             {
-                var manualLoadYield = AssetBundleLoader.Load<Sprite>(manualAssetBundleUrl, manualName).ToYieldInstruction();
+                var manualLoadYield = AssetBundleLoader.Load<Sprite>(manualAssetBundleUrl, manualName).ToYieldInstruction(false);
                 yield return manualLoadYield;
 
                 // Failed loads are skipped silently, so the page count and marker count can be
@@ -69,8 +69,8 @@ namespace Torrenia.Fc
             }
 
             scrollRectSnap.Enable = true;
-            // Page count uses every requested name, including ones that failed to load.
-            scrollRectSnap.SetPageCount(manualNames.Length);
+            // Page count uses only the pages that were created.
+            scrollRectSnap.SetPageCount(pageIcons.Count);
             SetCurrentPage(0, true);
 
             // Short pause before the observable completes.
