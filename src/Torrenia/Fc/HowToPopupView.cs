@@ -51,11 +51,10 @@ namespace Torrenia.Fc
         {
             // Pictures are downloaded only on the first Open; later opens just show the popup.
             var observable = prepared ? Observable.Defer(() => Observable.ReturnUnit()) :
-                Observable.Defer(() => howToListView.Prepar(manualAssetBundleUrl, manualNames));
+                Observable.Defer(() => howToListView.Prepar(manualAssetBundleUrl, manualNames)).Do(_ => prepared = true);
 
-            // Set before the download is subscribed or finished, so a failed or unsubscribed first
-            // Open is never retried.
-            prepared = true;
+            // Set only once the download has emitted, so a failed or unsubscribed first
+            // Open is tried again on the next Open.
 
             // Popup appears only once loading has emitted, always starting at page zero.
             return observable.Do(_ =>
