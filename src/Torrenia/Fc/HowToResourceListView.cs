@@ -57,8 +57,8 @@ namespace Torrenia.Fc
                     image = texture;
                 });
 
-                // Images that fail to load get no item and no dot, yet the page count below still
-                // uses the full url count.
+                // Images that fail to load get no item and no dot, and are left out of the page
+                // count below.
                 if (image != null)
                 {
                     var sprite = Sprite.Create(image, new Rect(0, 0, image.width, image.height), Vector2.zero);
@@ -76,9 +76,8 @@ namespace Torrenia.Fc
             }
 
             scrollRectSnap.Enable = true;
-            // With one missing image, three urls give three pages but only two dots and two
-            // images.
-            scrollRectSnap.SetPageCount(manualResourcesUrl.Count);
+            // One page per loaded image, matching the number of dots.
+            scrollRectSnap.SetPageCount(pageIcons.Count);
             SetCurrentPage(0, true);
             // A short pause after the jump to page 0 before the load is reported as finished.
             yield return new WaitForSeconds(0.2f);
