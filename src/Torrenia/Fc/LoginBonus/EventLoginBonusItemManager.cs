@@ -65,6 +65,11 @@ namespace Torrenia.Fc.LoginBonus
                     GameObject.Destroy(child.gameObject);
                 }
             }
+            foreach (Transform child in _weekItemParentList[1].transform)
+            {
+                //destroy
+                GameObject.Destroy(child.gameObject);
+            }
 
             // Every item gets the same index argument as its stamp count, which LoginItem.set
             // receives along with the item's own number.
