@@ -207,10 +207,21 @@ namespace Torrenia.Fc.LoginBonus
 			yield return new WaitForSeconds(1);
 
 			//人とアイテムポップアップを出す
-			this.openPopup(this._model._normalInfo._dialogList, false);
+			if (this._model._normalInfo._dialogList._GetLoginBonus != null)
+			{
+				this.openPopup(this._model._normalInfo._dialogList, false);
 
-			//クリックしてもらうまで待つ
-			yield return StartCoroutine(this.waitAnimation());
+				//クリックしてもらうまで待つ
+				yield return StartCoroutine(this.waitAnimation());
+			}
+
+			if (this._model._normalInfo._dialogList._GetTotalLoginBonus != null)
+			{
+				this.openPopup(this._model._normalInfo._dialogList, true);
+
+				//クリックしてもらうまで待つ
+				yield return StartCoroutine(this.waitAnimation());
+			}
 
 			//1秒待つ
 			yield return new WaitForSeconds(1);
@@ -248,10 +259,21 @@ namespace Torrenia.Fc.LoginBonus
 				yield return StartCoroutine(waitAnimation());
 
 				//人とアイテムポップアップ
-				this.openPopup(_model._eventInfo[count]._dialogList, false);
+				if (_model._eventInfo[count]._dialogList._GetLoginBonus != null)
+				{
+					this.openPopup(_model._eventInfo[count]._dialogList, false);
 
-				//クリックしてもらうまで待つ
-				yield return StartCoroutine(waitAnimation());
+					//クリックしてもらうまで待つ
+					yield return StartCoroutine(waitAnimation());
+				}
+
+				if (_model._eventInfo[count]._dialogList._GetTotalLoginBonus != null)
+				{
+					this.openPopup(_model._eventInfo[count]._dialogList, true);
+
+					//クリックしてもらうまで待つ
+					yield return StartCoroutine(waitAnimation());
+				}
 
 				//ポップアップの時に黒くなる演出
 				yield return StartCoroutine(_loginBonusFeadManager.startFeadInAnimation());
