@@ -76,6 +76,7 @@ namespace Torrenia.Fc.MatchingBattle
 							if(deckModel._allDeckList[teamCount][orderCount]._characterId != 0)
 							{
 								oneCharacter.sprite = getSdCharaSprite(deckModel._allDeckList[teamCount][orderCount]._characterId);
+								oneCharacter.GetComponent<Image>().enabled = true;
 							}
 							else
 							{
