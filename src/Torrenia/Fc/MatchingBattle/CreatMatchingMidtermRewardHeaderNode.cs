@@ -13,9 +13,9 @@ namespace Torrenia.Fc.MatchingBattle
 		public override void create(object obj, List<UnityAction<object>> actionList)
 		{
 			MatchingEventMidtermRewardModel model = obj as MatchingEventMidtermRewardModel;
-			// Rank 1 is shown on its own. Otherwise a range is shown, for example 2 and 10 give
+			// A single rank is shown on its own. Otherwise a range is shown, for example 2 and 10 give
 			// "2〜10位".
-			if(model._minRank == 1)
+			if(model._minRank == model._maxRank)
 			{
 				_valueText.text = model._minRank.ToString() + "位";
 			}
