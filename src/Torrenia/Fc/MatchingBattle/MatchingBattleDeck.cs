@@ -290,7 +290,6 @@ namespace Torrenia.Fc.MatchingBattle
             if (assistPopupFlg)
             {
                 creatStartAssistPopup();
-                _assistPopup.startOpenAnimation();
 
                 // Cleared so the popup opens automatically only once.
                 _matchingModel._isAssistPopupOpen = false;
