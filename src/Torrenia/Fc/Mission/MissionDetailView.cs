@@ -151,7 +151,7 @@ namespace Torrenia.Fc.Mission
 		/// </summary>
 		private void OnUpdateMission(MissionInfo[] missionInfos)
 		{
-			if (missionInfos.All(x => x.Id != this.missionInfo.Id))
+			if (this.missionInfo != null && missionInfos.All(x => x.Id != this.missionInfo.Id))
 			{
 				this.Close();
 			}
