@@ -96,7 +96,7 @@ namespace Torrenia.Fc.Profile {
 
         public bool IsMineProfile()
         {
-            // This is true whenever no mid was cached at the last fetch.
+            // This is true whenever no mid was cached at the last successful fetch.
             return (mid == 0);
         }
 
@@ -104,25 +104,27 @@ namespace Torrenia.Fc.Profile {
         {
             ApiResult apiResult = null;
             Dictionary<string, object> param = new Dictionary<string, object>();
+            int targetMid;
             //キャッシュにmidが無ければ0にする
             if (Cache.getInstance().get(DefsCache.Profile.MID) == null)
             {
-                mid = 0;
+                targetMid = 0;
             }
             else
             {
-                mid = Cache.getInstance().get<int>(DefsCache.Profile.MID);
-                param.Add("mid", mid);
+                targetMid = Cache.getInstance().get<int>(DefsCache.Profile.MID);
+                param.Add("mid", targetMid);
             }
 
             yield return SingletonMonoBehaviour<ApiManager>.Instance.requestApi(Api.Url.GET_PROFILE_INFO, result => {
                 apiResult = result;
             },param);
 
-            // On failure, profileInfo and friendConfirmationModel keep their values from the
+            // On failure, mid, profileInfo and friendConfirmationModel keep their values from the
             // previous fetch.
             if (apiResult._isSuccess)
             {
+                mid = targetMid;
                 var leaderCardInfo = apiResult.getResult<ProfileInfoResponse.LeaderCardInfo>("leader_card_info");
                 var userInfo = apiResult.getResult<ProfileInfoResponse.UserInfo>("user_info");
                 var equip = new ProfileInfoResponse.Equipment(apiResult._data.GetJsonDicForKey("equipment"));
