@@ -86,8 +86,8 @@ public class RaidBossAlternativeView : MonoBehaviour
 	private int battleId;
 
 	/// <summary>
-	/// A null model leaves every label and button unwired. Update still runs, so UpdateEndTime then
-	/// reads a null model.
+	/// A null model leaves every label and button unwired. Update still runs, but UpdateEndTime
+	/// skips a null model.
 	/// </summary>
 	public void Initialize(RaidBattleInfoModel model, DateTime nowTime, int battleId = 0)
 	{
@@ -288,16 +288,14 @@ public class RaidBossAlternativeView : MonoBehaviour
 	/// </summary>
 	private void UpdateEndTime()
 	{
-		if (infoModel._limit_time != null)
+		if (infoModel != null && infoModel._limit_time != null)
 		{
-			// Example: at 60 fps the delta is about 0.0167 s, which truncates to 16 ms, so the
-			// local clock slowly drifts behind real time.
-			TimeSpan timespan = getCurrentRaidBossTime(new TimeSpan(0, 0, 0, 0, (int)(Time.deltaTime * 1000f)));
+			// The frame delta is converted to ticks, so sub-millisecond parts are kept.
+			TimeSpan timespan = getCurrentRaidBossTime(TimeSpan.FromTicks((long)((double)Time.deltaTime * TimeSpan.TicksPerSecond)));
 			if (!isEndTime(timespan))
 			{
-				// Only Hours, Minutes and Seconds are shown, so any whole days remaining are not
-				// displayed. Example: 1 day 2 h shows as "02:00:00".
-				string text = timespan.Hours.ToString("00") + ":" + timespan.Minutes.ToString("00") + ":" + timespan.Seconds.ToString("00");
+				// Whole days are folded into the hours. Example: 1 day 2 h shows as "26:00:00".
+				string text = ((int)timespan.TotalHours).ToString("00") + ":" + timespan.Minutes.ToString("00") + ":" + timespan.Seconds.ToString("00");
 				if (endTimeText.text != text)
 				{
 					endTimeText.text = text;
@@ -324,12 +322,11 @@ public class RaidBossAlternativeView : MonoBehaviour
 	}
 
 	/// <summary>
-	/// True only while the remaining time, ignoring days, sits inside the same zero second. If a
-	/// frame skips past zero into negative time, this never returns true.
+	/// True once less than one second remains, including any negative remaining time.
 	/// </summary>
 	private bool isEndTime(TimeSpan timespan)
 	{
-		return timespan.Hours == 0 && timespan.Minutes == 0 && timespan.Seconds == 0;
+		return timespan.TotalSeconds < 1.0;
 	}
 }
 }
