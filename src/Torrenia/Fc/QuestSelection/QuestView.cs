@@ -165,6 +165,7 @@ namespace Torrenia.Fc.QuestSelection{
                     Cache.getInstance().set(DefsCache.QuestAnim.IS_APPEAR_RAIDBOSS, false);
                 }
             }else{
+                _isRaidBoss = false;
                 _RivalBadge.gameObject.SetActive(false);
                 _alertImage.gameObject.SetActive(false);
                 Cache.getInstance().set(DefsCache.QuestAnim.IS_APPEAR_RAIDBOSS, false);
@@ -250,8 +251,10 @@ namespace Torrenia.Fc.QuestSelection{
             yield return StartCoroutine(SingletonMonoBehaviour<ApiManager>.Instance.requestApi(Api.Url.GET_REQUEST_RAID_BATTLE_LIST, response => apiresult = response));
             _model.FetchRivalInfos(apiresult);
             setRivalAlert(apiresult);
-            _objNavigation.setSerifFromQuest(SelectionType.Rival, false);
-            _model.UpdateQuestType(SelectionType.Rival);
+            if( _rivalScrollView.isPlayAnimation() == false ) {
+                _objNavigation.setSerifFromQuest(SelectionType.Rival, false);
+                _model.UpdateQuestType(SelectionType.Rival);
+            }
         }
 
         /// <summary>
@@ -390,12 +393,10 @@ namespace Torrenia.Fc.QuestSelection{
         }
 
         private void UpdateEndTime(){
-            // Frame time is cut to whole milliseconds; e.g. 16.7 ms gives 16, so the countdown can
-            // run slightly slow.
-            var timespan = GetCurrentRaidBossTime(new TimeSpan(0,0,0,0, (int)(Time.deltaTime*1000)));
-            // Only hours, minutes and seconds are shown, so days are dropped: 1 day 2 h shows as
-            // 02:00:00.
-            var stringTime = timespan.Hours.ToString("00")+":"+timespan.Minutes.ToString("00")+":"+timespan.Seconds.ToString("00");
+            // The frame delta is converted to ticks, so sub-millisecond parts are kept.
+            var timespan = GetCurrentRaidBossTime(TimeSpan.FromTicks((long)((double)Time.deltaTime*TimeSpan.TicksPerSecond)));
+            // Whole days are folded into the hours: 1 day 2 h shows as 26:00:00.
+            var stringTime = ((int)timespan.TotalHours).ToString("00")+":"+timespan.Minutes.ToString("00")+":"+timespan.Seconds.ToString("00");
             if(_limitTime.text != stringTime ){
                 _limitTime.text = stringTime;
             }
@@ -419,6 +420,7 @@ namespace Torrenia.Fc.QuestSelection{
             ApiResult apiresult = null;
             yield return StartCoroutine(SingletonMonoBehaviour<ApiManager>.Instance.requestApi(Api.Url.GET_REQUEST_RAID_BATTLE_LIST, response => apiresult = response));
             _model.FetchRivalInfos(apiresult);
+            setRivalAlert(apiresult);
             // Setting the Rival tab again makes the list slide back in with the new data.
             _model.UpdateQuestType(SelectionType.Rival);
         }
