@@ -31,6 +31,7 @@ namespace Torrenia.Fc.QuestSelection
         QuestModel _questModel;
         QuestInfo _questInfo;
         EventDifficultyInfo _diffiInfo;
+        IDisposable _backButtonDisposable;
 
         /// <summary>
         /// Chosen again on every read, so the empty check and the refresh always use the list for
@@ -99,8 +100,12 @@ namespace Torrenia.Fc.QuestSelection
                 _serial.text = _questInfo._questNameSerial;
                 _name.text = _questInfo._questName;
             }
-            // Each call adds one more click subscription, tied to this view's lifetime.
-            _backButton.OnClickAsObservable().Subscribe(_ =>
+            // Each call replaces the previous click subscription, tied to this view's lifetime.
+            if (_backButtonDisposable != null)
+            {
+                _backButtonDisposable.Dispose();
+            }
+            _backButtonDisposable = _backButton.OnClickAsObservable().Subscribe(_ =>
             {
                 _questModel.changeBeforeList(QuestListType.Section);
             }).AddTo(this);
