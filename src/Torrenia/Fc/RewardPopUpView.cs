@@ -92,7 +92,8 @@ namespace Torrenia.Fc
 			// lifetime.
 			selectionDropdown.OnUpdateSelection().Subscribe(x =>
 			{
-				Observable.FromCoroutine(() => UpdateContents(x)).Subscribe().AddTo(this);
+				var type = labelNames.Keys.OrderBy(k => k).ElementAt(x);
+				Observable.FromCoroutine(() => UpdateContents(type)).Subscribe().AddTo(this);
 			}).AddTo(this);
 
 			var container = rewardScrollRect.content.gameObject;
@@ -122,7 +123,7 @@ namespace Torrenia.Fc
 			// Pins the scroll to the top on every late update until the open effect emits, then
 			// stops.
 			var resetPositionDisposable = Observable.EveryLateUpdate().Subscribe(_ => ResetPosition()).AddTo(this);
-			// With no options the dropdown is hidden instead of selecting an entry.
+			// With no options the dropdown is hidden and the groups stored under key 0 are shown.
 			if (selectionDropdown.GetOptions.Count != 0)
 			{
 				selectionDropdown.Selection(0);
@@ -130,6 +131,7 @@ namespace Torrenia.Fc
 			else
 			{
 				UnityUtility.SetActive(selectionDropdown, false);
+				Observable.FromCoroutine(() => UpdateContents(0)).Subscribe().AddTo(this);
 			}
 			
 			return effectController.Play("Open").Do(_ => resetPositionDisposable.Dispose());
