@@ -25,6 +25,7 @@ namespace Torrenia.Fc.Shop
 		private ShopBannerView banner;
 		private ControlDrag controlDrag;
 		private List<Sprite> spriteList;
+		private List<int> bannerIndexList;
 		private bool isSlide;
 		private int currentBanner;
 
@@ -53,6 +54,7 @@ namespace Torrenia.Fc.Shop
 			this.bannerModel.Initialize();
 
 			this.spriteList = new List<Sprite>();
+			this.bannerIndexList = new List<int>();
 			this.isSlide = false;
 			this.currentBanner = 0;
 
@@ -70,16 +72,19 @@ namespace Torrenia.Fc.Shop
 
 			if (this.bannerModel.Info.BannerList != null)
 			{
+				var index = -1;
 				foreach (var banner in this.bannerModel.Info.BannerList)
 				{
+					index++;
 					// Banners with a null or empty URL are skipped, so spriteList can end up
-					// shorter than BannerList and the indexes in CreateBannerObj would not line
-					// up.
+					// shorter than BannerList; bannerIndexList keeps each sprite's BannerList
+					// index.
 					if (banner.BannerUrl == null || banner.BannerUrl == string.Empty) continue;
 
 					yield return this.StartCoroutine(ResourceManager.loadTexture(banner.BannerUrl, null));
 
 					this.spriteList.Add(ResourceManager.getSprite(banner.BannerUrl));
+					this.bannerIndexList.Add(index);
 				}
 
 				SetBanner();
@@ -88,7 +93,7 @@ namespace Torrenia.Fc.Shop
 
 		private void SetBanner()
 		{
-			var bannerCount = this.bannerModel.Info.BannerList.Length;
+			var bannerCount = this.spriteList.Count;
 			
 			if (0 >= bannerCount) return;
 			// Page dots, drag handling and sliding are only set up for two or more banners.
@@ -111,9 +116,8 @@ namespace Torrenia.Fc.Shop
 		private IEnumerator CreateBannerObj(bool isLeft, bool isFirst)
 		{
 			var bannerView = this.parentObj.Instantiate<ShopBannerView>(this.bannerPrefab, false);
-			// currentBanner indexes both spriteList and BannerList, so the two must stay the same
-			// length.
-			yield return bannerView.Initialize(this.spriteList[this.currentBanner], this.bannerModel.Info.BannerList[this.currentBanner].Category).ToYieldInstruction();
+			// currentBanner indexes spriteList and bannerIndexList, which map it to BannerList.
+			yield return bannerView.Initialize(this.spriteList[this.currentBanner], this.bannerModel.Info.BannerList[this.bannerIndexList[this.currentBanner]].Category).ToYieldInstruction();
 
 			this.banner = bannerView;
 
@@ -170,7 +174,7 @@ namespace Torrenia.Fc.Shop
 			{
 				this.currentBanner++;
 
-				if (this.currentBanner >= this.bannerModel.Info.BannerList.Count())
+				if (this.currentBanner >= this.spriteList.Count)
 				{
 					this.currentBanner = 0;
 				}
@@ -201,7 +205,7 @@ namespace Torrenia.Fc.Shop
 				if (0 > this.currentBanner)
 				{
 					// Wraps before the first banner to the last, e.g. 3 banners: 0 -> 2.
-					this.currentBanner = this.bannerModel.Info.BannerList.Count() - 1;
+					this.currentBanner = this.spriteList.Count - 1;
 				}
 				
 				this.entryPointList.changeColor(this.currentBanner);
