@@ -78,9 +78,8 @@ namespace Torrenia.Fc.Shop
 				{
 					var response = apiResult.getResult<BannerInfoResponse>("data");
 
-					// A response without banner_list would throw in Select; only a null response
-					// leaves BannerList unset.
-					if (response != null)
+					// A null response, or a response without banner_list, leaves BannerList unset.
+					if (response != null && response.banner_list != null)
 						this.Info.BannerList = response.banner_list.Select(x => new BannerList(x)).ToArray();
 				})
 				.Do(_ => { api = null; })
