@@ -17,13 +17,7 @@ namespace Torrenia.Fc.Shop
 
         public void SetButtonInfo(ShopButtonInfo info)
         {
-            // Only the first non-null info is applied; later calls, such as from a recycled scroll
-            // row, leave the old name, image and action.
-            if (this.initialized)
-            {
-                return;
-            }
-
+            // Each call applies the given info, such as from a recycled scroll row.
             this.buttonInfo = info;
 
             // A null info leaves the button unset, so a later call can still set it.
@@ -41,9 +35,12 @@ namespace Torrenia.Fc.Shop
                 this.buttonText.text = this.buttonInfo.Name;
 
                 // Subscribed once, guarded by initialized, so clicks never fire the action twice.
-                this.button.Button.OnClickAsObservable()
-                    .Subscribe(_ => this.ButtonAction())
-                    .AddTo(this);
+                if (!this.initialized)
+                {
+                    this.button.Button.OnClickAsObservable()
+                        .Subscribe(_ => this.ButtonAction())
+                        .AddTo(this);
+                }
 
                 this.initialized = true;
             }
