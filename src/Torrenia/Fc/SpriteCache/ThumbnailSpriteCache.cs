@@ -614,9 +614,9 @@ namespace Torrenia.Fc.SpriteCache
                     // for getThumbnailFrameSprite to read.
                     tmpDic.Add((RarityInfo.CardRarity)(int)rar, _atlas.GetSprite(eleStr + "_" + rarStr));
                 }
-                // Add throws if this runs twice without clearing _frameSpriteList, and clear does
-                // not empty this table.
-                _frameSpriteList.Add((ElementInfo.Element)(int)ele, tmpDic);
+                // A second run replaces the entries of an earlier one, since clear does not
+                // empty this table.
+                _frameSpriteList[(ElementInfo.Element)(int)ele] = tmpDic;
             }
         }
         /// <summary>
@@ -650,9 +650,8 @@ namespace Torrenia.Fc.SpriteCache
                     }
                 }
 
-                // As with card frames, a second call without clearing this table would throw on
-                // Add.
-                _frameEquipSpriteList.Add((EquipmentElement.Element)(int)ele, tmpDic);
+                // As with card frames, a second call replaces the entries of an earlier one.
+                _frameEquipSpriteList[(EquipmentElement.Element)(int)ele] = tmpDic;
             }
         }
 
