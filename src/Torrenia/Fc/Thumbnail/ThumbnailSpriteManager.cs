@@ -262,6 +262,7 @@ namespace Torrenia.Fc.Thumbnail
 			_useOtherCardSprite = null;
 			_equippedSprite = null;
 			_equipmentSelectSprite = null;
+			_equippedIconSprite = null;
 			// clearElementFrameSprite also empties every id cache and the limit-break icons, so
 			// after clear the setThumbnail loaders and initialize must run again.
 			clearElementFrameSprite();
