@@ -126,6 +126,7 @@ namespace Torrenia.Fc.UserBattle
             }
             // Each action name binds to the first callback whose method name matches exactly;
             // names with no match are dropped, and duplicate names add the same callback twice.
+            _actionList.Clear();
             if (model._actionNameList != null)
             {
                 foreach (string actionName in model._actionNameList)
