@@ -16,6 +16,8 @@ namespace Torrenia.Fc.UserBattle
 
 		private UserBattleHistoryModel model;
 
+		private IDisposable updateSubscription;
+
 		[SerializeField]
 		private Camera _objPopupCamera;
 
@@ -37,8 +39,10 @@ namespace Torrenia.Fc.UserBattle
 		{
 			_objPopupCamera.gameObject.SetActive(true);
 			_objHistoryPopup.SetActive(true);
-			// Runs every frame for the lifetime of this component.
-			Observable.EveryUpdate().Subscribe(_ =>
+			// Runs every frame for the lifetime of this component; a later open replaces it.
+			if (updateSubscription != null)
+				updateSubscription.Dispose();
+			updateSubscription = Observable.EveryUpdate().Subscribe(_ =>
 				{
 					model.OnUpdateHistoryAsObservable();
 
@@ -75,7 +79,10 @@ namespace Torrenia.Fc.UserBattle
 			AnimatorStateInfo state = _animator.GetCurrentAnimatorStateInfo(0);
 			// カメラが奥に行く
 			if (state.IsName("AnimationOpen"))
+			{
 				_animator.CrossFade("AnimationClose", 0.0f);
+				_animator.Update(0.0f);
+			}
 
 			// Reads the state again after the crossfade; its length sets the delay before touch
 			// blocking ends.
