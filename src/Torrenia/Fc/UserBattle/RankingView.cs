@@ -193,8 +193,8 @@ namespace Torrenia.Fc.UserBattle
 					vm.MyRanking = request.getResult<int>("ranking");
 					foreach (var response in responses)
 					{
-						// An entry with no leader_card throws here and stops the loop.
-						var rankingInfo = new UserBattleRankingInfo(response.ranking, response.nickname, response.level, response.rank, response.point, response.leader_card.card_id);
+						// An entry with no leader_card is kept with card id 0.
+						var rankingInfo = new UserBattleRankingInfo(response.ranking, response.nickname, response.level, response.rank, response.point, response.leader_card != null ? response.leader_card.card_id : 0);
 						result.Add(rankingInfo);
 					}
 				}
