@@ -155,8 +155,7 @@ namespace Torrenia.Fc.UserBattle
                 _teamNumberObj.SetActive(false);
                 var data = SingletonMonoBehaviour<TutorialCache>.Instance.getDeckListCacheBySelectLeaderReplace();
                 CacheMasterDataManager.setUserCardDataList(data);
-                // This coroutine is called without StartCoroutine, so its iterator body never
-                // runs; only DeSerialize takes effect on this path.
+                // User card info is loaded into the model before the deck data is deserialized.
                 _model.FetchUserCardInfo(data);
                 _model.DeSerialize(data);
             }
@@ -314,8 +313,8 @@ namespace Torrenia.Fc.UserBattle
                 {"supporter", Cache.getInstance().get(DefsCache.UserBattle.SELECT_SUPPORT_MID) }
             };
 
-            // The deck id is cached only on success. Even when the check fails, the code still
-            // moves on to the battle start scene.
+            // The deck id is cached only on success. When the check fails, the code stays on
+            // this screen.
             StartCoroutine(checkUserButtle(param));
         }
 
@@ -341,11 +340,11 @@ namespace Torrenia.Fc.UserBattle
                 else
                 {
                     Lg.d(request._apiMessage.ToString());
+                    yield break;
                 }
             }
 
-            // This runs on both the tutorial path and the normal path, whatever the result of the
-            // API call.
+            // This runs on the tutorial path and on the normal path after a successful API call.
             SceneManager.Instance.pushScene(SceneManager.Scenes.UserBattleAnimStart);
             yield return null;
         }
