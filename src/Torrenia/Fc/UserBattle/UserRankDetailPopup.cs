@@ -68,6 +68,7 @@ namespace Torrenia.Fc.UserBattle
             if (stateInfo.IsName("AnimationOpen"))
             {
                 _animator.CrossFade("AnimationClose", 0f);
+                _animator.Update(0f);
             }
             // The state is re-read after the cross-fade, and its length sets how long to wait
             // before input is re-enabled.
