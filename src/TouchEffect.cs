@@ -24,9 +24,9 @@ public class TouchEffect: MonoBehaviour {
 			Touch touch = Input.GetTouch(0);
 			if(touch.phase == TouchPhase.Began)
 			{
-				// This uses raw screen pixels as world coordinates, unlike the mouse branch, which
-				// converts through the camera.
-				_effect.GetComponent<Transform>().position = new Vector3(touch.position.x , touch.position.y, 2.5f);
+				// This converts screen pixels to world coordinates through the camera, like the
+				// mouse branch.
+				_effect.GetComponent<Transform>().position = _camera.ScreenToWorldPoint( new Vector3(touch.position.x , touch.position.y, 2.5f) );
 				_effect.Play();
 			}
 		}
