@@ -41,6 +41,7 @@ public class TouchScript : MonoBehaviour
             if (isFlickField() || isShowMenu == true)
             {
                 isFlick = true;
+                CancelInvoke("FlickOff");
                 Invoke("FlickOff", flickTime);
             }
         }

@@ -454,6 +454,8 @@ namespace UnityEngine
 
 		internal static void AddInvoke(MonoBehaviour owner, string method, float time) =>
 			invokes.Add(new Invocation { owner = owner, method = method, time = Time.time + time });
+		internal static void RemoveInvokes(MonoBehaviour owner, string method) =>
+			invokes.RemoveAll(inv => inv.owner == owner && inv.method == method);
 
 		// ---- Destroy ----
 

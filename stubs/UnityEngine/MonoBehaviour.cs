@@ -17,5 +17,6 @@ namespace UnityEngine
 		public void StopAllCoroutines() => EngineLoop.StopCoroutines(this);
 
 		public void Invoke(string methodName, float time) => EngineLoop.AddInvoke(this, methodName, time);
+		public void CancelInvoke(string methodName) => EngineLoop.RemoveInvokes(this, methodName);
 	}
 }
