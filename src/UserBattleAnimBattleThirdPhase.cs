@@ -32,9 +32,13 @@ public class UserBattleAnimBattleThirdPhase : MonoBehaviour {
     public IEnumerator calculationThirdBranch(UserBattleFlyingCircusModel model, UserBattleSkillManager skillManager, UserBattleAnimCardModel support, UnityAction consumptionSupport , bool isSkip = false) {
         model._isDetermined = false;
 
-        // The support runs only when animating. A skipped race never applies the support buff and
-        // never calls consumptionSupport.
+        // The support cut-in plays only when animating. A skipped race still applies the support
+        // buff and calls consumptionSupport.
         if (!isSkip) { yield return StartCoroutine(this.executeSupport(model, support, consumptionSupport)); } // サポート実行
+        else if (model._isSupport) {
+            model._playerModel.setSupportBuff(support);
+            consumptionSupport();
+        }
 
         if(model.confirmationExecutedSkill(DefsSkill.ExecuteTimingType.FinalPhaseStart)) {
             yield return StartCoroutine(this.executeSkill(model, skillManager, DefsSkill.ExecuteTimingType.FinalPhaseStart, isSkip));
