@@ -17,8 +17,8 @@ namespace Torrenia.Fc
 
 
         /// <summary>
-        /// The bundle URL is lower-cased before use, so cache keys are lower-case. Release and
-        /// ReleaseAll use the key exactly as given.
+        /// The bundle URL is lower-cased before use, so cache keys are lower-case. Release
+        /// lower-cases the key in the same way.
         /// </summary>
         public static IObservable<T> Load<T>(string assetUrl, string assetPath, bool autoUnLoad = true)
             where T : UnityEngine.Object
@@ -47,6 +47,7 @@ namespace Torrenia.Fc
             {
                 return;
             }
+            assetUrl = assetUrl.ToLower();
             var loadedAssetBundle = instance.loadedAssetBundles.GetValueOrDefault(assetUrl);
             if (loadedAssetBundle != null)
             {
