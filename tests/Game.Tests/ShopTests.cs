@@ -38,6 +38,13 @@ public class ShopTests : PlayerTests
 	}
 
 	[Fact]
+	public void ExpansionMessageShowsItsLinesInTheSizeTheyAskFor()
+	{
+		Run(ShopButton(6), "tap OK");
+		Assert.Equal(20, UnityEngine.Object.FindObjectsOfType<Text>().First(t => t.text == "虹ダイヤ所持数：149個").fontSize);
+	}
+
+	[Fact]
 	public void StaminaRecoveryByAStoneAddsTheMaximum()
 	{
 		Run(ShopButton(10), "tap _diaButton");
