@@ -25,6 +25,7 @@ namespace Torrenia.Fc.QuestSelection
         [SerializeField]
         private QuestListAnimation _animation;
         private QuestModel _questModel;
+        private IDisposable _backButtonDisposable;
 
         protected override EventDifficultyInfo[] Contents {
             get {
@@ -59,9 +60,13 @@ namespace Torrenia.Fc.QuestSelection
         public void setBackButton(EventInfo info)
         {
             _image.sprite = CommonObject.Instance._QuestBannerAssetBundleManager.getSprite(info._id);
-            // Clicking back asks the model for the list before the difficulty list; the
-            // subscription ends when this component is destroyed.
-            _backButton.OnClickAsObservable().Subscribe(_ =>
+            // Clicking back asks the model for the list before the difficulty list; each call
+            // replaces the previous subscription, which ends when this component is destroyed.
+            if (_backButtonDisposable != null)
+            {
+                _backButtonDisposable.Dispose();
+            }
+            _backButtonDisposable = _backButton.OnClickAsObservable().Subscribe(_ =>
             {
                 _questModel.changeBeforeList(QuestListType.Difficulty);
             }).AddTo(this);
