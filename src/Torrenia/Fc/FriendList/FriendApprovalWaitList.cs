@@ -226,7 +226,7 @@ namespace Torrenia.Fc.FriendList
             yield return _friendScrollView.Initialize(_model).ToYieldInstruction();
             _friendScrollView.changeFlg();
 
-            while (_objSlideItem._isPlayAnimation)
+            while (_objSlideItemList._isPlayAnimation)
             {
                 yield return null;
             }
