@@ -48,6 +48,15 @@ public class FlappyTests : PlayerTests
 		Assert.True(Shows("ハイスコア 100pt"));
 	}
 
+	// The health grade is the cost band the card's cost falls in: ミナ's 8 lies below D+'s 10.
+	[Fact]
+	public void TheUnitsHealthGradeIsTheBandItsCostFallsIn()
+	{
+		ToFlappyTop();
+		Run("tap startButton");
+		Assert.Equal("D", Text("healthValue"));
+	}
+
 	[Fact]
 	public void FlightScoresTheCoinsTheModelCountedAndTheTopShowsIt()
 	{
