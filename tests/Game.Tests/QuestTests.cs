@@ -123,6 +123,16 @@ public class QuestTests : PlayerTests
 	}
 
 	[Fact]
+	public void RaidHistoryReopensOnTheHistoryTabTappedAgain()
+	{
+		MeetTheRaidBoss();
+		Fight("firstAttackButton");
+		Run("tap questListButton", "tap _changeRivalHistry", "call RivalHistory.battleHistoryListButoon", "call CreateRivalHistoryNode.clickEvent", "call SceneManager.pushSceneByBackScene");
+		Assert.Equal(SceneManager.Scenes.RivalHistory, Scene);
+		Assert.Equal(new[] { "討伐中" }, Texts("_objResultMessage"));
+	}
+
+	[Fact]
 	public void NoStaminaOpensTheRecoveryPopupInsteadOfThePlay()
 	{
 		MeetTheRaidBoss();
