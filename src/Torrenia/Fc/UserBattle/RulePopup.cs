@@ -77,6 +77,7 @@ namespace Torrenia.Fc.UserBattle{
             if (stateInfo.IsName("AnimationOpen"))
             {
                 _animator.CrossFade("AnimationClose", 0f);
+                _animator.Update(0f);
             }
             var stateInfo2 = _animator.GetCurrentAnimatorStateInfo(0);
             StartCoroutine(closeCameraAnimetion(stateInfo2.length));
