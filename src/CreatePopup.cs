@@ -122,6 +122,7 @@ public class CreatePopup : MonoBehaviour
 	public virtual void closeAnimetion(UnityAction<float> callBack)
 	{
 		_animator.CrossFade("CloseAnimation", 0f);
+		_animator.Update(0f);
 		float length = _animator.GetCurrentAnimatorStateInfo(0).length;
 		callBack(length);
 		StartCoroutine(close(length));
