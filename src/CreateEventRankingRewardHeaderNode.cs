@@ -17,9 +17,9 @@ public class CreateEventRankingRewardHeaderNode : NodeObject
     {
         //必要な情報だけを抽出して、それを他へ渡す。
         CreateEventRankingRewardModel model = obj as CreateEventRankingRewardModel;
-        // A tier starting at rank 1 shows just "1位", even when _maxRank is larger; other tiers
+        // A tier of one rank shows just that rank, such as "1位"; other tiers
         // show a range such as "11〜50位".
-        if (model._minRank == 1)
+        if (model._minRank == model._maxRank)
         {
             _valueText.text = model._minRank.ToString()+"位";
         }
