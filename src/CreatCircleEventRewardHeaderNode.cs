@@ -27,9 +27,9 @@ public class CreatCircleEventRewardHeaderNode : NodeObject
 		// throws.
 		CircleEventRankingRewardModel model = obj as CircleEventRankingRewardModel;
 
-		// A range starting at rank 1 shows only "1位" and never shows MaxRank; every other range
+		// A range of one rank shows only that rank, e.g. "1位"; every other range
 		// shows both ends, e.g. 4 and 10 give "4〜10位".
-		if (model.MinRank == 1)
+		if (model.MinRank == model.MaxRank)
 		{
 			_valueText.text = model.MinRank.ToString() + "位";
 		}else{
