@@ -57,6 +57,14 @@ public class EventTests : PlayerTests
 	}
 
 	[Fact]
+	public void TheRankingRewardsShowEachTiersRankRange()
+	{
+		BootToHomeAsTheServerUser();
+		Run("call MainMenu.changeSceneUserBattle", "tap BannerClick", "call AccumulatedPointsEventTop.openEventRankingRewardPopup");
+		Assert.Equal(new[] { "1〜10位", "11〜100位" }, Texts("_objRewardPopUp").Where(t => t.EndsWith("位")));
+	}
+
+	[Fact]
 	public void CircleEventTopShowsTheCirclesPointsRankAndRankingWithoutTheDeckButton()
 	{
 		BootToHomeAsTheServerUser();
