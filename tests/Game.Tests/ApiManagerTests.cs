@@ -10,6 +10,7 @@ public class ApiManagerTests : System.IDisposable
 	readonly System.Net.HttpListener _listener = new System.Net.HttpListener();
 	readonly System.Collections.Concurrent.ConcurrentQueue<(string url, string body, System.Collections.Specialized.NameValueCollection headers)> _requests = new System.Collections.Concurrent.ConcurrentQueue<(string, string, System.Collections.Specialized.NameValueCollection)>();
 	readonly string _address;
+	int _retries;
 
 	public ApiManagerTests()
 	{
@@ -45,6 +46,7 @@ public class ApiManagerTests : System.IDisposable
 			string json = context.Request.RawUrl.StartsWith(Api.Url.CREATE_USER)
 				? "{\"api_status\":0,\"result\":{\"process_status\":0,\"process_message\":\"\",\"data1\":\"" + CryptAES.getEncryptString("1218" + "4242") + "\",\"data2\":\"" + CryptAES.getEncryptString("1218" + "secret-key") + "\"}}"
 				: "{\"api_status\":0,\"api_message\":\"\",\"accsess_time\":\"2026-12-18 10:00:00\",\"result\":{\"process_status\":0,\"process_message\":\"\"}}";
+			if (System.Threading.Interlocked.Decrement(ref _retries) >= 0) json = json.Replace("\"api_status\":0", "\"api_status\":1");
 			byte[] answer = System.Text.Encoding.UTF8.GetBytes(CryptAES.getEncryptString(json));
 			context.Response.OutputStream.Write(answer, 0, answer.Length);
 			context.Response.Close();
@@ -100,6 +102,40 @@ public class ApiManagerTests : System.IDisposable
 		var query = Query(request.body);
 		Assert.Equal("tutorial_id:50100", CryptAES.getDecryptString(query["param"]));
 		Assert.Matches("^[0-9]{14}$", query[Api.AddParamKey.TRANSACTION_ID]);
+	}
+
+	[Fact]
+	public void RetriedPostSendsTheSameBodyAgain()
+	{
+		_retries = 1;
+		ApiResult result = null;
+		var param = new System.Collections.Generic.Dictionary<string, object> { { "tutorial_id", 50100 } };
+
+		Run(ApiManager.Instance.requestPostApi(Api.Url.TUTORIAL_CHECK_EXE, r => result = r, param), () => result);
+		Assert.Equal(ApiResult.STATUS.RETRY, result._apiStatus);
+		result = null;
+		EngineLoop.Run(10);
+		GameObject.Find(DefsStr.PopupButtonText.TO_RETRY).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+		Assert.True(Run(Empty(), () => result)._isSuccess);
+
+		Assert.True(_requests.TryDequeue(out var first));
+		Assert.True(_requests.TryDequeue(out var retry));
+		Assert.Equal(Api.Url.TUTORIAL_CHECK_EXE, retry.url);
+		Assert.Equal(first.body, retry.body);
+	}
+
+	static System.Collections.IEnumerator Empty() { yield break; }
+
+	[Fact]
+	public void EmptyListParameterIsSentAsAnEmptyValue()
+	{
+		ApiResult result = null;
+		var param = new System.Collections.Generic.Dictionary<string, object> { { "ids", new System.Collections.Generic.List<int>() } };
+
+		Assert.True(Run(ApiManager.Instance.requestApi(Api.Url.GET_USER_CARD_LIST, r => result = r, param), () => result)._isSuccess);
+
+		Assert.True(_requests.TryDequeue(out var request));
+		Assert.Equal("ids:", CryptAES.getDecryptString(Query(request.url.Substring(Api.Url.GET_USER_CARD_LIST.Length))["param"]));
 	}
 
 	[Fact]
