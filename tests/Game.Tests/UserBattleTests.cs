@@ -177,6 +177,22 @@ public class UserBattleTests : PlayerTests
 		Assert.Equal(190 + 5 * (won[0] - won[1]) + "pt", Text("_rankPointText"));
 	}
 
+	// A result left unseen (the player quit on the battle's result) is offered in the next run (中断結果); cancelled, never again.
+	[Fact]
+	public void ABattleResultCancelledInTheNextRunIsNotOfferedAgain()
+	{
+		ChooseOpponentSupporterAndTeam();
+		Run("call BattleSelectDeck.onClickBattleStart", "call UserBattleStartCutInManager.onClickSkip", "tap OK");
+
+		StartAgain();
+		Run("call Title.changeScene");
+		Assert.True(Shows("中断結果"));
+		Run("tap " + DefsStr.PopupButtonText.CANCEL);
+		StartAgain();
+		Run("call Title.changeScene");
+		Assert.False(Shows("中断結果"));
+	}
+
 	// A round's result from its points, seen from each side.
 	[Theory]
 	[InlineData(3, 1, UserBattleAnimCardModel.VictoryState.WIN, UserBattleAnimCardModel.VictoryState.LOSE)]
