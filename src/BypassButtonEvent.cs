@@ -28,7 +28,6 @@ public class BypassButtonEvent : MonoBehaviour, IPointerDownHandler, IPointerUpH
 		if (_ownRunning > 0)
 		{
 			ReleaseLock(_ownRunning);
-			_ownRunning = 0;
 		}
 	}
 
@@ -146,11 +145,8 @@ public class BypassButtonEvent : MonoBehaviour, IPointerDownHandler, IPointerUpH
 		_runningCount++;
 		_ownRunning++;
 		yield return started;
-		if (_ownRunning > 0)
-		{
-			_ownRunning--;
-			ReleaseLock(1);
-		}
+		_ownRunning--;
+		ReleaseLock(1);
 	}
 
 }

@@ -29,6 +29,19 @@ public class LoginBonusAnim : MonoBehaviourBase {
 		}
 	}
 
+	// Opens the day's popup and then the total's, each one that the dialog list holds, and waits for a click on each.
+	IEnumerator openDialogPopups(DialogList dialogList)
+	{
+		if (dialogList._GetLoginBonus != null) {
+			openPopup (dialogList, false);
+			yield return StartCoroutine (waitAnimation ());
+		}
+		if (dialogList._GetTotalLoginBonus != null) {
+			openPopup (dialogList, true);
+			yield return StartCoroutine (waitAnimation ());
+		}
+	}
+
 	public void pushScreenButton()
 	{
 		_isWait = false;
@@ -87,14 +100,7 @@ public class LoginBonusAnim : MonoBehaviourBase {
 		yield return StartCoroutine (waitAnimation ());
 		yield return StartCoroutine (_normalLoginBonusManager.startGetStampAnimation ());
 		yield return new WaitForSeconds (1f);
-		if (_normalLoginBonusInfo._dialogList._GetLoginBonus != null) {
-			openPopup (_normalLoginBonusInfo._dialogList, false);
-			yield return StartCoroutine (waitAnimation ());
-		}
-		if (_normalLoginBonusInfo._dialogList._GetTotalLoginBonus != null) {
-			openPopup (_normalLoginBonusInfo._dialogList, true);
-			yield return StartCoroutine (waitAnimation ());
-		}
+		yield return StartCoroutine (openDialogPopups (_normalLoginBonusInfo._dialogList));
 		yield return new WaitForSeconds (1f);
 		yield return StartCoroutine (_normalLoginBonusManager.startNextStampAnimation (_normalLoginBonusInfo));
 		yield return StartCoroutine (waitAnimation ());
@@ -112,14 +118,7 @@ public class LoginBonusAnim : MonoBehaviourBase {
 			eventLoginBonusPanel.activeOn ();
 			yield return StartCoroutine (_loginBonusFeadManager.startFeadOutAnimation ());
 			yield return StartCoroutine (eventLoginBonusPanel.startAnimation ());
-			if (tmp._dialogList._GetLoginBonus != null) {
-				openPopup (tmp._dialogList, false);
-				yield return StartCoroutine (waitAnimation ());
-			}
-			if (tmp._dialogList._GetTotalLoginBonus != null) {
-				openPopup (tmp._dialogList, true);
-				yield return StartCoroutine (waitAnimation ());
-			}
+			yield return StartCoroutine (openDialogPopups (tmp._dialogList));
 		}
 
 	}

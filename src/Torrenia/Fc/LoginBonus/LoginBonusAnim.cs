@@ -77,6 +77,29 @@ namespace Torrenia.Fc.LoginBonus
 		}
 
 		/// <summary>
+		/// Opens the day's popup and then the total's, each one that the dialog list holds, and waits
+		/// for a click on each.
+		/// </summary>
+		IEnumerator openDialogPopups(DialogList dialogList)
+		{
+			if (dialogList._GetLoginBonus != null)
+			{
+				this.openPopup(dialogList, false);
+
+				//クリックしてもらうまで待つ
+				yield return StartCoroutine(this.waitAnimation());
+			}
+
+			if (dialogList._GetTotalLoginBonus != null)
+			{
+				this.openPopup(dialogList, true);
+
+				//クリックしてもらうまで待つ
+				yield return StartCoroutine(this.waitAnimation());
+			}
+		}
+
+		/// <summary>
 		/// Pushes the screen button.
 		/// </summary>
 		public void pushScreenButton()
@@ -207,21 +230,7 @@ namespace Torrenia.Fc.LoginBonus
 			yield return new WaitForSeconds(1);
 
 			//人とアイテムポップアップを出す
-			if (this._model._normalInfo._dialogList._GetLoginBonus != null)
-			{
-				this.openPopup(this._model._normalInfo._dialogList, false);
-
-				//クリックしてもらうまで待つ
-				yield return StartCoroutine(this.waitAnimation());
-			}
-
-			if (this._model._normalInfo._dialogList._GetTotalLoginBonus != null)
-			{
-				this.openPopup(this._model._normalInfo._dialogList, true);
-
-				//クリックしてもらうまで待つ
-				yield return StartCoroutine(this.waitAnimation());
-			}
+			yield return StartCoroutine(this.openDialogPopups(this._model._normalInfo._dialogList));
 
 			//1秒待つ
 			yield return new WaitForSeconds(1);
@@ -259,21 +268,7 @@ namespace Torrenia.Fc.LoginBonus
 				yield return StartCoroutine(waitAnimation());
 
 				//人とアイテムポップアップ
-				if (_model._eventInfo[count]._dialogList._GetLoginBonus != null)
-				{
-					this.openPopup(_model._eventInfo[count]._dialogList, false);
-
-					//クリックしてもらうまで待つ
-					yield return StartCoroutine(waitAnimation());
-				}
-
-				if (_model._eventInfo[count]._dialogList._GetTotalLoginBonus != null)
-				{
-					this.openPopup(_model._eventInfo[count]._dialogList, true);
-
-					//クリックしてもらうまで待つ
-					yield return StartCoroutine(waitAnimation());
-				}
+				yield return StartCoroutine(this.openDialogPopups(_model._eventInfo[count]._dialogList));
 
 				//ポップアップの時に黒くなる演出
 				yield return StartCoroutine(_loginBonusFeadManager.startFeadInAnimation());
