@@ -51,7 +51,7 @@ public class UserBattleAnimSelectCard :MonoBehaviourBase {
 	/// <summary>
 	/// 1-based index into _playerCardList, or -1 when nothing is selected.
 	/// </summary>
-	private int _selectPlayerNumber;								//プレイヤーが選択したカード番号
+	private int _selectPlayerNumber = -1;								//プレイヤーが選択したカード番号
 	/// <summary>
 	/// 1-based index of the enemy card whose _defenseOrder equals the round count, set by
 	/// setThumbnail; openScene reads it minus one after createThumbnail, so one enemy card must
