@@ -72,8 +72,8 @@ public class UserBattleRankResultView : MonoBehaviour
 		this._model.pointUpSubJect.Subscribe (_ => this.startPointAnimation ())
 		    .AddTo (this);
 
-		// The completion callback runs once the subject is completed, either at the boundary or
-		// after the cut-in ends, and it clears isAnimation and hides the cut-in.
+		// The completion callback runs once the subject is completed after the cut-in ends, and it
+		// clears isAnimation and hides the cut-in.
 		this._model.RanKUpAnimationSubJect.Subscribe (_ => this.StartRankAniamtion (), () => this.CompleteRankAnimation ())
 		    .AddTo (this);
 
@@ -104,10 +104,12 @@ public class UserBattleRankResultView : MonoBehaviour
 			.Subscribe (unit => {
 				// The boundary check comes before the end check, so crossing the next-rank
 				// threshold hands off to the rank animation even when points remain. At max rank
-				// no hand-off happens.
+				// no hand-off happens. The count waits here until the clip has changed the rank, and
+				// isAnimation keeps the hand-off from starting again meanwhile.
 				if (_model.before_rank_pt + count >= _model.viewNextRankPoint.Value && !_model.isRankMax) {
-					_model.RanKUpAnimationSubJect.OnNext (Unit.Default);
-					_model.RanKUpAnimationSubJect.OnCompleted ();
+					if (!_model.isAnimation) {
+						_model.RanKUpAnimationSubJect.OnNext (Unit.Default);
+					}
 					return;
 				}
 
@@ -133,8 +135,9 @@ public class UserBattleRankResultView : MonoBehaviour
 			.Subscribe (unit => {
 				// Counting down, dropping below after_need_pt triggers the rank-down hand-off.
 				if (_model.before_rank_pt + count < _model.after_need_pt) {
-					_model.RanKUpAnimationSubJect.OnNext (Unit.Default);
-					_model.RanKUpAnimationSubJect.OnCompleted ();
+					if (!_model.isAnimation) {
+						_model.RanKUpAnimationSubJect.OnNext (Unit.Default);
+					}
 					return;
 				}
 
