@@ -59,9 +59,8 @@ public class UserBattleSkillActionModel : Model
 		int tmpSkillLevel = skillLevel - 1;
 
 		float calculateValue;
-		// A level max of 1 makes this divide by zero in float arithmetic, giving an infinity or
-		// NaN step.
-		float diff = ( model._calculateMaxValue - model._calculateMinValue ) / ( skill._levelMax - 1f );
+		// A level max of 1 has no step, so the value stays at the minimum.
+		float diff = ( skill._levelMax == 1 ) ? 0f : ( model._calculateMaxValue - model._calculateMinValue ) / ( skill._levelMax - 1f );
 
 		if ( skill._skillType == UserBattleSkillModel.SkillType.LEADER ) {
 			calculateValue = model._calculateMinValue;
