@@ -111,6 +111,8 @@ public class UserBattleSkillManager
 	}
 
 	private void grantSkill ( PractitionerType practitioner, UserBattleSkillActionModel action, UserBattleSkillCalculateModel model, UserBattleAnimCardModel self, UserBattleAnimCardModel opponent, GrantDirectionType directionType, GranteesType granteesType, UserBattleSkillModel skill ) {
+		UserBattleAnimCardModel user = ( practitioner == PractitionerType.Self ) ? self : opponent;
+		UserBattleAnimCardModel target = ( practitioner == PractitionerType.Self ) ? opponent : self;
 		if ( directionType == GrantDirectionType.Self ) {
 			if ( granteesType == GranteesType.Only ) {
 				if ( practitioner == PractitionerType.Self ) {
@@ -123,13 +125,13 @@ public class UserBattleSkillManager
 			
 			switch ( granteesType ) {
 			case GranteesType.Chara:
-				grantSkillChara( practitioner, action, model, self, directionType, skill );
+				grantSkillChara( practitioner, action, model, user, directionType, skill );
 				break;
 			case GranteesType.Other:
-				grantSkillOther( practitioner, action, model, self, self, directionType, skill );
+				grantSkillOther( practitioner, action, model, user, user, directionType, skill );
 				break;
 			case GranteesType.All:
-				grantSkillAll( practitioner, action, model, self, directionType, skill );
+				grantSkillAll( practitioner, action, model, user, directionType, skill );
 				break;
 			}
 		} else {
@@ -146,13 +148,13 @@ public class UserBattleSkillManager
 			
 			switch ( granteesType ) {
 			case GranteesType.Chara:
-				grantSkillChara( practitioner, action, model, self, directionType, skill );
+				grantSkillChara( practitioner, action, model, user, directionType, skill );
 				break;
 			case GranteesType.Other:
-				grantSkillOther( practitioner, action, model, opponent, self, directionType, skill );
+				grantSkillOther( practitioner, action, model, target, user, directionType, skill );
 				break;
 			case GranteesType.All:
-				grantSkillAll( practitioner, action, model, self, directionType, skill );
+				grantSkillAll( practitioner, action, model, user, directionType, skill );
 				break;
 			}
 		}
