@@ -37,6 +37,8 @@ public class UserBattleStartCutInManager : MonoBehaviour
 
     private UnityAction _skipAction;
 
+    private Coroutine _tapFinishCoroutine;
+
     /// <summary>
     /// 初期化処理
     /// </summary>
@@ -146,7 +148,17 @@ public class UserBattleStartCutInManager : MonoBehaviour
     /// </summary>
     public void onTapButton()
     {
-        StartCoroutine(finishAnimation());
+        if (_tapFinishCoroutine != null)
+        {
+            return;
+        }
+        _tapFinishCoroutine = StartCoroutine(finishAnimation());
+    }
+
+    private void OnDisable()
+    {
+        // Coroutines stop when the object is disabled, so taps are accepted again afterwards.
+        _tapFinishCoroutine = null;
     }
 
     /// <summary>
