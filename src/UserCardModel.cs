@@ -82,6 +82,7 @@ public class UserCardModel : Model
 		dic.Add (DefsJsonKey.UserCard.CARD_ID, this._card_id);
 		dic.Add (DefsJsonKey.UserCard.LEVEL, this._level);
 		dic.Add (DefsJsonKey.UserCard.EXP, this._exp);
+		dic.Add (DefsJsonKey.UserCard.SKILL_LEVEL, this._skillLevel);
 		dic.Add (DefsJsonKey.UserCard.USE_FLG, this._user_flag);
 		dic.Add (DefsJsonKey.UserCard.NEW_FLG, this._new_flag);
 		dic.Add (DefsJsonKey.UserCard.LIMIT_BREAK_CNT, this._limitBreakCnt);
