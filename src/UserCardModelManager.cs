@@ -284,8 +284,8 @@ public class UserCardModelManager : Model {
     /// </summary>
     public void Sort (CardSortType sortType) {
         _sortType = sortType;
-        // ATTRIBUTE and CLOSENESS leave sortList empty, so choosing either one empties
-        // _userCardAditiveList until the next load.
+        // ATTRIBUTE and CLOSENESS keep _userCardAditiveList in its order: when ascending the copy
+        // is turned back first, as the reverse below turns it again.
         List<UserCardAditiveModel> sortList = new List<UserCardAditiveModel>();
 
         switch (sortType) {
@@ -293,8 +293,11 @@ public class UserCardModelManager : Model {
                 sortList = SortAttack();
                 break;
             case CardSortType.ATTRIBUTE:
-                break;
             case CardSortType.CLOSENESS:
+                sortList = new List<UserCardAditiveModel>(_userCardAditiveList);
+                if (_isAscFlg) {
+                    sortList.Reverse();
+                }
                 break;
             case CardSortType.GETTIME:
                 sortList = SortGettime();
