@@ -205,6 +205,44 @@ public class UserBattleTests : PlayerTests
 		Assert.Equal(opponent, UserBattleAnimBattle.getBattleState(round, UserBattleFlyingCircusModel.PlayerType.ENEMY));
 	}
 
+	// A unit skill of one action at game start, 10 at level 1 to 30 at its top level, for the cards of element 3 (サキ) its
+	// direction names.
+	static UserBattleSkillModel Skill(int levelMax, int direction)
+	{
+		var skill = new UserBattleSkillModel();
+		skill.DeSerialize((Dictionary<string, object>)MiniJSON.Json.Deserialize("{\"skill_type\":\"UNIT\",\"level_max\":" + levelMax +
+			",\"skill_action_master\":[{\"calculate_list\":[{\"action_type\":1,\"element\":3,\"direction\":" + direction +
+			",\"calculate_min_value\":10,\"calculate_max_value\":30,\"calculate_min_rate\":100,\"calculate_max_rate\":100}]}]}"));
+		return skill;
+	}
+
+	[Fact]
+	public void ASkillOfOneLevelGivesItsMinimumValue()
+	{
+		UserBattleSkillModel skill = Skill(1, 10);
+		UserBattleSkillActionModel action = skill._skillActionMasterList[0];
+		Assert.Equal(10f, action.SerializeEffect(action.getSkillCalculateModel(1, 1), skill, 1)[DefsJsonKey.Skill.SkillAction.CALCULATE_VALUE]);
+	}
+
+	// The enemy leader's skill for the other cards of its side (direction 12) passes itself over, as the player's does: of
+	// サキ使い's team only the other サキ takes it.
+	[Fact]
+	public void AnEnemySkillForTheOtherCardsOfItsSidePassesItselfOver()
+	{
+		ChooseOpponentSupporterAndTeam();
+		Run("call BattleSelectDeck.onClickBattleStart");
+		var json = (Dictionary<string, object>)MiniJSON.Json.Deserialize(PlayerPrefs.GetString(Defs.PLAYER_PREFS_KEY.USER_BATTLE_URL.ToString()));
+		var battle = new UserBattleAnimModel();
+		battle.DeSerialize(json);
+		battle.setUserBattleAnimCardModel(json);
+		var manager = new UserBattleSkillManager();
+		manager.setModel(battle);
+		manager.executeSkill(UserBattleSkillManager.PractitionerType.Opponent, battle._GetPlayerLeaderCardModel, battle._GetEnemyLeaderCardModel,
+			DefsSkill.ExecuteTimingType.GameStart, Skill(10, 12));
+		Assert.Equal(new[] { 0, 0, 0, 1, 0 }, battle._enemyCardModelList.Select(c => c._activeSkill.Serialize().Count));
+		Assert.All(battle._playerCardModelList, c => Assert.Empty(c._activeSkill.Serialize()));
+	}
+
 	// The rank result counts the points from before to after; crossing the next rank's points raises the rank (its badge
 	// the rank's slot), falling below the rank's own lowers it, and the next rank's points follow.
 	[Theory]
