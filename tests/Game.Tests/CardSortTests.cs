@@ -17,8 +17,11 @@ public class CardSortTests
 		};
 	}
 
-	[Fact]
-	public void SortDialogChoiceOrdersTheCardsAndStampsEachWithTheSortType()
+	// Attack puts the strongest first; attribute keeps the list in the order it stands in, ascending too.
+	[Theory]
+	[InlineData(2, false, CardSortType.ATTACK)]
+	[InlineData(4, true, CardSortType.ATTRIBUTE)]
+	public void SortDialogChoiceOrdersTheCardsAndStampsEachWithTheSortType(int button, bool ascending, CardSortType sortType)
 	{
 		UserCardModelManager manager = new UserCardModelManager();
 		manager.DeSerialize(new Dictionary<string, object> {
@@ -26,13 +29,16 @@ public class CardSortTests
 			{ DefsJsonKey.Character.MASTER, new List<object> { new Dictionary<string, object> { { DefsJsonKey.Character.ID, 1 } } } },
 			{ DefsJsonKey.Card.MASTER, new List<object> { Card(1, 10, 10, 50), Card(2, 20, 30, 5) } },
 		});
+		if (ascending) {
+			manager.ReverseListOrder();
+		}
 		CardSortDialogNode node = new UnityEngine.GameObject().AddComponent<CardSortDialogNode>();
 		node.create(null, new List<UnityEngine.Events.UnityAction<object>> { type => manager.Sort((CardSortType)type) });
 
-		node.OnClickSortButton(2);
+		node.OnClickSortButton(button);
 
-		Assert.Equal(CardSortType.ATTACK, manager._sortType);
+		Assert.Equal(sortType, manager._sortType);
 		Assert.Equal(new[] { 2, 1 }, manager._userCardAditiveList.ConvertAll(m => m.UserCardId()));
-		Assert.All(manager._userCardAditiveList, m => Assert.Equal(CardSortType.ATTACK, m._sortType));
+		Assert.All(manager._userCardAditiveList, m => Assert.Equal(sortType, m._sortType));
 	}
 }
