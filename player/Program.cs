@@ -309,6 +309,7 @@ public static class Program
 		// user battle, matching teams
 		// the buttons that go on, which the code shows when there is somewhere to go: the round's result, the counted points
 		"UserBattleAnimBattle._screenButton", "UserBattleRankResultView._screanButton", // UserBattleAnimBattle.cs:403, UserBattleRankResultView.cs:159
+		"UserBattleRankResultView._rankUpAnimator", // the rank's cut-in, which StartCutInAnimation shows and CompleteRankAnimation hides
 
 		// events, Flappy Circus
 		"FlappyEventTopView.rankingPopUpView", "FlappyEventTopView.rewardPopUpView", "CommunicationTopView.rewardPopUpView",

@@ -244,7 +244,7 @@ public class UserBattleTests : PlayerTests
 	}
 
 	// The rank result counts the points from before to after; crossing the next rank's points raises the rank (its badge
-	// the rank's slot), falling below the rank's own lowers it, and the next rank's points follow.
+	// the rank's slot), falling below the rank's own lowers it, and the next rank's points follow; the change's cut-in hides at its end.
 	[Theory]
 	[InlineData(190, 200, 15, 300, 2, 3, "205pt", "300pt")]
 	[InlineData(105, 200, -10, 100, 2, 1, "95pt", "100pt")]
@@ -262,5 +262,6 @@ public class UserBattleTests : PlayerTests
 		Assert.Equal(points, Text("_rankPointText"));
 		Assert.Equal(next, Text("_rankNextPointText"));
 		Assert.Equal("spriteList" + (afterRank - 1), UnityEngine.Object.FindObjectOfType<UserRankView>().GetComponentInChildren<Image>().sprite.name);
+		Assert.Null(GameObject.Find("_rankUpAnimator"));
 	}
 }
