@@ -115,11 +115,7 @@ public class UserBattleSkillManager
 		UserBattleAnimCardModel target = ( practitioner == PractitionerType.Self ) ? opponent : self;
 		if ( directionType == GrantDirectionType.Self ) {
 			if ( granteesType == GranteesType.Only ) {
-				if ( practitioner == PractitionerType.Self ) {
-					self.setActiveSkill( action, model, skill, self._data.getStatus(CardStatus.SkillLevel) );
-				} else {
-					opponent.setActiveSkill( action, model, skill, opponent._data.getStatus(CardStatus.SkillLevel) );
-				}
+				user.setActiveSkill( action, model, skill, user._data.getStatus(CardStatus.SkillLevel) );
 				return;
 			}
 			
@@ -136,13 +132,9 @@ public class UserBattleSkillManager
 			}
 		} else {
 			if ( granteesType == GranteesType.Only ) {
-				if ( practitioner == PractitionerType.Self ) {
-					// When the target is the other side, the level used is still the skill level
-					// of the card using the skill, not the level of the card receiving it.
-					opponent.setActiveSkill( action, model, skill, self._data.getStatus(CardStatus.SkillLevel) );
-				} else {
-					self.setActiveSkill( action, model, skill, opponent._data.getStatus(CardStatus.SkillLevel) );
-				}
+				// When the target is the other side, the level used is still the skill level
+				// of the card using the skill, not the level of the card receiving it.
+				target.setActiveSkill( action, model, skill, user._data.getStatus(CardStatus.SkillLevel) );
 				return;
 			}
 			
