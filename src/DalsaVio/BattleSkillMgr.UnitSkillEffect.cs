@@ -1421,69 +1421,67 @@ namespace DalsaVio
 					// Ends the GivenDamageRecovery case.
 					break;
 				// AttackDamage deals direct HP damage sized from the acting card's attack. The
-				// braces give this case its own scope, so it and DamageHPDamage can each declare a
-				// local named lhs. Without them the two declarations would clash, because all
-				// sections of a switch share one scope.
+				// braces give this case its own scope for its local afterAttack.
 				case ActionType.AttackDamage:
 					{
-						// lhs is computed once, from the active self card's current _apply_attack,
+						// afterAttack is computed once, from the active self card's current _apply_attack,
 						// before any target changes. It reads selfDeck[selfDeckNum] even for
 						// directions that aim only at the opponent, so that index must be valid in
 						// every case. An Attack action earlier in the same skill has already
 						// changed _apply_attack and so changes this damage.
-						var lhs = calculateInt(selfDeck[selfDeckNum]._apply_attack, selfSkill._actionMaster[i]._calculate_value, selfSkill._actionMaster[i]._calculate_type);
+						var afterAttack = calculateInt(selfDeck[selfDeckNum]._apply_attack, selfSkill._actionMaster[i]._calculate_value, selfSkill._actionMaster[i]._calculate_type);
 						// Self_and_Opponent: the same damage to every matching card on both sides.
 						if (selfSkill._actionMaster [i]._direction == Direction.Self_and_Opponent) {
 							for (int j = 0; j<selfDeck.Count; j++) {
 								if (selfSkill._actionMaster [i]._element == Element.None || selfSkill._actionMaster [i]._element == selfDeck [j]._element) {
 									// Mathf.Clamp with the unclamped result as both value and
-									// maximum works as a floor of 1. HP 100 with lhs 30 becomes
-									// 70, while HP 50 with lhs 80 gives -30 and is raised to 1.
-									// This damage never brings a card to 0, and a negative lhs
+									// maximum works as a floor of 1. HP 100 with afterAttack 30 becomes
+									// 70, while HP 50 with afterAttack 80 gives -30 and is raised to 1.
+									// This damage never brings a card to 0, and a negative afterAttack
 									// would raise HP instead.
-									selfDeck [j]._apply_hp = Mathf.Clamp (selfDeck [j]._apply_hp - lhs, 1, selfDeck [j]._apply_hp - lhs);
+									selfDeck [j]._apply_hp = Mathf.Clamp (selfDeck [j]._apply_hp - afterAttack, 1, selfDeck [j]._apply_hp - afterAttack);
 								}
 							}
 							for (int j = 0; j<opponentDeck.Count; j++) {
 								if (selfSkill._actionMaster [i]._element == Element.None || selfSkill._actionMaster [i]._element == opponentDeck [j]._element) {
-									// Every target loses the same amount, because lhs does not
+									// Every target loses the same amount, because afterAttack does not
 									// depend on the target. Cards at 200 and 40 HP hit by 60 end
 									// at 140 and 1.
-									opponentDeck [j]._apply_hp = Mathf.Clamp (opponentDeck [j]._apply_hp - lhs, 1, opponentDeck [j]._apply_hp - lhs);
+									opponentDeck [j]._apply_hp = Mathf.Clamp (opponentDeck [j]._apply_hp - afterAttack, 1, opponentDeck [j]._apply_hp - afterAttack);
 								}
 							}
 						} else if (selfSkill._actionMaster [i]._direction == Direction.Both_SelfOnlyandOpponentOnly) {
 							// Both_SelfOnlyandOpponentOnly: the acting active card takes the
 							// damage it produced itself.
 							if (selfSkill._actionMaster [i]._element == Element.None || selfSkill._actionMaster [i]._element == selfDeck [selfDeckNum]._element) {
-								selfDeck [selfDeckNum]._apply_hp = Mathf.Clamp (selfDeck [selfDeckNum]._apply_hp - lhs, 1, selfDeck [selfDeckNum]._apply_hp - lhs);
+								selfDeck [selfDeckNum]._apply_hp = Mathf.Clamp (selfDeck [selfDeckNum]._apply_hp - afterAttack, 1, selfDeck [selfDeckNum]._apply_hp - afterAttack);
 							}
-							// The opposing active card takes the same amount. lhs was fixed before
+							// The opposing active card takes the same amount. afterAttack was fixed before
 							// either card changed.
 							if (selfSkill._actionMaster [i]._element == Element.None || selfSkill._actionMaster [i]._element == opponentDeck [opponentDeckNum]._element) {
-								opponentDeck [opponentDeckNum]._apply_hp = Mathf.Clamp (opponentDeck [opponentDeckNum]._apply_hp - lhs, 1, opponentDeck [opponentDeckNum]._apply_hp - lhs);
+								opponentDeck [opponentDeckNum]._apply_hp = Mathf.Clamp (opponentDeck [opponentDeckNum]._apply_hp - afterAttack, 1, opponentDeck [opponentDeckNum]._apply_hp - afterAttack);
 							}
 						} else if (selfSkill._actionMaster [i]._direction == Direction.Both_SelfAllandOpponentOnly) {
 							// Both_SelfAllandOpponentOnly: every matching acting card takes the
 							// damage.
 							for (int j = 0; j<selfDeck.Count; j++) {
 								if (selfSkill._actionMaster [i]._element == Element.None || selfSkill._actionMaster [i]._element == selfDeck [j]._element) {
-									selfDeck [j]._apply_hp = Mathf.Clamp (selfDeck [j]._apply_hp - lhs, 1, selfDeck [j]._apply_hp - lhs);
+									selfDeck [j]._apply_hp = Mathf.Clamp (selfDeck [j]._apply_hp - afterAttack, 1, selfDeck [j]._apply_hp - afterAttack);
 								}
 							}
 							// Only the opposing active card takes it on the other side.
 							if (selfSkill._actionMaster [i]._element == Element.None || selfSkill._actionMaster [i]._element == opponentDeck [opponentDeckNum]._element) {
-								opponentDeck [opponentDeckNum]._apply_hp = Mathf.Clamp (opponentDeck [opponentDeckNum]._apply_hp - lhs, 1, opponentDeck [opponentDeckNum]._apply_hp - lhs);
+								opponentDeck [opponentDeckNum]._apply_hp = Mathf.Clamp (opponentDeck [opponentDeckNum]._apply_hp - afterAttack, 1, opponentDeck [opponentDeckNum]._apply_hp - afterAttack);
 							}
 						} else if (selfSkill._actionMaster [i]._direction == Direction.Both_SelfOnlyandOpponentAll) {
 							// Both_SelfOnlyandOpponentAll: the acting active card.
 							if (selfSkill._actionMaster [i]._element == Element.None || selfSkill._actionMaster [i]._element == selfDeck [selfDeckNum]._element) {
-								selfDeck [selfDeckNum]._apply_hp = Mathf.Clamp (selfDeck [selfDeckNum]._apply_hp - lhs, 1, selfDeck [selfDeckNum]._apply_hp - lhs);
+								selfDeck [selfDeckNum]._apply_hp = Mathf.Clamp (selfDeck [selfDeckNum]._apply_hp - afterAttack, 1, selfDeck [selfDeckNum]._apply_hp - afterAttack);
 							}
 							// Every matching opposing card.
 							for (int j = 0; j<opponentDeck.Count; j++) {
 								if (selfSkill._actionMaster [i]._element == Element.None || selfSkill._actionMaster [i]._element == opponentDeck [j]._element) {
-									opponentDeck [j]._apply_hp = Mathf.Clamp (opponentDeck [j]._apply_hp - lhs, 1, opponentDeck [j]._apply_hp - lhs);
+									opponentDeck [j]._apply_hp = Mathf.Clamp (opponentDeck [j]._apply_hp - afterAttack, 1, opponentDeck [j]._apply_hp - afterAttack);
 								}
 							}
 						} else if (selfSkill._actionMaster [i]._direction == Direction.Self_All) {
@@ -1491,14 +1489,14 @@ namespace DalsaVio
 							// floor of 1 on each card.
 							for (int j = 0; j<selfDeck.Count; j++) {
 								if (selfSkill._actionMaster [i]._element == Element.None || selfSkill._actionMaster [i]._element == selfDeck [j]._element) {
-									selfDeck [j]._apply_hp = Mathf.Clamp (selfDeck [j]._apply_hp - lhs, 1, selfDeck [j]._apply_hp - lhs);
+									selfDeck [j]._apply_hp = Mathf.Clamp (selfDeck [j]._apply_hp - afterAttack, 1, selfDeck [j]._apply_hp - afterAttack);
 								}
 							}
 						} else if (selfSkill._actionMaster [i]._direction == Direction.Self_Only) {
 							// Self_Only: the acting card takes damage computed from its own
 							// attack.
 							if (selfSkill._actionMaster [i]._element == Element.None || selfSkill._actionMaster [i]._element == selfDeck [selfDeckNum]._element) {
-								selfDeck [selfDeckNum]._apply_hp = Mathf.Clamp (selfDeck [selfDeckNum]._apply_hp - lhs, 1, selfDeck [selfDeckNum]._apply_hp - lhs);
+								selfDeck [selfDeckNum]._apply_hp = Mathf.Clamp (selfDeck [selfDeckNum]._apply_hp - afterAttack, 1, selfDeck [selfDeckNum]._apply_hp - afterAttack);
 							}
 						} else if (selfSkill._actionMaster [i]._direction == Direction.Self_Other) {
 							for (int j = 0; j<selfDeck.Count; j++) {
@@ -1506,7 +1504,7 @@ namespace DalsaVio
 								// damage.
 								if (j != selfDeckNum) {
 									if (selfSkill._actionMaster [i]._element == Element.None || selfSkill._actionMaster [i]._element == selfDeck [j]._element) {
-										selfDeck [j]._apply_hp = Mathf.Clamp (selfDeck [j]._apply_hp - lhs, 1, selfDeck [j]._apply_hp - lhs);
+										selfDeck [j]._apply_hp = Mathf.Clamp (selfDeck [j]._apply_hp - afterAttack, 1, selfDeck [j]._apply_hp - afterAttack);
 									}
 								}
 							}
@@ -1515,7 +1513,7 @@ namespace DalsaVio
 								if (selfSkill._actionMaster [i]._element == Element.None || selfSkill._actionMaster [i]._element == selfDeck [j]._element) {
 									// Self_Chara: acting cards with the action's character id.
 									if (selfSkill._actionMaster [i]._direction_chara_id == selfDeck [j]._charaID) {
-										selfDeck [j]._apply_hp = Mathf.Clamp (selfDeck [j]._apply_hp - lhs, 1, selfDeck [j]._apply_hp - lhs);
+										selfDeck [j]._apply_hp = Mathf.Clamp (selfDeck [j]._apply_hp - afterAttack, 1, selfDeck [j]._apply_hp - afterAttack);
 									}
 								}
 							}
@@ -1523,20 +1521,20 @@ namespace DalsaVio
 							// Opponent_All: every matching opposing card.
 							for (int j = 0; j<opponentDeck.Count; j++) {
 								if (selfSkill._actionMaster [i]._element == Element.None || selfSkill._actionMaster [i]._element == opponentDeck [j]._element) {
-									opponentDeck [j]._apply_hp = Mathf.Clamp (opponentDeck [j]._apply_hp - lhs, 1, opponentDeck [j]._apply_hp - lhs);
+									opponentDeck [j]._apply_hp = Mathf.Clamp (opponentDeck [j]._apply_hp - afterAttack, 1, opponentDeck [j]._apply_hp - afterAttack);
 								}
 							}
 						} else if (selfSkill._actionMaster [i]._direction == Direction.Opponent_Only) {
 							// Opponent_Only: the opposing active card.
 							if (selfSkill._actionMaster [i]._element == Element.None || selfSkill._actionMaster [i]._element == opponentDeck [opponentDeckNum]._element) {
-								opponentDeck [opponentDeckNum]._apply_hp = Mathf.Clamp (opponentDeck [opponentDeckNum]._apply_hp - lhs, 1, opponentDeck [opponentDeckNum]._apply_hp - lhs);
+								opponentDeck [opponentDeckNum]._apply_hp = Mathf.Clamp (opponentDeck [opponentDeckNum]._apply_hp - afterAttack, 1, opponentDeck [opponentDeckNum]._apply_hp - afterAttack);
 							}
 						} else if (selfSkill._actionMaster [i]._direction == Direction.Opponent_Other) {
 							for (int j = 0; j<opponentDeck.Count; j++) {
 								// Opponent_Other: the opposing cards other than the active one.
 								if (j != opponentDeckNum) {
 									if (selfSkill._actionMaster [i]._element == Element.None || selfSkill._actionMaster [i]._element == opponentDeck [j]._element) {
-										opponentDeck [j]._apply_hp = Mathf.Clamp (opponentDeck [j]._apply_hp - lhs, 1, opponentDeck [j]._apply_hp - lhs);
+										opponentDeck [j]._apply_hp = Mathf.Clamp (opponentDeck [j]._apply_hp - afterAttack, 1, opponentDeck [j]._apply_hp - afterAttack);
 									}
 								}
 							}
@@ -1545,7 +1543,7 @@ namespace DalsaVio
 								if (selfSkill._actionMaster [i]._element == Element.None || selfSkill._actionMaster [i]._element == opponentDeck [j]._element) {
 									// Opponent_Chara: opposing cards with the given character id.
 									if (selfSkill._actionMaster [i]._direction_chara_id == opponentDeck [j]._charaID) {
-										opponentDeck [j]._apply_hp = Mathf.Clamp (opponentDeck [j]._apply_hp - lhs, 1, opponentDeck [j]._apply_hp - lhs);
+										opponentDeck [j]._apply_hp = Mathf.Clamp (opponentDeck [j]._apply_hp - afterAttack, 1, opponentDeck [j]._apply_hp - afterAttack);
 									}
 								}
 							}
@@ -1554,78 +1552,78 @@ namespace DalsaVio
 						break;
 					}
 				// DamageHPDamage works like AttackDamage but sizes the damage from the acting
-				// card's _max_hp. It has its own block for its own lhs.
+				// card's _max_hp. It has its own block for its local afterMaxHP.
 				case ActionType.DamageHPDamage:
 					{
 						// The amount comes from the active self card's maximum HP, not from its
 						// current HP or from any target. Nothing in this method writes _max_hp, so
 						// earlier HP actions in the same skill leave this amount unchanged.
-						var lhs = calculateInt(selfDeck[selfDeckNum]._max_hp, selfSkill._actionMaster[i]._calculate_value, selfSkill._actionMaster[i]._calculate_type);
+						var afterMaxHP = calculateInt(selfDeck[selfDeckNum]._max_hp, selfSkill._actionMaster[i]._calculate_value, selfSkill._actionMaster[i]._calculate_type);
 						// Self_and_Opponent: every matching card on both sides.
 						if (selfSkill._actionMaster [i]._direction == Direction.Self_and_Opponent) {
 							for (int j = 0; j<selfDeck.Count; j++) {
 								if (selfSkill._actionMaster [i]._element == Element.None || selfSkill._actionMaster [i]._element == selfDeck [j]._element) {
-									// The same floor of 1 applies. With lhs 120, a card at 300 HP
+									// The same floor of 1 applies. With afterMaxHP 120, a card at 300 HP
 									// drops to 180 and a card at 90 ends at 1.
-									selfDeck [j]._apply_hp = Mathf.Clamp (selfDeck [j]._apply_hp - lhs, 1, selfDeck [j]._apply_hp - lhs);
+									selfDeck [j]._apply_hp = Mathf.Clamp (selfDeck [j]._apply_hp - afterMaxHP, 1, selfDeck [j]._apply_hp - afterMaxHP);
 								}
 							}
 							for (int j = 0; j<opponentDeck.Count; j++) {
 								if (selfSkill._actionMaster [i]._element == Element.None || selfSkill._actionMaster [i]._element == opponentDeck [j]._element) {
 									// The opposing cards lose the same fixed amount.
-									opponentDeck [j]._apply_hp = Mathf.Clamp (opponentDeck [j]._apply_hp - lhs, 1, opponentDeck [j]._apply_hp - lhs);
+									opponentDeck [j]._apply_hp = Mathf.Clamp (opponentDeck [j]._apply_hp - afterMaxHP, 1, opponentDeck [j]._apply_hp - afterMaxHP);
 								}
 							}
 						} else if (selfSkill._actionMaster [i]._direction == Direction.Both_SelfOnlyandOpponentOnly) {
 							// Both_SelfOnlyandOpponentOnly: the acting active card.
 							if (selfSkill._actionMaster [i]._element == Element.None || selfSkill._actionMaster [i]._element == selfDeck [selfDeckNum]._element) {
-								selfDeck [selfDeckNum]._apply_hp = Mathf.Clamp (selfDeck [selfDeckNum]._apply_hp - lhs, 1, selfDeck [selfDeckNum]._apply_hp - lhs);
+								selfDeck [selfDeckNum]._apply_hp = Mathf.Clamp (selfDeck [selfDeckNum]._apply_hp - afterMaxHP, 1, selfDeck [selfDeckNum]._apply_hp - afterMaxHP);
 							}
 							// The opposing active card.
 							if (selfSkill._actionMaster [i]._element == Element.None || selfSkill._actionMaster [i]._element == opponentDeck [opponentDeckNum]._element) {
-								opponentDeck [opponentDeckNum]._apply_hp = Mathf.Clamp (opponentDeck [opponentDeckNum]._apply_hp - lhs, 1, opponentDeck [opponentDeckNum]._apply_hp - lhs);
+								opponentDeck [opponentDeckNum]._apply_hp = Mathf.Clamp (opponentDeck [opponentDeckNum]._apply_hp - afterMaxHP, 1, opponentDeck [opponentDeckNum]._apply_hp - afterMaxHP);
 							}
 						} else if (selfSkill._actionMaster [i]._direction == Direction.Both_SelfAllandOpponentOnly) {
 							// Both_SelfAllandOpponentOnly: every matching acting card.
 							for (int j = 0; j<selfDeck.Count; j++) {
 								if (selfSkill._actionMaster [i]._element == Element.None || selfSkill._actionMaster [i]._element == selfDeck [j]._element) {
-									selfDeck [j]._apply_hp = Mathf.Clamp (selfDeck [j]._apply_hp - lhs, 1, selfDeck [j]._apply_hp - lhs);
+									selfDeck [j]._apply_hp = Mathf.Clamp (selfDeck [j]._apply_hp - afterMaxHP, 1, selfDeck [j]._apply_hp - afterMaxHP);
 								}
 							}
 							// Only the opposing active card.
 							if (selfSkill._actionMaster [i]._element == Element.None || selfSkill._actionMaster [i]._element == opponentDeck [opponentDeckNum]._element) {
-								opponentDeck [opponentDeckNum]._apply_hp = Mathf.Clamp (opponentDeck [opponentDeckNum]._apply_hp - lhs, 1, opponentDeck [opponentDeckNum]._apply_hp - lhs);
+								opponentDeck [opponentDeckNum]._apply_hp = Mathf.Clamp (opponentDeck [opponentDeckNum]._apply_hp - afterMaxHP, 1, opponentDeck [opponentDeckNum]._apply_hp - afterMaxHP);
 							}
 						} else if (selfSkill._actionMaster [i]._direction == Direction.Both_SelfOnlyandOpponentAll) {
 							// Both_SelfOnlyandOpponentAll: the acting active card.
 							if (selfSkill._actionMaster [i]._element == Element.None || selfSkill._actionMaster [i]._element == selfDeck [selfDeckNum]._element) {
-								selfDeck [selfDeckNum]._apply_hp = Mathf.Clamp (selfDeck [selfDeckNum]._apply_hp - lhs, 1, selfDeck [selfDeckNum]._apply_hp - lhs);
+								selfDeck [selfDeckNum]._apply_hp = Mathf.Clamp (selfDeck [selfDeckNum]._apply_hp - afterMaxHP, 1, selfDeck [selfDeckNum]._apply_hp - afterMaxHP);
 							}
 							// Every matching opposing card.
 							for (int j = 0; j<opponentDeck.Count; j++) {
 								if (selfSkill._actionMaster [i]._element == Element.None || selfSkill._actionMaster [i]._element == opponentDeck [j]._element) {
-									opponentDeck [j]._apply_hp = Mathf.Clamp (opponentDeck [j]._apply_hp - lhs, 1, opponentDeck [j]._apply_hp - lhs);
+									opponentDeck [j]._apply_hp = Mathf.Clamp (opponentDeck [j]._apply_hp - afterMaxHP, 1, opponentDeck [j]._apply_hp - afterMaxHP);
 								}
 							}
 						} else if (selfSkill._actionMaster [i]._direction == Direction.Self_All) {
 							// Self_All: the whole acting side, the source card included.
 							for (int j = 0; j<selfDeck.Count; j++) {
 								if (selfSkill._actionMaster [i]._element == Element.None || selfSkill._actionMaster [i]._element == selfDeck [j]._element) {
-									selfDeck [j]._apply_hp = Mathf.Clamp (selfDeck [j]._apply_hp - lhs, 1, selfDeck [j]._apply_hp - lhs);
+									selfDeck [j]._apply_hp = Mathf.Clamp (selfDeck [j]._apply_hp - afterMaxHP, 1, selfDeck [j]._apply_hp - afterMaxHP);
 								}
 							}
 						} else if (selfSkill._actionMaster [i]._direction == Direction.Self_Only) {
 							// Self_Only: the acting card loses an amount based on its own maximum
 							// HP.
 							if (selfSkill._actionMaster [i]._element == Element.None || selfSkill._actionMaster [i]._element == selfDeck [selfDeckNum]._element) {
-								selfDeck [selfDeckNum]._apply_hp = Mathf.Clamp (selfDeck [selfDeckNum]._apply_hp - lhs, 1, selfDeck [selfDeckNum]._apply_hp - lhs);
+								selfDeck [selfDeckNum]._apply_hp = Mathf.Clamp (selfDeck [selfDeckNum]._apply_hp - afterMaxHP, 1, selfDeck [selfDeckNum]._apply_hp - afterMaxHP);
 							}
 						} else if (selfSkill._actionMaster [i]._direction == Direction.Self_Other) {
 							for (int j = 0; j<selfDeck.Count; j++) {
 								// Self_Other: the source card is skipped.
 								if (j != selfDeckNum) {
 									if (selfSkill._actionMaster [i]._element == Element.None || selfSkill._actionMaster [i]._element == selfDeck [j]._element) {
-										selfDeck [j]._apply_hp = Mathf.Clamp (selfDeck [j]._apply_hp - lhs, 1, selfDeck [j]._apply_hp - lhs);
+										selfDeck [j]._apply_hp = Mathf.Clamp (selfDeck [j]._apply_hp - afterMaxHP, 1, selfDeck [j]._apply_hp - afterMaxHP);
 									}
 								}
 							}
@@ -1634,7 +1632,7 @@ namespace DalsaVio
 								if (selfSkill._actionMaster [i]._element == Element.None || selfSkill._actionMaster [i]._element == selfDeck [j]._element) {
 									// Self_Chara: acting cards with the matching character id.
 									if (selfSkill._actionMaster [i]._direction_chara_id == selfDeck [j]._charaID) {
-										selfDeck [j]._apply_hp = Mathf.Clamp (selfDeck [j]._apply_hp - lhs, 1, selfDeck [j]._apply_hp - lhs);
+										selfDeck [j]._apply_hp = Mathf.Clamp (selfDeck [j]._apply_hp - afterMaxHP, 1, selfDeck [j]._apply_hp - afterMaxHP);
 									}
 								}
 							}
@@ -1642,20 +1640,20 @@ namespace DalsaVio
 							// Opponent_All: every matching opposing card.
 							for (int j = 0; j<opponentDeck.Count; j++) {
 								if (selfSkill._actionMaster [i]._element == Element.None || selfSkill._actionMaster [i]._element == opponentDeck [j]._element) {
-									opponentDeck [j]._apply_hp = Mathf.Clamp (opponentDeck [j]._apply_hp - lhs, 1, opponentDeck [j]._apply_hp - lhs);
+									opponentDeck [j]._apply_hp = Mathf.Clamp (opponentDeck [j]._apply_hp - afterMaxHP, 1, opponentDeck [j]._apply_hp - afterMaxHP);
 								}
 							}
 						} else if (selfSkill._actionMaster [i]._direction == Direction.Opponent_Only) {
 							// Opponent_Only: the opposing active card.
 							if (selfSkill._actionMaster [i]._element == Element.None || selfSkill._actionMaster [i]._element == opponentDeck [opponentDeckNum]._element) {
-								opponentDeck [opponentDeckNum]._apply_hp = Mathf.Clamp (opponentDeck [opponentDeckNum]._apply_hp - lhs, 1, opponentDeck [opponentDeckNum]._apply_hp - lhs);
+								opponentDeck [opponentDeckNum]._apply_hp = Mathf.Clamp (opponentDeck [opponentDeckNum]._apply_hp - afterMaxHP, 1, opponentDeck [opponentDeckNum]._apply_hp - afterMaxHP);
 							}
 						} else if (selfSkill._actionMaster [i]._direction == Direction.Opponent_Other) {
 							for (int j = 0; j<opponentDeck.Count; j++) {
 								// Opponent_Other: opposing cards except the active one.
 								if (j != opponentDeckNum) {
 									if (selfSkill._actionMaster [i]._element == Element.None || selfSkill._actionMaster [i]._element == opponentDeck [j]._element) {
-										opponentDeck [j]._apply_hp = Mathf.Clamp (opponentDeck [j]._apply_hp - lhs, 1, opponentDeck [j]._apply_hp - lhs);
+										opponentDeck [j]._apply_hp = Mathf.Clamp (opponentDeck [j]._apply_hp - afterMaxHP, 1, opponentDeck [j]._apply_hp - afterMaxHP);
 									}
 								}
 							}
@@ -1665,7 +1663,7 @@ namespace DalsaVio
 									// Opponent_Chara: opposing cards with the matching character
 									// id.
 									if (selfSkill._actionMaster [i]._direction_chara_id == opponentDeck [j]._charaID) {
-										opponentDeck [j]._apply_hp = Mathf.Clamp (opponentDeck [j]._apply_hp - lhs, 1, opponentDeck [j]._apply_hp - lhs);
+										opponentDeck [j]._apply_hp = Mathf.Clamp (opponentDeck [j]._apply_hp - afterMaxHP, 1, opponentDeck [j]._apply_hp - afterMaxHP);
 									}
 								}
 							}
