@@ -398,7 +398,7 @@ namespace DalsaVio
         {
             int _max_level = 0;
             int _rarity = _getUserBattlePlayData._card_Master[card_id]._rarity;
-            _max_level = MAX_LEVEL_OF_RARITY[(RarityType)_rarity][(int)limit_break_cnt];
+            _max_level = MAX_LEVEL_OF_RARITY[(RarityType)_rarity][limit_break_cnt];
             return _max_level;
         }
 
