@@ -555,7 +555,7 @@ namespace DalsaVio
 
         private void saveDeck(List<CardData> deckInfo, List<UnitSkillData> unitSkillData, bool isPlayer)
         {
-            Dictionary<string, object> tmp = new Dictionary<string, object>();
+            Dictionary<string, object> deckJson = new Dictionary<string, object>();
             Dictionary<string, object> info;
             for (int i = 0; i < deckInfo.Count; i++)
             {
@@ -575,16 +575,16 @@ namespace DalsaVio
                 info.Add(UserBattleJsonKey.ISRERAISE, Convert.ToInt32(deckInfo[i]._isReRaise));
                 info.Add(UserBattleJsonKey.RERAISE_CNT, deckInfo[i]._reRaiseCnt);
                 info.Add(UserBattleJsonKey.SKILL_BROBABILITY, unitSkillData[i]._apply_skillProbability);
-                tmp.Add(i.ToString(), info);
+                deckJson.Add(i.ToString(), info);
             }
 
             if (isPlayer)
             {
-                EncryptPlayerPrefs.setJsonObject(Defs.PLAYER_PREFS_KEY.BRILABEX_PLAYER_DECK, tmp);
+                EncryptPlayerPrefs.setJsonObject(Defs.PLAYER_PREFS_KEY.BRILABEX_PLAYER_DECK, deckJson);
             }
             else
             {
-                EncryptPlayerPrefs.setJsonObject(Defs.PLAYER_PREFS_KEY.BRILABEX_ENEMY_DECK, tmp);
+                EncryptPlayerPrefs.setJsonObject(Defs.PLAYER_PREFS_KEY.BRILABEX_ENEMY_DECK, deckJson);
             }
         }
 
