@@ -153,7 +153,7 @@ namespace DalsaVio {
 			// Slider ranges depend on _maxHP, so they are set before setHPGauge writes values into
 			// them.
 			setSliderValue();
-			// An increment of 0 keeps _nowHP for a real card but forces it to 0 for an empty slot,
+			// A decrease of 0 keeps _nowHP for a real card but forces it to 0 for an empty slot,
 			// which marks that slot dead at once without adding to the dead counts.
 			setHPGauge(0);
 
@@ -232,17 +232,17 @@ namespace DalsaVio {
 		}
 
 		/// <summary>
-		/// Subtracts Increment from _nowHP, so positive values are damage and negative values heal;
+		/// Subtracts decrease from _nowHP, so positive values are damage and negative values heal;
 		/// callers pass _nowHP minus a target to set HP to that target directly.
 		/// </summary>
-		private void setHPGauge(int Increment) {
+		private void setHPGauge(int decrease) {
 
 			if (_cardID == 0) {
 
 				_nowHP = 0;
 
 			} else {
-				_nowHP = _nowHP - Increment;
+				_nowHP = _nowHP - decrease;
 			}
 
 
@@ -925,7 +925,7 @@ namespace DalsaVio {
 		}
 
 		/// <summary>
-		/// Passing _nowHP as the increment brings HP to exactly 0 and runs the death handling.
+		/// Passing _nowHP as the decrease brings HP to exactly 0 and runs the death handling.
 		/// </summary>
 		public void setDead() {
 
