@@ -513,7 +513,7 @@ namespace DalsaVio {
 		public void avoidanceUP(bool isAvoidance, int currentAvoidanceCnt, System.Action callBack) {
 
 			if (!_isDead
-				&& System.Convert.ToBoolean(isAvoidance) != false
+				&& isAvoidance != false
 				&& _avoidanceCnt < currentAvoidanceCnt) {
 
 				_effectObj.setAvoidanceUpEffect(currentAvoidanceCnt, callBack);
@@ -545,7 +545,7 @@ namespace DalsaVio {
 		public void reraiseUP(bool isReraise, int currentReraiseCnt, System.Action callBack) {
 
 			if (!_isDead
-				&& System.Convert.ToBoolean(isReraise) != false
+				&& isReraise != false
 				&& _reraiseCnt < currentReraiseCnt) {
 
 				_effectObj.setReraiseUpEffect(currentReraiseCnt, callBack);
