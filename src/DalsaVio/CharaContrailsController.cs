@@ -48,8 +48,7 @@ namespace DalsaVio {
 		//文字列をVector3に変換
 		Vector3 exchangeToVector3FormString( string pos_string ) {
 			string[] pos_num = pos_string.Split( new char[]{ ',' } );
-			Vector3 result = new Vector3( float.Parse( pos_num[0] ) * 100 , float.Parse( pos_num[1] ) * 100 , 0 );
-			return result;
+			return new Vector3( float.Parse( pos_num[0] ) * 100 , float.Parse( pos_num[1] ) * 100 , 0 );
 		}
 
 		/// <summary>
