@@ -621,22 +621,18 @@ namespace DalsaVio
             }
         }
 
-        /// <summary>
-        /// The parameter names hide the fields of the same names, so these indexes come only from
-        /// the arguments.
-        /// </summary>
-        public void setCardLight(int _playerDeckNum, int _enemyDeckNum) {
-            _playerDeckCardsList[_playerDeckNum].setCardLighting();
-            _enemyDeckCardsList[_enemyDeckNum].setCardLighting();
+        public void setCardLight(int playerDeckNum, int enemyDeckNum) {
+            _playerDeckCardsList[playerDeckNum].setCardLighting();
+            _enemyDeckCardsList[enemyDeckNum].setCardLighting();
         }
 
-        public void setBattlePos(int _playerDeckNum, int _enemyDeckNum) {
-            _playerDeckCardsList[_playerDeckNum].setBattlePos();
-            _enemyDeckCardsList[_enemyDeckNum].setBattlePos();
+        public void setBattlePos(int playerDeckNum, int enemyDeckNum) {
+            _playerDeckCardsList[playerDeckNum].setBattlePos();
+            _enemyDeckCardsList[enemyDeckNum].setBattlePos();
             // These become the current fighters used by battleContinue, deadAction, drawDead,
             // reraiseAction and recoveryCheck.
-            _battlePlayerDeckNum = _playerDeckNum;
-            _battleEnemyDeckNum = _enemyDeckNum;
+            _battlePlayerDeckNum = playerDeckNum;
+            _battleEnemyDeckNum = enemyDeckNum;
         }
 
 
