@@ -30,7 +30,7 @@ namespace TORVATRA.Unity.Api {
 
                 if (result.GetEntry() != null)
                 {
-                    this.Ignorelist = new ReadOnlyCollection<TorvatraIgnorelistItem>((List<TorvatraIgnorelistItem>)result.GetEntry().Select(x => (TorvatraIgnorelistItem) x).ToList());
+                    this.Ignorelist = new ReadOnlyCollection<TorvatraIgnorelistItem>(result.GetEntry().Select(x => (TorvatraIgnorelistItem) x).ToList());
                 }
                 else
                 {

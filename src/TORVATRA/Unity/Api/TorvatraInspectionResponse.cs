@@ -19,7 +19,7 @@ namespace TORVATRA.Unity.Api
 
                 if (result.GetEntry() != null)
                 {
-                    this.UserTexts = new ReadOnlyCollection<TorvatraUserText>((System.Collections.Generic.List<TorvatraUserText>)result.GetEntry().Select(x => (TorvatraUserText) x).ToList());
+                    this.UserTexts = new ReadOnlyCollection<TorvatraUserText>(result.GetEntry().Select(x => (TorvatraUserText) x).ToList());
                 }
                 else
                 {
