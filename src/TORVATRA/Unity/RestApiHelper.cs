@@ -196,10 +196,9 @@ namespace TORVATRA.Unity
                     var v = x.GetFirstEntry();
                     // The result is true only when an entry came back and its ignorelistId equals
                     // targetUserId; an empty or missing entry list gives false.
-                    var y = x.Convert((w) => v != null && v.ignorelistId == targetUserId);
                     // Convert keeps the status and paging fields, and its entry list has one bool
                     // per entry returned, or is null when the server sent none.
-                    return y;
+                    return x.Convert((w) => v != null && v.ignorelistId == targetUserId);
                 })
                 .AppendHelperSettings();
 		}
