@@ -257,11 +257,11 @@ namespace TORVATRA.Unity
         /// the chain is built; changing retryCount or timeoutSeconds affects only observables
         /// created afterwards.
         /// </summary>
-        static IObservable<T> AppendHelperSettings<T>(this IObservable<T> observer)
+        static IObservable<T> AppendHelperSettings<T>(this IObservable<T> source)
         {
             // Timeout must come before the retries: placed after them, one 15-second limit would
             // cover all attempts together instead of each one.
-            return observer
+            return source
                 .Timeout(TimeSpan.FromSeconds(timeoutSeconds))
                 .OnErrorRetry((WebException ex) => {}, retryCount)
                 .OnErrorRetry((TimeoutException ex) => {}, retryCount);
