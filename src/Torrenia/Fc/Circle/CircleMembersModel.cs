@@ -274,9 +274,9 @@ namespace Torrenia.Fc.Circle
 			Dictionary<string, object> tmpLeaderjson = JsonObject.GetJsonDicForKey(callback._data, DefsJsonKey.Circle.CircleInfo.MASTER_INFO);
 			// The leader always comes first, followed by sub-leaders, attackers, defenders and
 			// members. The view gets them in that order.
-			CircleMemberInfo tmptmpLeaderInfo = new CircleMemberInfo(CircleMemberInfo.AuthorityType.Leader);
-			tmptmpLeaderInfo.Deserialize(tmpLeaderjson);
-			tmpMemberInfos.Add (tmptmpLeaderInfo);
+			CircleMemberInfo leaderInfo = new CircleMemberInfo(CircleMemberInfo.AuthorityType.Leader);
+			leaderInfo.Deserialize(tmpLeaderjson);
+			tmpMemberInfos.Add (leaderInfo);
 			
 			List<Dictionary<string, object>> subLeaderDic = JsonObject.GetListJsonDicForKey(callback._data, DefsJsonKey.Circle.MemberList.SUB_MASTER_LIST);
 			// Role counts come straight from the server list lengths and drive IsMaxSubLeader,
