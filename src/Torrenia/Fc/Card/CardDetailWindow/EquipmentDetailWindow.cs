@@ -80,7 +80,7 @@ namespace Torrenia.Fc.Card.CardDetailWindow
 		{
 			// Material equipment never opens this window; the coroutine ends before any request or
 			// state change.
-			if((int)info._Equipment._EquipmentMaster.IsMaterial != 0)yield break;
+			if(info._Equipment._EquipmentMaster.IsMaterial != 0)yield break;
 
 			ApiResult callback							= null;
 			var param = new Dictionary<string, object>()
@@ -127,7 +127,7 @@ namespace Torrenia.Fc.Card.CardDetailWindow
 		/// <param name="info">Info.</param>
 		public IEnumerator openBookDetailWindow(ThumbnailBaseInfo info)
 		{
-			if((int)info._Equipment._EquipmentMaster.IsMaterial != 0)yield break;
+			if(info._Equipment._EquipmentMaster.IsMaterial != 0)yield break;
 
 			ApiResult callback							= null;
 			var param = new Dictionary<string, object>()
