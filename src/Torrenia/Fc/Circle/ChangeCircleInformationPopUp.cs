@@ -25,7 +25,7 @@ namespace Torrenia.Fc.Circle
 		public IEnumerator initialize()
 		{		
 			// The animator is cached here, so isPlayAnimation throws until initialize has run.
-			_animator = GetComponent<Animator> () as Animator;
+			_animator = GetComponent<Animator> ();
 				// button event
 			setButtonActions ();
 

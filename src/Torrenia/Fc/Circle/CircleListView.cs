@@ -19,7 +19,7 @@ namespace Torrenia.Fc.Circle
 		public void initialize(CircleSearchTopModel model)
 		{
 			_model = model;
-			_animator = GetComponent<Animator> () as Animator;
+			_animator = GetComponent<Animator> ();
 		}
 
 		/// <summary>

@@ -26,7 +26,7 @@ namespace Torrenia.Fc.Circle
 		/// </summary>
 		public void initialize()
 		{		
-			_animator = GetComponent<Animator> () as Animator;
+			_animator = GetComponent<Animator> ();
 
 			// The close is started but not awaited, so the next scene is pushed in the same frame
 			// the close animation begins.

@@ -32,7 +32,7 @@ namespace Torrenia.Fc.Circle
 		public IEnumerator initialize(CircleMenuModel model)
 		{		
 			_model = model;
-			_animator = GetComponent<Animator> () as Animator;
+			_animator = GetComponent<Animator> ();
 			setButtonActions ();
 
 			yield return true;

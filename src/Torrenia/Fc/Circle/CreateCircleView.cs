@@ -27,7 +27,7 @@ namespace Torrenia.Fc.Circle
 		/// </summary>
 		public IEnumerator initialize(bool isCreate)
 		{
-			_animator = GetComponent<Animator> () as Animator;
+			_animator = GetComponent<Animator> ();
 			_model = new CreateCircleModel (isCreate, _torvatraCorrespondence);
 
 			// The views follow the model, so they subscribe before initializeUpdate emits.

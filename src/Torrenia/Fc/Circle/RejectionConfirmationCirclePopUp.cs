@@ -28,7 +28,7 @@ namespace Torrenia.Fc.Circle
 		public void initialize(CircleSearchTopModel model)
 		{
 			_model = model;
-			_animator = GetComponent<Animator> () as Animator;
+			_animator = GetComponent<Animator> ();
 
 			_decideButton.onClick.AddListener (() => {
 				// The rejection runs without waiting; the model refreshes the list when it ends.
