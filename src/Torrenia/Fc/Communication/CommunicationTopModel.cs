@@ -151,7 +151,7 @@ namespace Torrenia.Fc.Communication {
             var api = SingletonMonoBehaviour<ApiManager>.Instance.requestApi(Api.Url.COMM_GET_EVENT_DATA, (result) => apiResult = result, options);
 
             return Observable.FromCoroutine(() => api).Do(_ => {
-                EventDataResponse responses = (EventDataResponse)apiResult.getResult<EventDataResponse>("data");
+                EventDataResponse responses = apiResult.getResult<EventDataResponse>("data");
                 if (responses != null) {
                     this.EventName = responses.event_data.name;
                     this.StartDate = responses.event_data.start_date;
@@ -203,7 +203,7 @@ namespace Torrenia.Fc.Communication {
 
             return Observable.FromCoroutine(() => api)
                 .Do(_ => {
-                    RankingDataResponse responses = (RankingDataResponse)apiResult.getResult<RankingDataResponse>("data");
+                    RankingDataResponse responses = apiResult.getResult<RankingDataResponse>("data");
                     if (responses != null) {
                         this.RankingInfos = responses.ranking_list.Select(x => new RankingInfo(x)).ToArray();
                         this.CurrentRanking = responses.ranking;
@@ -233,7 +233,7 @@ namespace Torrenia.Fc.Communication {
             return Observable
                 .FromCoroutine(() => api)
                 .Do(_ => {
-                    RewardDataResponse responses = (RewardDataResponse)apiResult.getResult<RewardDataResponse>("data");
+                    RewardDataResponse responses = apiResult.getResult<RewardDataResponse>("data");
                     if (responses != null) {
                         // OrderBy on a bool puts false before true, so unclaimed achievements come
                         // first. For example, claimed, unclaimed, claimed becomes unclaimed,
