@@ -45,7 +45,7 @@ namespace Torrenia.Fc.Communication {
                 nextExp = model.BaseCommExp;
             }
 
-            gauge.value = (float)((float)currentExp / (float)nextExp);
+            gauge.value = (float)currentExp / (float)nextExp;
             exp.text = string.Format("{0} / {1}", currentExp, nextExp);
             currentLevel.text = model.CurrentCommLevel.ToString();
 
