@@ -184,8 +184,7 @@ namespace Torrenia.Fc.CardSale
         {
             // A normalized time below 1 counts as still playing; any value of 1 or more counts as
             // finished.
-            bool ret = (_animator.GetCurrentAnimatorStateInfo(0).normalizedTime < 1.0f) ? true : false;
-            return ret;
+            return (_animator.GetCurrentAnimatorStateInfo(0).normalizedTime < 1.0f) ? true : false;
         }
     }
 }
