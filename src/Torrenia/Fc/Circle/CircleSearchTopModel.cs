@@ -347,8 +347,7 @@ namespace Torrenia.Fc.Circle
 			get
 			{
 				// Any nonzero value counts as an active event.
-				bool flag = circleEventFlg != 0;
-				return flag;
+				return circleEventFlg != 0;
 			}
 		}
 
