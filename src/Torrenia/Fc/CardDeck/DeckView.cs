@@ -200,8 +200,7 @@ public class DeckView : MonoBehaviour {
 	/// Changes the active team image.
 	/// </summary>
 	public void ChangeActiveTeamImage(){
-		bool flag = _cardDeckModel.getIsActuveDeck(_cardDeckModel._nowSelectTeamNumber);
-		_isActive = flag;
+		_isActive = _cardDeckModel.getIsActuveDeck(_cardDeckModel._nowSelectTeamNumber);
 		_mainImage.enabled = _isActive;
 	}
 	
