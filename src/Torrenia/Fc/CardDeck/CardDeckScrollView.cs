@@ -53,8 +53,8 @@ namespace Torrenia.Fc.CardDeck
             OnCreateItemAsObservable()
                 .Subscribe(x =>
                 {
-                    CardDeckScrollItemView sample = UnityUtility.GetComponent<CardDeckScrollItemView>(x);
-                    sample.setModel(_model);
+                    CardDeckScrollItemView itemView = UnityUtility.GetComponent<CardDeckScrollItemView>(x);
+                    itemView.setModel(_model);
 
                 })
                 .AddTo(this);
