@@ -257,7 +257,7 @@ namespace Torrenia.Fc.Gacha
 		public void onClickRecommendInfo ()
 		{
 			// Public overload so the button can be wired without an argument.
-			onClickRecommendInfo ((object)null);
+			onClickRecommendInfo (null);
 		}
 
 		private void onClickRecommendInfo (object self)
@@ -342,9 +342,9 @@ namespace Torrenia.Fc.Gacha
 			if (_gachaExecutionButtonView != null && _isPushExeButton) {
 				_isPushExeButton = false;
 				Dictionary<string, object> param = new Dictionary<string, object> {
-					{ Api.AddParamKey.EXE_GACHA_GROUP_ID, (object)_gachaExecutionButtonView._model._gachaGroupId},
-					{ Api.AddParamKey.EXE_GACHA_ID, (object)_gachaExecutionButtonView._model._gachaId},
-					{ Api.AddParamKey.EXE_GACHA_CNT, (object)_gachaExecutionButtonView._model._gachaCnt},
+					{ Api.AddParamKey.EXE_GACHA_GROUP_ID, _gachaExecutionButtonView._model._gachaGroupId},
+					{ Api.AddParamKey.EXE_GACHA_ID, _gachaExecutionButtonView._model._gachaId},
+					{ Api.AddParamKey.EXE_GACHA_CNT, _gachaExecutionButtonView._model._gachaCnt},
 				};
 				StartCoroutine (
 
@@ -386,7 +386,7 @@ namespace Torrenia.Fc.Gacha
 		{
 			if (_gachaExecutionButtonView != null) {
 				Dictionary<string, object> param = new Dictionary<string, object> {
-					{ Api.AddParamKey.EXE_BOX_RESET_GACHA_GROUP_ID, (object)_gachaExecutionButtonView._model._gachaGroupId}
+					{ Api.AddParamKey.EXE_BOX_RESET_GACHA_GROUP_ID, _gachaExecutionButtonView._model._gachaGroupId}
 				};
 				StartCoroutine (
 
@@ -427,7 +427,7 @@ namespace Torrenia.Fc.Gacha
 		private void onClickPanelResetExecution ()
 		{
 			Dictionary<string, object> param = new Dictionary<string, object> {
-				{ "panel_sheet_id", (object)_gachaInfoModel._panelGachaModel.panel_sheet_id}
+				{ "panel_sheet_id", _gachaInfoModel._panelGachaModel.panel_sheet_id}
 			};
 
 			// The current group is saved and selected before the request, so the rebuild in
