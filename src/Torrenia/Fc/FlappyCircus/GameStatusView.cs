@@ -78,7 +78,7 @@ namespace Torrenia.Fc.FlappyCircus
         private void UpdateBonusGauge(float value)
         {
             int max_bonus_value = this.model.GameEditParams.max_bonus_value;
-            float num2 = value / ((float)max_bonus_value);
+            float num2 = value / max_bonus_value;
             this.bonusGauge.value = num2;
             this.bonusValue.text = string.Format("{0}/{1}", (int)value, max_bonus_value);
         }
