@@ -66,8 +66,7 @@ namespace Torrenia.Fc.FlappyCircus
         private void UpdateHpGauge(int value)
         {
             int healthMax = this.model.Player.HealthMax;
-            float num = ((float)value) / ((float)healthMax);
-            this.hpGauge.value = num;
+            this.hpGauge.value = ((float)value) / ((float)healthMax);
             this.hpValue.text = string.Format("{0}/{1}", value, healthMax);
         }
 
@@ -78,8 +77,7 @@ namespace Torrenia.Fc.FlappyCircus
         private void UpdateBonusGauge(float value)
         {
             int max_bonus_value = this.model.GameEditParams.max_bonus_value;
-            float num2 = value / max_bonus_value;
-            this.bonusGauge.value = num2;
+            this.bonusGauge.value = value / max_bonus_value;
             this.bonusValue.text = string.Format("{0}/{1}", (int)value, max_bonus_value);
         }
 
