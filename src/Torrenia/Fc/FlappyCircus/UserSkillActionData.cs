@@ -190,7 +190,7 @@ namespace Torrenia.Fc.FlappyCircus
 
             // The multiplied value is truncated before the flat part is added, e.g. 101 * 1.5 =
             // 151.5 gives 151, then + 0.
-            return (int)((float)value * calMultiple) + calValueExtra;
+            return (int)(value * calMultiple) + calValueExtra;
         }
 	}
 }
