@@ -101,7 +101,7 @@ public class RaidBossAlternativeView : MonoBehaviour
 			// throwing, so the slider value is undefined.
 			hpGaugeSlider.value = (float)infoModel._raid_boss_hp / (float)infoModel._raid_boss_hp_max;
 			this.nowTime = nowTime;
-			ObservableExtensions.Subscribe(questListButton.Button.OnClickAsObservable(), (Action<Unit>)delegate
+			ObservableExtensions.Subscribe(questListButton.Button.OnClickAsObservable(), delegate
 			{
 				SingletonMonoBehaviour<RaidBossManager>.Instance.clickReturnQuestListButton();
 			}).AddTo(this);
@@ -112,7 +112,7 @@ public class RaidBossAlternativeView : MonoBehaviour
 			{
 				questContinueButton.Button.interactable = true;
 				questContinueButton.Button.enabled = true;
-				ObservableExtensions.Subscribe(questContinueButton.Button.OnClickAsObservable(), (Action<Unit>)delegate
+				ObservableExtensions.Subscribe(questContinueButton.Button.OnClickAsObservable(), delegate
 				{
 					SingletonMonoBehaviour<RaidBossManager>.Instance.clickQuestExecutionButton();
 				}).AddTo(this);
@@ -130,7 +130,7 @@ public class RaidBossAlternativeView : MonoBehaviour
 			{
 				firstAttackButtonObj.SetActive(true);
 				secondAttackButtonObj.SetActive(false);
-				ObservableExtensions.Subscribe(firstAttackButton.Button.OnClickAsObservable(), (Action<Unit>)delegate
+				ObservableExtensions.Subscribe(firstAttackButton.Button.OnClickAsObservable(), delegate
 				{
 					Attack(AttackType.First);
 				}).AddTo(this);
@@ -139,11 +139,11 @@ public class RaidBossAlternativeView : MonoBehaviour
 			{
 				firstAttackButtonObj.SetActive(false);
 				secondAttackButtonObj.SetActive(true);
-				ObservableExtensions.Subscribe(secondAttackButton.Button.OnClickAsObservable(), (Action<Unit>)delegate
+				ObservableExtensions.Subscribe(secondAttackButton.Button.OnClickAsObservable(), delegate
 				{
 					Attack(AttackType.Normal);
 				}).AddTo(this);
-				ObservableExtensions.Subscribe(secondFullAtttackButton.Button.OnClickAsObservable(), (Action<Unit>)delegate
+				ObservableExtensions.Subscribe(secondFullAtttackButton.Button.OnClickAsObservable(), delegate
 				{
 					Attack(AttackType.Full);
 				}).AddTo(this);
@@ -235,7 +235,7 @@ public class RaidBossAlternativeView : MonoBehaviour
 			helpButtonFinishedObj.SetActive(false);
 			// The subscription stays alive after help is settled. SetHelpButton hides the active
 			// button object, but the subscription itself is not removed.
-			ObservableExtensions.Subscribe(helpButton.Button.OnClickAsObservable(), (Action<Unit>)delegate
+			ObservableExtensions.Subscribe(helpButton.Button.OnClickAsObservable(), delegate
 			{
 				RequestBattleHelp().ToYieldInstruction();
 			}).AddTo(this);
