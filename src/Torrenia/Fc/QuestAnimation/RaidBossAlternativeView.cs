@@ -260,11 +260,10 @@ public class RaidBossAlternativeView : MonoBehaviour
 
 	private IEnumerator RequestBattleHelpInternal()
 	{
-		Dictionary<string, object> _param = new Dictionary<string, object>();
-		_param.Add(AddParamKey.ID, battleId);
+		Dictionary<string, object> paramHelp = new Dictionary<string, object>();
+		paramHelp.Add(AddParamKey.ID, battleId);
 		// The request type is always sent as 1 for this call.
-		_param.Add(AddParamKey.REQUEST_RAID_BATTLE_TYPE, 1);
-		Dictionary<string, object> paramHelp = _param;
+		paramHelp.Add(AddParamKey.REQUEST_RAID_BATTLE_TYPE, 1);
 		ApiResult apiresult = null;
 		yield return StartCoroutine(SingletonMonoBehaviour<ApiManager>.Instance.requestApi(Url.EXE_REQUEST_RAID_BATTLE_HELP, delegate(ApiResult result)
 		{
