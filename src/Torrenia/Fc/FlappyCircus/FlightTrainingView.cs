@@ -194,8 +194,7 @@ namespace Torrenia.Fc.FlappyCircus
         /// </summary>
         private void OnChangeGameStatus(GameStatus status)
         {
-            GameStatus gameStatus = status;
-            switch (gameStatus)
+            switch (status)
             {
                 case GameStatus.ReadyForGame:
                     OnReadyForGame();
