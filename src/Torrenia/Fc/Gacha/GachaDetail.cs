@@ -267,8 +267,7 @@ namespace Torrenia.Fc.Gacha
 			List<GachaRecommendCardDetailModel> models = new List<GachaRecommendCardDetailModel> ();
 		
 			foreach (var item in recommendModel._gacharecommendcarddetailmodelList) {
-				GachaRecommendCardDetailModel model = item;
-				models.Add (model);
+				models.Add (item);
 			}
 			onClickChangeRecommendInfo ();
 			_gachaRecommendSelectViewManager.init (models);
