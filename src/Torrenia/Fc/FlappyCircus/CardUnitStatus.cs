@@ -156,8 +156,7 @@ namespace Torrenia.Fc.FlappyCircus
 
             foreach (float list in lists)
             {
-                float a = list;
-                value += a;
+                value += list;
             }
 
             return value;
