@@ -152,11 +152,11 @@ namespace Torrenia.Fc.FlappyCircus
         {
             float value = 0;
             // A plain sum of all six scaled stats. The order does not matter to the result.
-            float[] lists = { Health, Speed, Accelerate, BonusTime, Response, AscentDescent };
+            float[] statusValues = { Health, Speed, Accelerate, BonusTime, Response, AscentDescent };
 
-            foreach (float list in lists)
+            foreach (float statusValue in statusValues)
             {
-                value += list;
+                value += statusValue;
             }
 
             return value;
