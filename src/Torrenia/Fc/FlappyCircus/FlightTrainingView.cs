@@ -166,8 +166,7 @@ namespace Torrenia.Fc.FlappyCircus
                 string[] manualAssetNames = CacheInstance.manualAssetNames;
                 // Deferred so the popup does not open until WhenAll subscribes; the URL and names
                 // are captured now.
-                IObservable<Unit> iobservable = Observable.Defer(() => this.howToPopupView.Open(manualAssetBundleUrl, manualAssetNames));
-                list.Add(iobservable);
+                list.Add(Observable.Defer(() => this.howToPopupView.Open(manualAssetBundleUrl, manualAssetNames)));
             }
             else
             {
