@@ -260,7 +260,7 @@ namespace Torrenia.Fc.FlappyCircus
         /// </summary>
         private void UpdateTimeupWarningEffect(float time)
         {
-            if (time < 10f)
+            if (time < TimeupWarningStart)
             {
                 // The IsPlaying check keeps Play from restarting the flash on every time update.
                 if (!this.timeupWarning.IsPlaying)
