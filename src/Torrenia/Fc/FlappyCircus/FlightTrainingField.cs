@@ -117,7 +117,7 @@ namespace Torrenia.Fc.FlappyCircus
                 GameStatus.GameOver,
                 GameStatus.Timeup,
             };
-            var p = permitStatuses.Any(x => x == this.model.CurrentStatus);
+            var isPermitStatus = permitStatuses.Any(x => x == this.model.CurrentStatus);
             var deltaTime = Time.deltaTime;
             // Only active obstacles and score objects are passed for the player's hit checks.
             var gameObjects = new FieldObject[] { }
@@ -125,10 +125,10 @@ namespace Torrenia.Fc.FlappyCircus
                 .Concat(this.scoreObjectManager.ScoreObjects)
                 .Where(x => x.gameObject.IsActive())
                 .ToArray();
-            this.playerManager.UpdateManager(deltaTime, p, gameObjects);
+            this.playerManager.UpdateManager(deltaTime, isPermitStatus, gameObjects);
             this.obstacleObjectManager.UpdateManager();
             this.scoreObjectManager.UpdateManager();
-            if (p)
+            if (isPermitStatus)
             {
                 this.model.UpdateTimeLimit(deltaTime);
                 this.model.UpdateBonusTime(deltaTime);
