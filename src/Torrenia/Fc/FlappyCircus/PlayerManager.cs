@@ -69,10 +69,10 @@ namespace Torrenia.Fc.FlappyCircus
 			{
 				return Observable.ReturnUnit();
 			}
-			var cardId = card.CharacterId;
+			var characterId = card.CharacterId;
 			var assetUrl = character.SdCharaAssetUrl;
 			AssetBundleCache.setCache(key, assetUrl);
-			return loader.load(key, cardId).ToObservable();
+			return loader.load(key, characterId).ToObservable();
 		}
 
 		private void SetupPlayer()
