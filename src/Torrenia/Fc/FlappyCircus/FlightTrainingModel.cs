@@ -586,8 +586,8 @@ namespace Torrenia.Fc.FlappyCircus {
         /// The argument replaces any time still remaining; it is not added to it. True is sent even
         /// while the state is already on.
         /// </summary>
-        public void SetPointUpTime(float deltaTime) {
-            this.pointUpTime.Value = deltaTime;
+        public void SetPointUpTime(float time) {
+            this.pointUpTime.Value = time;
 
             if (onChangePointUpState != null) {
                 onChangePointUpState.OnNext(true);

@@ -567,11 +567,11 @@ namespace Torrenia.Fc.FlappyCircus
         /// <summary>
         /// スピードアップ処理
         /// </summary>
-        public void SpeedUp(float deltaTime)
+        public void SpeedUp(float time)
         {
             // The parameter is the speed-up duration in seconds, not a frame delta. A new call
             // replaces any remaining time.
-            this.speedUpTime.Value = deltaTime;
+            this.speedUpTime.Value = time;
             if(this.onChangeSpeedUpState != null)
             {
                 this.onChangeSpeedUpState.OnNext(true);
