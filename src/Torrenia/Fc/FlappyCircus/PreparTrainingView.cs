@@ -93,7 +93,7 @@ namespace Torrenia.Fc.FlappyCircus
 
 			// Defer keeps each child Prepar from running until the thumbnail coroutine finishes;
 			// WhenAll then runs them together.
-			var observer = new IObservable<Unit>[] {
+			var observables = new IObservable<Unit>[] {
 				Observable.Defer(()=>LoadSelectAssetBundleAssets()),
 				Observable.Defer(() =>unitSelectionView.Prepar()),
 				Observable.Defer(() => selectionUnitDetailView.Prepar()),
@@ -102,7 +102,7 @@ namespace Torrenia.Fc.FlappyCircus
 
 			//load thumbnails of the user's cards first.
 			return Observable.FromCoroutine(() => cardAssetBundleManager.load(key, cardIds.ToList(), true))
-				.SelectMany(_ => Observable.WhenAll(observer))
+				.SelectMany(_ => Observable.WhenAll(observables))
 				.AsUnitObservable();
 		}
 
