@@ -47,7 +47,7 @@ namespace Torrenia.Fc.FriendList
 
             // The notice list request is awaited too, because its result feeds the badge counts in
             // createFriendMenuNodeInfoList.
-            var p = StartCoroutine(
+            yield return StartCoroutine(
                  SingletonMonoBehaviour<ApiManager>.Instance.requestApi(
                      Api.Url.GET_NOTICE_LIST,
                     (ApiResult result) =>
@@ -56,7 +56,6 @@ namespace Torrenia.Fc.FriendList
                     }
                 )
            );
-            yield return p;
             _model = new FriendListModel();
             yield return StartCoroutine(_model.FetchFriendInfo(apiresult));
             // The sub-screens read the model back under this key, so it has to be stored before
