@@ -192,7 +192,7 @@ namespace Torrenia.Fc.FriendList
 		private NodeInfoList textConfirmation()
 		{
 			var ret = new NodeInfoList();
-			var splitStr = Common.StringRelation.splitLineFeedCode(createConfirmationText()); ;
+			var splitStr = Common.StringRelation.splitLineFeedCode(createConfirmationText());
 			//テキストを作成
 			List<string> strings = new List<string>() { string.Empty };
 			foreach(var s in splitStr)

@@ -31,8 +31,8 @@ namespace Torrenia.Fc.Profile
             if (equip == null)
             {
                 _equipmentId = 0;
-                _equipmentRarity = 0; ;
-                _equipmentAssetUrl = string.Empty; ;
+                _equipmentRarity = 0;
+                _equipmentAssetUrl = string.Empty;
                 _equipLimitBreakCount = 0;
             }
             else

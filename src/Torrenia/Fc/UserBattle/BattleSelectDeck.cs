@@ -177,7 +177,7 @@ namespace Torrenia.Fc.UserBattle
             
             if (skillModel != null)
             {
-                _objSupportSkillNameText.text = JsonObject.GetStringForKey(skillModel, DefsJsonKey.Skill.NAME); ;
+                _objSupportSkillNameText.text = JsonObject.GetStringForKey(skillModel, DefsJsonKey.Skill.NAME);
                 _objSupportSkillText.text = JsonObject.GetStringForKey(skillModel, DefsJsonKey.Skill.EXPLANATION);
             }
             else
