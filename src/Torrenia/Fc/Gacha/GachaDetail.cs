@@ -58,9 +58,9 @@ namespace Torrenia.Fc.Gacha
 		};
 
 		private readonly List<int> _loadAssetBundleItemIds = new List<int>() {
-			3,
-			2,
-			3004
+			(int)ItemModel.ItemId.GachaPt,
+			(int)ItemModel.ItemId.WalletPay,
+			(int)ItemModel.ItemId.Ticket
 		};
 
 		public override IEnumerator openScene ()
