@@ -41,8 +41,8 @@ namespace Torrenia.Fc.Home {
 				this.transform.position = new Vector3(this._startCharaPositionX + Mathf.Sin(_rad) * this._movingDistance, this.transform.position.y, this.transform.position.z);
 				// Maps sin from -1..1 to an alpha of 0..1; for example, sin 0 gives (0+1)*0.5 =
 				// 0.5.
-				var buf = (Mathf.Sin(_rad) + this._addAngleNum) * this._alphaMultipleNum;
-				this._objBalloonImage.color = new Color(this._baseColor, this._baseColor, this._baseColor, buf);
+				var alpha = (Mathf.Sin(_rad) + this._addAngleNum) * this._alphaMultipleNum;
+				this._objBalloonImage.color = new Color(this._baseColor, this._baseColor, this._baseColor, alpha);
 			}).AddTo(this);
 		}
 
