@@ -26,14 +26,14 @@ namespace Torrenia.Fc.Help
             // list gives no rows.
             for (int i = 0; i < nameList.Count; i += 2)
             {
-                HelpListInfo bannerListInfo = new HelpListInfo();
+                HelpListInfo helpListInfo = new HelpListInfo();
                 int j = i + 1;
-                bannerListInfo.NameList.Add(nameList[i]);
+                helpListInfo.NameList.Add(nameList[i]);
                 if (j < nameList.Count)
                 {
-                    bannerListInfo.NameList.Add(nameList[j]);
+                    helpListInfo.NameList.Add(nameList[j]);
                 }
-                helpListInfoList.Add(bannerListInfo);
+                helpListInfoList.Add(helpListInfo);
             }
 
             onClickAction = action;
