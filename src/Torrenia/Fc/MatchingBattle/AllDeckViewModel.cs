@@ -44,8 +44,7 @@ namespace Torrenia.Fc.MatchingBattle
 					{
 						while(enumerator.MoveNext())
 						{
-							object current2 = enumerator.Current;
-							Dictionary<string, object> _charaData = current2 as Dictionary<string, object>;
+							Dictionary<string, object> _charaData = enumerator.Current as Dictionary<string, object>;
 							// The order number is the position in the array, not a field from the
 							// JSON.
 							CharacterParam _character = new CharacterParam(
