@@ -33,8 +33,8 @@ namespace Torrenia.Fc.Mission
 			// Every row the virtual scroll creates gets the model, so its detail and accept
 			// buttons can reach it.
 			OnCreateItemAsObservable ().Subscribe (x => {
-				var missionScrolItemlView = UnityUtility.GetComponent<MissionScrollItemView> (x);
-				missionScrolItemlView.SetModel (missionModel);
+				var missionScrollItemView = UnityUtility.GetComponent<MissionScrollItemView> (x);
+				missionScrollItemView.SetModel (missionModel);
 			}).AddTo (this);
 
 			UnityUtility.SetActive (emptyContentsText.gameObject, Contents.IsEmpty ());
