@@ -69,8 +69,7 @@ namespace Torrenia.Fc.Present
         {
             // Unknown or missing send_type matches no case, so _type keeps its default value 0,
             // which is not one of the enum members.
-            string stringForKey = JsonObject.GetStringForKey(jsonObj, "send_type");
-            switch (stringForKey)
+            switch (JsonObject.GetStringForKey(jsonObj, "send_type"))
             {
                 case "I":
                     _type = SendType.ITEM;
