@@ -84,8 +84,7 @@ namespace Torrenia.Fc.Present
                 // A null result leaves the previous list untouched rather than clearing it.
                 if (apiResult != null)
                 {
-                    var value = JsonObject.GetListJsonDicForKey(apiResult._data, "present_list");
-                    foreach (System.Collections.Generic.Dictionary<string, object> dictionary in value)
+                    foreach (System.Collections.Generic.Dictionary<string, object> dictionary in JsonObject.GetListJsonDicForKey(apiResult._data, "present_list"))
                     {
                         PresentInfo info = new PresentInfo();
                         info.DeSerialize(dictionary);
