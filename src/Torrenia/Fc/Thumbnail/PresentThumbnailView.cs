@@ -51,10 +51,8 @@ namespace Torrenia.Fc.Thumbnail
 
         private void setCardFrameImage(ThumbnailBaseInfo baseInfo)
         {
-            var o = baseInfo._Card;
-
             // Card frames depend on both element and rarity; equipment frames use rarity only.
-            Torrenia.Fc.Card.ElementInfo.Element element = Torrenia.Fc.Card.ElementInfo.getElementType(o.getStatus(Torrenia.Fc.Card.CardInfo.CardStatus.Element));
+            Torrenia.Fc.Card.ElementInfo.Element element = Torrenia.Fc.Card.ElementInfo.getElementType(baseInfo._Card.getStatus(Torrenia.Fc.Card.CardInfo.CardStatus.Element));
             Torrenia.Fc.Card.RarityInfo.CardRarity rarity= Torrenia.Fc.Card.RarityInfo.getThumbnailFrameRarity(baseInfo._Card.getStatus(Torrenia.Fc.Card.CardInfo.CardStatus.Rarity));
             
             _frame.enabled = true;
