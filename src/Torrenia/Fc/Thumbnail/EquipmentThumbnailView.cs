@@ -69,13 +69,13 @@ namespace Torrenia.Fc.Thumbnail
             int rarity = _equippedUserCardInfo._Card.getStatus(Card.CardInfo.CardStatus.Rarity);
             // Example of the rounding below: a card rarity of 25 becomes CeilToInt(2.5) × 10 = 30.
             // It then passes an item rarity of 30 but fails 31, and a rarity of 30 stays 30.
-            int rarity2 = _baseInfo._Card.getStatus(Card.CardInfo.CardStatus.Rarity);
+            int equipmentRarity = _baseInfo._Card.getStatus(Card.CardInfo.CardStatus.Rarity);
 
             // 選手変換
             rarity = Mathf.CeilToInt(rarity / 10f) * 10;
 
             // 装備に必要なレアリティを持っていない場合
-            if (rarity < rarity2)
+            if (rarity < equipmentRarity)
             {
                 return false;
             }
