@@ -26,11 +26,9 @@ namespace Torrenia.Fc.ScenarioCharacter
         /// </summary>
         public void FetchScenarioCharaList( List<Dictionary<string, object>> charaJson )
         {
-            var list = charaJson;
-
             var tmp = new List<ScenarioCharacterInfo>();
 
-            foreach(var json in list)
+            foreach(var json in charaJson)
             {
                 var info = new ScenarioCharacterInfo();
                 info.DeSerialize(json);
