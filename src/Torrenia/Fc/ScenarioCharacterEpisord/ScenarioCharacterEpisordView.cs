@@ -204,8 +204,7 @@ namespace Torrenia.Fc.ScenarioCharacterEpisord
                         CommonObject.Instance._CardAssetBundleManager.load( AssetBundleUseBase.AssetBundleDataKey.CardThumbnail , cardIdList , true));
 
             // テクスチャをセット
-            var _cardIdList = CommonObject.Instance._ThumbnailSpriteManager.setThumbnailSpriteList( cardIdList , Thumbnail.ThumbnailSpriteManager.ThumbnailType.CARD );
-            yield return _cardIdList;
+            yield return CommonObject.Instance._ThumbnailSpriteManager.setThumbnailSpriteList( cardIdList , Thumbnail.ThumbnailSpriteManager.ThumbnailType.CARD );
         }
         #endregion
 
