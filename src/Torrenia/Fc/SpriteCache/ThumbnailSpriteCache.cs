@@ -30,7 +30,7 @@ namespace Torrenia.Fc.SpriteCache
         private HashSet<string> registeredCardList = new HashSet<string>();
         private HashSet<string> registeredEquipmentList = new HashSet<string>();
         private HashSet<string> registeredItemList = new HashSet<string>();
-        private HashSet<string> registeredItemListAAA = new HashSet<string>();
+        private HashSet<string> registeredItemListByType = new HashSet<string>();
 
         //Atlas list
         /// <summary>
@@ -43,7 +43,7 @@ namespace Torrenia.Fc.SpriteCache
         private static Dictionary<string, Sprite> _cardSpriteList = new Dictionary<string, Sprite>();
         private static Dictionary<string, Sprite> _equipmentSpriteList = new Dictionary<string, Sprite>();
         private static Dictionary<string, Sprite> _itemSpriteList = new Dictionary<string, Sprite>();
-        private static Dictionary<ItemAssetBundleManager.ThumbnailType, Dictionary<string, Sprite>> _itemSpriteListAAA = new Dictionary<ItemAssetBundleManager.ThumbnailType, Dictionary<string, Sprite>>();
+        private static Dictionary<ItemAssetBundleManager.ThumbnailType, Dictionary<string, Sprite>> _itemSpriteListByType = new Dictionary<ItemAssetBundleManager.ThumbnailType, Dictionary<string, Sprite>>();
 
         private static Dictionary<ElementInfo.Element, Dictionary<RarityInfo.CardRarity, Sprite>> _frameSpriteList = new Dictionary<ElementInfo.Element, Dictionary<RarityInfo.CardRarity, Sprite>>();
         private static Dictionary<EquipmentElement.Element, Dictionary<RarityInfo.CardRarity, Sprite>> _frameEquipSpriteList = new Dictionary<EquipmentElement.Element, Dictionary<RarityInfo.CardRarity, Sprite>>();
@@ -720,10 +720,10 @@ namespace Torrenia.Fc.SpriteCache
         {
             // Items are read from the per-type table only, which is filled elsewhere; the plain
             // item table filled by GetThumbnail is not consulted here.
-            if (_itemSpriteListAAA.ContainsKey(type))
+            if (_itemSpriteListByType.ContainsKey(type))
             {
-                return (_itemSpriteListAAA[type].ContainsKey(itemId.ToString("0000")))
-                    ? _itemSpriteListAAA[type][itemId.ToString("0000")] : _hiddenThumbnail;
+                return (_itemSpriteListByType[type].ContainsKey(itemId.ToString("0000")))
+                    ? _itemSpriteListByType[type][itemId.ToString("0000")] : _hiddenThumbnail;
             }
             return _hiddenThumbnail;
         }
@@ -733,9 +733,9 @@ namespace Torrenia.Fc.SpriteCache
         /// </summary>
         public static bool isItemThumbnailSprite(int itemId, ItemAssetBundleManager.ThumbnailType type)
         {
-            if (_itemSpriteListAAA.ContainsKey(type))
+            if (_itemSpriteListByType.ContainsKey(type))
             {
-                return (_itemSpriteListAAA[type].ContainsKey(itemId.ToString("0000"))) ? true : false;
+                return (_itemSpriteListByType[type].ContainsKey(itemId.ToString("0000"))) ? true : false;
             }
 
             return false;
@@ -790,10 +790,10 @@ namespace Torrenia.Fc.SpriteCache
         private void clearElementFrameSprite()
         {
             //テクスチャ破棄
-            foreach (KeyValuePair<ItemAssetBundleManager.ThumbnailType, Dictionary<string, UnityEngine.Sprite>> tmpData in _itemSpriteListAAA)
+            foreach (KeyValuePair<ItemAssetBundleManager.ThumbnailType, Dictionary<string, UnityEngine.Sprite>> tmpData in _itemSpriteListByType)
             {
                 // Each per-type item table is emptied in place, while the type keys stay in
-                // _itemSpriteListAAA.
+                // _itemSpriteListByType.
                 tmpData.Value.Clear();
             }
 
