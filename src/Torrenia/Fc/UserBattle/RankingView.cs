@@ -125,7 +125,7 @@ namespace Torrenia.Fc.UserBattle
 				{
 					var responses = request.getResult<RankInfo>("rank_info");
 					var rankingResponses = request.getResult<RankingInfo>("ranking_info");
-					var radrInfo = request.getResult<CardInfo[]>("deck_info");
+					var deckInfo = request.getResult<CardInfo[]>("deck_info");
 					vm.RuleInfos = request.getResult<NoticeItem[]>("notice_text");
 					// event_info is optional; when it is missing the banner is cleared to an empty
 					// url and id 0 rather than keeping old values.
@@ -142,8 +142,8 @@ namespace Torrenia.Fc.UserBattle
 					}
 					// Both lists follow deck_info order, so index i in each refers to the same
 					// deck card.
-					vm.DechCharacterIds = radrInfo.Select(item => item.character_id).ToList();
-					vm.SdCharacterUrl = radrInfo.Select(url => url.sdchara_asset_url).ToList();
+					vm.DechCharacterIds = deckInfo.Select(item => item.character_id).ToList();
+					vm.SdCharacterUrl = deckInfo.Select(url => url.sdchara_asset_url).ToList();
 					vm.cmd.topModel = new UserBattleTopModel(
 						rankingResponses.M.ranking,
 						rankingResponses.W.ranking,
@@ -153,7 +153,7 @@ namespace Torrenia.Fc.UserBattle
 						responses.rank_pt,
 						responses.reward_name,
 						responses.reward_num,
-						radrInfo.Select(x => x.card_id).ToArray(),
+						deckInfo.Select(x => x.card_id).ToArray(),
 						responses.need_pt,
 						rankingResponses.season_bonus_text,
 						JsonObject.GetIntegerForKey(request._data, "use_bp")
