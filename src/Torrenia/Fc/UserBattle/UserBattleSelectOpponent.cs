@@ -95,22 +95,22 @@ namespace Torrenia.Fc.UserBattle
         {
             _objPopup.createPopupViewPrefab(DefsClient.PopupPrefabPaths.COMPETITION_COMFIRM_DIALOG);
 
-            List<PopupButtonModelList> pbmList = new List<PopupButtonModelList>();
-            List<PopupButtonModel> pmbList = new List<PopupButtonModel>();
-            PopupButtonModelList pmlBmList = new PopupButtonModelList();
+            List<PopupButtonModelList> popupButtonModelLists = new List<PopupButtonModelList>();
+            List<PopupButtonModel> buttonList = new List<PopupButtonModel>();
+            PopupButtonModelList popupButtonModelList = new PopupButtonModelList();
 
             // Cancel only closes the popup; OK saves the opponent and changes scene.
-            pmbList.Add(new PopupButtonModel("キャンセル", "btn_on", _objPopup.closeAnimetion));
+            buttonList.Add(new PopupButtonModel("キャンセル", "btn_on", _objPopup.closeAnimetion));
 
-            pmbList.Add(new PopupButtonModel("OK", "btn_on", changeNextScene));
+            buttonList.Add(new PopupButtonModel("OK", "btn_on", changeNextScene));
 
             // The key "Opponent" must match the name passed to openAnimetion in
             // getOpponentDeckInfo.
-            pmlBmList.setModel("Opponent", "対戦相手の確認", pmbList, null);
+            popupButtonModelList.setModel("Opponent", "対戦相手の確認", buttonList, null);
 
-            pbmList.Add(pmlBmList);
+            popupButtonModelLists.Add(popupButtonModelList);
 
-            _objPopup.setButtonModelList(pbmList);
+            _objPopup.setButtonModelList(popupButtonModelLists);
         }
 
         #region アクション
