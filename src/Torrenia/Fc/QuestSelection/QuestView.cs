@@ -370,10 +370,9 @@ namespace Torrenia.Fc.QuestSelection{
             Cache.getInstance().set(DefsCache.QuestAnim.STAGE_ID, sectionInfo._id);
             Cache.getInstance().set(DefsCache.QuestAnim.STAGE_STAMINA, sectionInfo._stamina);
             if(sectionInfo._isScenario){
-                var dataTemp = sectionInfo.ScenrioJsonList;
                 // Each scenario entry is deserialized in turn onto the same info, so the last
                 // entry's fields win.
-                foreach (Dictionary<string, object> data in dataTemp) {
+                foreach (Dictionary<string, object> data in sectionInfo.ScenrioJsonList) {
                     sectionInfo.ScenarioDeSerialize(data);
                 }
                 // Status 0 plays the story scene first; any other status goes straight into the
