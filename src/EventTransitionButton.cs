@@ -50,13 +50,13 @@ public class EventTransitionButton : MonoBehaviour {
 	{
 		// The quest scene reads this cache key to pick its opening tab, so it must be written
 		// before pushScene.
-		Cache.getInstance().set(DefsCache.Quest.START_QUEST_VIEW, (object) Torrenia.Fc.QuestSelection.SelectionType.NormalQuest);
+		Cache.getInstance().set(DefsCache.Quest.START_QUEST_VIEW, Torrenia.Fc.QuestSelection.SelectionType.NormalQuest);
 		SingletonMonoBehaviour<SceneManager>.Instance.pushScene(SceneManager.Scenes.Quest);
 	}
 
 	static void changeRaidScene()
 	{
-		Cache.getInstance().set(DefsCache.Quest.START_QUEST_VIEW, (object) Torrenia.Fc.QuestSelection.SelectionType.EventQuest);
+		Cache.getInstance().set(DefsCache.Quest.START_QUEST_VIEW, Torrenia.Fc.QuestSelection.SelectionType.EventQuest);
 		SingletonMonoBehaviour<SceneManager>.Instance.pushScene(SceneManager.Scenes.Quest);
 	}
 
