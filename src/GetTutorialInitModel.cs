@@ -131,7 +131,7 @@ public class GetTutorialInitModel : Model {
         Dictionary<string, object> scenarioDic = new Dictionary<string, object>();
 
         foreach (KeyValuePair<string, GetTutorialInitScenairoModel> kvp in _scenarioList) {
-            scenarioDic.Add(kvp.Key, (object)kvp.Value.Serialize());
+            scenarioDic.Add(kvp.Key, kvp.Value.Serialize());
         }
 
         List<object> cardMasterList = new List<object>();
@@ -139,27 +139,27 @@ public class GetTutorialInitModel : Model {
         // Each list is copied as a List of object so the JSON serializer sees a plain list, not a
         // typed generic list.
         foreach (Dictionary<string, object> dic in _cardMaster) {
-            cardMasterList.Add((object)dic);
+            cardMasterList.Add(dic);
         }
 
         List<object> charaMasterList = new List<object>();
 
         foreach (Dictionary<string, object> dic in _characterMaster) {
-            charaMasterList.Add((object)dic);
+            charaMasterList.Add(dic);
         }
 
         List<object> skillMasterList = new List<object>();
 
         foreach (Dictionary<string, object> dic in _skillMaster) {
-            skillMasterList.Add((object)dic);
+            skillMasterList.Add(dic);
         }
 
         Dictionary<string, object> json = new Dictionary<string, object>();
-        json.Add(DefsJsonKey.Tutorial.GetTutorialInit.ASSET_BUNDLE_URL, (object)_assetBundleUrl);
-        json.Add(DefsJsonKey.Tutorial.GetTutorialInit.SCENARIO_LIST, (object)scenarioDic);
-        json.Add(DefsJsonKey.Tutorial.GetTutorialInit.CARD_MASTER, (object)cardMasterList);
-        json.Add(DefsJsonKey.Tutorial.GetTutorialInit.CHARACTER_MASTER, (object)charaMasterList);
-        json.Add(DefsJsonKey.Tutorial.GetTutorialInit.SKILL_MASTER, (object)skillMasterList);
+        json.Add(DefsJsonKey.Tutorial.GetTutorialInit.ASSET_BUNDLE_URL, _assetBundleUrl);
+        json.Add(DefsJsonKey.Tutorial.GetTutorialInit.SCENARIO_LIST, scenarioDic);
+        json.Add(DefsJsonKey.Tutorial.GetTutorialInit.CARD_MASTER, cardMasterList);
+        json.Add(DefsJsonKey.Tutorial.GetTutorialInit.CHARACTER_MASTER, charaMasterList);
+        json.Add(DefsJsonKey.Tutorial.GetTutorialInit.SKILL_MASTER, skillMasterList);
 
         return json;
     }

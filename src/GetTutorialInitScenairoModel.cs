@@ -43,9 +43,9 @@ public class GetTutorialInitScenairoModel : Model {
     /// </summary>
     public override Dictionary<string, object> Serialize() {
         Dictionary<string, object> json = new Dictionary<string, object>();
-        json.Add(DefsJsonKey.Tutorial.GetTutorialInit.SCENARIO_URL, (object)_scenarioUrl);
-        json.Add(DefsJsonKey.Tutorial.GetTutorialInit.SCENARIO_DIR, (object)_resourcesDir);
-        json.Add(DefsJsonKey.Tutorial.GetTutorialInit.SCENARIO_NO, (object)_scenarioNo);
+        json.Add(DefsJsonKey.Tutorial.GetTutorialInit.SCENARIO_URL, _scenarioUrl);
+        json.Add(DefsJsonKey.Tutorial.GetTutorialInit.SCENARIO_DIR, _resourcesDir);
+        json.Add(DefsJsonKey.Tutorial.GetTutorialInit.SCENARIO_NO, _scenarioNo);
 
         return json;
     }
