@@ -99,7 +99,7 @@ public class EquipmentStatusView : MonoBehaviour {
 			_speed.text = info._Equipment._CalculationEquipment._CalculationSpeed.ToString();
 			_evade.text = CreateThumbnailNodeController.getParamAlphabet(info._Equipment._CalculationEquipment._CalculationEvade);
 			_technique.text = CreateThumbnailNodeController.getParamAlphabet(info._Equipment._CalculationEquipment._CalculationTechnique);
-			_nowMaxLevel.text = info._Equipment._UserEquipment._Level + " / " + CardLevel.getCardMaxLevel((int)info._Equipment._EquipmentMaster.Rarity, info._Equipment._UserEquipment._LimitBreakCount).ToString();
+			_nowMaxLevel.text = info._Equipment._UserEquipment._Level + " / " + CardLevel.getCardMaxLevel(info._Equipment._EquipmentMaster.Rarity, info._Equipment._UserEquipment._LimitBreakCount).ToString();
 
 			deleteObject();
 
