@@ -380,7 +380,7 @@ public class ItemPopUp : MonoBehaviour
     {
         // Only a successful request with a process status of 0 moves on. Any other result leaves
         // the gem confirmation popup open with no message.
-        if (request._isSuccess && (int)request._processStatus == 0)
+        if (request._isSuccess && request._processStatus == ApiResult.PROCESS_STATUS.OK)
         {
             // The user info refresh is started without waiting for it, and the result popup opens
             // alongside it.
