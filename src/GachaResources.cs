@@ -50,7 +50,6 @@ public class GachaResources : SingletonMonoBehaviour<GachaResources>
         // The element enum value is passed as an int to get the sprite name in the thumbnail
         // atlas.
         int _index = (int) element;
-        string name = CardElement.getElementTypeToString(_index);
         return Common.ClientResourcesLoad.loadFindSprite(_thumbnailSprites, CardElement.getElementTypeToString(_index));      
     }
 
