@@ -123,10 +123,7 @@ public class GachaDetailListModel : Model
     /// <returns>プロパティのJsonObject</returns>
     public override Dictionary<string, object> Serialize()
     {
-        Dictionary<string, object> jsonObj = null;
-
-
-        return jsonObj;
+        return null;
     }
 }
 
@@ -188,10 +185,7 @@ public class GachaDetailListCategoryUserPointModel : Model
     /// <returns>プロパティのJsonObject</returns>
     public override Dictionary<string, object> Serialize()
     {
-        Dictionary<string, object> jsonObj = null;
-        
-
-        return jsonObj;
+        return null;
     }
 }
 
@@ -237,10 +231,7 @@ public class GachaDetailListCategoryUsrePointViewModel : Model
     /// <returns>プロパティのJsonObject</returns>
     public override Dictionary<string, object> Serialize()
     {
-        Dictionary<string, object> jsonObj = null;
-        
-        
-        return jsonObj;
+        return null;
     }
 }
 
@@ -293,10 +284,7 @@ public class GachaDetailListCategoryUsrePointCalcModel : Model
     /// <returns>プロパティのJsonObject</returns>
     public override Dictionary<string, object> Serialize()
     {
-        Dictionary<string, object> jsonObj = null;
-        
-        
-        return jsonObj;
+        return null;
     }
 }
 
@@ -387,9 +375,7 @@ public class GachaDetailListTabListModel : Model
     /// <returns>プロパティのJsonObject</returns>
     public override Dictionary<string, object> Serialize()
     {
-        Dictionary<string, object> jsonObj = null;
-
-        return jsonObj;
+        return null;
     }
 
 
@@ -466,9 +452,7 @@ public class GachaDetailListDetailModel : Model
     /// <returns>プロパティのJsonObject</returns>
     public override Dictionary<string, object> Serialize()
     {
-        Dictionary<string, object> jsonObj = null;
-        
-        return jsonObj;
+        return null;
     }
 
 
@@ -762,9 +746,7 @@ public class GachaInfoModel : Model
     /// <returns>プロパティのJsonObject</returns>
     public override Dictionary<string, object> Serialize()
     {
-        Dictionary<string, object> jsonObj = null;
-        
-        return jsonObj;
+        return null;
     }
 
 
@@ -897,9 +879,7 @@ public class GachaRecommendInfoModel : Model
     /// <returns>プロパティのJsonObject</returns>
     public override Dictionary<string, object> Serialize()
     {
-        Dictionary<string, object> jsonObj = null;
-        
-        return jsonObj;
+        return null;
     }
 
     
@@ -1000,9 +980,7 @@ public class GachaRecommendCardDetailModel : Model
     /// <returns>プロパティのJsonObject</returns>
     public override Dictionary<string, object> Serialize()
     {
-        Dictionary<string, object> jsonObj = null;
-        
-        return jsonObj;
+        return null;
     }
 
 }
@@ -1132,9 +1110,7 @@ public class GachaDetailInfo : Model
     /// <returns>プロパティのJsonObject</returns>
     public override Dictionary<string, object> Serialize()
     {
-        Dictionary<string, object> jsonObj = null;
-        
-        return jsonObj;
+        return null;
     }
 
 

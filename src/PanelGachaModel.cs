@@ -100,7 +100,6 @@ public class PanelGachaModel {
 	private TResult GetResult<TResult>(string key , Dictionary<string , object> jsonData){
 		// The value is converted back to a JSON string so JsonFx can deserialize it into TResult.
 		string json = Json.Serialize (jsonData.GetValueOrDefault (key, null));
-		TResult result = JsonReader.Deserialize<TResult> (json);
-		return result;
+		return JsonReader.Deserialize<TResult> (json);
 	}
 }
