@@ -59,7 +59,6 @@ public class ItemConfirmationButtonController : MonoBehaviour
             "Atlas/ItemPopup/btn_use_item_BP";
 
         // 種類でボタンの画像が変わるためResourcesフォルダから別々の画像を読み込む
-        Sprite col = Resources.Load<Sprite>(spriteName);
-        _itemButtonObject.GetComponent<Image>().sprite = col;
+        _itemButtonObject.GetComponent<Image>().sprite = Resources.Load<Sprite>(spriteName);
     }
 }

@@ -159,8 +159,7 @@ public class ItemUseManager : MonoBehaviour
     {
         // A sender of any other type becomes null here, which clears the selection and makes
         // _selectItemId 0.
-        var _executionButtonView = self as ItemExecutionButtonView;
-        _selectItemExecutionButtonView = _executionButtonView;
+        _selectItemExecutionButtonView = self as ItemExecutionButtonView;
         _objPopupDearDegreeUp.setTouchProtection(true);
         _objDearDegreeView.startOpenAnimation();
     }
@@ -168,8 +167,7 @@ public class ItemUseManager : MonoBehaviour
     /// <summary>アイテム使用前の確認処理</summary>
     public void clickItemExecutionConfirmationButton(object self)
     {
-        var _executionButtonView = self as ItemExecutionButtonView;
-        _selectItemExecutionButtonView = _executionButtonView;
+        _selectItemExecutionButtonView = self as ItemExecutionButtonView;
 
         // 限界突破アイテムは一律でカード合成画面へ飛ぶ
         if(_selectItemExecutionButtonView._model._category == ItemModel.Category.LIMITBREAK){
