@@ -172,21 +172,21 @@ public class DefsTutorial : SingletonMonoBehaviour<DefsTutorial>
 	/// </summary>
 	public readonly Dictionary<SceneManager.Scenes, Dictionary<int, string>> scenarioCountsSelectCharaIdByScenes = new Dictionary<SceneManager.Scenes, Dictionary<int, string>>()
 	{
-		{(SceneManager.Scenes)50001, new Dictionary<int, string>()
+		{SceneManager.Scenes.TutorialLeaderSelect, new Dictionary<int, string>()
 		{
 		{(int)TutorialSelectCharaId.Asuka, DefsJsonKey.Tutorial.GetTutorialInit.SCENARIO_LIST_COUNT02},
 		{(int)TutorialSelectCharaId.Misaki, DefsJsonKey.Tutorial.GetTutorialInit.SCENARIO_LIST_COUNT03},
 		{(int)TutorialSelectCharaId.Mashiro, DefsJsonKey.Tutorial.GetTutorialInit.SCENARIO_LIST_COUNT04},
 		{(int)TutorialSelectCharaId.Rika, DefsJsonKey.Tutorial.GetTutorialInit.SCENARIO_LIST_COUNT05}}
 		},
-		{(SceneManager.Scenes)50003, new Dictionary<int, string>()
+		{SceneManager.Scenes.TutorialCardCompositionExplain, new Dictionary<int, string>()
 		{
 		{(int)TutorialSelectCharaId.Asuka, DefsJsonKey.Tutorial.GetTutorialInit.SCENARIO_LIST_COUNT08},
 		{(int)TutorialSelectCharaId.Misaki, DefsJsonKey.Tutorial.GetTutorialInit.SCENARIO_LIST_COUNT09},
 		{(int)TutorialSelectCharaId.Mashiro, DefsJsonKey.Tutorial.GetTutorialInit.SCENARIO_LIST_COUNT10},
 		{(int)TutorialSelectCharaId.Rika, DefsJsonKey.Tutorial.GetTutorialInit.SCENARIO_LIST_COUNT11}}
 		},
-		{(SceneManager.Scenes)4001, new Dictionary<int, string>()
+		{SceneManager.Scenes.ScenarioCharacter, new Dictionary<int, string>()
 		{
 		{(int)TutorialSelectCharaId.Asuka, DefsJsonKey.Tutorial.GetTutorialInit.SCENARIO_LIST_COUNT13},
 		{(int)TutorialSelectCharaId.Misaki, DefsJsonKey.Tutorial.GetTutorialInit.SCENARIO_LIST_COUNT14},
@@ -257,7 +257,7 @@ public class DefsTutorial : SingletonMonoBehaviour<DefsTutorial>
 	/// </summary>
 	public readonly Dictionary<SceneManager.Scenes, List<string>> filterViewExplainSpriteNamesByScene = new Dictionary<SceneManager.Scenes, List<string>>()
 	{
-		{ (SceneManager.Scenes)50002, new List<string>()
+		{ SceneManager.Scenes.TutorialUserBattleExplain, new List<string>()
 		{
 			DefsClient.TutorialUserBattleAtlasNames.TUTORIAL_USER_BATTLE_EXPLAIN1,
 			DefsClient.TutorialUserBattleAtlasNames.TUTORIAL_USER_BATTLE_EXPLAIN2,
@@ -265,43 +265,43 @@ public class DefsTutorial : SingletonMonoBehaviour<DefsTutorial>
 			DefsClient.TutorialUserBattleAtlasNames.TUTORIAL_USER_BATTLE_EXPLAIN4,
 			DefsClient.TutorialUserBattleAtlasNames.TUTORIAL_USER_BATTLE_EXPLAIN5,}
 		},
-		{(SceneManager.Scenes)6002, new List<string>()
+		{SceneManager.Scenes.UserBattleSelectSupport, new List<string>()
 		{
 			DefsClient.TutorialUserBattleAtlasNames.TUTORIAL_USER_BATTLE_SUPPORT1,
 			DefsClient.TutorialUserBattleAtlasNames.TUTORIAL_USER_BATTLE_SUPPORT2,
 			DefsClient.TutorialUserBattleAtlasNames.TUTORIAL_USER_BATTLE_SUPPORT3,}
 		},
-		{(SceneManager.Scenes)3002, new List<string>()
+		{SceneManager.Scenes.GachaResult, new List<string>()
 		{
 			DefsClient.TutorialUserBattleAtlasNames.GACHA1,}
 		},
-		{(SceneManager.Scenes)50004, new List<string>()
+		{SceneManager.Scenes.TutorialScenarioExplain, new List<string>()
 		{
 			DefsClient.TutorialUserBattleAtlasNames.SCENARIO1,}
 		},
-		{(SceneManager.Scenes)50003, new List<string>()
+		{SceneManager.Scenes.TutorialCardCompositionExplain, new List<string>()
 		{
 			DefsClient.TutorialUserBattleAtlasNames.CARD_COMPOSITION_EVOLUTION3,
 			DefsClient.TutorialUserBattleAtlasNames.CARD_COMPOSITION_EVOLUTION3,}
 		},
-		{(SceneManager.Scenes)3003, new List<string>()
+		{SceneManager.Scenes.GachaDetail, new List<string>()
 		{
 			DefsClient.TutorialUserBattleAtlasNames.GACHA_DETAIL1,
 			DefsClient.TutorialUserBattleAtlasNames.GACHA_DETAIL1,
 			DefsClient.TutorialUserBattleAtlasNames.GACHA_DETAIL2,}
 		},
-		{(SceneManager.Scenes)4000, new List<string>()
+		{SceneManager.Scenes.ScenarioTop, new List<string>()
 		{
 			DefsClient.TutorialUserBattleAtlasNames.SCENARIO_TOP1,
 			DefsClient.TutorialUserBattleAtlasNames.SCENARIO_TOP1,
 			DefsClient.TutorialUserBattleAtlasNames.SCENARIO_TOP1,}
 		},
-		{(SceneManager.Scenes)6000, new List<string>()
+		{SceneManager.Scenes.UserBattle, new List<string>()
 		{
 			DefsClient.TutorialUserBattleAtlasNames.USER_BATTLE_SELECT_OPPONENT6,
 			DefsClient.TutorialUserBattleAtlasNames.USER_BATTLE_SELECT_OPPONENT6}
 		},
-		{(SceneManager.Scenes)6001, new List<string>()
+		{SceneManager.Scenes.UserBattleSelectOpponent, new List<string>()
 		{
 			DefsClient.TutorialUserBattleAtlasNames.USER_BATTLE_SELECT_OPPONENT1,
 			DefsClient.TutorialUserBattleAtlasNames.USER_BATTLE_SELECT_OPPONENT1,
@@ -310,19 +310,19 @@ public class DefsTutorial : SingletonMonoBehaviour<DefsTutorial>
 			DefsClient.TutorialUserBattleAtlasNames.USER_BATTLE_SELECT_OPPONENT4,
 			DefsClient.TutorialUserBattleAtlasNames.USER_BATTLE_SELECT_OPPONENT5,}
 		},
-		{(SceneManager.Scenes)2100, new List<string>()
+		{SceneManager.Scenes.CardDeck, new List<string>()
 		{
 			DefsClient.TutorialUserBattleAtlasNames.CARD_DECK1,
 			DefsClient.TutorialUserBattleAtlasNames.CARD_DECK1,
 			DefsClient.TutorialUserBattleAtlasNames.CARD_DECK1,}
 		},
-		{(SceneManager.Scenes)5000, new List<string>()
+		{SceneManager.Scenes.Quest, new List<string>()
 		{
 			DefsClient.TutorialUserBattleAtlasNames.QUEST1,
 			DefsClient.TutorialUserBattleAtlasNames.QUEST1,
 			DefsClient.TutorialUserBattleAtlasNames.QUEST1,}
 		},
-		{(SceneManager.Scenes)2000, new List<string>()
+		{SceneManager.Scenes.Card, new List<string>()
 		{
 			DefsClient.TutorialUserBattleAtlasNames.CARD1,
 			DefsClient.TutorialUserBattleAtlasNames.CARD1,
@@ -332,12 +332,12 @@ public class DefsTutorial : SingletonMonoBehaviour<DefsTutorial>
 			DefsClient.TutorialUserBattleAtlasNames.CARD4,
 			DefsClient.TutorialUserBattleAtlasNames.CARD4,}
 		},
-		{(SceneManager.Scenes)19000, new List<string>()
+		{SceneManager.Scenes.AccumulatedPointsEventTop, new List<string>()
 		{
 			DefsClient.TutorialUserBattleAtlasNames.MATCHING_BATTLE1,
 			DefsClient.TutorialUserBattleAtlasNames.MATCHING_BATTLE2,}
 		},
-		{(SceneManager.Scenes)2200, new List<string>()
+		{SceneManager.Scenes.CardComposition, new List<string>()
 		{
 			DefsClient.TutorialUserBattleAtlasNames.EQUIP1,
 			DefsClient.TutorialUserBattleAtlasNames.EQUIP2,
@@ -346,7 +346,7 @@ public class DefsTutorial : SingletonMonoBehaviour<DefsTutorial>
 			DefsClient.TutorialUserBattleAtlasNames.EQUIP4,
 			DefsClient.TutorialUserBattleAtlasNames.EQUIP5,}
 		},
-		{(SceneManager.Scenes)2600, new List<string>()
+		{SceneManager.Scenes.CardBox, new List<string>()
 		{
 			DefsClient.TutorialUserBattleAtlasNames.EQUIP1,
 			DefsClient.TutorialUserBattleAtlasNames.EQUIP2,
@@ -355,7 +355,7 @@ public class DefsTutorial : SingletonMonoBehaviour<DefsTutorial>
 			DefsClient.TutorialUserBattleAtlasNames.EQUIP4,
 			DefsClient.TutorialUserBattleAtlasNames.EQUIP5,}
 		},
-		{(SceneManager.Scenes)2500, new List<string>()
+		{SceneManager.Scenes.CardSale, new List<string>()
 		{
 			DefsClient.TutorialUserBattleAtlasNames.EQUIP1,
 			DefsClient.TutorialUserBattleAtlasNames.EQUIP2,
@@ -364,7 +364,7 @@ public class DefsTutorial : SingletonMonoBehaviour<DefsTutorial>
 			DefsClient.TutorialUserBattleAtlasNames.EQUIP4,
 			DefsClient.TutorialUserBattleAtlasNames.EQUIP5,}
 		},
-		{(SceneManager.Scenes)31000, new List<string>()
+		{SceneManager.Scenes.CircleSearchTop, new List<string>()
 		{
 			DefsClient.TutorialUserBattleAtlasNames.CIRCLE1,
 			DefsClient.TutorialUserBattleAtlasNames.CIRCLE2,}
@@ -376,7 +376,7 @@ public class DefsTutorial : SingletonMonoBehaviour<DefsTutorial>
 	/// </summary>
 	public readonly Dictionary<SceneManager.Scenes, List<string>> filterViewExplainTextsByScene = new Dictionary<SceneManager.Scenes, List<string>>()
 	{
-		{(SceneManager.Scenes)50002, new List<string>()
+		{SceneManager.Scenes.TutorialUserBattleExplain, new List<string>()
 		{
 			"ユーザーバトルは5対5のチーム戦で先に3勝した方の勝ちとなります。",
 			"ブイを1周する間に得点を相手よりより多く獲得しましょう！",
@@ -384,43 +384,43 @@ public class DefsTutorial : SingletonMonoBehaviour<DefsTutorial>
 			"5人の中から対戦させたい選手を選ぶと試合がはじまります！",
 			"コーチの指示でバトルの結果が変わりますよっ！"}
 		},
-		{(SceneManager.Scenes)6002, new List<string>()
+		{SceneManager.Scenes.UserBattleSelectSupport, new List<string>()
 		{
         "試合開始前にサポーターを選びましょう。\nここで選んだサポーターが試合に参戦してくれることがあります！",
 		"バトル中に行動選択画面で、サポーターを参戦させることができます。\n1回の試合で呼べる回数は決まっているので注意してくださいね。\nフレンドになると呼べる回数が増えますよ。",
 		"サポーターが参戦すると作戦の成功率が上がったりサポーターのパラメーターの一部が試合中の選手に上乗せされるという効果があります。",
 		}
 		},
-		{(SceneManager.Scenes)3002, new List<string>()
+		{SceneManager.Scenes.GachaResult, new List<string>()
 		{
 			"フレンドガチャでは、フレンドptを使って選手に出会ったり、トレーナーを獲得することができます。\n<color='red'>チュートリアルでは、フレンドptは消費されません。</color>"}
 		},
-		{(SceneManager.Scenes)50003, new List<string>()
+		{SceneManager.Scenes.TutorialCardCompositionExplain, new List<string>()
 		{
 			DefsStr.ConceptName.CARD + "を" + DefsStr.ConceptName.CARD_EVOLUTION + "させましょう。\n" + DefsStr.ConceptName.CARD_EVOLUTION + "すると、ステータスが上がったり見た目が変わります。\n" + "また" + DefsStr.ConceptName.SCENARIO + "に新しいエピソードが解放される場合もあります。",
 			DefsStr.ConceptName.CARD_EVOLUTION + "では、" + DefsStr.ConceptName.CARD_FRIEND_POINT_MAX+"になった" + DefsStr.ConceptName.CARD + "を専用" + DefsStr.ConceptName.ITEM + "で" + DefsStr.ConceptName.CARD_EVOLUTION + "させることができます。\n専用" + DefsStr.ConceptName.ITEM + "は" + DefsStr.ConceptName.QUEST + "で獲得することができます。",
 		}
 		},
-		{(SceneManager.Scenes)50004, new List<string>()
+		{SceneManager.Scenes.TutorialScenarioExplain, new List<string>()
 		{
 			"解放条件を満たすと、エピソードが解放されます。\nエピソードは"  + DefsStr.ConceptName.SCENARIO + "でみることができます。",
 		}
 		},
-		{(SceneManager.Scenes)3003, new List<string>()
+		{SceneManager.Scenes.GachaDetail, new List<string>()
 		{
 			"ガチャを引くと選手と獲得することができます。\nガチャは「レアガチャ」と「フレンドガチャ」の2つです",
 			"レアガチャは虹ダイヤを消費して、\nレア以上の選手を獲得することができます",
 			"フレンドガチャはフレンドptを消費して、\n選手や強化合成用のトレーナーを獲得できます",
 		}
 		},
-		{(SceneManager.Scenes)4000, new List<string>()
+		{SceneManager.Scenes.ScenarioTop, new List<string>()
 		{
 			"ダイアリーでは、選手とのエピソードだけでなく\nクエスト、イベントのエピソードを見ることができます",
 			"選手とのエピソードはキャラクターエピソード\nから見ることができます",
 			"条件を達成することにより、エピソードが解放されます",
 		}
 		},
-		{(SceneManager.Scenes)6001, new List<string>()
+		{SceneManager.Scenes.UserBattleSelectOpponent, new List<string>()
 		{
 			"ユーザーバトルとは特別トレーニング施設の\n特別ルールで行われる5対5のバトルです！\n",
 			"5対5のチーム戦で3勝した方の勝利となります\n5人の中から対戦させたい選手を選ぶと試合が始まります！",
@@ -430,21 +430,21 @@ public class DefsTutorial : SingletonMonoBehaviour<DefsTutorial>
 			"バトルに参加すると選手の親愛度があがります\n親愛度が上がると覚醒が可能になったり、\n特別エピソードが読めるようになります",
 		}
 		},
-		{(SceneManager.Scenes)2100, new List<string>()
+		{SceneManager.Scenes.CardDeck, new List<string>()
 		{
 			"チームは5人の選手で編成されます\nメイン設定をしているチームがバトルなどに参加するチームです",
 			"メイン設定しているチームはホーム画面で表示されます",
 			"チームはコスト上限内で編成することができます\nコスト上限を超えた編成はできません",
 		}
 		},
-		{(SceneManager.Scenes)5000, new List<string>()
+		{SceneManager.Scenes.Quest, new List<string>()
 		{
 			"クエストを行うことで経験値を獲得し\nコーチLvを上げることができます",
 			"コーチLvが上げることにより、スタミナ、BP、コスト\nの最大値を上げることが可能です",
 			"クエストを行うことでまれに覚醒アイテムを\n獲得することができます",
 		}
 		},
-		{(SceneManager.Scenes)2000, new List<string>()
+		{SceneManager.Scenes.Card, new List<string>()
 		{
 			"強化合成をすると、経験値を獲得できます\n経験値が一定値たまると選手のレベルが上がります",
 			"強化合成する相手選手を選びましょう\n相手は最大10人選択できます\n選択した相手はいなくなってしまうので注意してください\n",
@@ -455,19 +455,19 @@ public class DefsTutorial : SingletonMonoBehaviour<DefsTutorial>
 			"覚醒すると新しいエピソードが解放されたり、\n見た目が変わる場合もあります",
 		}
 		},
-		{(SceneManager.Scenes)6000, new List<string>()
+		{SceneManager.Scenes.UserBattle, new List<string>()
 		{
 			"ユーザーバトルに勝利して、ランクptをゲット！\nランクptを増やして、ランクアップを目指そう！",
 			"週間、月間それぞれの期間で獲得した\nランクptに応じて、ランキング順位が確定！\n上位入賞者には豪華報酬をプレゼント！",
 		}
 		},
-		{(SceneManager.Scenes)19000, new List<string>()
+		{SceneManager.Scenes.AccumulatedPointsEventTop, new List<string>()
 		{
 			 "マッチングバトルでは、イベント専用のチームを組むこと\nができます。",
 			 "メインの選手５人それぞれに、アシスト選手を５人ずつセットでき、\n最大で３０人の選手を編成することができます。",
 		}
 		},
-		{(SceneManager.Scenes)2200, new List<string>()
+		{SceneManager.Scenes.CardComposition, new List<string>()
 		{
 			"選手にグラシュを装備すると、\n選手の各能力に、グラシュの能力がプラスされます",
 			"ただし、選手は自分のレアリティと同等か、\n自分よりも低いレアリティのグラシュしか、\n装備することはできません",
@@ -477,7 +477,7 @@ public class DefsTutorial : SingletonMonoBehaviour<DefsTutorial>
 			"限界突破MAXの状態にすると、\nグラシュを進化させることができます。",
 		}
 		},
-		{(SceneManager.Scenes)2600, new List<string>()
+		{SceneManager.Scenes.CardBox, new List<string>()
 		{
 			"選手にグラシュを装備すると、\n選手の各能力に、グラシュの能力がプラスされます",
 			"ただし、選手は自分のレアリティと同等か、\n自分よりも低いレアリティのグラシュしか、\n装備することはできません",
@@ -487,7 +487,7 @@ public class DefsTutorial : SingletonMonoBehaviour<DefsTutorial>
 			"限界突破MAXの状態にすると、\nグラシュを進化させることができます。",
 		}
 		},
-		{(SceneManager.Scenes)2500, new List<string>()
+		{SceneManager.Scenes.CardSale, new List<string>()
 		{
 			"選手にグラシュを装備すると、\n選手の各能力に、グラシュの能力がプラスされます",
 			"ただし、選手は自分のレアリティと同等か、\n自分よりも低いレアリティのグラシュしか、\n装備することはできません",
@@ -497,7 +497,7 @@ public class DefsTutorial : SingletonMonoBehaviour<DefsTutorial>
 			"限界突破MAXの状態にすると、\nグラシュを進化させることができます。",
 		}
 		},
-		{(SceneManager.Scenes)31000, new List<string>()
+		{SceneManager.Scenes.CircleSearchTop, new List<string>()
 		{
 			"サークルに所属すると、他のユーザーと協力して遊ぶことが出来ます。\n仲間と共に、サークルを成長させよう！",
 			"成長したサークルに所属していると、いろいろな恩恵が得られます！\nみんなで最強のサークルを目指そう！",
