@@ -143,13 +143,13 @@ public partial class GameServer : IDisposable
 	{
 		var envelope = new JObject
 		{
-			[DefsJsonKey.Api.API_STATUS] = result == null ? 2 : (int?)result[DefsJsonKey.Api.API_STATUS] ?? 0, // ApiResult.STATUS FATAL : OK,
+			[DefsJsonKey.Api.API_STATUS] = result == null ? (int)ApiResult.STATUS.FATAL : (int?)result[DefsJsonKey.Api.API_STATUS] ?? (int)ApiResult.STATUS.OK,
 			[DefsJsonKey.Api.API_MESSAGE] = (string)result?[DefsJsonKey.Api.API_MESSAGE] ?? "",
 			[DefsJsonKey.Api.ACCSESS_TIME] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
 			[DefsJsonKey.Api.RESULT] = result ?? new JObject(),
 		};
 		JObject r = (JObject)envelope[DefsJsonKey.Api.RESULT];
-		if (!r.ContainsKey(DefsJsonKey.Api.PROCESS_STATUS)) r[DefsJsonKey.Api.PROCESS_STATUS] = 0; // ApiResult.PROCESS_STATUS.OK
+		if (!r.ContainsKey(DefsJsonKey.Api.PROCESS_STATUS)) r[DefsJsonKey.Api.PROCESS_STATUS] = (int)ApiResult.PROCESS_STATUS.OK;
 		if (!r.ContainsKey(DefsJsonKey.Api.PROCESS_MESSAGE)) r[DefsJsonKey.Api.PROCESS_MESSAGE] = "";
 		return envelope;
 	}
@@ -187,7 +187,7 @@ public partial class GameServer : IDisposable
 		// while the maintenance file lies beside the state file, every request answers maintenance with its text
 		string maintenance = _stateFile == null ? null : Path.Combine(Path.GetDirectoryName(_stateFile), MaintenanceFile);
 		if (maintenance != null && File.Exists(maintenance))
-			return new JObject { [DefsJsonKey.Api.API_STATUS] = 6, [DefsJsonKey.Api.API_MESSAGE] = File.ReadAllText(maintenance).Trim() }; // ApiResult.STATUS.MAINTENANCE
+			return new JObject { [DefsJsonKey.Api.API_STATUS] = (int)ApiResult.STATUS.MAINTENANCE, [DefsJsonKey.Api.API_MESSAGE] = File.ReadAllText(maintenance).Trim() };
 		if (name == CreateUserApi)
 		{
 			// A new user starts from data/new_user.json with the next free id and a random key.
