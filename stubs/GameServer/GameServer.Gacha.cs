@@ -51,7 +51,7 @@ public partial class GameServer
 
 	static JObject Refused(string message)
 	{
-		return new JObject { [DefsJsonKey.Api.PROCESS_STATUS] = 1, [DefsJsonKey.Api.PROCESS_MESSAGE] = message }; // ApiResult.PROCESS_STATUS.NG
+		return new JObject { [DefsJsonKey.Api.PROCESS_STATUS] = (int)ApiResult.PROCESS_STATUS.NG, [DefsJsonKey.Api.PROCESS_MESSAGE] = message };
 	}
 
 	/// <summary>The user's item counts (item id → count).</summary>
@@ -139,7 +139,7 @@ public partial class GameServer
 				string reset = DefsJsonKey.GachaDetailList.GachaList.GachaInfo.DetailList.IS_BOX_RESET;
 				foreach (var detail in (JObject)gachaInfo["detail_list"])
 					if (detail.Value[reset] != null) detail.Value[reset] = drawn > 0;
-					else detail.Value["gacha_status"] = drawn >= size ? 1 : 0; // GachaButtonStatus.Finish : SelectGachaCnt
+					else detail.Value["gacha_status"] = (int)(drawn >= size ? Torrenia.Fc.Constants.Gacha.GachaButtonStatus.Finish : Torrenia.Fc.Constants.Gacha.GachaButtonStatus.SelectGachaCnt);
 			}
 			if (group == PanelGroup) PanelSheet(kept, (JObject)gachaInfo);
 		}
