@@ -53,7 +53,7 @@ public partial class GameServer
 	{
 		JsonArray cleared = (JsonArray)Quests(user)["cleared"];
 		foreach (JsonNode stage in StageLines(answer).SelectMany(l => l))
-			if (cleared.Any(s => (int)s == (int)stage["id"])) stage["status"] = 2; // QuestSectionInfo.StageStatus.Clear
+			if (cleared.Any(s => (int)s == (int)stage["id"])) stage["status"] = (int)Torrenia.Fc.QuestSelection.QuestSectionInfo.StageStatus.Clear;
 		return answer;
 	}
 
@@ -253,7 +253,7 @@ public partial class GameServer
 			["raid_battle_id"] = id, ["raid_battle_type"] = 0, ["raid_battle_title"] = (string)boss["raid_boss_name"] + "が現れた！",
 			["raid_boss_name"] = boss["raid_boss_name"].DeepClone(), ["raid_boss_level"] = boss["raid_boss_level"].DeepClone(),
 			["raid_boss_hp"] = boss["raid_boss_hp_max"].DeepClone(), ["raid_boss_hp_max"] = boss["raid_boss_hp_max"].DeepClone(),
-			["status"] = 0, ["end_raid_time"] = DateTime.Now.AddHours(1).ToString(TimeFormat), ["discovery_mid"] = user["user_info"]["mid"].DeepClone(),
+			["status"] = DefsClient.CheerStatus.UNREAD, ["end_raid_time"] = DateTime.Now.AddHours(1).ToString(TimeFormat), ["discovery_mid"] = user["user_info"]["mid"].DeepClone(),
 			["stage_id"] = Int(param, Api.AddParamKey.EXE_READY_RAID_BATTLE_ID), ["help_status"] = 0, ["battle_count"] = 0, ["attacks"] = new JsonArray(),
 		};
 		Save();
@@ -266,7 +266,7 @@ public partial class GameServer
 	{
 		JsonNode raid = Raid(user, param, Api.AddParamKey.EXE_READY_RAID_BATTLE_ID);
 		if (raid == null) return null;
-		raid["status"] = Math.Max(1, (int)raid["status"]); // DefsClient.CheerStatus.READ
+		raid["status"] = Math.Max(DefsClient.CheerStatus.READ, (int)raid["status"]);
 		Save();
 		JsonNode info = answer["raid_battle_info"];
 		foreach (string f in new[] { "raid_battle_id", "raid_boss_name", "raid_boss_level", "raid_boss_hp", "raid_boss_hp_max", "help_status", "battle_count" })
