@@ -248,7 +248,7 @@ public partial class GameServer
 	JObject GET_MISSION_INFO(JObject answer, Dictionary<string, string> param, JObject user)
 	{
 		foreach (JsonNode mission in answer["mission"].AsArray())
-			if (Rewarded(user).Any(id => (int)id == (int)mission["mission_id"])) mission["user"]["flag"] = 2;
+			if (Rewarded(user).Any(id => (int)id == (int)mission["mission_id"])) mission["user"]["flag"] = (int)Torrenia.Fc.Mission.MissionInfo.MissionStatus.Clear;
 		return answer;
 	}
 
@@ -256,7 +256,7 @@ public partial class GameServer
 	JObject EXE_MISSION_REWARD(JObject answer, Dictionary<string, string> param, JObject user)
 	{
 		foreach (JsonNode mission in Result(nameof(GET_MISSION_INFO), param, user)["mission"].AsArray())
-			if ((int)mission["user"]["flag"] == 1 && (param.GetValueOrDefault("type") == "ALL_GET" || mission["mission_id"].ToString() == param.GetValueOrDefault("pid")))
+			if ((int)mission["user"]["flag"] == (int)Torrenia.Fc.Mission.MissionInfo.MissionStatus.Receive && (param.GetValueOrDefault("type") == "ALL_GET" || mission["mission_id"].ToString() == param.GetValueOrDefault("pid")))
 				Rewarded(user).Add((int)mission["mission_id"]);
 		Save();
 		return answer;
