@@ -261,7 +261,7 @@ public partial class GameServer
 	/// <summary>active: the main team; teamN: the team's cards as "userCardId-order" (order from 0) joined by "_".</summary>
 	JObject EXE_SET_MATCHING_BATTLE_CARD_DECK(JObject answer, Dictionary<string, string> param, JObject user)
 	{
-		JObject kept = Matching(user, (JObject)Payload("GET_MATCHING_BATTLE_CARD_DECK_LIST"));
+		JObject kept = Matching(user, Payload("GET_MATCHING_BATTLE_CARD_DECK_LIST"));
 		kept["active_team_no"] = int.Parse(param.GetValueOrDefault(DefsJsonKey.DeckModel.ParamApi.DECK_ACTIVE_NUMBER, "1"));
 		var teams = (JObject)kept["team_list"];
 		foreach (var team in param.Where(p => p.Key.StartsWith("team")))
@@ -275,7 +275,7 @@ public partial class GameServer
 	/// n + 2, as MatchingBattleDeckModel.cs:214 counts); an empty place is character 0.</summary>
 	JObject GET_MATCHING_DECK_SD_CHARA_DATA_LIST(JObject answer, Dictionary<string, string> param, JObject user)
 	{
-		JObject kept = Matching(user, (JObject)Payload("GET_MATCHING_BATTLE_CARD_DECK_LIST"));
+		JObject kept = Matching(user, Payload("GET_MATCHING_BATTLE_CARD_DECK_LIST"));
 		var teams = ((JObject)kept["team_list"]).Select(t => t.Value.AsArray()).ToList();
 		int main = (int)kept["active_team_no"] - 1;
 		JsonArray userCards = Cards(user)["user_card_list"].AsArray();
