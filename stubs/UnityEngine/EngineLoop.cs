@@ -470,7 +470,7 @@ namespace UnityEngine
 			switch (obj)
 			{
 				case GameObject go: DestroyTree(go); break;
-				case Transform t: Debug.LogError("Destroying the transform component is not permitted. Destroy the GameObject instead."); break;
+				case Transform: Debug.LogError("Destroying the transform component is not permitted. Destroy the GameObject instead."); break;
 				case Component c: DestroyComponent(c); break;
 				default: Call(obj, "OnDestroy"); obj.destroyed = true; break;
 			}
