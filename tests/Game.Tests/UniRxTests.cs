@@ -70,8 +70,8 @@ public class UniRxTests
 		Assert.True(effect.transform.position.y < 0f);
 	}
 
-	// No game file that calls Observable.Timer (FlappyCircus/PlayerUnit) or EveryUpdate (Mission views) compiles yet:
-	// these two show the player-loop timing those callers get.
+	// The player-loop timing that the game's callers of Observable.Timer (FlappyCircus/PlayerUnit) and EveryUpdate
+	// (the Mission views) get.
 	[Fact]
 	public void TimerFiresWhenSimulatedTimeReachesItsDueTime()
 	{
