@@ -144,7 +144,7 @@ public static class Program
 		{ "EquipmentStatusView._prefabList", 3 }, // the row prefabs DEFAULT, DESCRIPTION, ENDLINE: prefabNameList, EquipmentStatusView.cs:72
 
 		// account and social
-		{ "MissionScrollItemView.rewardItemRoot", 4 }, { "MissionDetailView.rewardItemRoot", 4 }, // MissionModel.MissionRewardMax: MissionModel.cs:14
+		{ "MissionScrollItemView.rewardItemRoot", Torrenia.Fc.Mission.MissionModel.MissionRewardMax }, { "MissionDetailView.rewardItemRoot", Torrenia.Fc.Mission.MissionModel.MissionRewardMax },
 		{ "HelpMultiButtonScrollItemView.parentList", 2 }, // rows of 2: HelpListModel.cs:27
 		{ "UserRankBadgeData.spriteList", 16 }, // the friend rows' rank badges, ranks 1..16: maxRank in UserBattleRankResultModel.cs:33
 		{ "NormalLoginBonusPanel._loginItemList", 7 }, // a seven-stamp card, days 1..7: NormalLoginBonusInfo.cs:72, NormalLoginBonusPanel.cs:34
