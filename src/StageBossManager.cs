@@ -137,7 +137,7 @@ public class StageBossManager : SingletonMonoBehaviour<StageBossManager>
             // The raid ID is reset to 0 so the boss animation scene treats this as a stage battle,
             // not a raid.
             Cache.getInstance().set(DefsCache.QuestAnim.SELECT_STAGE_BATTLE_ID, _stageId);
-		    Cache.getInstance().set(DefsCache.QuestAnim.SELECT_RAID_BATTLE_ID, (int)0);
+		    Cache.getInstance().set(DefsCache.QuestAnim.SELECT_RAID_BATTLE_ID, 0);
             SingletonMonoBehaviour<SceneManager>.Instance.pushScene(SceneManager.Scenes.BossAnim);
         }
     }

@@ -498,7 +498,7 @@ public struct ThumbnailData
   {
     // Status values start at 0, so the enum value is used as the index directly.
     int index = (int)type;
-    return System.Enum.IsDefined (typeof(ThumbnailStatus), (int)index) ? index : -1;
+    return System.Enum.IsDefined (typeof(ThumbnailStatus), index) ? index : -1;
   }
 
 
@@ -510,7 +510,7 @@ public struct ThumbnailData
   {
     // Text types are numbered from 3000, so 3000 maps to index 0.
     int index = (int)type - 3000;
-    return System.Enum.IsDefined (typeof(ThumbnailTextType), (ThumbnailTextType)type) ? index : -1;
+    return System.Enum.IsDefined (typeof(ThumbnailTextType), type) ? index : -1;
   }
 
   /**
@@ -520,7 +520,7 @@ public struct ThumbnailData
   {
     // Flags are numbered from 1000, so 1000 maps to index 0.
     int index = (int)type - 1000;
-    return System.Enum.IsDefined (typeof(ThumbnailFlg), (ThumbnailFlg)type) ? index : -1;
+    return System.Enum.IsDefined (typeof(ThumbnailFlg), type) ? index : -1;
   }
 
   /**
@@ -530,6 +530,6 @@ public struct ThumbnailData
   {
     // IDs are numbered from 2000, so 2000 maps to index 0.
     int index = (int)type - 2000;
-    return System.Enum.IsDefined (typeof(ThumbnailId), (ThumbnailId)type) ? index : -1;
+    return System.Enum.IsDefined (typeof(ThumbnailId), type) ? index : -1;
   }
 }
