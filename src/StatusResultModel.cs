@@ -94,9 +94,7 @@ public class StatusResultModel
             if (sendType == "I") {
                 int sendId = JsonObject.GetIntegerForKey(jsonDic, "send_id");
                 //ID:3 フレンドポイントと ID:4 ゴールドはボックスに入れずに表示するので。
-                if (sendId == 3 || sendId == 4) {
-                    // The literal 3 and 4 let only these two ids through, and the constants then
-                    // decide which total each one adds to.
+                if (sendId == DefsSendItemId.FRIENDSHIP_POINT || sendId == DefsSendItemId.GOLD) {
                     if (sendId == DefsSendItemId.GOLD) {
                         getGold += JsonObject.GetIntegerForKey(jsonDic, "send_num");
                     }
