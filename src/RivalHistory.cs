@@ -162,7 +162,7 @@ public class RivalHistory : MonoBehaviourBase {
 	public void battleHistoryListButoon() {
 		// 0 makes the history tab open on reopen; createBattleHistory removes the
 		// key again when it runs.
-		Cache.getInstance().set(DefsCache.RivalHistory.IS_REMUNERATION, 0);
+		Cache.getInstance().set(DefsCache.RivalHistory.IS_REMUNERATION, (int)DefsRivalBattle.Remuneration.Not);
 		_isNotRemunerationTextObj.SetActive(false);
 		_remunerationListObj.SetActive(false);
 		// Clearing the reward list and setting its flag forces a fresh request the next time the
@@ -194,7 +194,7 @@ public class RivalHistory : MonoBehaviourBase {
 	////</summary>
 	private IEnumerator createRemuneration() {
 		// The key is set again here, which keeps the reward tab as the one openScene restores.
-		Cache.getInstance().set(DefsCache.RivalHistory.IS_REMUNERATION, 1);
+		Cache.getInstance().set(DefsCache.RivalHistory.IS_REMUNERATION, (int)DefsRivalBattle.Remuneration.Remuneration);
 		ApiResult result = null;
 		yield return StartCoroutine(SingletonMonoBehaviour<ApiManager>.Instance.requestApi(Api.Url.GET_RECEIVE_RAID_PRESENT_LIST, res => result = res));
 		List<Dictionary<string, object>> remunerationList = new List<Dictionary<string, object>>();
@@ -261,7 +261,7 @@ public class RivalHistory : MonoBehaviourBase {
 	/// 戦況報酬ボタン
 	/// </summary>
 	public void remunerationListButton() {
-		Cache.getInstance().set(DefsCache.RivalHistory.IS_REMUNERATION, 1);
+		Cache.getInstance().set(DefsCache.RivalHistory.IS_REMUNERATION, (int)DefsRivalBattle.Remuneration.Remuneration);
 		_isNotTacticalTextObj.SetActive(false);
 		_tacticalSituationObj.SetActive(false);
 		// Clearing the history list and resetting its flag forces a fresh fetch when the history
