@@ -17,13 +17,13 @@ public class TextScrollView : MonoBehaviour {
             var pos = this.transform.localPosition;
             // The text moves left one unit per frame, so its speed depends on the frame rate. Past
             // -175 it jumps back to 175, a 350-unit loop.
-            if ( pos.x > -175f)
+            if ( pos.x > endPosX)
             {
                 this.transform.localPosition -= new Vector3(1, 0, 0);
             }
             else
             {
-                this.transform.localPosition = new Vector3(175f, pos.y, pos.z);
+                this.transform.localPosition = new Vector3(startPosX, pos.y, pos.z);
             }
         }
     }
