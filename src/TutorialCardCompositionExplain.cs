@@ -11,7 +11,7 @@ public class TutorialCardCompositionExplain : TutorialMonoBehaviourBase
 	public override IEnumerator openScene(){
         // Reports this tutorial step ID to the server before the filter view is shown.
         Dictionary<string,object> param = new Dictionary<string, object>() {
-            {"tutorial_id", 50003}
+            {"tutorial_id", (int)SceneManager.Scenes.TutorialCardCompositionExplain}
         };
         //Apiチュートリアル実行
         yield return SingletonMonoBehaviour<ApiManager>.Instance.requestApi (

@@ -45,7 +45,7 @@ public class TutorialEnd : MonoBehaviourBase
         //チュートリアル完了をセットする。
         Dictionary<string, object> param = new Dictionary<string, object>()
         {
-            {"tutorial_id", 50100 }
+            {"tutorial_id", (int)SceneManager.Scenes.TutorialEnd }
         };
         // Reports that the player reached this tutorial step before the user record is created;
         // the result is not checked, so a failure here does not stop the scene from opening.

@@ -30,7 +30,7 @@ public class TutorialLeaderSelect : MonoBehaviourBase
     {
         Dictionary<string, object> param = new Dictionary<string, object>()
         {
-            {"tutorial_id", 50001 }
+            {"tutorial_id", (int)SceneManager.Scenes.TutorialLeaderSelect }
         };
         // The step report is not checked; the scene goes on even if the request fails.
         yield return SingletonMonoBehaviour<ApiManager>.Instance.requestApi(Api.Url.TUTORIAL_CHECK_EXE, null, param);

@@ -86,7 +86,7 @@ public class UserBattleAnimResult : MonoBehaviourBase {
 
 			// The fixed tutorial id is the only parameter, and no callback is passed, so the
 			// response is not read.
-			param.Add ("tutorial_id", 6008);
+			param.Add ("tutorial_id", (int)SceneManager.Scenes.UserBattleAnimResult);
 
 			yield return SingletonMonoBehaviour<ApiManager>.Instance.requestApi (
 				Api.Url.TUTORIAL_CHECK_EXE,

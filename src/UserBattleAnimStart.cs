@@ -47,7 +47,7 @@ public class UserBattleAnimStart : MonoBehaviourBase
         {
             Dictionary<string, object> param = new Dictionary<string, object>()
             {
-                { "tutorial_id", 6005},
+                { "tutorial_id", (int)SceneManager.Scenes.UserBattleAnimStart},
             };
             // The callback is null, so the response is not kept here; the play data is read from
             // TutorialCache on the next line.

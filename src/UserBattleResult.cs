@@ -55,7 +55,7 @@ public partial class UserBattleResult : MonoBehaviourBase
         {
             Dictionary<string, object> param = new Dictionary<string, object>
             {
-                { "tutorial_id", 6004}
+                { "tutorial_id", (int)SceneManager.Scenes.UserBattleResult}
             };
             // This yields the enumerator directly rather than through StartCoroutine, relying on
             // the caller's coroutine to step through it.
