@@ -41,7 +41,7 @@ public class SupporterModel : FriendConfirmationModel
         Dictionary<string, object> leaderCardObj = JsonObject.GetJsonDicForKey(jsonObj, DefsJsonKey.BattleResult.Supporter.LEADER_CARD);
         if (leaderCardObj != null) {
             this._cardId = JsonObject.GetIntegerForKey(leaderCardObj, DefsJsonKey.UserCard.CARD_ID);
-            this._userCardId = JsonObject.GetIntegerForKey(leaderCardObj, DefsJsonKey.UserCard.USER_CARD_ID);;
+            this._userCardId = JsonObject.GetIntegerForKey(leaderCardObj, DefsJsonKey.UserCard.USER_CARD_ID);
             this._limitBreakCount = JsonObject.GetIntegerForKey(leaderCardObj, DefsJsonKey.UserCard.LIMIT_BREAK_CNT);
             this._cardLevel = JsonObject.GetIntegerForKey(leaderCardObj, DefsJsonKey.UserCard.LEVEL);
         }

@@ -79,7 +79,7 @@ public class UserBattleRankResultView : MonoBehaviour
 
 		this._screanButton.OnClickAsObservable ()
 			.Subscribe (_rankImage => this._model.screanButtonSubJect.OnNext (Unit.Default))
-			.AddTo (this);;
+			.AddTo (this);
 	}
 
 	/// <summary>
