@@ -162,9 +162,8 @@ public class RaidBossManager : SingletonMonoBehaviour<RaidBossManager>
 
 	private IEnumerator getRaidBossInfoApi(int id)
 	{
-		Dictionary<string, object> _param = new Dictionary<string, object>();
-		_param.Add(AddParamKey.EXE_READY_RAID_BATTLE_ID, id);
-		Dictionary<string, object> param = _param;
+		Dictionary<string, object> param = new Dictionary<string, object>();
+		param.Add(AddParamKey.EXE_READY_RAID_BATTLE_ID, id);
 		ApiResult callback = null;
 		yield return StartCoroutine(SingletonMonoBehaviour<ApiManager>.Instance.requestApi(Url.GET_RAID_BATTLE_INFO, delegate(ApiResult result)
 		{
@@ -181,10 +180,9 @@ public class RaidBossManager : SingletonMonoBehaviour<RaidBossManager>
 
 	private IEnumerator readyRaidBattle(int stageId, string type)
 	{
-		Dictionary<string, object> _param = new Dictionary<string, object>();
-		_param.Add(AddParamKey.EXE_READY_RAID_BATTLE_TYPE, type);
-		_param.Add(AddParamKey.EXE_READY_RAID_BATTLE_ID, stageId);
-		Dictionary<string, object> param = _param;
+		Dictionary<string, object> param = new Dictionary<string, object>();
+		param.Add(AddParamKey.EXE_READY_RAID_BATTLE_TYPE, type);
+		param.Add(AddParamKey.EXE_READY_RAID_BATTLE_ID, stageId);
 		ApiResult callback = null;
 		yield return StartCoroutine(SingletonMonoBehaviour<ApiManager>.Instance.requestApi(Url.EXE_READY_RAID_BATTLE, delegate(ApiResult result)
 		{
