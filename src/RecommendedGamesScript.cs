@@ -30,15 +30,13 @@ public class RecommendedGamesScript : MonoBehaviour
             if (games.Count > 0)
             {
                 appId1 = games[0].appId;
-                String label1 = "RecommendedLabel1";
-                GameObject.Find(label1).GetComponent<Text>().text = games[0].title;
+                GameObject.Find("RecommendedLabel1").GetComponent<Text>().text = games[0].title;
             }
 
             if (games.Count > 1)
             {
                 appId2 = games[1].appId;
-                String label2 = "RecommendedLabel2";
-                GameObject.Find(label2).GetComponent<Text>().text = games[1].title;
+                GameObject.Find("RecommendedLabel2").GetComponent<Text>().text = games[1].title;
             }
         }
         ).AddTo(this);

@@ -57,13 +57,12 @@ public class SceneLoading : MonoBehaviour
     {
         set
         {
-            bool val = value;
-            _objNaviImage.enabled = val;
-            _objBalloonImage.enabled = val;
-            _objBalloonLineImage.enabled = val;
-            _objBalloonTypeText.enabled = val;
-            _objBalloonText.enabled = val;
-            _objBalloonTitle.enabled = val;
+            _objNaviImage.enabled = value;
+            _objBalloonImage.enabled = value;
+            _objBalloonLineImage.enabled = value;
+            _objBalloonTypeText.enabled = value;
+            _objBalloonText.enabled = value;
+            _objBalloonTitle.enabled = value;
         }
     }
 

@@ -57,13 +57,12 @@ public class ServerWWW
 		// A missing boot version in the cache is sent as "0".
 		cachebootver = (obj == null) ? 0 : Convert.ToInt32(obj);
 
-		var dic = new Dictionary<string, string>() {
+		return new Dictionary<string, string>() {
 			{ Defs.API_HEADER_KEY_X_AUTH_CODE, _xauthcode },
 			{ Defs.API_HEADER_KEY_X_AUTH_TOKEN, _xauthToken },
 			{ Defs.API_HEADER_KEY_X_APP_PLATFORM, _platform },
 			{ Defs.API_HEADER_KEY_X_APP_VERSION, _appvercode },
 			{ Defs.API_HEADER_KEY_X_BOOT_VER, cachebootver.ToString()} };
-		return dic;
 	}
 
 	public IEnumerator Access(string url, string postData = "")
