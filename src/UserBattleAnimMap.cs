@@ -63,9 +63,7 @@ public class UserBattleAnimMap : SingletonMonoBehaviour<UserBattleAnimMap> {
     /// <param name="isShortcut">ショートカットであるか</param>
     /// <returns></returns>
     public static MapPosition getMapPosition(int bouyCount, bool isShortcut) {
-        var position = bouyCount;
-
-        switch (position) {
+        switch (bouyCount) {
             case 1: return isShortcut ? MapPosition.Bouy2ForBouy3 : MapPosition.Bouy2;
             case 2: return isShortcut ? MapPosition.Bouy3ForBouy4 : MapPosition.Bouy3;
             case 3: return isShortcut ? MapPosition.Bouy4ForBouy1 : MapPosition.Bouy4;

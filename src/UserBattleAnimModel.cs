@@ -474,19 +474,16 @@ public class UserBattleAnimModel : Model
     {
         _flyingCircusModel = new UserBattleFlyingCircusModel();
 
-        Dictionary<string, Object> temp;
-        temp = new Dictionary<string, Object>(){
+        _flyingCircusModel.DeSerialize(new Dictionary<string, Object>(){
             {DefsJsonKey.UserBattle.FlyingCircusModel.PLAYER_SELECT_CARD, playerNumber},
             {DefsJsonKey.UserBattle.FlyingCircusModel.ENEMY_SELECT_CARD, enemyNumber}
-        };
-        _flyingCircusModel.DeSerialize(temp);
+        });
     }
 
     public void setFlyingCircusModel(Dictionary<string, Object> jsonObj)
     {
         _flyingCircusModel = new UserBattleFlyingCircusModel();
-        Dictionary<string, Object> temp = JsonObject.GetJsonDicForKey(jsonObj, DefsJsonKey.UserBattle.UserBattleModel.FLYING_CIRCUS_MODEL);
-        _flyingCircusModel.DeSerialize(temp);
+        _flyingCircusModel.DeSerialize(JsonObject.GetJsonDicForKey(jsonObj, DefsJsonKey.UserBattle.UserBattleModel.FLYING_CIRCUS_MODEL));
     }
 
     private void setVictoryPoint(Dictionary<string, Object> jsonObj)

@@ -80,10 +80,9 @@ public class UserBattleAnimSkillCalculationCardModel{
 	/// 装着パーツ
 	/// </summary>
 	public void setEquipStatus() {
-		CardData cardData = _data;
 		// Only equipped cards gain the equipment values. They are added to the current stats, so
 		// calling this twice without a reset adds them twice.
-		if(cardData.getFlg(CardFlg.EquippedFlg)){
+		if(_data.getFlg(CardFlg.EquippedFlg)){
 			_calculationAttack = _calculationAttack + _data.getStatus(CardStatus.EquipmentCalculationAttack);
 			_calculationDefense = _calculationDefense + _data.getStatus(CardStatus.EquipmentCalculationDefence);
 			_calculationSpeed = _calculationSpeed + _data.getStatus(CardStatus.EquipmentCalculationSpeed);
