@@ -101,14 +101,12 @@ public class QuestItemList : SingletonMonoBehaviour<QuestItemList> {
         {
             if (_isItem)
             {
-                var temp = _itemNumIdKeys[_id];
-                _itemNumIdKeys[_id] = temp + num;
+                _itemNumIdKeys[_id] += num;
 
             }
             else if (_isCard)
             {
-                var temp = _cardNumIdKeys[_id];
-                _cardNumIdKeys[_id] = temp + num;
+                _cardNumIdKeys[_id] += num;
             }
         }
     }
