@@ -47,26 +47,26 @@ public class RaidBattleInfoModel : Model
 	{
 		if (RaidBoss != null)
 		{
-			Dictionary<string, object> jsonDicForKey = JsonObject.GetJsonDicForKey(RaidBoss, DefsJsonKey.UserRaidBattleInfo.RAID_BATTLE_INFO);
-			_raid_battle_id = JsonObject.GetIntegerForKey(jsonDicForKey, DefsJsonKey.UserRaidBattleInfo.RAID_BATTLE_ID);
-			_raid_boss_name = JsonObject.GetStringForKey(jsonDicForKey, DefsJsonKey.UserRaidBattleInfo.RAID_BOSS_NAME);
-			_raid_boss_msg = JsonObject.GetStringForKey(jsonDicForKey, DefsJsonKey.UserRaidBattleInfo.RAID_BOSS_MSG);
-			_raid_boss_level = JsonObject.GetIntegerForKey(jsonDicForKey, DefsJsonKey.UserRaidBattleInfo.RAID_BATTLE_LEVEL);
-			_raid_boss_hp = JsonObject.GetIntegerForKey(jsonDicForKey, DefsJsonKey.UserRaidBattleInfo.RAID_BOSS_HP);
-			_raid_boss_hp_max = JsonObject.GetIntegerForKey(jsonDicForKey, DefsJsonKey.UserRaidBattleInfo.RAID_BOSS_HP_MAX);
-			_raid_boss_element = JsonObject.GetIntegerForKey(jsonDicForKey, DefsJsonKey.UserRaidBattleInfo.RAID_BOSS_ELEMENT);
-			_limit_time = JsonObject.GetStringForKey(jsonDicForKey, DefsJsonKey.UserRaidBattleInfo.LIMIT_TIME);
-			_raid_boss_silhouette = JsonObject.GetStringForKey(jsonDicForKey, DefsJsonKey.UserRaidBattleInfo.RAID_BOSS_SILHOUETTE);
-			_raid_boss_img = JsonObject.GetStringForKey(jsonDicForKey, DefsJsonKey.UserRaidBattleInfo.RAID_BOSS_IMG);
-			_discovery_flg = JsonObject.GetIntegerForKey(jsonDicForKey, DefsJsonKey.UserRaidBattleInfo.DISCOVERY_FLG);
-			_help_status = JsonObject.GetIntegerForKey(jsonDicForKey, DefsJsonKey.UserRaidBattleInfo.HELP_STATUS);
-			_battle_count = JsonObject.GetIntegerForKey(jsonDicForKey, DefsJsonKey.UserRaidBattleInfo.BATTLE_COUNT);
+			Dictionary<string, object> raidBattleInfo = JsonObject.GetJsonDicForKey(RaidBoss, DefsJsonKey.UserRaidBattleInfo.RAID_BATTLE_INFO);
+			_raid_battle_id = JsonObject.GetIntegerForKey(raidBattleInfo, DefsJsonKey.UserRaidBattleInfo.RAID_BATTLE_ID);
+			_raid_boss_name = JsonObject.GetStringForKey(raidBattleInfo, DefsJsonKey.UserRaidBattleInfo.RAID_BOSS_NAME);
+			_raid_boss_msg = JsonObject.GetStringForKey(raidBattleInfo, DefsJsonKey.UserRaidBattleInfo.RAID_BOSS_MSG);
+			_raid_boss_level = JsonObject.GetIntegerForKey(raidBattleInfo, DefsJsonKey.UserRaidBattleInfo.RAID_BATTLE_LEVEL);
+			_raid_boss_hp = JsonObject.GetIntegerForKey(raidBattleInfo, DefsJsonKey.UserRaidBattleInfo.RAID_BOSS_HP);
+			_raid_boss_hp_max = JsonObject.GetIntegerForKey(raidBattleInfo, DefsJsonKey.UserRaidBattleInfo.RAID_BOSS_HP_MAX);
+			_raid_boss_element = JsonObject.GetIntegerForKey(raidBattleInfo, DefsJsonKey.UserRaidBattleInfo.RAID_BOSS_ELEMENT);
+			_limit_time = JsonObject.GetStringForKey(raidBattleInfo, DefsJsonKey.UserRaidBattleInfo.LIMIT_TIME);
+			_raid_boss_silhouette = JsonObject.GetStringForKey(raidBattleInfo, DefsJsonKey.UserRaidBattleInfo.RAID_BOSS_SILHOUETTE);
+			_raid_boss_img = JsonObject.GetStringForKey(raidBattleInfo, DefsJsonKey.UserRaidBattleInfo.RAID_BOSS_IMG);
+			_discovery_flg = JsonObject.GetIntegerForKey(raidBattleInfo, DefsJsonKey.UserRaidBattleInfo.DISCOVERY_FLG);
+			_help_status = JsonObject.GetIntegerForKey(raidBattleInfo, DefsJsonKey.UserRaidBattleInfo.HELP_STATUS);
+			_battle_count = JsonObject.GetIntegerForKey(raidBattleInfo, DefsJsonKey.UserRaidBattleInfo.BATTLE_COUNT);
 			// This key is a literal, unlike the others. A new BattleChoiceListModel is always
 			// created, so _battle_choice_list is non-null once a non-null payload has been read.
-			Dictionary<string, object> jsonDicForKey2 = JsonObject.GetJsonDicForKey(jsonDicForKey, "battle_choice_list");
+			Dictionary<string, object> battleChoiceList = JsonObject.GetJsonDicForKey(raidBattleInfo, "battle_choice_list");
 			_battle_choice_list = new BattleChoiceListModel();
-			_battle_choice_list.DeSerialize(jsonDicForKey2);
-			_bg_img = JsonObject.GetStringForKey(jsonDicForKey, DefsJsonKey.UserRaidBattleInfo.BG_IMG);
+			_battle_choice_list.DeSerialize(battleChoiceList);
+			_bg_img = JsonObject.GetStringForKey(raidBattleInfo, DefsJsonKey.UserRaidBattleInfo.BG_IMG);
 		}
 	}
 

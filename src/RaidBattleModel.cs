@@ -120,10 +120,10 @@ public class RaidBattleModel : Model
 	public Dictionary<string, object> getCardIconData(int deckCount)
 	{
 		Dictionary<string, object> dictionary = new Dictionary<string, object>();
-		Dictionary<string, object> dictionary2 = new Dictionary<string, object>();
-		dictionary2.Add(DefsJsonKey.Thumbnail.CARD_ID, _battle_user_card_list[deckCount]._card_id);
-		dictionary2.Add(DefsJsonKey.Thumbnail.USER_CARD_ID, _battle_user_card_list[deckCount]._user_card_id);
-		dictionary.Add(DefsJsonKey.Thumbnail.USER_CARD_LIST, dictionary2);
+		Dictionary<string, object> userCard = new Dictionary<string, object>();
+		userCard.Add(DefsJsonKey.Thumbnail.CARD_ID, _battle_user_card_list[deckCount]._card_id);
+		userCard.Add(DefsJsonKey.Thumbnail.USER_CARD_ID, _battle_user_card_list[deckCount]._user_card_id);
+		dictionary.Add(DefsJsonKey.Thumbnail.USER_CARD_LIST, userCard);
 		return dictionary;
 	}
 }
