@@ -55,21 +55,21 @@ public abstract class ScenarioBase : MonoBehaviourBase
         else
         {
             // Quest is the default, so any type without a case below also goes to the quest scene.
-            SceneManager.Scenes tmp = SceneManager.Scenes.Quest;
+            SceneManager.Scenes nextScene = SceneManager.Scenes.Quest;
             switch(_type)
             {
                 case ScenarioBase.ScenarioType.Quest:
                 {
-                    tmp = SceneManager.Scenes.Quest;
+                    nextScene = SceneManager.Scenes.Quest;
                     break;
                 }
                 case ScenarioBase.ScenarioType.Event:
                 {
-                    tmp = SceneManager.Scenes.Event;
+                    nextScene = SceneManager.Scenes.Event;
                     break;
                 }
             }
-            changeSceneNormal(tmp);
+            changeSceneNormal(nextScene);
         }
     }
 
@@ -95,9 +95,9 @@ public abstract class ScenarioBase : MonoBehaviourBase
     /// <summary>
     /// 通常の画面遷移
     /// </summary>
-    public void changeSceneNormal(SceneManager.Scenes tmp)
+    public void changeSceneNormal(SceneManager.Scenes nextScene)
     {
-        SingletonMonoBehaviour<SceneManager>.Instance.pushScene(tmp);
+        SingletonMonoBehaviour<SceneManager>.Instance.pushScene(nextScene);
     }
 
     //親でオーバーライドしたら暫く使われない予定

@@ -139,9 +139,9 @@ public class ScenarioExecution : MonoBehaviourBase
 			#region TSVURLとリソースURLの取得
 
 				// URLの取得
-				string tmp = (string)Cache.getInstance().get(DefsCache.ScenarioSelect.URL);
+				string urlAndVersion = (string)Cache.getInstance().get(DefsCache.ScenarioSelect.URL);
 				// バージョンURL
-				string[] textCommand = tmp.Split(new string[] {"?v="}, System.StringSplitOptions.None);
+				string[] textCommand = urlAndVersion.Split(new string[] {"?v="}, System.StringSplitOptions.None);
 				// tsv取得のURLを指定
 				_scenarioUrl = textCommand[0];
 				// バージョンの取得
