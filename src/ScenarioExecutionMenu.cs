@@ -64,13 +64,13 @@ public class ScenarioExecutionMenu : MonoBehaviour {
     public void changeActive( bool isActive ){
         _animationButton.image.enabled  = isActive;
         _animationButton.enabled        = isActive;
-        foreach (var tmp in _buttonList) {
-            tmp.image.enabled   = isActive;
-            tmp.enabled         = isActive;
+        foreach (var button in _buttonList) {
+            button.image.enabled   = isActive;
+            button.enabled         = isActive;
         }
 
-        foreach (var tmp in _buttonTextList) {
-            tmp.enabled         = isActive;
+        foreach (var buttonText in _buttonTextList) {
+            buttonText.enabled         = isActive;
         }
         // SetActive here is the Extensions method on a component.
         _autoButton.SetActive(isActive);
@@ -131,8 +131,8 @@ public class ScenarioExecutionMenu : MonoBehaviour {
 	/// <returns>処理内容</returns>
 	private IEnumerator slideAnimationInternalAfterActionToInSide(){
 		// The buttons become tappable as soon as the slide-in starts.
-		foreach (var tmp in _buttonList) {
-			tmp.interactable = true;
+		foreach (var button in _buttonList) {
+			button.interactable = true;
 		}
 		yield return true;
 	}
@@ -149,8 +149,8 @@ public class ScenarioExecutionMenu : MonoBehaviour {
 		do {
 			yield return null;
 		} while( isPlayAnimation() );
-		foreach (var tmp in _buttonList) {
-			tmp.interactable = false;
+		foreach (var button in _buttonList) {
+			button.interactable = false;
 		}
 	}
 	#endregion
