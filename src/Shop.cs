@@ -82,12 +82,12 @@ public class Shop : MonoBehaviourBase {
 		this._objPopup.createPopupViewPrefab(DefsClient.PopupPrefabPaths.VIEW_SMALL);
 
 		//カードボックス上限解放用ポップアップボタン達
-		List<PopupButtonModel> popupButtonModelList1 = new List<PopupButtonModel> {
+		List<PopupButtonModel> cardLimitUpButtons = new List<PopupButtonModel> {
 			new PopupButtonModel( DefsStr.PopupButtonText.CANCEL , DefsClient.CommonSpriteNames.BTN_OFF , this._objPopup.closeAnimetion ) ,
 			new PopupButtonModel( DefsStr.PopupButtonText.OK , DefsClient.CommonSpriteNames.BTN_ON , this.actionPopupButtonCardLimitUp )
 		};
 		//解放確認
-		List<PopupButtonModel> popupButtonModelList2 = new List<PopupButtonModel> {
+		List<PopupButtonModel> resultButtons = new List<PopupButtonModel> {
 			new PopupButtonModel( DefsStr.PopupButtonText.OK , DefsClient.CommonSpriteNames.BTN_ON ,this._objPopup.closeAnimetion)
 		};
 
@@ -97,25 +97,25 @@ public class Shop : MonoBehaviourBase {
 		};
 
 		//宿舎上限解放用ポップアップボタン達
-		List<PopupButtonModel> popupButtonModelList4 = new List<PopupButtonModel> {
+		List<PopupButtonModel> boxLimitUpButtons = new List<PopupButtonModel> {
 			new PopupButtonModel( DefsStr.PopupButtonText.CANCEL , DefsClient.CommonSpriteNames.BTN_OFF , this._objPopup.closeAnimetion ) ,
 			new PopupButtonModel( DefsStr.PopupButtonText.OK , DefsClient.CommonSpriteNames.BTN_ON , this.actionPopupButtonBoxLimitUp )
 		};
 
 		//装備数上限解放
-		List<PopupButtonModel> popupButtonModelList5 = new List<PopupButtonModel> {
+		List<PopupButtonModel> equipLimitUpButtons = new List<PopupButtonModel> {
 			new PopupButtonModel( DefsStr.PopupButtonText.CANCEL , DefsClient.CommonSpriteNames.BTN_OFF , this._objPopup.closeAnimetion ) ,
 			new PopupButtonModel( DefsStr.PopupButtonText.OK , DefsClient.CommonSpriteNames.BTN_ON , this.actionPopupButtonEquipLimitUp )
 		};
 
 		// Each key is paired with its buttons here. The button handlers open popups only by key,
 		// so this registration must happen before the button list is built.
-		this._objPopup.setPopupButtonData( PopupManager.PopupKey.CardHolderBoxUpConfirmation , string.Concat("選手数上限解放")      , popupButtonModelList1 );
-		this._objPopup.setPopupButtonData( PopupManager.PopupKey.CardHolderBoxUpReslut        , string.Concat("結果")              , popupButtonModelList2 );
+		this._objPopup.setPopupButtonData( PopupManager.PopupKey.CardHolderBoxUpConfirmation , string.Concat("選手数上限解放")      , cardLimitUpButtons );
+		this._objPopup.setPopupButtonData( PopupManager.PopupKey.CardHolderBoxUpReslut        , string.Concat("結果")              , resultButtons );
 		// This popup has a single OK button that only closes it.
 		this._objPopup.setPopupButtonData( PopupManager.PopupKey.UserWalletCheck              , string.Concat("所持虹ダイヤ数確認"), strongBtn			);
-		this._objPopup.setPopupButtonData( PopupManager.PopupKey.BoxUpConfirmation            , string.Concat("宿舎枠上限解放")    , popupButtonModelList4 );
-		this._objPopup.setPopupButtonData( PopupManager.PopupKey.EquipmentHolderBoxUpConfirmation, string.Concat("装備数上限解放"), popupButtonModelList5 );
+		this._objPopup.setPopupButtonData( PopupManager.PopupKey.BoxUpConfirmation            , string.Concat("宿舎枠上限解放")    , boxLimitUpButtons );
+		this._objPopup.setPopupButtonData( PopupManager.PopupKey.EquipmentHolderBoxUpConfirmation, string.Concat("装備数上限解放"), equipLimitUpButtons );
 
 		// The button list is initialized only after the popups are registered, so a tap that
 		// arrives early still finds its popup data.
@@ -150,8 +150,8 @@ public class Shop : MonoBehaviourBase {
 	/// </summary>
 	private ShopButtonModel GetButtonModel()
 	{
-		var n = new ShopButtonModel();
-		n.ButtonInfos = new List<ShopButtonInfo>
+		var buttonModel = new ShopButtonModel();
+		buttonModel.ButtonInfos = new List<ShopButtonInfo>
 		{
 			new ShopButtonInfo( DefsStr.ConceptName.WALLER_ITEM + "購入", ShopButtonInfo.ButtonType.Payment, false, SceneManager.Scenes.Purchase, ChangeNextScene ),
 			new ShopButtonInfo( "アイテム購入", ShopButtonInfo.ButtonType.Payment, true, SceneManager.Scenes.Purchase, ChangeNextScene ),
@@ -164,7 +164,7 @@ public class Shop : MonoBehaviourBase {
 			new ShopButtonInfo( DefsStr.ConceptName.PLAYER_BATTLE_PT + "回復", ShopButtonInfo.ButtonType.Free, false, SceneManager.Scenes.None, actionButtonBattlePt ),
 			new ShopButtonInfo( DefsStr.ConceptName.PLAYER_ACTION_PT + "回復", ShopButtonInfo.ButtonType.Free, false, SceneManager.Scenes.None, actionButtonActionPt )
 		}.ToArray();
-		return n;
+		return buttonModel;
 	}
 
 	/// <summary>
@@ -363,7 +363,7 @@ public class Shop : MonoBehaviourBase {
 		var afterMaxCardCountStr = afterMaxCardCount <= this._charaLimitCount ? "<color='" + Defs.FONT_COLOR_CODE_BLUE + "'>" + afterMaxCardCount.ToString() + "</color>" : "<color='" + Defs.FONT_COLOR_CODE_PINK + "'>上限値です</color>";
 
 		NodeInfoList 		nodeInfoList 	= new NodeInfoList (); 
-		List< NodeInfo > 	nodeInfoList0 	= new List< NodeInfo > ();
+		List< NodeInfo > 	nodeInfos 	= new List< NodeInfo > ();
 
 		// Each string becomes one centered text line. Rich-text colour tags are embedded directly
 		// in the strings.
@@ -399,9 +399,9 @@ public class Shop : MonoBehaviourBase {
 			nodeData._data = textm;
 			nodeInfo._nodeDataList.Add( nodeData );
 		}
-		nodeInfoList0.Add ( nodeInfo );
+		nodeInfos.Add ( nodeInfo );
 
-		nodeInfoList._nodeInfoList = nodeInfoList0;
+		nodeInfoList._nodeInfoList = nodeInfos;
 
 		return nodeInfoList;
 	}
@@ -424,7 +424,7 @@ public class Shop : MonoBehaviourBase {
 		int afterCardMaxCount 		= JsonObject.GetIntegerForKey( apirResult._data , DefsJsonKey.ItemExeCardLimitUp.AFTER_CARD_MAX);
 
 		NodeInfoList 		nodeInfoList 	= new NodeInfoList (); 
-		List< NodeInfo > 	nodeInfoList0 	= new List< NodeInfo > ();
+		List< NodeInfo > 	nodeInfos 	= new List< NodeInfo > ();
 
 		// The empty first entry leaves a blank line above the message.
 		List<string> textList = new List<string> {
@@ -455,9 +455,9 @@ public class Shop : MonoBehaviourBase {
 			nodeData._data = textm;
 			nodeInfo._nodeDataList.Add( nodeData );
 		}
-		nodeInfoList0.Add ( nodeInfo );
+		nodeInfos.Add ( nodeInfo );
 
-		nodeInfoList._nodeInfoList = nodeInfoList0;
+		nodeInfoList._nodeInfoList = nodeInfos;
 
 		return nodeInfoList;
 	}
@@ -475,7 +475,7 @@ public class Shop : MonoBehaviourBase {
 		var afterMaxCardCountStr = afterMaxCardCount <= this._gurashuLimitCount ? "<color='" + Defs.FONT_COLOR_CODE_BLUE + "'>" + afterMaxCardCount.ToString() + "</color>" : "<color='" + Defs.FONT_COLOR_CODE_PINK + "'>上限値です</color>";
 
 		NodeInfoList 		nodeInfoList 	= new NodeInfoList (); 
-		List< NodeInfo > 	nodeInfoList0 	= new List< NodeInfo > ();
+		List< NodeInfo > 	nodeInfos 	= new List< NodeInfo > ();
 
 		List<string> textList = new List<string> {
 			DefsStr.ConceptName.WALLER_ITEM + "を<color='" + Defs.FONT_COLOR_CODE_PINK + "'>1</color>個使用して",
@@ -506,9 +506,9 @@ public class Shop : MonoBehaviourBase {
 			nodeData._data = textm;
 			nodeInfo._nodeDataList.Add( nodeData );
 		}
-		nodeInfoList0.Add ( nodeInfo );
+		nodeInfos.Add ( nodeInfo );
 
-		nodeInfoList._nodeInfoList = nodeInfoList0;
+		nodeInfoList._nodeInfoList = nodeInfos;
 
 		return nodeInfoList;
 	}
@@ -528,7 +528,7 @@ public class Shop : MonoBehaviourBase {
 		int afterCardMaxCount 		= JsonObject.GetIntegerForKey( apiResult._data , DefsJsonKey.ItemExeCardLimitUp.AFTER_EQUIP_MAX);
 
 		NodeInfoList 		nodeInfoList 	= new NodeInfoList (); 
-		List< NodeInfo > 	nodeInfoList0 	= new List< NodeInfo > ();
+		List< NodeInfo > 	nodeInfos 	= new List< NodeInfo > ();
 
 		List<string> textList = new List<string> {
 			string.Empty,
@@ -558,9 +558,9 @@ public class Shop : MonoBehaviourBase {
 			nodeData._data = textm;
 			nodeInfo._nodeDataList.Add( nodeData );
 		}
-		nodeInfoList0.Add ( nodeInfo );
+		nodeInfos.Add ( nodeInfo );
 
-		nodeInfoList._nodeInfoList = nodeInfoList0;
+		nodeInfoList._nodeInfoList = nodeInfos;
 
 		return nodeInfoList;
 	}
@@ -577,7 +577,7 @@ public class Shop : MonoBehaviourBase {
 		var afterMaxCountStr = afterMaxCount <= this._depositLimitCount ? "<color='" + Defs.FONT_COLOR_CODE_BLUE + "'>" + afterMaxCount.ToString() + "</color>" : "<color='" + Defs.FONT_COLOR_CODE_PINK + "'>上限値です</color>";
 
 		NodeInfoList 		nodeInfoList 	= new NodeInfoList (); 
-		List< NodeInfo > 	nodeInfoList0 	= new List< NodeInfo > ();
+		List< NodeInfo > 	nodeInfos 	= new List< NodeInfo > ();
 
 		List<string> textList = new List<string> {
 			DefsStr.ConceptName.WALLER_ITEM + "を<color='" + Defs.FONT_COLOR_CODE_PINK + "'>1</color>個使用して",
@@ -608,8 +608,8 @@ public class Shop : MonoBehaviourBase {
 			nodeData._data = textm;
 			nodeInfo._nodeDataList.Add( nodeData );
 		}
-		nodeInfoList0.Add ( nodeInfo );
-		nodeInfoList._nodeInfoList = nodeInfoList0;
+		nodeInfos.Add ( nodeInfo );
+		nodeInfoList._nodeInfoList = nodeInfos;
 
 		return nodeInfoList;
 	}
@@ -629,7 +629,7 @@ public class Shop : MonoBehaviourBase {
 		int afterDepositMax		 	= JsonObject.GetIntegerForKey( apirResult._data , DefsJsonKey.CardBox.AFTER_DEPOSIT_MAX);
 
 		NodeInfoList 		nodeInfoList 	= new NodeInfoList (); 
-		List< NodeInfo > 	nodeInfoList0 	= new List< NodeInfo > ();
+		List< NodeInfo > 	nodeInfos 	= new List< NodeInfo > ();
 
 		// The empty first entry leaves a blank line above the message.
 		List<string> textList = new List<string> {
@@ -660,9 +660,9 @@ public class Shop : MonoBehaviourBase {
 			nodeData._data = textm;
 			nodeInfo._nodeDataList.Add( nodeData );
 		}
-		nodeInfoList0.Add ( nodeInfo );
+		nodeInfos.Add ( nodeInfo );
 
-		nodeInfoList._nodeInfoList = nodeInfoList0;
+		nodeInfoList._nodeInfoList = nodeInfos;
 
 		return nodeInfoList;
 	}
@@ -701,7 +701,7 @@ public class Shop : MonoBehaviourBase {
 		this.userWallet    = JsonObject.GetIntegerForKey(data, "wallet");
 
 		NodeInfoList 		nodeInfoList 	= new NodeInfoList (); 
-		List< NodeInfo > 	nodeInfoList0 	= new List< NodeInfo > ();
+		List< NodeInfo > 	nodeInfos 	= new List< NodeInfo > ();
 
 		// Each amount is padded by the length of the total. A paid or free count with fewer digits
 		// than the total therefore gets two extra spaces per missing digit, and the columns align.
@@ -734,9 +734,9 @@ public class Shop : MonoBehaviourBase {
 			nodeData._data = textm;
 			nodeInfo._nodeDataList.Add( nodeData );
 		}
-		nodeInfoList0.Add ( nodeInfo );
+		nodeInfos.Add ( nodeInfo );
 
-		nodeInfoList._nodeInfoList = nodeInfoList0;
+		nodeInfoList._nodeInfoList = nodeInfos;
 
 		return nodeInfoList;
 	}
