@@ -41,12 +41,12 @@ public class TacticalSituation : MonoBehaviourBase {
 	/// 戦況報告表示
 	/// </summary>
 	private IEnumerator createSituation() {
-		Dictionary<string, object> _raidBattleId = new Dictionary<string, object>();
+		Dictionary<string, object> param = new Dictionary<string, object>();
 		// The unboxing cast needs the cache to hold a boxed int under this key, as
 		// RivalHistory.selectHistory stores it.
-		_raidBattleId.Add("id", (int)Cache.getInstance().get(DefsCache.Temporary.TACTICAL));
+		param.Add("id", (int)Cache.getInstance().get(DefsCache.Temporary.TACTICAL));
 		ApiResult result = null;
-		yield return StartCoroutine(SingletonMonoBehaviour<ApiManager>.Instance.requestApi(Api.Url.GET_RAID_BATTLE_LOG, res => result = res, _raidBattleId));
+		yield return StartCoroutine(SingletonMonoBehaviour<ApiManager>.Instance.requestApi(Api.Url.GET_RAID_BATTLE_LOG, res => result = res, param));
 		List<Dictionary<string, object>> situationList = new List<Dictionary<string, object>>();
 		situationList = JsonObject.GetListJsonDicForKey(result._data, "raid_battle_log");
 		NodeInfoList nodeInfoList = new NodeInfoList();
