@@ -244,16 +244,16 @@ public class TutorialFilterController : MonoBehaviour
     /// <param name="scene">シーン.</param>
     private bool isSimpleTutorialPlayerPrefsOnceView(SceneManager.Scenes scene)
     {
-        bool key = false;
+        bool isViewed = false;
         Defs.PLAYER_PREFS_KEY playerPrefsKey = getSimpleTutorialKey(scene);
         if (playerPrefsKey != Defs.PLAYER_PREFS_KEY.None)
         {
             string value = EncryptPlayerPrefs.getString(playerPrefsKey);
             // Any stored value that contains the marker counts as seen; if the scene has no key it
             // counts as not seen.
-            key = (value.LastIndexOf(SIMPLE_TUTORIAL_VIEW_END) > -1) ? true : false;
+            isViewed = (value.LastIndexOf(SIMPLE_TUTORIAL_VIEW_END) > -1) ? true : false;
         }
-        return key;
+        return isViewed;
     }
 
     /// <summary>

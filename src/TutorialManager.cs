@@ -141,16 +141,16 @@ public class TutorialManager : SingletonMonoBehaviour<TutorialManager> {
     }
 
     public bool isLeaderIdByList(int chkId, List<int> list) {
-        bool b = false;
+        bool isContained = false;
 
         foreach (int id in list) {
             if (chkId == id) {
-                b = true;
+                isContained = true;
                 break;
             }
         }
 
-        return b;
+        return isContained;
     }
 
     /// <summary>
