@@ -245,7 +245,7 @@ public class UserBattleAnimBattleThirdPhase : MonoBehaviour {
         // Success uses the back-side dogfight, which counts points with calculationBackDogfight.
         // Failure plays only the clip and leaves positions as they are.
         if (model._isSuccess) {
-            yield return StartCoroutine(this.frontDogFight(model, false, isSkip));
+            yield return StartCoroutine(this.backDogFight(model, false, isSkip));
         } else {
             if (!isSkip) { yield return StartCoroutine(this._userBattleAnimView.playTest(UserBattleAnimView.AnimationClipName.BlowOff)); } // ショートカットに追いつけずに、吹っ飛んだときのアニメーション
         }
@@ -358,7 +358,7 @@ public class UserBattleAnimBattleThirdPhase : MonoBehaviour {
     /// <param name="model">フライングサーカスモデル</param>
     /// <param name="isSkip">スキップ状態</param>
     /// <returns></returns>
-    private IEnumerator frontDogFight(UserBattleFlyingCircusModel model, bool isShortcut, bool isSkip) {
+    private IEnumerator backDogFight(UserBattleFlyingCircusModel model, bool isShortcut, bool isSkip) {
         var addPoint = model.calculationBackDogfight();
 
         if (model.isCalculationEvade()) {
