@@ -130,10 +130,10 @@ public class UserBattleAnimResult : MonoBehaviourBase {
 
 		// Each panel's animation runs to the end before the next starts, so the result clip begins
 		// only after the last round.
-		foreach(var tmp in _roundResultInfoList){
+		foreach(var roundResultInfo in _roundResultInfoList){
 
 			//各ラウンド情報の情報を開く
-			yield return StartCoroutine(tmp.startResultAnimation());
+			yield return StartCoroutine(roundResultInfo.startResultAnimation());
 
 		}
 
@@ -170,9 +170,9 @@ public class UserBattleAnimResult : MonoBehaviourBase {
 		// and so on.
 		int playRound = 1;
 
-		foreach(var tmp in _roundResultInfoList){
+		foreach(var roundResultInfo in _roundResultInfoList){
 
-			tmp.setRoundInfo(getCardModel(_model._playerCardModelList,playRound),getCardModel(_model._enemyCardModelList,playRound));
+			roundResultInfo.setRoundInfo(getCardModel(_model._playerCardModelList,playRound),getCardModel(_model._enemyCardModelList,playRound));
 
 			playRound++;
 		}	
@@ -190,13 +190,13 @@ public class UserBattleAnimResult : MonoBehaviourBase {
 		// find no match and count 2, then index 1 is picked and usedSelf receives 3.
 		int usedCount = 0;
 
-		foreach(UserBattleAnimCardModel tmp in cardModelList){
+		foreach(UserBattleAnimCardModel cardModel in cardModelList){
 
-			if(tmp._playRound == playRound){
+			if(cardModel._playRound == playRound){
 
-				return tmp;
+				return cardModel;
 
-			}else if(tmp._playRound != -1){
+			}else if(cardModel._playRound != -1){
 
 				usedCount++;
 
@@ -205,15 +205,15 @@ public class UserBattleAnimResult : MonoBehaviourBase {
 		}
 
 		//playRoundに対応するカードが見つからない時、残ったカードのうち、先頭の物を返す
-		foreach(UserBattleAnimCardModel tmp in cardModelList){
+		foreach(UserBattleAnimCardModel cardModel in cardModelList){
 
-			if(tmp._playRound == -1){
+			if(cardModel._playRound == -1){
 			
 				usedCount++;
 
-				tmp.usedSelf(usedCount);
+				cardModel.usedSelf(usedCount);
 
-				return tmp;
+				return cardModel;
 
 			}	
 

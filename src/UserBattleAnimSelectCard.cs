@@ -185,25 +185,25 @@ public class UserBattleAnimSelectCard :MonoBehaviourBase {
 		List<Coroutine> list = new List<Coroutine>();
 
 		//プレイヤー側画像URL 各カード
-		foreach(var tmp in _model._playerCardModelList){
+		foreach(var cardModel in _model._playerCardModelList){
 
-			list.Add(StartCoroutine(ResourceManager.loadTexture(tmp._cardImagePath)));
+			list.Add(StartCoroutine(ResourceManager.loadTexture(cardModel._cardImagePath)));
 
 		}
 
 		//エネミー側画像URL 各カード
-		foreach(var tmp in _model._enemyCardModelList){
+		foreach(var cardModel in _model._enemyCardModelList){
 
-			list.Add(StartCoroutine(ResourceManager.loadTexture(tmp._cardImagePath)));
+			list.Add(StartCoroutine(ResourceManager.loadTexture(cardModel._cardImagePath)));
 
 		}
 
 
 		//取ってきて完了を確認する。
-		foreach(var tmp in list){
+		foreach(var loader in list){
 			// Yielding a started Coroutine waits until it finishes, so the loop ends only when
 			// every load is done.
-			yield return tmp;
+			yield return loader;
 		}
 
 	}
@@ -288,13 +288,13 @@ public class UserBattleAnimSelectCard :MonoBehaviourBase {
 		// bundle load.
 		var list = _model.getSDCharaImagePathList();
 
-		foreach(var tmp in list){
+		foreach(var charaImagePath in list){
 
-			AssetBundleCache.setCache(AssetBundleUseBase.AssetBundleDataKey.SdCharacter,tmp.Value);
+			AssetBundleCache.setCache(AssetBundleUseBase.AssetBundleDataKey.SdCharacter,charaImagePath.Value);
 			yield return StartCoroutine (
 				CommonObject.Instance._CardAssetBundleManager.load (
 					AssetBundleUseBase.AssetBundleDataKey.SdCharacter,
-					tmp.Key,
+					charaImagePath.Key,
 					true
 				)
 			);
@@ -313,9 +313,9 @@ public class UserBattleAnimSelectCard :MonoBehaviourBase {
 		// All thumbnail textures finish loading before either row is built.
 		List<string> urlList = _model.getCardThumbnailPathList();
 
-		foreach(var tmp in urlList){
+		foreach(var url in urlList){
 
-			yield return StartCoroutine(ResourceManager.loadTexture(tmp));
+			yield return StartCoroutine(ResourceManager.loadTexture(url));
 
 		}
 
@@ -341,14 +341,14 @@ public class UserBattleAnimSelectCard :MonoBehaviourBase {
 
 		// _selectEnemyNumber is reset on every call, the player row too, so only the enemy call,
 		// made second in createThumbnail, leaves the value openScene uses.
-		foreach(UserBattleAnimCardModel tmp in cardModelList){
+		foreach(UserBattleAnimCardModel cardModel in cardModelList){
 
 			ThumbnailBaseInfo thumbnailBaseInfo = new ThumbnailBaseInfo();
-			Dictionary<string,object> param = tmp.SerializeThumbnail();
+			Dictionary<string,object> param = cardModel.SerializeThumbnail();
 
 			thumbnailBaseInfo.setUserCardInformation(param);
-			thumbnailBaseInfo._Card._CardVariableData._isUseFlg = tmp._isUse;
-			thumbnailBaseInfo._Card._CardVariableData._canSelect = !tmp._isUse;
+			thumbnailBaseInfo._Card._CardVariableData._isUseFlg = cardModel._isUse;
+			thumbnailBaseInfo._Card._CardVariableData._canSelect = !cardModel._isUse;
 			thumbnailList[num].UpdateContents(thumbnailBaseInfo);
 			thumbnailList[num].OtherExpansionController.UpdateContentsCard( thumbnailBaseInfo._Card );
 			if (!isEnemy) {
@@ -360,7 +360,7 @@ public class UserBattleAnimSelectCard :MonoBehaviourBase {
 			}
 
 			//エネミー選択画像の位置設定
-			if(isEnemy && _model._roundCount == tmp._defenseOrder){
+			if(isEnemy && _model._roundCount == cardModel._defenseOrder){
 
 				//選択したエネミーカードのナンバー
 				_selectEnemyNumber = num + 1;
@@ -384,16 +384,16 @@ public class UserBattleAnimSelectCard :MonoBehaviourBase {
 		// num is 1-based and follows _playerCardModelList, the same order setThumbnail used, so
 		// num - 1 picks the clicked thumbnail.
 		int num = 1;
-		foreach(UserBattleAnimCardModel tmp in _model._playerCardModelList){
+		foreach(UserBattleAnimCardModel cardModel in _model._playerCardModelList){
 
 			//クリックされたサムネが含まれているか
-			if(tmp.isSameUserCardId(info._Card._UserCard._UserCardId) && !tmp._isUse){
+			if(cardModel.isSameUserCardId(info._Card._UserCard._UserCardId) && !cardModel._isUse){
 
 				//詳細の情報を差し替え
-				_playerCardInfo.setModel(tmp);
+				_playerCardInfo.setModel(cardModel);
 
 				//SDキャラの表示更新
-				_playerSdCharaImage.sprite = CardAssetBundleManager.getSdCharacterSprite(tmp._data.getId(CardStatusId.CharacterId),1);
+				_playerSdCharaImage.sprite = CardAssetBundleManager.getSdCharacterSprite(cardModel._data.getId(CardStatusId.CharacterId),1);
 
 				//サムネイルの子に選択画像を持たせる事で、画像が移動しているように見せる
 				_selectImage.GetComponent<RectTransform>().SetParent(_playerCardList[(num - 1)].transform,false);

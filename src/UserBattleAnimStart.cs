@@ -272,9 +272,9 @@ public class UserBattleAnimStart : MonoBehaviourBase
 
                 // The player plays the first card not yet used; the number of used cards before it
                 // is its index. For example, used, used, unused gives 2.
-                foreach (UserBattleAnimCardModel tmp in _model._playerCardModelList)
+                foreach (UserBattleAnimCardModel cardModel in _model._playerCardModelList)
                 {
-                    if (tmp._isUse)
+                    if (cardModel._isUse)
                     {
                         playerDeckNumber++;
                         continue;
@@ -285,12 +285,12 @@ public class UserBattleAnimStart : MonoBehaviourBase
                 // The enemy card for this round is the one whose one-based _defenseOrder equals
                 // the zero-based round index; setFlyingCircusModel then receives both deck
                 // indexes.
-                foreach (UserBattleAnimCardModel tmp in _model._enemyCardModelList)
+                foreach (UserBattleAnimCardModel cardModel in _model._enemyCardModelList)
                 {
                     // 配置順計算
-                    if (tmp._defenseOrder - 1 == playerCount)
+                    if (cardModel._defenseOrder - 1 == playerCount)
                     {
-                        _model.setFlyingCircusModel(playerDeckNumber, tmp._defenseOrder - 1);
+                        _model.setFlyingCircusModel(playerDeckNumber, cardModel._defenseOrder - 1);
                         break;
                     }
                 }
