@@ -126,15 +126,15 @@ public class UserBattleAnimStart : MonoBehaviourBase
                 DefsStr.PopupButtonText.OK,
                 DefsClient.CommonSpriteNames.BTN_ON,
                 executeSkip));
-        var m = new PopupButtonModelList();
-        m.setModel(
+        var modelList = new PopupButtonModelList();
+        modelList.setModel(
             "SkipWindow",
             "スキップ確認",
             popupButtonModelList,
             null);
-        var origin = new List<PopupButtonModelList>();
-        origin.Add(m);
-        _objPopup.setButtonModelList(origin);
+        var viewDataList = new List<PopupButtonModelList>();
+        viewDataList.Add(modelList);
+        _objPopup.setButtonModelList(viewDataList);
     }
 
     public void openSkipPopup()
