@@ -155,9 +155,9 @@ public class UserCardModelManager : Model {
 			Debug.Log ("UserCardList:None");
 			return null;
 		}
-		foreach(UserCardModel _cardMasterModel in _userChardList){
-			if(_cardMasterModel._user_card_id == userID) {
-				return _cardMasterModel;
+		foreach(UserCardModel userCard in _userChardList){
+			if(userCard._user_card_id == userID) {
+				return userCard;
 			}
 		}
 		return null;
@@ -171,9 +171,9 @@ public class UserCardModelManager : Model {
 			Debug.Log ("UserCardAditiveList:None");
 			return null;
 		}
-		foreach(UserCardAditiveModel _cardMasterModel in _userCardAditiveList){
-			if(_cardMasterModel._userCardModel._user_card_id == userID) {
-				return _cardMasterModel;
+		foreach(UserCardAditiveModel cardModel in _userCardAditiveList){
+			if(cardModel._userCardModel._user_card_id == userID) {
+				return cardModel;
 			}
 		}
 		return null;
@@ -186,14 +186,14 @@ public class UserCardModelManager : Model {
     public List<UserCardAditiveModel> SerchCardIDList(int card_id , int user_card_id) {
         // Returns the same card type held more than once, leaving out the given user card itself.
         // An empty list means there are no duplicates.
-        List<UserCardAditiveModel> _userCardModelList = new List<UserCardAditiveModel>();
-        foreach (UserCardAditiveModel _cardMasterModel in _userCardAditiveList) {
-            if (_cardMasterModel._userCardModel._card_id == card_id &&
-                _cardMasterModel._userCardModel._user_card_id != user_card_id) {
-                _userCardModelList.Add(_cardMasterModel);
+        List<UserCardAditiveModel> sameCardList = new List<UserCardAditiveModel>();
+        foreach (UserCardAditiveModel cardModel in _userCardAditiveList) {
+            if (cardModel._userCardModel._card_id == card_id &&
+                cardModel._userCardModel._user_card_id != user_card_id) {
+                sameCardList.Add(cardModel);
             }
         }
-        return _userCardModelList;
+        return sameCardList;
     }
 
 
@@ -203,8 +203,8 @@ public class UserCardModelManager : Model {
     public bool IsSearchSelectedUserCardAditive (int card_id) {
         // The parameter is compared with _user_card_id, so a user card id must be passed, not a
         // master card id.
-        foreach (UserCardAditiveModel _cardMasterModel in _selectedUserCardAditiveList) {
-            if (_cardMasterModel._userCardModel._user_card_id == card_id) {
+        foreach (UserCardAditiveModel cardModel in _selectedUserCardAditiveList) {
+            if (cardModel._userCardModel._user_card_id == card_id) {
                 return true;
             }
         }
