@@ -82,20 +82,20 @@ public class UserSearch : MonoBehaviourBase
 	{
 		_objPopup.createPopupViewPrefab ( DefsClient.PopupPrefabPaths.VIEW_SMALL );
 
-		List< PopupButtonModel > button1 = new List< PopupButtonModel > ( )
+		List< PopupButtonModel > confirmationButtons = new List< PopupButtonModel > ( )
 		{
 			new PopupButtonModel ( DefsStr.PopupButtonText.CANCEL, DefsClient.CommonSpriteNames.BTN_OFF, _objPopup.closeAnimetion ),
 			new PopupButtonModel ( DefsStr.PopupButtonText.OK    , DefsClient.CommonSpriteNames.BTN_ON , startDecision )
 		};
 
-		List< PopupButtonModel > button2 = new List< PopupButtonModel > ( )
+		List< PopupButtonModel > closeButtons = new List< PopupButtonModel > ( )
 		{
 			new PopupButtonModel ( DefsStr.PopupButtonText.CANCEL, DefsClient.CommonSpriteNames.BTN_OFF , _objPopup.closeAnimetion ),
 		};
 
-		_objPopup.setPopupButtonData ( PopupManager.PopupKey.Confirmation    , "フレンド申請確認"     , button1 );
+		_objPopup.setPopupButtonData ( PopupManager.PopupKey.Confirmation    , "フレンド申請確認"     , confirmationButtons );
 		// This dialog only has Cancel and is used when there is no id or no player was found.
-		_objPopup.setPopupButtonData ( PopupManager.PopupKey.ConfirmationClose, "フレンド申請確認"     , button2 );
+		_objPopup.setPopupButtonData ( PopupManager.PopupKey.ConfirmationClose, "フレンド申請確認"     , closeButtons );
 	}
 	
 	/// <summary>
@@ -207,25 +207,25 @@ public class UserSearch : MonoBehaviourBase
 			divTextlist.Add ( DefsStr.ConceptName.PLAYER_OTHER + "が存在しません" );
 		}
 
-		var position = new List<Dictionary<string, object>> ();
+		var textJsonList = new List<Dictionary<string, object>> ();
 		foreach ( var textInfo in divTextlist )
 		{
-			var text1 = new Dictionary<string, object> ()
+			var textJson = new Dictionary<string, object> ()
 			{
 				{ "alignment"   ,  Defs.ALIGNMENT_CENTER},
 				{ "fontSize"    ,  Defs.DEFAULT_FONT_SIZE },
 				{ "text"        ,  textInfo },
 			};
 
-			position.Add ( text1 );
+			textJsonList.Add ( textJson );
 		}
 
 		NodeInfo info = new NodeInfo ();
 		info._viewPrefabName = DefsClient.NodeInfoViewPrefabPaths.VIEW_NODE;
-		foreach ( var pos in position )
+		foreach ( var textJson in textJsonList )
 		{
 			CreateTextModel model = new CreateTextModel ( );
-			model.DeSerialize ( pos );
+			model.DeSerialize ( textJson );
 
 			var nodeData = new NodeInfo.NodeData();
 			nodeData._prfabName = DefsClient.NodeDataPrefabPaths.TEXT;
@@ -242,7 +242,7 @@ public class UserSearch : MonoBehaviourBase
 	public NodeInfoList resultText ( ApiResult result )
 	{
 		NodeInfoList resultData = new NodeInfoList ();
-		var text1 = new Dictionary<string, object> ()
+		var textJson = new Dictionary<string, object> ()
 		{
 			{ "alignment"   ,  Defs.ALIGNMENT_LEFT},
 			{ "fontSize"    ,  50 },
@@ -253,7 +253,7 @@ public class UserSearch : MonoBehaviourBase
 		info._viewPrefabName = DefsClient.NodeInfoViewPrefabPaths.VIEW_NODE;
 
 		CreateTextModel model = new CreateTextModel ( );
-		model.DeSerialize ( text1 );
+		model.DeSerialize ( textJson );
 
 		var nodeData = new NodeInfo.NodeData();
 		nodeData._prfabName = DefsClient.NodeDataPrefabPaths.TEXT;
