@@ -78,7 +78,7 @@ public class UserBattleRankResultView : MonoBehaviour
 		    .AddTo (this);
 
 		this._screanButton.OnClickAsObservable ()
-			.Subscribe (_rankImage => this._model.screanButtonSubJect.OnNext (Unit.Default))
+			.Subscribe (_ => this._model.screanButtonSubJect.OnNext (Unit.Default))
 			.AddTo (this);
 	}
 
