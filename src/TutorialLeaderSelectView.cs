@@ -35,11 +35,11 @@ public class TutorialLeaderSelectView : MonoBehaviour {
             // 7 matches "Chara7" only; if no sprite matches, Array.Find returns null and the image
             // is left empty.
             _imageChara.sprite = Array.Find(sprites, (Sprite sprite) => {
-                return sprite.name.Equals("Chara".ToString() + model._characterId);
+                return sprite.name.Equals("Chara" + model._characterId);
             });
 
             _imageName.sprite = Array.Find(sprites, (Sprite sprite) => {
-                return sprite.name.Equals("tutorial_name".ToString() + model._characterId);
+                return sprite.name.Equals("tutorial_name" + model._characterId);
             });
 
             _model = model;
