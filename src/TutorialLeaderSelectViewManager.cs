@@ -176,7 +176,7 @@ public class TutorialLeaderSelectViewManager : MoveLaterallyManager {
     }
 
     DefsClient.SoundPaths.TutorialCharaVoice getTutorialCharaVoiceEnum(int charaId) {
-        // Only ids defined in the enum map to a voice; any other id yields _NONE and playVoice
+        // Only ids defined in the enum map to a voice; any other id yields None and playVoice
         // stays silent.
         return Enum.IsDefined(typeof(DefsClient.SoundPaths.TutorialCharaVoice), charaId)
             ? (DefsClient.SoundPaths.TutorialCharaVoice)Enum.ToObject(typeof(DefsClient.SoundPaths.TutorialCharaVoice), charaId)
