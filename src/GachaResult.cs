@@ -88,7 +88,7 @@ public class GachaResult : MonoBehaviourBase
 		if (!SingletonMonoBehaviour<SceneManager>.Instance._isTutorialClear)
 		{
 			Dictionary<string, object> param = new Dictionary<string, object>();
-			param.Add("tutorial_id", 3002);
+			param.Add("tutorial_id", (int)SceneManager.Scenes.GachaResult);
 			// The request is awaited, so the screen is built only after the server has recorded
 			// the tutorial step.
 			yield return SingletonMonoBehaviour<ApiManager>.Instance.requestApi(Api.Url.TUTORIAL_CHECK_EXE, null, param);

@@ -144,7 +144,7 @@ namespace Torrenia.Fc.UserBattle
             {
                 var param = new Dictionary<string, object>()
                 {
-                    {"tutorial_id", 6003 }
+                    {"tutorial_id", (int)SceneManager.Scenes.UserBattleSelectDeck }
                 };
                 // Reports tutorial step 6003 to the server; there is no result callback, so a
                 // failure here does not stop the tutorial flow.

@@ -66,7 +66,7 @@ namespace Torrenia.Fc.UserBattle
             {
                 var param = new Dictionary<string, object>()
                 {
-                    {"tutorial_id", 6002 }
+                    {"tutorial_id", (int)SceneManager.Scenes.UserBattleSelectSupport }
                 };
                 // Reports tutorial step 6002 and then uses canned support data instead of calling
                 // the supporter API.
