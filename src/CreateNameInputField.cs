@@ -63,7 +63,7 @@ public class CreateNameInputField : NodeObject
         foreach (var action in _actionList)
         {
             // _text is set before this loop, so each action can read it from the node passed in.
-            action((object)this);
+            action(this);
         }
     }
 

@@ -73,7 +73,7 @@ public class CreateNoticeDetailButton : NodeObject
         foreach (var action in _actionList)
         {
             // Each action gets this node as its argument.
-            action((object)this);
+            action(this);
         }
     }
 }

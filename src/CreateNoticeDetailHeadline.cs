@@ -60,7 +60,7 @@ public class CreateNoticeDetailHeadline : NodeObject
     {
         foreach (var action in _actionList)
         {
-            action((object)this);
+            action(this);
         }
     }
 }

@@ -105,7 +105,7 @@ public class CreateNoticeDetailImageButton : NodeObject
     {
         foreach (var action in _actionList)
         {
-            action((object)this);
+            action(this);
         }
     }
 }

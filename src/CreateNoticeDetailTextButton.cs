@@ -70,7 +70,7 @@ public class CreateNoticeDetailTextButton : NodeObject
         foreach (var action in _actionList)
         {
             // Actions receive this node as their argument.
-            action((object)this);
+            action(this);
         }
     }
 }
