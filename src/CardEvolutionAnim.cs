@@ -103,11 +103,11 @@ public class CardEvolutionAnim : MonoBehaviourBase {
     {
         if (_cardType == Defs.CardType.Card)
         {
-            CacheMasterDataManager.setCardRelatedMasterDataList((Dictionary<string, object>)json);
+            CacheMasterDataManager.setCardRelatedMasterDataList(json);
         }
         else
         {
-            CacheMasterDataManager.setEquipmentMasterDataList((Dictionary<string, object>)json);
+            CacheMasterDataManager.setEquipmentMasterDataList(json);
         }
     }
 
