@@ -446,9 +446,9 @@ public class BackSceneButton : MonoBehaviour {
         if (isTutorialClear)
         {
             // Enum.Parse throws when the recent scene name is not a member of SceneManager.Scenes.
-            SceneManager.Scenes tmp = (SceneManager.Scenes)(int)Enum.Parse(typeof(SceneManager.Scenes), SingletonMonoBehaviour<SceneManager>.Instance.getRecentSceneName());
+            SceneManager.Scenes recentScene = (SceneManager.Scenes)(int)Enum.Parse(typeof(SceneManager.Scenes), SingletonMonoBehaviour<SceneManager>.Instance.getRecentSceneName());
 
-            changeNameTutorialClear(this.getSceneName(tmp));
+            changeNameTutorialClear(this.getSceneName(recentScene));
 
         }
         else
