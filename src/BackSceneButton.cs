@@ -575,11 +575,10 @@ public class BackSceneButton : MonoBehaviour {
         _objSubTitle.SetActive(false);
     }
 
-	private SceneNames getSceneName(SceneManager.Scenes tmp )
+	private SceneNames getSceneName(SceneManager.Scenes scene )
 	{
-		SceneManager.Scenes key = tmp;
 		// Scene names absent from SceneNames become -1, which is SceneNames.None.
-		return System.Enum.IsDefined(typeof(SceneNames),key.ToString()) ? (SceneNames)(int)System.Enum.Parse(typeof(SceneNames),key.ToString()) : (SceneNames)(-1);
+		return System.Enum.IsDefined(typeof(SceneNames),scene.ToString()) ? (SceneNames)(int)System.Enum.Parse(typeof(SceneNames),scene.ToString()) : (SceneNames)(-1);
 	}
 
 	public void SetTitleActive(bool isActive)
