@@ -578,7 +578,7 @@ public class BackSceneButton : MonoBehaviour {
 	private SceneNames getSceneName(SceneManager.Scenes scene )
 	{
 		// Scene names absent from SceneNames become -1, which is SceneNames.None.
-		return System.Enum.IsDefined(typeof(SceneNames),scene.ToString()) ? (SceneNames)(int)System.Enum.Parse(typeof(SceneNames),scene.ToString()) : (SceneNames)(-1);
+		return System.Enum.IsDefined(typeof(SceneNames),scene.ToString()) ? (SceneNames)(int)System.Enum.Parse(typeof(SceneNames),scene.ToString()) : SceneNames.None;
 	}
 
 	public void SetTitleActive(bool isActive)
