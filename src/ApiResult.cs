@@ -118,8 +118,7 @@ public class ApiResult
 		// class; a missing key gives the default value.
 		var v = MiniJSON.Json.Serialize( _data.GetValueOrDefault(key) );
 
-		var re = JsonFx.Json.JsonReader.Deserialize<T>(v);
-		return re;
+		return JsonFx.Json.JsonReader.Deserialize<T>(v);
 	}
 
 	/// <summary>

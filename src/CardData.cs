@@ -379,8 +379,7 @@ public struct CardData
     private int calculationParam(int maxLevel, int level, int paramDefault, int paramMax, int paramTrend)
     {
         CardMasterModel.CardParameter param = new CardMasterModel.CardParameter(paramDefault, paramMax, CardTrend.getTrend(paramTrend));
-        int ret = CardMasterModel.calculateParameter(param, maxLevel, level, 0, 0);
-        return ret;
+        return CardMasterModel.calculateParameter(param, maxLevel, level, 0, 0);
     }
 
     /// <summary>
@@ -389,8 +388,7 @@ public struct CardData
     /// </summary>
     private int calculationRisingParam(int value, int risingValue, int risingCount)
     {
-        int ret = value + (risingValue * risingCount);
-        return ret;
+        return value + (risingValue * risingCount);
     }
 
     private int enumToInt(CardStatus type)
