@@ -92,17 +92,17 @@ public class CreateItemPopUpNodeList
 
         // The two fixed prompt lines come first and any warnings follow. Each string becomes its
         // own text node, in this order.
-        var testList = new List<string>()
+        var textList = new List<string>()
         {
             "虹ダイヤまたはアイテムを使用して",
             getItemName(_itemPopup._selectViewSubCategory) + "を回復しますか？"
         };
 
-        testList.AddRange(_warningMsg);
+        textList.AddRange(_warningMsg);
 
-        foreach(var tmp in testList)
+        foreach(var text in textList)
         {
-            var nodeInfo = createNodeInfoText(tmp);
+            var nodeInfo = createNodeInfoText(text);
             nodeInfoList._nodeInfoList.Add(nodeInfo);
         }
 
@@ -126,7 +126,7 @@ public class CreateItemPopUpNodeList
      
         // These names are handed to both button models as-is. The order matches the two actions
         // added per banner below.
-        var testList = new List<string>()
+        var actionNameList = new List<string>()
         {
             "clickItemExecutionConfirmationButton", "startOpenPopUpAnimation"
         };
@@ -147,11 +147,11 @@ public class CreateItemPopUpNodeList
             // シングル使用ボタンのデータ
             var singleData = new ItemExecutionButtonModel(
                 _itemPopup._selectViewCategory, tmp._subCategory, tmp._itemId);
-            singleData.DeSerializeBySingle(testList, tmp._num);
+            singleData.DeSerializeBySingle(actionNameList, tmp._num);
 
             // マルチ使用ボタンのデータ
             var multiData = new ItemExecutionButtonModel(_itemPopup._selectViewCategory, tmp._subCategory, tmp._itemId);
-            multiData.DeSerializeByMulti(testList, tmp._num, tmp._useMax);
+            multiData.DeSerializeByMulti(actionNameList, tmp._num, tmp._useMax);
 
             // アイテムバナーデータ
             var bunnerData = new CreateItemBannerModel(thumbnail, singleData, multiData);
@@ -207,7 +207,7 @@ public class CreateItemPopUpNodeList
         // user's list.
         int id = 1;
 
-        var testList = new Dictionary<string, object>()
+        var recoveryData = new Dictionary<string, object>()
         {
             { DefsJsonKey.ItemDiaUseRecover.RECOVER_DECLARATION, "<color=#F63699>" + itemName + " × 1</color>を使用します。"},
             { DefsJsonKey.ItemDiaUseRecover.RECOVER_CONFIRM, "よろしいですか？"},
@@ -221,7 +221,7 @@ public class CreateItemPopUpNodeList
             { DefsJsonKey.ItemDiaUseRecover.RECOVER_AFTERPOINT, total.ToString()},
         };
 
-        var textInfo = createNodeInfoTextconfirm(testList);
+        var textInfo = createNodeInfoTextconfirm(recoveryData);
         nodeInfoList._nodeInfoList.Add(textInfo);
         return nodeInfoList;
     }
@@ -256,14 +256,14 @@ public class CreateItemPopUpNodeList
         var nodeInfoList = new NodeInfoList();
 
         // The first entry is an empty line used as a spacer above the message.
-        var testList = new List<string>()
+        var textList = new List<string>()
         {
             string.Empty, "所持"+ DefsStr.ConceptName.ITEM + "はありません"
         };
 
-        foreach (var tmp in testList)
+        foreach (var text in textList)
         {
-            var nodeInfo = createNodeInfoText(tmp);
+            var nodeInfo = createNodeInfoText(text);
             nodeInfoList._nodeInfoList.Add(nodeInfo);
         }
         return nodeInfoList;
@@ -278,14 +278,14 @@ public class CreateItemPopUpNodeList
         var nodeInfoList = new NodeInfoList();
 
         // As in the "no items" list, a blank first line sits above the result text.
-        var testList = new List<string>()
+        var textList = new List<string>()
         {
             string.Empty, getItemName(_itemPopup._selectViewSubCategory) + "を回復しました。"
         };
 
-        foreach(var tmp in testList)
+        foreach(var text in textList)
         {
-            var nodeInfo = createNodeInfoText(tmp);
+            var nodeInfo = createNodeInfoText(text);
 
             nodeInfoList._nodeInfoList.Add(nodeInfo);
         }
