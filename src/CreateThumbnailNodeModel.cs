@@ -40,8 +40,8 @@ public class CreateThumbnailNodeModel : Model
         if (jsonObj.ContainsKey(DefsJsonKey.Thumbnail.ThumbnailAction.CLICK_ACTION))
         {
             // If the value is not a List<string>, the cast gives null and the foreach throws.
-            var tmp = jsonObj[DefsJsonKey.Thumbnail.ThumbnailAction.CLICK_ACTION] as List<string>;
-            foreach (string actionName in tmp)
+            var actionNames = jsonObj[DefsJsonKey.Thumbnail.ThumbnailAction.CLICK_ACTION] as List<string>;
+            foreach (string actionName in actionNames)
             {
                 _actionClickNameList.Add(actionName);
             }
@@ -50,8 +50,8 @@ public class CreateThumbnailNodeModel : Model
         // 長押し
         if (jsonObj.ContainsKey(DefsJsonKey.Thumbnail.ThumbnailAction.LONG_PRESS_ACTION))
         {
-            var tmp = jsonObj[DefsJsonKey.Thumbnail.ThumbnailAction.LONG_PRESS_ACTION] as List<string>;
-            foreach (string actionName in tmp)
+            var actionNames = jsonObj[DefsJsonKey.Thumbnail.ThumbnailAction.LONG_PRESS_ACTION] as List<string>;
+            foreach (string actionName in actionNames)
             {
                 _actionLongPressNameList.Add(actionName);
             }
@@ -60,8 +60,8 @@ public class CreateThumbnailNodeModel : Model
         // プロテクトのクリック
         if (jsonObj.ContainsKey(DefsJsonKey.Thumbnail.ThumbnailAction.PROTECTION_CLICK_ACTION))
         {
-            var tmp = jsonObj[DefsJsonKey.Thumbnail.ThumbnailAction.PROTECTION_CLICK_ACTION] as List<string>;
-            foreach (string actionName in tmp)
+            var actionNames = jsonObj[DefsJsonKey.Thumbnail.ThumbnailAction.PROTECTION_CLICK_ACTION] as List<string>;
+            foreach (string actionName in actionNames)
             {
                 _actionProtectionClickNameList.Add(actionName);
             }
@@ -70,8 +70,8 @@ public class CreateThumbnailNodeModel : Model
         // プロテクトの長押し
         if (jsonObj.ContainsKey(DefsJsonKey.Thumbnail.ThumbnailAction.PROTECTION_LONG_PRESS_ACTION))
         {
-            var tmp = jsonObj[DefsJsonKey.Thumbnail.ThumbnailAction.PROTECTION_LONG_PRESS_ACTION] as List<string>;
-            foreach (string actionName in tmp)
+            var actionNames = jsonObj[DefsJsonKey.Thumbnail.ThumbnailAction.PROTECTION_LONG_PRESS_ACTION] as List<string>;
+            foreach (string actionName in actionNames)
             {
                 _actionProtectionLongPressNameList.Add(actionName);
             }
