@@ -50,13 +50,13 @@ public class CreateRivalNode : NodeObject
         _objBossName.text = model._raid_boss_name;
 
         // 時刻の差を計算できる
-        DateTime t1 = DateTime.Parse(model._end_raid_time);
-        DateTime t2 = DateTime.Parse(model._accsess_time);
-        var diff = t1 - t2;
+        DateTime endRaidTime = DateTime.Parse(model._end_raid_time);
+        DateTime accessTime = DateTime.Parse(model._accsess_time);
+        var diff = endRaidTime - accessTime;
 
         // 時間差の「時・分・秒」は、TimeSpan型で参照可能
-        int h1 = diff.Hours;
-        int h2 = diff.Minutes;
+        int hours = diff.Hours;
+        int minutes = diff.Minutes;
         _objEndTime.text = string.Format("{0}", diff);
 
         // 加勢中のModelだったらImageを指定して、new表示するかしないかを変更する
