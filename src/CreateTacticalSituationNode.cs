@@ -49,12 +49,12 @@ public class CreateTacticalSituationNode : NodeObject
 					{ DefsJsonKey.Thumbnail.LIMIT_BREAK_COUNT,	model._limit_break_cnt},
 				}; 
 		//リストオブジェクトのJSON
-		Dictionary<string, System.Object> jsonOobj1 = new Dictionary<string, object> () {
+		Dictionary<string, System.Object> thumbnailJson = new Dictionary<string, object> () {
 			{ DefsJsonKey.Thumbnail.USER_CARD_LIST,	userCardJson},
 			}; 
 		
 		CreateThumbnailNodeModel tmbModel = new CreateThumbnailNodeModel ();
-		tmbModel.DeSerialize (jsonOobj1);
+		tmbModel.DeSerialize (thumbnailJson);
 
 		// No callbacks are given, so tapping the thumbnail triggers nothing from this row.
 		_thumbnail.create (tmbModel, null);
