@@ -237,9 +237,9 @@ public class CardDetailWindow : MonoBehaviour {
 		// Lock state comes from the thumbnail's variable data, not from the freshly fetched model.
 		_lockFlg = _selectInfo._Card._CardVariableData._keyLockFlg;
 
-		_isDeposit = ( _selectInfo._Card._UserCard._Status == 2 );
+		_isDeposit = ( _selectInfo._Card._UserCard._Status == (int) Defs.CardStatus.DEPOSIT );
 
-		if( _selectInfo._Card._CardMaster.Rarity == 90 ) { _isDeposit = true; }
+		if( _selectInfo._Card._CardMaster.Rarity == (int) RarityInfo.CardRarity.EX ) { _isDeposit = true; }
 
 		yield return StartCoroutine( setDetailCardImage( _model._cardAssetUrl, _cardImage, _limitBreakImage, _selectInfo ) );
 		
@@ -293,7 +293,7 @@ public class CardDetailWindow : MonoBehaviour {
 			_equipmentBottomButton.gameObject.SetActive(false);
 		}
 
-		if( rarity == 90 ) {
+		if( rarity == (int) RarityInfo.CardRarity.EX ) {
 			_equipmentBottomButton.interactable	= false;
 			_equipmentBottomButton.enabled		= false;
 		} else {
