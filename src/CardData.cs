@@ -270,8 +270,7 @@ public struct CardData
         int lockFlg = _flgList[enumToInt(CardFlg.LockFlg)] ? 1 : 0;
         int newFlg = _flgList[enumToInt(CardFlg.NewFlg)] ? 1 : 0;
 
-        Dictionary<string, object> ret;
-        ret = new Dictionary<string, object>
+        return new Dictionary<string, object>
         {
             { DefsJsonKey.Card.USER_CARD_ID, _idList[enumToInt(CardStatusId.UserCardId)] },
             { DefsJsonKey.Card.CARD_ID, _idList[enumToInt(CardStatusId.CardId)] },
@@ -285,8 +284,6 @@ public struct CardData
             { DefsJsonKey.Card.LOCK_FLG, lockFlg },
             { DefsJsonKey.Card.NEW_FLG, newFlg }
         };
-
-        return ret;
     }
 
     /// <summary>
@@ -295,8 +292,7 @@ public struct CardData
     public Dictionary<string, object> EquipSerialize()
     {
         // This differs from Serialize: it adds the speed add count and leaves out all three flags.
-        Dictionary<string, object> ret;
-        ret = new Dictionary<string, object>
+        return new Dictionary<string, object>
         {
            { DefsJsonKey.Card.USER_CARD_ID, _idList[enumToInt(CardStatusId.UserCardId)] },
             { DefsJsonKey.Card.CARD_ID, _idList[enumToInt(CardStatusId.CardId)] },
@@ -308,8 +304,6 @@ public struct CardData
             { DefsJsonKey.Card.ADD_DEFENSE_COUNT, _statusList[enumToInt(CardStatus.AddDefenseCount)] },
             { DefsJsonKey.Card.FRIENDSHIP_POINT, _statusList[enumToInt(CardStatus.FriendshipPoint)] },
         };
-
-        return ret;
     }
 
     /// <summary>
