@@ -29,7 +29,7 @@ public class CreateResultPlayerDataModel : FriendConfirmationModel
         // Without a leader_card object, the card fields keep whatever values they already had.
         if (leaderCardObj != null) {
             this._cardId = JsonObject.GetIntegerForKey(leaderCardObj, DefsJsonKey.UserCard.CARD_ID);
-            this._userCardId = JsonObject.GetIntegerForKey(leaderCardObj, DefsJsonKey.UserCard.USER_CARD_ID);;
+            this._userCardId = JsonObject.GetIntegerForKey(leaderCardObj, DefsJsonKey.UserCard.USER_CARD_ID);
             this._cardLevel = JsonObject.GetIntegerForKey(leaderCardObj, DefsJsonKey.UserCard.LEVEL);
             this._limitBreakCount = JsonObject.GetIntegerForKey(leaderCardObj, DefsJsonKey.UserCard.LIMIT_BREAK_CNT);
         }

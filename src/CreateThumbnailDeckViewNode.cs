@@ -44,7 +44,7 @@ public class CreateThumbnailDeckViewNode : CreateThumbnailNode
 		if (_model.getThumbnailId (ThumbnailId.UserCardId) <= 0) {
 			_thumbnail.sprite = Array.Find (sprites, sprite => sprite.name.Equals (DefsClient.ThumbnailSpriteNames.NOSETTINGS_THUMBNAIL));
 			//背景画像の設定
-			_frame.sprite = Array.Find (sprites, sprite => sprite.name.Equals (DefsClient.ThumbnailSpriteNames.UNSET_THUMBNAIL_FRAME));;
+			_frame.sprite = Array.Find (sprites, sprite => sprite.name.Equals (DefsClient.ThumbnailSpriteNames.UNSET_THUMBNAIL_FRAME));
 			//装備アイコン
 			_limitBreak.gameObject.SetActive (false);
 		} else {
