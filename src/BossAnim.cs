@@ -178,9 +178,9 @@ public class BossAnim : MonoBehaviourBase {
 	IEnumerator ExeStageBossBattleAPI_ComeBack () {
 		var url = getStageBossResult();
 		var result = new ApiResult();
-		var apII = new ServerWWW();
-		yield return StartCoroutine( apII.Access(  url, string.Empty ) );
-		result.DeSerialize( apII );
+		var serverWWW = new ServerWWW();
+		yield return StartCoroutine( serverWWW.Access(  url, string.Empty ) );
+		result.DeSerialize( serverWWW );
 
 		Lg.d("[URL] : " + url) ;
 
@@ -254,9 +254,9 @@ public class BossAnim : MonoBehaviourBase {
 	IEnumerator RaidBattleAPI_ComeBack () {
 		var url = getRaidBossResult();
 		var result = new ApiResult();
-		var apII = new ServerWWW();
-		yield return StartCoroutine( apII.Access(  url, string.Empty ) );
-		result.DeSerialize( apII );
+		var serverWWW = new ServerWWW();
+		yield return StartCoroutine( serverWWW.Access(  url, string.Empty ) );
+		result.DeSerialize( serverWWW );
 
 		Lg.d("[URL] : " + url) ;
 
