@@ -66,10 +66,10 @@ public class BattleResultWindow : MonoBehaviour
 	{
 		// The caller gets the coroutine, so it can wait until the animation object turns itself
 		// off.
-		callBack(base.StartCoroutine(this.dearMaxTest(sprite, serif, cardId)));
+		callBack(base.StartCoroutine(this.playDearMaxAnim(sprite, serif, cardId)));
 	}
 
-	private IEnumerator dearMaxTest(Sprite sprite, string serif, int cardId)
+	private IEnumerator playDearMaxAnim(Sprite sprite, string serif, int cardId)
 	{
 		this._dearMaxAnim.set(sprite, serif, cardId);
 		this._dearMaxAnim.gameObject.SetActive(true);
