@@ -58,13 +58,11 @@ public class CreateText : NodeObject
     {
         // A null or empty alignment falls back to left alignment.
         string _alignment = (alignment == null || alignment == string.Empty) ? Defs.ALIGNMENT_LEFT : alignment;
-        int _fontSize = fontSize;
-        var d = new Dictionary<string, object>
+        return new Dictionary<string, object>
         {
             { CreateTextKeys.text.ToString(), text },
             { CreateTextKeys.alignment.ToString(), _alignment},
-            { CreateTextKeys.fontSize.ToString(), _fontSize},
+            { CreateTextKeys.fontSize.ToString(), fontSize},
         };
-        return d;
     }
 }
