@@ -639,9 +639,8 @@ public class AccumulatedPointsEventTop : MonoBehaviourBase
         NodeInfoList infoList = new NodeInfoList();                                                     //ノード情報リストモデルの作成
         // Each line of the notice is split further into pieces no wider than CreatTermsText, and
         // every piece becomes its own text section.
-        foreach (string strData in lineFeedCodeStrings)                                                 //1文ごとに繰り返し
+        foreach (string lineText in lineFeedCodeStrings)                                                //1文ごとに繰り返し
         {
-            string lineText = strData;
             //文字列の文字数で区切る
             List<string> subString = StringRelation.substringAtCount(lineText, Defs.StringWidthMaxSize.CreatTermsText, 0);
             foreach (string str in subString)
