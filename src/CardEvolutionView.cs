@@ -96,10 +96,10 @@ public class CardEvolutionView : MonoBehaviour
     private List<int> _necessaryItemNumber;
 
     /// <summary>親愛度不足文言</summary>
-    private readonly string _isReachFriendShipPoint = "(親愛度が不足しています)";
+    private readonly string _notReachFriendShipPointText = "(親愛度が不足しています)";
 
     /// <summary>限界突破不足文言</summary>
-    private readonly string _isReachLimitBreakCnt = "(必要な限界突破数に達していません)";
+    private readonly string _notReachLimitBreakCntText = "(必要な限界突破数に達していません)";
 
     /// <summary>カード進化の条件を満たしているか</summary>
     private bool _isReach = true;
@@ -229,12 +229,12 @@ public class CardEvolutionView : MonoBehaviour
         if (limitBreakCnt < Defs.CARD_LIMITBREAK_MAX_COUNT)
         {
             _isReach = false;
-            setReachLevel(_isReachLimitBreakCnt);
+            setReachLevel(_notReachLimitBreakCntText);
         }
         else if(cardType == Defs.CardType.Character && info._Card.getStatus(Torrenia.Fc.Card.CardInfo.CardStatus.FriendshipPoint) < cardMasterModel._friendshipMaxPt)
         {
             _isReach = false;
-            setReachLevel(_isReachFriendShipPoint);
+            setReachLevel(_notReachFriendShipPointText);
         }
         else
         {
