@@ -17,7 +17,7 @@ public class CardEvolutionResult : MonoBehaviourBase {
             // not yet cleared.
             var param = new Dictionary<string, object>
             {
-                {"tutorial_id", 2302}
+                {"tutorial_id", (int)SceneManager.Scenes.CardEvolutionResult}
             };
 
             yield return SingletonMonoBehaviour<ApiManager>.Instance.requestApi(Api.Url.TUTORIAL_CHECK_EXE, null, param);
