@@ -446,9 +446,9 @@ public class BackSceneButton : MonoBehaviour {
         if (isTutorialClear)
         {
             // Enum.Parse throws when the recent scene name is not a member of SceneManager.Scenes.
-            SceneManager.Scenes tmp = (SceneManager.Scenes)(int)Enum.Parse(typeof(SceneManager.Scenes), SingletonMonoBehaviour<SceneManager>.Instance.getRecentSceneName());
+            SceneManager.Scenes recentScene = (SceneManager.Scenes)(int)Enum.Parse(typeof(SceneManager.Scenes), SingletonMonoBehaviour<SceneManager>.Instance.getRecentSceneName());
 
-            changeNameTutorialClear(this.getSceneName(tmp));
+            changeNameTutorialClear(this.getSceneName(recentScene));
 
         }
         else
@@ -575,11 +575,10 @@ public class BackSceneButton : MonoBehaviour {
         _objSubTitle.SetActive(false);
     }
 
-	private SceneNames getSceneName(SceneManager.Scenes tmp )
+	private SceneNames getSceneName(SceneManager.Scenes scene )
 	{
-		SceneManager.Scenes key = tmp;
 		// Scene names absent from SceneNames become -1, which is SceneNames.None.
-		return System.Enum.IsDefined(typeof(SceneNames),key.ToString()) ? (SceneNames)(int)System.Enum.Parse(typeof(SceneNames),key.ToString()) : (SceneNames)(-1);
+		return System.Enum.IsDefined(typeof(SceneNames),scene.ToString()) ? (SceneNames)(int)System.Enum.Parse(typeof(SceneNames),scene.ToString()) : SceneNames.None;
 	}
 
 	public void SetTitleActive(bool isActive)

@@ -47,7 +47,7 @@ public class UserBattleAnimStart : MonoBehaviourBase
         {
             Dictionary<string, object> param = new Dictionary<string, object>()
             {
-                { "tutorial_id", 6005},
+                { "tutorial_id", (int)SceneManager.Scenes.UserBattleAnimStart},
             };
             // The callback is null, so the response is not kept here; the play data is read from
             // TutorialCache on the next line.
@@ -126,15 +126,15 @@ public class UserBattleAnimStart : MonoBehaviourBase
                 DefsStr.PopupButtonText.OK,
                 DefsClient.CommonSpriteNames.BTN_ON,
                 executeSkip));
-        var m = new PopupButtonModelList();
-        m.setModel(
+        var modelList = new PopupButtonModelList();
+        modelList.setModel(
             "SkipWindow",
             "スキップ確認",
             popupButtonModelList,
             null);
-        var origin = new List<PopupButtonModelList>();
-        origin.Add(m);
-        _objPopup.setButtonModelList(origin);
+        var viewDataList = new List<PopupButtonModelList>();
+        viewDataList.Add(modelList);
+        _objPopup.setButtonModelList(viewDataList);
     }
 
     public void openSkipPopup()
@@ -272,9 +272,9 @@ public class UserBattleAnimStart : MonoBehaviourBase
 
                 // The player plays the first card not yet used; the number of used cards before it
                 // is its index. For example, used, used, unused gives 2.
-                foreach (UserBattleAnimCardModel tmp in _model._playerCardModelList)
+                foreach (UserBattleAnimCardModel cardModel in _model._playerCardModelList)
                 {
-                    if (tmp._isUse)
+                    if (cardModel._isUse)
                     {
                         playerDeckNumber++;
                         continue;
@@ -285,12 +285,12 @@ public class UserBattleAnimStart : MonoBehaviourBase
                 // The enemy card for this round is the one whose one-based _defenseOrder equals
                 // the zero-based round index; setFlyingCircusModel then receives both deck
                 // indexes.
-                foreach (UserBattleAnimCardModel tmp in _model._enemyCardModelList)
+                foreach (UserBattleAnimCardModel cardModel in _model._enemyCardModelList)
                 {
                     // 配置順計算
-                    if (tmp._defenseOrder - 1 == playerCount)
+                    if (cardModel._defenseOrder - 1 == playerCount)
                     {
-                        _model.setFlyingCircusModel(playerDeckNumber, tmp._defenseOrder - 1);
+                        _model.setFlyingCircusModel(playerDeckNumber, cardModel._defenseOrder - 1);
                         break;
                     }
                 }

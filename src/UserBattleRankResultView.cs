@@ -78,8 +78,8 @@ public class UserBattleRankResultView : MonoBehaviour
 		    .AddTo (this);
 
 		this._screanButton.OnClickAsObservable ()
-			.Subscribe (_rankImage => this._model.screanButtonSubJect.OnNext (Unit.Default))
-			.AddTo (this);;
+			.Subscribe (_ => this._model.screanButtonSubJect.OnNext (Unit.Default))
+			.AddTo (this);
 	}
 
 	/// <summary>

@@ -196,10 +196,9 @@ namespace TORVATRA.Unity
                     var v = x.GetFirstEntry();
                     // The result is true only when an entry came back and its ignorelistId equals
                     // targetUserId; an empty or missing entry list gives false.
-                    var y = x.Convert((w) => v != null && v.ignorelistId == targetUserId);
                     // Convert keeps the status and paging fields, and its entry list has one bool
                     // per entry returned, or is null when the server sent none.
-                    return y;
+                    return x.Convert((w) => v != null && v.ignorelistId == targetUserId);
                 })
                 .AppendHelperSettings();
 		}
@@ -258,11 +257,11 @@ namespace TORVATRA.Unity
         /// the chain is built; changing retryCount or timeoutSeconds affects only observables
         /// created afterwards.
         /// </summary>
-        static IObservable<T> AppendHelperSettings<T>(this IObservable<T> observer)
+        static IObservable<T> AppendHelperSettings<T>(this IObservable<T> source)
         {
             // Timeout must come before the retries: placed after them, one 15-second limit would
             // cover all attempts together instead of each one.
-            return observer
+            return source
                 .Timeout(TimeSpan.FromSeconds(timeoutSeconds))
                 .OnErrorRetry((WebException ex) => {}, retryCount)
                 .OnErrorRetry((TimeoutException ex) => {}, retryCount);

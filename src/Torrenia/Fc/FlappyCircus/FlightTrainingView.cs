@@ -166,8 +166,7 @@ namespace Torrenia.Fc.FlappyCircus
                 string[] manualAssetNames = CacheInstance.manualAssetNames;
                 // Deferred so the popup does not open until WhenAll subscribes; the URL and names
                 // are captured now.
-                IObservable<Unit> iobservable = Observable.Defer(() => this.howToPopupView.Open(manualAssetBundleUrl, manualAssetNames));
-                list.Add(iobservable);
+                list.Add(Observable.Defer(() => this.howToPopupView.Open(manualAssetBundleUrl, manualAssetNames)));
             }
             else
             {
@@ -194,8 +193,7 @@ namespace Torrenia.Fc.FlappyCircus
         /// </summary>
         private void OnChangeGameStatus(GameStatus status)
         {
-            GameStatus gameStatus = status;
-            switch (gameStatus)
+            switch (status)
             {
                 case GameStatus.ReadyForGame:
                     OnReadyForGame();
@@ -262,7 +260,7 @@ namespace Torrenia.Fc.FlappyCircus
         /// </summary>
         private void UpdateTimeupWarningEffect(float time)
         {
-            if (time < 10f)
+            if (time < TimeupWarningStart)
             {
                 // The IsPlaying check keeps Play from restarting the flash on every time update.
                 if (!this.timeupWarning.IsPlaying)
