@@ -392,6 +392,7 @@ public class CardDetailWindow : MonoBehaviour {
 				
 				_model					= model;
 				_thumbnailNode			= thumbnail;
+				_selectInfo				= null;
 				_lockFlg				= _thumbnailNode._SetIsLock;
 				
 				yield return StartCoroutine( setDetailCardImage( _model._cardAssetUrl, _cardImage, _limitBreakImage, null, _model ) );
@@ -544,16 +545,20 @@ public class CardDetailWindow : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// The local flag, the shared thumbnail data and the icon flip at once, before the server
-	/// answers; listeners get the updated thumbnail right away.
+	/// The local flag, the shared thumbnail data (or, opened from a node, the node's lock) and the
+	/// icon flip at once, before the server answers; listeners get the updated thumbnail right away.
 	/// </summary>
 	public void OnClickLockButton() {
 		
 		_lockFlg = !_lockFlg;
-		_selectInfo._Card._CardVariableData._keyLockFlg = _lockFlg;
+		if( _selectInfo == null ) {
+			_thumbnailNode._SetIsLock = _lockFlg;
+		} else {
+			_selectInfo._Card._CardVariableData._keyLockFlg = _lockFlg;
 
-		if (_onUpdateKeyLock != null) {
-			_onUpdateKeyLock.OnNext(_selectInfo);
+			if (_onUpdateKeyLock != null) {
+				_onUpdateKeyLock.OnNext(_selectInfo);
+			}
 		}
 
 		StartCoroutine( SetLock() );
@@ -562,15 +567,15 @@ public class CardDetailWindow : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Sends the lock state from the thumbnail data, as 1 for locked and 0 for unlocked; no result
-	/// callback is given, so a failed request leaves the local state flipped.
+	/// Sends the shown card's lock state, as 1 for locked and 0 for unlocked; no result callback is
+	/// given, so a failed request leaves the local state flipped.
 	/// </summary>
 	IEnumerator SetLock() {
 		_isLockingProcess = true;
 		Dictionary <string,object> param = new Dictionary <string,object>
 		{
-			{ Api.AddParamKey.EXE_USER_CARD_LOCK_ID,		_selectInfo._Card._UserCard._UserCardId.ToString()									},
-			{ Api.AddParamKey.EXE_USER_CARD_LOCK_STATUS,	Convert.ToInt32( _selectInfo._Card._CardVariableData._keyLockFlg )	}
+			{ Api.AddParamKey.EXE_USER_CARD_LOCK_ID,		_model._user_card_id.ToString()									},
+			{ Api.AddParamKey.EXE_USER_CARD_LOCK_STATUS,	Convert.ToInt32( _lockFlg )	}
 		};
 		yield return StartCoroutine( ApiManager.Instance.requestApi( Api.Url.EXE_USER_CARD_LOCK, null, param ) );
 		_isLockingProcess = false;
