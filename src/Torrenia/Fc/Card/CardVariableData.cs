@@ -16,7 +16,7 @@ namespace Torrenia.Fc.Card
         public CardVariableData (CardInfo info)
         {
             _keyLockFlg = info.getFlg(CardInfo.CardFlg.LockFlg);
-            _selectFlg  = info.getFlg(CardInfo.CardFlg.IsSecret);
+            _selectFlg  = false;
             _isUse      = info.getFlg(CardInfo.CardFlg.UseFlg);
             // Deletion state starts false for every entry, whatever the source data says.
             _isDel      = false;
