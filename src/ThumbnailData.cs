@@ -226,10 +226,10 @@ public struct ThumbnailData
         Lg.d ("マスターデータがありません。");
       }
     }
-    // For equipped cards, the equipment's limit-break maximum replaces the card's own value in the
-    // same slot.
+    // For equipped cards, the equipment's limit-break maximum goes to its own slot, beside the
+    // card's.
     if (_flgList[enumToInt(ThumbnailFlg.EquippedFlg)] && equipmentMasterDataObj != null) {
-      _statusList [enumToInt (ThumbnailStatus.LimitBreakCountMax)] = JsonObject.GetIntegerForKey (equipmentMasterDataObj, DefsJsonKey.Thumbnail.ThumbnailMaster.LIMIT_COUNT_MAX);
+      _statusList [enumToInt (ThumbnailStatus.EquipmentLimitBreakCountMax)] = JsonObject.GetIntegerForKey (equipmentMasterDataObj, DefsJsonKey.Thumbnail.ThumbnailMaster.LIMIT_COUNT_MAX);
 
       _statusList [enumToInt (ThumbnailStatus.EquipmentElement)] = JsonObject.GetIntegerForKey (equipmentMasterDataObj, DefsJsonKey.Thumbnail.ThumbnailMaster.ELEMENT);
       _statusList [enumToInt (ThumbnailStatus.EquipmentRarity)] = JsonObject.GetIntegerForKey (equipmentMasterDataObj, DefsJsonKey.Thumbnail.ThumbnailMaster.RARITY);
