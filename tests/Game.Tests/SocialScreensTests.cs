@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using UniRx;
 using UnityEngine.UI;
 using Xunit;
 
@@ -74,6 +75,18 @@ public class SocialScreensTests : PlayerTests
 		Run("tap OK", "tap receiveAllButton", "tap OK");
 		Assert.Equal(0, Texts("buttonText").Count(t => t == "受け取り"));
 		Assert.Equal(new[] { "1/3" }, Texts("progressText"));
+	}
+
+	[Fact]
+	public void AMissionRewardIsReceivedWithNoViewListening()
+	{
+		var model = new Torrenia.Fc.Mission.MissionModel();
+		Exception error = null;
+		bool done = false;
+		model.ReceiveRewardRequest(2).Subscribe(_ => { }, e => error = e, () => done = true);
+		Run("wait 10");
+		Assert.Null(error);
+		Assert.True(done);
 	}
 
 	[Fact]

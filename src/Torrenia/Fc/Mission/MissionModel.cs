@@ -130,7 +130,10 @@ namespace Torrenia.Fc.Mission
                 // The list is refetched before onReceivedReward fires, so listeners see the
                 // updated statuses. If no one has subscribed, onReceivedReward is still null here.
                 yield return this.FetchMissionInfos().ToYieldInstruction();
-                onReceivedReward.OnNext(Unit.Default);
+                if (onReceivedReward != null)
+                {
+                    onReceivedReward.OnNext(Unit.Default);
+                }
             }
         }
 
