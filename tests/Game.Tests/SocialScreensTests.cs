@@ -78,12 +78,18 @@ public class SocialScreensTests : PlayerTests
 	}
 
 	[Fact]
-	public void AMissionRewardIsReceivedWithNoViewListening()
+	public void MissionRewardsAreReceivedWithNoViewListening()
 	{
 		var model = new Torrenia.Fc.Mission.MissionModel();
 		Exception error = null;
 		bool done = false;
 		model.ReceiveRewardRequest(2).Subscribe(_ => { }, e => error = e, () => done = true);
+		Run("wait 10");
+		Assert.Null(error);
+		Assert.True(done);
+
+		done = false;
+		model.ReceiveAllRewardRequest().Subscribe(_ => { }, e => error = e, () => done = true);
 		Run("wait 10");
 		Assert.Null(error);
 		Assert.True(done);

@@ -154,7 +154,10 @@ namespace Torrenia.Fc.Mission
             if (request._isSuccess)
             {
                 yield return this.FetchMissionInfos().ToYieldInstruction();
-                onReceivedReward.OnNext(Unit.Default);
+                if (onReceivedReward != null)
+                {
+                    onReceivedReward.OnNext(Unit.Default);
+                }
             }
         }
 
