@@ -144,8 +144,9 @@ public class FriendApprovalWaitList : MonoBehaviourBase {
             Api.Url.EXE_FRIEND_APPROVAL,
             (ApiResult resutl) => { apiresult = resutl; },
             param));
-        while (apiresult._apiStatus != ApiResult.STATUS.OK) {
-            yield return null;
+        if (apiresult._apiStatus != ApiResult.STATUS.OK) {
+            _objPopup.closeAnimetion();
+            yield break;
         }
 
         yield return StartCoroutine(SingletonMonoBehaviour<ApiManager>.Instance.requestApi(
