@@ -157,11 +157,11 @@ namespace Torrenia.Fc.FriendList
                 )
             );
 
-            // As with cancellation, any status other than SUCCESS keeps this coroutine spinning
-            // every frame.
-            while (apiresult._apiStatus != ApiResult.STATUS.OK)
+            // Any status other than SUCCESS closes the popup and ends here.
+            if (apiresult._apiStatus != ApiResult.STATUS.OK)
             {
-                yield return null;
+                _objPopup.closeAnimetion();
+                yield break;
             }
 
             yield return StartCoroutine(
