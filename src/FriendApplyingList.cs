@@ -133,8 +133,9 @@ public class FriendApplyingList : MonoBehaviourBase
 
         yield return StartCoroutine( SingletonMonoBehaviour<ApiManager>.Instance.requestApi(Api.Url.DEL_FRIEND_REQUEST, resutl  => { apiresult = resutl;}, param) );
         
-		while( apiresult._apiStatus != ApiResult.STATUS.OK ){
-			yield return null;
+		if( apiresult._apiStatus != ApiResult.STATUS.OK ){
+			_objPopup.closeAnimetion();
+			yield break;
 		}
 
         // リストの再取得

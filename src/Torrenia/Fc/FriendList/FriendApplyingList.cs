@@ -113,11 +113,11 @@ namespace Torrenia.Fc.FriendList
             );
 
 
-            // The loop waits until the status reads SUCCESS; any other final status keeps it
-            // waiting every frame.
-            while (apiresult._apiStatus != ApiResult.STATUS.OK)
+            // Any status other than SUCCESS closes the popup and ends here.
+            if (apiresult._apiStatus != ApiResult.STATUS.OK)
             {
-                yield return null;
+                _objPopup.closeAnimetion();
+                yield break;
             }
 
 
