@@ -99,8 +99,9 @@ public class FriendList : MonoBehaviourBase {
             Api.Url.DEL_FRIEND,
             (ApiResult resutl) => {apiresult = resutl;},
             param));
-        while (apiresult._apiStatus != ApiResult.STATUS.OK) {
-            yield return null;
+        if (apiresult._apiStatus != ApiResult.STATUS.OK) {
+            _objPopup.closeAnimetion();
+            yield break;
         }
         _objPopup.setTouchProtection(true);
 

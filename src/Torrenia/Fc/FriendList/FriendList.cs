@@ -82,11 +82,11 @@ namespace Torrenia.Fc.FriendList
 			{
 				apiresult = resutl;
 			} ) );
-			// This waits until the request is complete before the cached friend data is cleared
+			// A failed request ends the close here; otherwise the cached friend data is cleared
 			// and the scene slides out.
-			while ( apiresult._apiStatus != ApiResult.STATUS.OK )
+			if ( apiresult._apiStatus != ApiResult.STATUS.OK )
 			{
-				yield return null;
+				yield break;
 			}
 			Friend.delCacheFriendData ();
 			yield return new WaitForSeconds ( _objSlideItem.animetionOutSide ( ) );
@@ -168,9 +168,10 @@ namespace Torrenia.Fc.FriendList
 			{
 				apiresult = resutl;
 			} , param ) );
-			while ( apiresult._apiStatus != ApiResult.STATUS.OK )
+			if ( apiresult._apiStatus != ApiResult.STATUS.OK )
 			{
-				yield return null;
+				_objPopup.closeAnimetion ( );
+				yield break;
 			}
 
 			// The reload runs before the completion dialog so the list already shows the removal
