@@ -127,9 +127,9 @@ public class UserSearch : MonoBehaviourBase
 			                                                               {
 				apiresult = resutl;
 			} , param ) );
-			while ( apiresult._apiStatus != ApiResult.STATUS.OK )
+			if ( apiresult._apiStatus != ApiResult.STATUS.OK )
 			{
-				yield return null;
+				yield break;
 			}
 
 			UserInfoModel model = new UserInfoModel ( );
@@ -175,9 +175,10 @@ public class UserSearch : MonoBehaviourBase
 		{
 			apiresult = resutl;
 		} , param ) );
-		while ( apiresult._apiStatus != ApiResult.STATUS.OK )
+		if ( apiresult._apiStatus != ApiResult.STATUS.OK )
 		{
-			yield return null;
+			_objPopup.closeAnimetion ( );
+			yield break;
 		}
 
 		_objPopup.closeAnimetion ( );
