@@ -27,6 +27,7 @@ namespace Torrenia.Fc.Circle
         private CircleMembersModel circleMembersModel;
         private CircleMemberInfo selectedInfo;
         private ConfirmationPositionPopupModel confirmationPositionPopupModel;
+        private bool isPositionAdded;
 
         /// <summary>
         /// 初期化
@@ -69,6 +70,8 @@ namespace Torrenia.Fc.Circle
 
             // 選択ユーザー情報のポジション情報を更新
             yield return ExeAddPositionApi();
+            // A refused request changed nothing, so nothing is fetched or announced.
+            if (!isPositionAdded) yield break;
             // ユーザー情報配列を再取得
             yield return circleMembersModel.FetchMemberList().ToYieldInstruction();
             // 情報取得をした情報配列を更新
@@ -111,6 +114,7 @@ namespace Torrenia.Fc.Circle
             // Yields until the request completes.
             yield return SingletonMonoBehaviour<ApiManager>.Instance.requestApi(Api.Url.EXE_CIRCLE_ADD_POSITION,
                 (result) => { apiResult = result; }, param);
+            isPositionAdded = apiResult._isSuccess && apiResult._processStatus == ApiResult.PROCESS_STATUS.OK;
         }
 
         /// <summary>
