@@ -512,8 +512,7 @@ namespace Torrenia.Fc.Circle
 		private IEnumerator ExeInviteInternalToInvitationCode()
 		{
 			ApiResult callback = null;
-			// _selectInfo must have been set earlier, because line 489 uses it after a successful
-			// call.
+			// A successful call hides the row selected earlier, if one was.
 			Dictionary<string, object> param = new Dictionary<string, object> {
 				{ DefsJsonKey.Circle.ExeApiParam.API_MODE, 0 },
 				{ DefsJsonKey.Circle.ExeApiParam.INVITE_CODE, _invitationCode }
@@ -522,7 +521,7 @@ namespace Torrenia.Fc.Circle
 			// api実行部分
 			yield return ApiManager.Instance.requestApi(Api.Url.CIRCLE_INVITATION_EXE, result => { callback = result; }, param);
 			
-			if (callback._isSuccess) {
+			if (callback._isSuccess && _selectInfo != null) {
 				_selectInfo._isShow = false;
 			}
 			
