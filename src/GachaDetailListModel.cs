@@ -679,8 +679,7 @@ public class GachaInfoModel : Model
             GachaDetailInfo gachaDetailInfoModel = new GachaDetailInfo();
 
             // One GachaDetailInfo is reused for every entry, so after the loop it holds only the
-            // last entry. _stepcount ends as that entry's _gachaId, replacing the STEPCOUNT value;
-            // for example, ids 101 then 102 leave 102.
+            // last entry. _stepcount keeps the STEPCOUNT value.
             if (_detailDicJsonObj != null)
             {
 
@@ -690,7 +689,6 @@ public class GachaInfoModel : Model
                     gachaDetailInfoModel.DeSerialize(jsonobj.Value);
                    
 
-                    _stepcount = gachaDetailInfoModel._gachaId;
                 }
             }
 
@@ -733,7 +731,7 @@ public class GachaInfoModel : Model
         _imageid = id;
     }
     /// <summary>
-    /// This writes _stepcount, the same field the detail list loop overwrites during DeSerialize.
+    /// This writes _stepcount, the same field DeSerialize reads from STEPCOUNT.
     /// </summary>
     public void setGachaID(int id){
         _stepcount = id;

@@ -187,6 +187,19 @@ public class GachaTests : PlayerTests
 		Assert.Equal(held, common.getUseNumByUserData(info, points, paidOnly));
 	}
 
+	// a step gacha's detail image shows as many steps as its step count, whatever ids its draws have
+	[Fact]
+	public void StepGachaImageCountIsItsStepCount()
+	{
+		var info = new GachaInfoModel();
+		var draw = new Dictionary<string, object> { { "gacha_id", 102L } };
+		info.DeSerialize(new Dictionary<string, object> { { "gacha_category", "WALLET" }, { "step_count", 3L }, { "step_up_flg", true }, { "detail_list", new Dictionary<string, object> { { "1", draw } } } });
+		var image = new GachaDetailImageModel();
+		image.DeSerialize(info);
+
+		Assert.Equal(3, image._count);
+	}
+
 	// a draw button's price colour: paid-only pink, set orange, else blue (only wallet gachas change it); a box's reset button
 	[Theory]
 	[InlineData("WALLET", true, false, false, "<color='#ff5aaf'>50</color>", "")]
