@@ -1,8 +1,8 @@
 /*
- * Turns horizontal pointer drags and clicks into calls to the left or right callback supplied
- * through setDelegate. A drag fires at most one callback, once the pointer has moved more than
- * _range along x from where it began. The _isDragAction flag then keeps a following click from
- * firing as well.
+ * Turns horizontal pointer drags into calls to the left or right callback, and clicks into the
+ * click callback, supplied through setDelegate. A drag fires at most one callback, once the
+ * pointer has moved more than _range along x from where it began. The _isDragAction flag then
+ * keeps a following click from firing as well.
  */
 using System;
 using UnityEngine;
@@ -44,7 +44,7 @@ public class HomeCharaControlDrag : MonoBehaviour, IBeginDragHandler, IDragHandl
 
 	public void OnPointerClick(PointerEventData eventData){
 		if(!this._isDragAction){
-			this.execDragDelegate(_delegateRight);
+			this.execDragDelegate(_delegateClick);
 		}
 		this.init();
 	}

@@ -46,6 +46,17 @@ public class AccountTests : PlayerTests
 		Assert.True(Shows("ピックアップガチャを開催中です。"));
 	}
 
+	// a click on the character without a drag speaks a line and keeps the character
+	[Fact]
+	public void AClickOnTheHomeCharacterKeepsIt()
+	{
+		BootToHomeAsTheServerUser();
+		UnityEngine.Object.FindObjectOfType<HomeCharaControlDrag>().OnPointerClick(new UnityEngine.EventSystems.PointerEventData(null));
+		Program.Settle();
+
+		Assert.True(Shows("ミナ") && !Shows("リオ"));
+	}
+
 	[Fact]
 	public void ANoticeDetailReplacesTheListAndBackShowsTheListOnce()
 	{
