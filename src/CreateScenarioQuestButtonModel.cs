@@ -37,6 +37,7 @@ public class CreateScenarioQuestButtonModel : Model
 		// The chapter label is built from the id, for example id 3 gives "第3章".
 		_storyName = "第" + _id + "章";
 		_questName = JsonObject.GetStringForKey (jsonObj, DefsJsonKey.Scenario.Quest.QUEST_NAME);
+		_unreadCount = JsonObject.GetIntegerForKey (jsonObj, DefsJsonKey.Scenario.characterSelect.UNREAD_COUNT);
 		// Without the "action" key the name list stays null and the button gets no handlers.
 		if (jsonObj.ContainsKey ("action")) {
 			var list = jsonObj ["action"] as List<string>;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -51,6 +52,15 @@ public class ScenarioTests : PlayerTests
 
 		Run("tap _objBackButton");
 		Assert.Equal("0", Text("_parentList0/_prefab(Clone)/_unreadText"));
+	}
+
+	// a quest with unread episodes keeps their count, by which its button shows the new marker
+	[Fact]
+	public void QuestButtonModelReadsTheUnreadCount()
+	{
+		var model = new CreateScenarioQuestButtonModel();
+		model.DeSerialize(new Dictionary<string, object> { { "id", 1L }, { "quest_name", "はじまりの森" }, { "unread_cnt", 2L } });
+		Assert.Equal(2, model._unreadCount);
 	}
 
 	// the back button leads from the episodes to their menu, and from the menu to ScenarioTop
