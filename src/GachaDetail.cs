@@ -15,7 +15,7 @@ public class GachaDetail : MonoBehaviourBase
 	[SerializeField] private GachaRecommendSelectViewManager _gachaRecommendSelectViewManager;
 
 	private GachaDetailListModel _gachaDetailListModel = new GachaDetailListModel ();
-	private GachaDetailListCategoryUsrePointModel _categoryUserPointModel = new GachaDetailListCategoryUsrePointModel ();
+	private GachaDetailListCategoryUserPointModel _categoryUserPointModel = new GachaDetailListCategoryUserPointModel ();
 
 	private GachaExecutionButtonView _gachaExecutionButtonView;
 

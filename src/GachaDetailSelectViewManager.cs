@@ -12,12 +12,12 @@ public class GachaDetailSelectViewManager : MoveLaterallyManager
 	private readonly MoveLaterallyAnimator.LoadAnimationType _loadAnimationType = MoveLaterallyAnimator.LoadAnimationType.GachaDetailSelectAnimator;
 
 	private List<GachaDetailListDetailModel> _modelList = new List<GachaDetailListDetailModel>();
-	private GachaDetailListCategoryUsrePointModel _gachaDetailListCategoryUsrePointModel = new GachaDetailListCategoryUsrePointModel ();
+	private GachaDetailListCategoryUserPointModel _gachaDetailListCategoryUsrePointModel = new GachaDetailListCategoryUserPointModel ();
 	private List<UnityAction<object>> _actionList = new List<UnityAction<object>> ();
 
 	private List<GameObject> _gameObjList = new List<GameObject> ();
 
-    public void init(List<GachaDetailListDetailModel> modelList, GachaDetailListCategoryUsrePointModel gachaDetailListCategoryUsrePointModel, List<UnityAction<object>> actionList, int startIndex) {
+    public void init(List<GachaDetailListDetailModel> modelList, GachaDetailListCategoryUserPointModel gachaDetailListCategoryUsrePointModel, List<UnityAction<object>> actionList, int startIndex) {
 		_modelList = modelList;
 		_gachaDetailListCategoryUsrePointModel = gachaDetailListCategoryUsrePointModel;
 		_actionList = actionList;
