@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -54,13 +53,13 @@ public class ScenarioTests : PlayerTests
 		Assert.Equal("0", Text("_parentList0/_prefab(Clone)/_unreadText"));
 	}
 
-	// a quest with unread episodes keeps their count, by which its button shows the new marker
+	// a quest with unread episodes shows the new marker on its button, one with none doesn't
 	[Fact]
-	public void QuestButtonModelReadsTheUnreadCount()
+	public void AQuestWithUnreadEpisodesShowsTheNewMarker()
 	{
-		var model = new CreateScenarioQuestButtonModel();
-		model.DeSerialize(new Dictionary<string, object> { { "id", 1L }, { "quest_name", "はじまりの森" }, { "unread_cnt", 2L } });
-		Assert.Equal(2, model._unreadCount);
+		Run("call ScenarioTop.onClickQuestButton");
+		var marks = UnityEngine.Object.FindObjectsOfType<Image>().Where(i => i.name == "_objNewImage").Select(i => i.enabled);
+		Assert.Equal(new[] { true, false }, marks);
 	}
 
 	// the back button leads from the episodes to their menu, and from the menu to ScenarioTop
