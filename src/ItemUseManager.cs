@@ -77,10 +77,9 @@ public class ItemUseManager : MonoBehaviour
     {
         if (itemUserListModel != null)
         {
-            // Adds the recovery entries into the same list object as _evoList, so the model's own
-            // evo list grows on every call. ToDictionary throws if an item id appears twice across
-            // both lists.
-            List<ItemUserListDetailModel> _listDetailModelList = itemUserListModel._evoList;
+            // Adds the recovery entries to a copy of _evoList, so the model's own evo list stays as
+            // it was. ToDictionary throws if an item id appears twice across both lists.
+            List<ItemUserListDetailModel> _listDetailModelList = new List<ItemUserListDetailModel>(itemUserListModel._evoList);
             _listDetailModelList.AddRange(itemUserListModel._recovList);
             _itemUserListDetailModelByItemIdKey = _listDetailModelList.ToDictionary(m => m._itemId);
         }

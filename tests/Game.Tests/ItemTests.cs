@@ -46,6 +46,22 @@ public class ItemTests : PlayerTests
 		Assert.Empty(UseButtons());
 	}
 
+	[Fact]
+	public void UseManagerSetUpAgainWithTheSameListLeavesItsMaterialsAsTheyWere()
+	{
+		ApiResult answer = null;
+		ApiManager.Instance.StartCoroutine(ApiManager.Instance.requestApi(Api.Url.GET_USER_ITEM_LIST, r => answer = r));
+		Program.Settle();
+		var list = new ItemUserListModel();
+		list.DeSerialize(answer._data);
+		var manager = new GameObject("ItemUseManager").AddComponent<ItemUseManager>();
+
+		manager.init(list, r => { });
+		manager.init(list, r => { });
+
+		Assert.Equal(new[] { "強化石" }, list._evoList.Select(m => m._name));
+	}
+
 	// a use recovers the item's rate of the maximum (rounded) times the count: single or all at once (use_max)
 	[Theory]
 	[InlineData(1, "40", "70")] // stamina drink: 60 × 0.5
