@@ -59,9 +59,6 @@ public class QuestItemManager : SingletonMonoBehaviour<QuestItemManager> {
 
             _itemImage.sprite = ItemAssetBundleManager.getSprite(_itemId, ItemAssetBundleManager.ThumbnailType.Default);
 
-            // CMD画面に遷移したさいにSリールが消滅してしまうため、名所は行わないが数字を保持する処理を行う。
-            SingletonMonoBehaviour<SceneManager>.Instance._MoneyPoint += itemNum;
-
         }
         else
         {
@@ -72,6 +69,9 @@ public class QuestItemManager : SingletonMonoBehaviour<QuestItemManager> {
             _itemAnimator = _createitemGoldObj.GetComponent<Animator>();
 
             _itemImage.sprite = ItemAssetBundleManager.getSprite(_itemId, ItemAssetBundleManager.ThumbnailType.Default);
+
+            // CMD画面に遷移したさいにSリールが消滅してしまうため、名所は行わないが数字を保持する処理を行う。
+            SingletonMonoBehaviour<SceneManager>.Instance._MoneyPoint += itemNum;
 
             // 要素もにセットしない
             _itemGoldNum.text = string.Empty;
