@@ -114,6 +114,25 @@ public class GachaTests : PlayerTests
 		Assert.Equal(8, UnityEngine.Object.FindObjectsOfType<Torrenia.Fc.BoardGameGacha.CreateSquare>().Length);
 	}
 
+	// the marker on the board's last square (kept on the goal, where the server stand-in's draws start anew)
+	[Fact]
+	public void BoardWithTheMarkerOnTheGoalShowsItsSquaresAndTheMarkerFloating()
+	{
+		string stateFile = Path.Combine(Application.persistentDataPath, "server", "server-state.json");
+		var state = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(stateFile));
+		state["gacha"] = System.Text.Json.Nodes.JsonNode.Parse("{\"1000001\":{\"board_position\":9}}");
+		File.WriteAllText(stateFile, state.ToJsonString());
+		StartAgain();
+		BootToHomeAsTheServerUser();
+
+		Cache.getInstance().set("BoardGame_SUGOROKU_ID", 1); // DefsCache.BoardGame.SUGOROKU_ID, as a board draw sets it
+		SceneManager.Instance.pushScene(SceneManager.Scenes.BoardGameGacha);
+		Program.Settle();
+
+		Assert.Equal(8, UnityEngine.Object.FindObjectsOfType<Torrenia.Fc.BoardGameGacha.CreateSquare>().Length);
+		Assert.True(UnityEngine.Object.FindObjectOfType<CreateSdCharacter>().GetComponentInChildren<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Float"));
+	}
+
 	[Fact]
 	public void DetailPopupListsTheRatesAndTheCardsOfEachRarity()
 	{

@@ -111,9 +111,9 @@ namespace Torrenia.Fc.BoardGameGacha
                     var charaPosY = boardSheet.Positions[isChara].position.y + 60;
                     sdChara.transform.localPosition = new Vector2(charaPosX, charaPosY);
 
-                    // isChara is always below endNum, so this check always passes; on the last
-                    // square of the board, isChara + 1 runs past the square list.
-                    if (isChara != endNum)
+                    // The last square of the board has no next square, so the character keeps
+                    // its facing there.
+                    if (isChara + 1 < boardSheet.Positions.Length)
                     {
                         var nextPosX = boardSheet.Positions[isChara + 1].position.x;
                         // Turns the character to face left when the next square lies to its left,
