@@ -98,10 +98,13 @@ public class ServerWWW
 			// status code
 			if (www.responseHeaders.ContainsKey(statusKey))
 			{
-				Match m = Regex.Match(www.responseHeaders[statusKey], "HTTP\\/1\\.[0|1|x] ([0-9]{3})");
-				// The match is "HTTP/1.1 200", so skipping nine characters leaves the three-digit
-				// code. With no match this throws.
-				_status = (HttpStatusCode)Convert.ToInt32(m.Value.Substring(9));
+				Match m = Regex.Match(www.responseHeaders[statusKey], "HTTP\\/[0-9.]+ ([0-9]{3})");
+				// The group is the three-digit code of any protocol version; with no match the
+				// status stays unset, which the reply's reading takes as not OK.
+				if (m.Success)
+				{
+					_status = (HttpStatusCode)Convert.ToInt32(m.Groups[1].Value);
+				}
 			}
 
 			_wwwStr = www.text;

@@ -12,7 +12,7 @@ public class JsonTests
 	const string Envelope = "{\"api_status\":0,\"api_message\":\"\",\"accsess_time\":\"2026-12-18 10:20:30\",\"result\":{\"process_status\":0,\"process_message\":\"done\",%RESULT%}}";
 
 	/// <summary>Answers one request on loopback with the body encrypted as the game server does, reads it with ServerWWW and ApiResult.</summary>
-	static ApiResult Request(string json, HttpStatusCode status = HttpStatusCode.OK)
+	static ApiResult Request(string json, HttpStatusCode status = HttpStatusCode.OK, string statusLine = null)
 	{
 		var port = new TcpListener(IPAddress.Loopback, 0);
 		port.Start();
@@ -24,6 +24,7 @@ public class JsonTests
 			var serve = listener.GetContextAsync().ContinueWith(t => {
 				var body = Encoding.UTF8.GetBytes(CryptAES.getEncryptString(json));
 				t.Result.Response.StatusCode = (int)status;
+				if (statusLine != null) t.Result.Response.Headers.Add("NULL", statusLine);
 				t.Result.Response.OutputStream.Write(body, 0, body.Length);
 				t.Result.Response.Close();
 			});
@@ -82,5 +83,13 @@ public class JsonTests
 	{
 		var result = Request(Envelope.Replace(",%RESULT%", ""), HttpStatusCode.InternalServerError);
 		Assert.Equal(ApiResult.STATUS.FATAL, result._apiStatus);
+	}
+
+	// the status line as some platforms give it, under "NULL", of a newer protocol version
+	[Fact]
+	public void AStatusLineOfANewerProtocolStillGivesTheReply()
+	{
+		var result = Request(Envelope.Replace(",%RESULT%", ""), HttpStatusCode.OK, "HTTP/2 200");
+		Assert.True(result._isSuccess);
 	}
 }
