@@ -107,6 +107,7 @@ public class ServerWWW
 				}
 			}
 
+			_errorStr = www.error;
 			_wwwStr = www.text;
 		}
 	}

@@ -79,10 +79,10 @@ public class JsonTests
 	}
 
 	[Fact]
-	public void AnHttpErrorMakesTheReplyFatal()
+	public void AnHttpErrorAsksForARetry()
 	{
 		var result = Request(Envelope.Replace(",%RESULT%", ""), HttpStatusCode.InternalServerError);
-		Assert.Equal(ApiResult.STATUS.FATAL, result._apiStatus);
+		Assert.Equal(ApiResult.STATUS.RETRY, result._apiStatus);
 	}
 
 	// the status line as some platforms give it, under "NULL", of a newer protocol version
