@@ -321,10 +321,9 @@ public class BossAnim : MonoBehaviourBase {
 		SingletonMonoBehaviour<SceneManager>.Instance.slideOutMainMenu( true, true ) ;
 		SingletonMonoBehaviour<BattleGUIMgr>.Instance.open<BossInfoPanel2>();
 
-		deleteStageBossResult();
-		deleteRaidBossResult();
-
 		if( getStageBossResult() == string.Empty && getRaidBossResult() == string.Empty){
+			deleteStageBossResult();
+			deleteRaidBossResult();
 			_isRaidBossBattleID = Convert.ToInt32( Cache.getInstance().get( DefsCache.QuestAnim.SELECT_RAID_BATTLE_ID) );
 			_isStageBossBattleID = Convert.ToInt32( Cache.getInstance().get( DefsCache.QuestAnim.SELECT_STAGE_BATTLE_ID) );
 			if(_isRaidBossBattleID > 0){

@@ -190,4 +190,18 @@ public class QuestTests : PlayerTests
 		Assert.Equal(new[] { name }, Texts("enemyName"));
 		Assert.Equal(new[] { hp }, Texts("enemyHp"));
 	}
+
+	// the global BossAnim, opened with a stage boss fight's result saved by an interrupted run, resumes from it
+	[Fact]
+	public void InterruptedStageBossFightResumesFromItsSavedResult()
+	{
+		new UnityEngine.GameObject("BossInfoPanel2").AddComponent<DalsaVio.BossInfoPanel2>();
+		new UnityEngine.GameObject("BattleGUIMgr").AddComponent<DalsaVio.BattleGUIMgr>();
+		new UnityEngine.GameObject("BossAnimMgr").AddComponent<BossAnimMgr>();
+		var bossAnim = new UnityEngine.GameObject("BossAnim").AddComponent<BossAnim>();
+		EncryptPlayerPrefs.setString(Defs.PLAYER_PREFS_KEY.USER_STAGE_BOSS_BATTLE_URL, Defs.SERVER + Api.Url.EXE_STAGE_BOSS_BATTLE);
+		bossAnim.StartCoroutine(bossAnim.openScene());
+		Program.Settle();
+		Assert.True(bossAnim._isStageBoss);
+	}
 }
