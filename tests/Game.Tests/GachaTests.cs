@@ -114,6 +114,25 @@ public class GachaTests : PlayerTests
 		Assert.Equal(8, UnityEngine.Object.FindObjectsOfType<Torrenia.Fc.BoardGameGacha.CreateSquare>().Length);
 	}
 
+	// the marker on the board's last square (kept on the goal, where the server stand-in's draws start anew)
+	[Fact]
+	public void BoardWithTheMarkerOnTheGoalShowsItsSquaresAndTheMarkerFloating()
+	{
+		string stateFile = Path.Combine(Application.persistentDataPath, "server", "server-state.json");
+		var state = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(stateFile));
+		state["gacha"] = System.Text.Json.Nodes.JsonNode.Parse("{\"1000001\":{\"board_position\":9}}");
+		File.WriteAllText(stateFile, state.ToJsonString());
+		StartAgain();
+		BootToHomeAsTheServerUser();
+
+		Cache.getInstance().set("BoardGame_SUGOROKU_ID", 1); // DefsCache.BoardGame.SUGOROKU_ID, as a board draw sets it
+		SceneManager.Instance.pushScene(SceneManager.Scenes.BoardGameGacha);
+		Program.Settle();
+
+		Assert.Equal(8, UnityEngine.Object.FindObjectsOfType<Torrenia.Fc.BoardGameGacha.CreateSquare>().Length);
+		Assert.True(UnityEngine.Object.FindObjectOfType<CreateSdCharacter>().GetComponentInChildren<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Float"));
+	}
+
 	[Fact]
 	public void DetailPopupListsTheRatesAndTheCardsOfEachRarity()
 	{
@@ -185,6 +204,19 @@ public class GachaTests : PlayerTests
 		Assert.Equal(label1, common.getTextUseItemNum1(info, points));
 		Assert.Equal(label2, common.getTextUseItemNum2(info, points));
 		Assert.Equal(held, common.getUseNumByUserData(info, points, paidOnly));
+	}
+
+	// a step gacha's detail image shows as many steps as its step count, whatever ids its draws have
+	[Fact]
+	public void StepGachaImageCountIsItsStepCount()
+	{
+		var info = new GachaInfoModel();
+		var draw = new Dictionary<string, object> { { "gacha_id", 102L } };
+		info.DeSerialize(new Dictionary<string, object> { { "gacha_category", "WALLET" }, { "step_count", 3L }, { "step_up_flg", true }, { "detail_list", new Dictionary<string, object> { { "1", draw } } } });
+		var image = new GachaDetailImageModel();
+		image.DeSerialize(info);
+
+		Assert.Equal(3, image._count);
 	}
 
 	// a draw button's price colour: paid-only pink, set orange, else blue (only wallet gachas change it); a box's reset button

@@ -53,6 +53,15 @@ public class ScenarioTests : PlayerTests
 		Assert.Equal("0", Text("_parentList0/_prefab(Clone)/_unreadText"));
 	}
 
+	// a quest with unread episodes shows the new marker on its button, one with none doesn't
+	[Fact]
+	public void AQuestWithUnreadEpisodesShowsTheNewMarker()
+	{
+		Run("call ScenarioTop.onClickQuestButton");
+		var marks = UnityEngine.Object.FindObjectsOfType<Image>().Where(i => i.name == "_objNewImage").Select(i => i.enabled);
+		Assert.Equal(new[] { true, false }, marks);
+	}
+
 	// the back button leads from the episodes to their menu, and from the menu to ScenarioTop
 	[Theory]
 	[InlineData("onClickCharacterButton", "_parentList0/_prefab(Clone)/_button", SceneManager.Scenes.ScenarioCharacterEpisord, SceneManager.Scenes.ScenarioCharacter)]
